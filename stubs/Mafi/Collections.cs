@@ -1,0 +1,58 @@
+// Stand-in for the game's collections (not the game's code): plain wrappers over .NET's own.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Mafi.Collections
+{
+    public partial class Lyst<T> : List<T>
+    {
+        public Lyst() { }
+        public Lyst(IEnumerable<T> items) : base(items) { }
+        public Lyst(int capacity) : base(capacity) { }
+
+        public bool IsEmpty => Count == 0;
+        public bool IsNotEmpty => Count != 0;
+    }
+
+    public partial class Dict<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+        public Dict() { }
+        public Dict(IDictionary<TKey, TValue> items) : base(items) { }
+    }
+
+    public partial class Set<T> : HashSet<T>
+    {
+        public Set() { }
+        public Set(IEnumerable<T> items) : base(items) { }
+    }
+}
+
+namespace Mafi.Collections.ImmutableCollections
+{
+    public readonly partial struct ImmutableArray<T> : IEnumerable<T>
+    {
+        public static readonly ImmutableArray<T> Empty = new ImmutableArray<T>(Array.Empty<T>());
+        private readonly T[] m_items;
+
+        internal ImmutableArray(T[] items) { m_items = items; }
+
+        private T[] Items => m_items ?? Array.Empty<T>();
+        public int Length => Items.Length;
+        public bool IsEmpty => Items.Length == 0;
+        public bool IsNotEmpty => Items.Length != 0;
+        public T this[int index] => Items[index];
+
+        public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)Items).GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public override string ToString() => "[" + string.Join(", ", Items.Select(x => x?.ToString())) + "]";
+    }
+
+    public static partial class ImmutableArray
+    {
+        public static ImmutableArray<T> Create<T>(params T[] items) => new ImmutableArray<T>((T[])items.Clone());
+        public static ImmutableArray<T> ToImmutableArray<T>(this IEnumerable<T> items) => new ImmutableArray<T>(items.ToArray());
+    }
+}

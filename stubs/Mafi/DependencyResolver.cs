@@ -1,0 +1,89 @@
+// Stand-in for the game's dependency resolver (not the game's code): one instance per type,
+// built on first request through the constructor with the most parameters.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace Mafi
+{
+    public partial class DependencyResolver
+    {
+        private readonly Dictionary<Type, object> m_instances = new Dictionary<Type, object>();
+        private readonly List<object> m_all = new List<object>();
+
+        public IEnumerable<object> AllInstances => m_all;
+
+        public void RegisterInstance(object instance, params Type[] asTypes)
+        {
+            m_all.Add(instance);
+            m_instances[instance.GetType()] = instance;
+            foreach (Type type in asTypes)
+                m_instances[type] = instance;
+        }
+
+        public T Resolve<T>() => (T)Resolve(typeof(T));
+
+        public object Resolve(Type type)
+        {
+            if (m_instances.TryGetValue(type, out object found))
+                return found;
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(AllImplementationsOf<>))
+                return Activator.CreateInstance(type, allOf(type.GetGenericArguments()[0]));
+            object assignable = m_all.FirstOrDefault(type.IsInstanceOfType);
+            if (assignable != null)
+                return assignable;
+            if (type.IsAbstract || type.IsInterface)
+                throw new InvalidOperationException($"Nothing registered for {type.Name}.");
+            object instance = Instantiate(type);
+            RegisterInstance(instance);
+            return instance;
+        }
+
+        /// <summary>Builds a new instance, resolving each constructor parameter.</summary>
+        public object Instantiate(Type type)
+        {
+            ConstructorInfo ctor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .OrderByDescending(c => c.GetParameters().Length).FirstOrDefault()
+                ?? throw new InvalidOperationException($"{type.Name} has no constructor.");
+            object[] args = ctor.GetParameters().Select(p =>
+                p.HasDefaultValue && !m_instances.ContainsKey(p.ParameterType) ? p.DefaultValue
+                : p.ParameterType.IsValueType || p.ParameterType == typeof(string) ? defaultOf(p.ParameterType)
+                : Resolve(p.ParameterType)).ToArray();
+            try
+            {
+                return ctor.Invoke(args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException ?? e;
+            }
+        }
+
+        private Array allOf(Type elementType)
+        {
+            object[] items = m_all.Where(elementType.IsInstanceOfType).Distinct().ToArray();
+            Array array = Array.CreateInstance(elementType, items.Length);
+            Array.Copy(items, array, items.Length);
+            return array;
+        }
+
+        private static object defaultOf(Type type) => type.IsValueType ? Activator.CreateInstance(type) : null;
+    }
+
+    public partial class DependencyResolverBuilder
+    {
+        public readonly List<Type> RegisteredTypes = new List<Type>();
+    }
+
+    /// <summary>Every registered instance of T, handed to a constructor.</summary>
+    public partial class AllImplementationsOf<T> where T : class
+    {
+        public readonly Mafi.Collections.ImmutableCollections.ImmutableArray<T> Implementations;
+
+        public AllImplementationsOf(T[] implementations)
+        {
+            Implementations = Mafi.Collections.ImmutableCollections.ImmutableArray.Create(implementations);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for the game's prototypes (not the game's code): a proto holds what it was given.
+using System;
+
+namespace Mafi.Core.Prototypes
+{
+    public partial interface IProto
+    {
+        Proto.ID Id { get; }
+    }
+
+    public partial class Proto : IProto
+    {
+        public readonly partial struct ID : IEquatable<ID>
+        {
+            public readonly string Value;
+
+            public ID(string value) { Value = value; }
+
+            public bool Equals(ID other) => Value == other.Value;
+            public override bool Equals(object obj) => obj is ID other && Equals(other);
+            public override int GetHashCode() => Value?.GetHashCode() ?? 0;
+            public static bool operator ==(ID a, ID b) => a.Equals(b);
+            public static bool operator !=(ID a, ID b) => !a.Equals(b);
+            public override string ToString() => Value;
+        }
+
+        public readonly partial struct Str
+        {
+            public readonly string Name;
+            public readonly string DescShort;
+
+            public Str(string name, string descShort = "") { Name = name; DescShort = descShort; }
+
+            public override string ToString() => Name;
+        }
+
+        public ID Id { get; }
+        public Str Strings { get; }
+
+        public Proto(ID id, Str strings)
+        {
+            Id = id;
+            Strings = strings;
+        }
+
+        public static Str CreateStr(ID id, string name, string descShort = "", string translationComment = "")
+            => new Str(name, descShort);
+
+        public override string ToString() => Id.Value;
+    }
+}

@@ -1,0 +1,68 @@
+// Stand-in for the game's prototype database (not the game's code).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Mafi.Core.Prototypes
+{
+    public partial class ProtosDb
+    {
+        private readonly Dictionary<Proto.ID, Proto> m_protos = new Dictionary<Proto.ID, Proto>();
+        private readonly List<Proto> m_ordered = new List<Proto>();
+
+        /// <summary>Adds a proto; a second proto with an id already there is refused.</summary>
+        public T Add<T>(T proto, bool unlockOnAdd = false) where T : Proto
+        {
+            if (m_protos.ContainsKey(proto.Id))
+                throw new InvalidOperationException($"Proto '{proto.Id}' is already registered.");
+            m_protos.Add(proto.Id, proto);
+            m_ordered.Add(proto);
+            if (unlockOnAdd)
+                UnlockedOnAdd.Add(proto.Id);
+            return proto;
+        }
+
+        internal readonly HashSet<Proto.ID> UnlockedOnAdd = new HashSet<Proto.ID>();
+
+        public Option<T> Get<T>(Proto.ID id) where T : Proto
+            => m_protos.TryGetValue(id, out Proto proto) ? proto as T : Option<T>.None;
+
+        public Option<Proto> Get(Proto.ID id) => Get<Proto>(id);
+
+        public T GetOrThrow<T>(Proto.ID id) where T : Proto
+            => Get<T>(id).ValueOrNull ?? throw new InvalidOperationException($"Proto '{id}' of type {typeof(T).Name} not found.");
+
+        public IEnumerable<T> All<T>() => m_ordered.OfType<T>();
+
+        public IEnumerable<Proto> All() => m_ordered;
+    }
+
+    public partial class UnlockedProtosDb
+    {
+        private readonly HashSet<Proto.ID> m_unlocked = new HashSet<Proto.ID>();
+
+        public UnlockedProtosDb(ProtosDb protosDb)
+        {
+            m_unlocked.UnionWith(protosDb.UnlockedOnAdd);
+        }
+
+        public void Unlock(IProto proto) => m_unlocked.Add(proto.Id);
+
+        public bool IsUnlocked(IProto proto) => m_unlocked.Contains(proto.Id);
+    }
+
+    /// <summary>A category of the game's toolbar.</summary>
+    public partial class ToolbarCategoryProto : Proto
+    {
+        public ToolbarCategoryProto(ID id, Str strings) : base(id, strings) { }
+    }
+
+    public partial class ToolbarEntryData
+    {
+        public readonly ToolbarCategoryProto Category;
+
+        public ToolbarEntryData(ToolbarCategoryProto category) { Category = category; }
+
+        public override string ToString() => Category.Strings.Name;
+    }
+}
