@@ -17,6 +17,22 @@ using Mafi.Unity;
 
 namespace GameHost
 {
+    /// <summary>A command of the host's console, found on the game's methods (args, rest of the line).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class HostCommandAttribute : Attribute
+    {
+        public readonly string Name;
+        public readonly string Usage;
+        public readonly string Description;
+
+        public HostCommandAttribute(string name, string usage, string description)
+        {
+            Name = name;
+            Usage = usage;
+            Description = description;
+        }
+    }
+
     public sealed partial class Game
     {
         /// <summary>The mod parts the host knows, by the name typed on its command line.</summary>
@@ -154,17 +170,12 @@ namespace GameHost
 
         private void run(string command, string[] args, string rest)
         {
-            switch (command.ToLowerInvariant())
+            MethodInfo hostCommand = hostCommands().FirstOrDefault(m => m.GetCustomAttribute<HostCommandAttribute>().Name == command.ToLowerInvariant());
+            if (hostCommand != null)
             {
-                case "help":
-                    printHelp();
-                    return;
-                case "protos":
-                    printProtos(rest);
-                    return;
-            }
-            if (runMore(command.ToLowerInvariant(), args, rest))
+                hostCommand.Invoke(this, new object[] { args, rest });
                 return;
+            }
             var found = m_commands.FirstOrDefault(c => string.Equals(c.Method.Name, command, StringComparison.OrdinalIgnoreCase));
             if (found.Method == null)
             {
@@ -178,8 +189,9 @@ namespace GameHost
             Console.WriteLine(result != null ? $"{found.Method.Name}: {result}" : $"{found.Method.Name}: done.");
         }
 
-        /// <summary>Commands that later jobs add.</summary>
-        private partial bool runMore(string command, string[] args, string rest);
+        private static IEnumerable<MethodInfo> hostCommands()
+            => typeof(Game).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Where(m => m.GetCustomAttribute<HostCommandAttribute>() != null);
 
         private static object convert(string text, Type type)
         {
@@ -192,12 +204,12 @@ namespace GameHost
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
-        private void printHelp()
+        [HostCommand("help", "help", "the commands, with every mod console command found")]
+        private void printHelp(string[] args, string rest)
         {
             Console.WriteLine("Commands:");
-            Console.WriteLine("  help                 this list");
-            Console.WriteLine("  protos [text]        registered protos whose type or id contains text, with what they hold");
-            printMoreHelp();
+            foreach (HostCommandAttribute command in hostCommands().Select(m => m.GetCustomAttribute<HostCommandAttribute>()))
+                Console.WriteLine($"  {command.Usage,-26} {command.Description}");
             Console.WriteLine("Mod console commands:");
             foreach (var (target, method) in m_commands.OrderBy(c => c.Method.Name))
             {
@@ -206,9 +218,8 @@ namespace GameHost
             }
         }
 
-        partial void printMoreHelp();
-
-        private void printProtos(string text)
+        [HostCommand("protos", "protos [text]", "registered protos whose type or id contains text, with what they hold")]
+        private void printProtos(string[] args, string text)
         {
             int count = 0;
             foreach (Proto proto in ProtosDb.All())

@@ -1,5 +1,4 @@
 // Stand-in for the game's dependency resolver (not the game's code): one instance per type,
-// built on first request through the constructor with the most parameters.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +6,7 @@ using System.Reflection;
 
 namespace Mafi
 {
-    public partial class DependencyResolver
+    public class DependencyResolver
     {
         private readonly Dictionary<Type, object> m_instances = new Dictionary<Type, object>();
         private readonly List<object> m_all = new List<object>();
@@ -69,21 +68,5 @@ namespace Mafi
         }
 
         private static object defaultOf(Type type) => type.IsValueType ? Activator.CreateInstance(type) : null;
-    }
-
-    public partial class DependencyResolverBuilder
-    {
-        public readonly List<Type> RegisteredTypes = new List<Type>();
-    }
-
-    /// <summary>Every registered instance of T, handed to a constructor.</summary>
-    public partial class AllImplementationsOf<T> where T : class
-    {
-        public readonly Mafi.Collections.ImmutableCollections.ImmutableArray<T> Implementations;
-
-        public AllImplementationsOf(T[] implementations)
-        {
-            Implementations = Mafi.Collections.ImmutableCollections.ImmutableArray.Create(implementations);
-        }
     }
 }

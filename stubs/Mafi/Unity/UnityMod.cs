@@ -3,7 +3,7 @@ using Mafi.Core.Mods;
 
 namespace Mafi.Unity
 {
-    public partial class UnityMod : DataOnlyMod
+    public class UnityMod : DataOnlyMod
     {
         public override string Name => "Unity";
         public override int Version => 1;

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Mafi.Core.Prototypes
 {
-    public partial class ProtosDb
+    public class ProtosDb
     {
         private readonly Dictionary<Proto.ID, Proto> m_protos = new Dictionary<Proto.ID, Proto>();
         private readonly List<Proto> m_ordered = new List<Proto>();
@@ -35,34 +35,5 @@ namespace Mafi.Core.Prototypes
         public IEnumerable<T> All<T>() => m_ordered.OfType<T>();
 
         public IEnumerable<Proto> All() => m_ordered;
-    }
-
-    public partial class UnlockedProtosDb
-    {
-        private readonly HashSet<Proto.ID> m_unlocked = new HashSet<Proto.ID>();
-
-        public UnlockedProtosDb(ProtosDb protosDb)
-        {
-            m_unlocked.UnionWith(protosDb.UnlockedOnAdd);
-        }
-
-        public void Unlock(IProto proto) => m_unlocked.Add(proto.Id);
-
-        public bool IsUnlocked(IProto proto) => m_unlocked.Contains(proto.Id);
-    }
-
-    /// <summary>A category of the game's toolbar.</summary>
-    public partial class ToolbarCategoryProto : Proto
-    {
-        public ToolbarCategoryProto(ID id, Str strings) : base(id, strings) { }
-    }
-
-    public partial class ToolbarEntryData
-    {
-        public readonly ToolbarCategoryProto Category;
-
-        public ToolbarEntryData(ToolbarCategoryProto category) { Category = category; }
-
-        public override string ToString() => Category.Strings.Name;
     }
 }

@@ -3,14 +3,9 @@ using System;
 
 namespace Mafi.Core.Prototypes
 {
-    public partial interface IProto
+    public class Proto : IProto
     {
-        Proto.ID Id { get; }
-    }
-
-    public partial class Proto : IProto
-    {
-        public readonly partial struct ID : IEquatable<ID>
+        public readonly struct ID : IEquatable<ID>
         {
             public readonly string Value;
 
@@ -24,7 +19,7 @@ namespace Mafi.Core.Prototypes
             public override string ToString() => Value;
         }
 
-        public readonly partial struct Str
+        public readonly struct Str
         {
             public readonly string Name;
             public readonly string DescShort;

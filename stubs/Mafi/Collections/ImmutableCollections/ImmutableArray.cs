@@ -4,34 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Mafi.Collections
-{
-    public partial class Lyst<T> : List<T>
-    {
-        public Lyst() { }
-        public Lyst(IEnumerable<T> items) : base(items) { }
-        public Lyst(int capacity) : base(capacity) { }
-
-        public bool IsEmpty => Count == 0;
-        public bool IsNotEmpty => Count != 0;
-    }
-
-    public partial class Dict<TKey, TValue> : Dictionary<TKey, TValue>
-    {
-        public Dict() { }
-        public Dict(IDictionary<TKey, TValue> items) : base(items) { }
-    }
-
-    public partial class Set<T> : HashSet<T>
-    {
-        public Set() { }
-        public Set(IEnumerable<T> items) : base(items) { }
-    }
-}
-
 namespace Mafi.Collections.ImmutableCollections
 {
-    public readonly partial struct ImmutableArray<T> : IEnumerable<T>
+    public readonly struct ImmutableArray<T> : IEnumerable<T>
     {
         public static readonly ImmutableArray<T> Empty = new ImmutableArray<T>(Array.Empty<T>());
         private readonly T[] m_items;
@@ -50,7 +25,7 @@ namespace Mafi.Collections.ImmutableCollections
         public override string ToString() => "[" + string.Join(", ", Items.Select(x => x?.ToString())) + "]";
     }
 
-    public static partial class ImmutableArray
+    public static class ImmutableArray
     {
         public static ImmutableArray<T> Create<T>(params T[] items) => new ImmutableArray<T>((T[])items.Clone());
         public static ImmutableArray<T> ToImmutableArray<T>(this IEnumerable<T> items) => new ImmutableArray<T>(items.ToArray());

@@ -1,0 +1,14 @@
+// Stand-in for the game's collections (not the game's code): plain wrappers over .NET's own.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Mafi.Collections
+{
+    public class Dict<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+        public Dict() { }
+        public Dict(IDictionary<TKey, TValue> items) : base(items) { }
+    }
+}

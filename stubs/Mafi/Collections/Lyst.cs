@@ -1,0 +1,18 @@
+// Stand-in for the game's collections (not the game's code): plain wrappers over .NET's own.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Mafi.Collections
+{
+    public class Lyst<T> : List<T>
+    {
+        public Lyst() { }
+        public Lyst(IEnumerable<T> items) : base(items) { }
+        public Lyst(int capacity) : base(capacity) { }
+
+        public bool IsEmpty => Count == 0;
+        public bool IsNotEmpty => Count != 0;
+    }
+}

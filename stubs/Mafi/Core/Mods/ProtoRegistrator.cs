@@ -1,0 +1,30 @@
+// Stand-in for the game's mod interfaces (not the game's code).
+using System;
+using System.Collections.Generic;
+using Mafi.Collections.ImmutableCollections;
+using Mafi.Core.Entities.Static.Layout;
+using Mafi.Core.Prototypes;
+
+namespace Mafi.Core.Mods
+{
+    public class ProtoRegistrator
+    {
+        public ProtosDb PrototypesDb { get; }
+        public LayoutParser LayoutParser { get; } = new LayoutParser();
+
+        public ProtoRegistrator(ProtosDb protosDb)
+        {
+            PrototypesDb = protosDb;
+        }
+
+        public void RegisterData<T>() where T : IModData, new() => new T().RegisterData(this);
+
+        public ImmutableArray<ToolbarEntryData> GetCategoriesProtos(params Proto.ID[] ids)
+        {
+            var protos = new List<ToolbarEntryData>();
+            foreach (Proto.ID id in ids)
+                protos.Add(new ToolbarEntryData(PrototypesDb.GetOrThrow<ToolbarCategoryProto>(id)));
+            return ImmutableArray.Create(protos.ToArray());
+        }
+    }
+}

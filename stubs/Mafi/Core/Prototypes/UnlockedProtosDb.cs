@@ -1,0 +1,21 @@
+// Stand-in for the game's prototype database (not the game's code).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Mafi.Core.Prototypes
+{
+    public class UnlockedProtosDb
+    {
+        private readonly HashSet<Proto.ID> m_unlocked = new HashSet<Proto.ID>();
+
+        public UnlockedProtosDb(ProtosDb protosDb)
+        {
+            m_unlocked.UnionWith(protosDb.UnlockedOnAdd);
+        }
+
+        public void Unlock(IProto proto) => m_unlocked.Add(proto.Id);
+
+        public bool IsUnlocked(IProto proto) => m_unlocked.Contains(proto.Id);
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for the game's basic types (not the game's code): options, logging and dependency attributes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace Mafi
+{
+    public readonly struct Option<T> where T : class
+    {
+        public static readonly Option<T> None = default;
+        private readonly T m_value;
+
+        public Option(T value) { m_value = value; }
+
+        public bool HasValue => m_value != null;
+        public bool IsNone => m_value == null;
+        public T ValueOrNull => m_value;
+        public T Value => m_value ?? throw new InvalidOperationException($"Option<{typeof(T).Name}> has no value.");
+
+        public static implicit operator Option<T>(T value) => new Option<T>(value);
+
+        public override string ToString() => HasValue ? m_value.ToString() : "None";
+    }
+
+    public static class Option
+    {
+        public static Option<T> Some<T>(T value) where T : class => new Option<T>(value ?? throw new ArgumentNullException(nameof(value)));
+        public static Option<T> None<T>() where T : class => Option<T>.None;
+    }
+}

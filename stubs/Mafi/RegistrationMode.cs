@@ -1,0 +1,15 @@
+// Stand-in for the game's basic types (not the game's code): options, logging and dependency attributes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace Mafi
+{
+    public enum RegistrationMode
+    {
+        AsSelf,
+        AsAllInterfaces,
+        AsEverything,
+    }
+}
