@@ -5,7 +5,7 @@ using Mafi.Core.Mods;
 using Mafi.Core.Prototypes;
 using Mafi.Core.Research;
 using Mafi.Localization;
-using static COIExtended.Core.Research.Ids;
+using static COIExtended.Core.Ids;
 
 namespace COIExtended.Core.Research;
 

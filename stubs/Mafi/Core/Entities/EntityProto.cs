@@ -9,6 +9,23 @@ namespace Mafi.Core.Entities
     /// <summary>A prototype of something the player can place.</summary>
     public class EntityProto : Proto
     {
-        public EntityProto(ID id, Str strings) : base(id, strings) { }
+        public new readonly struct ID : IEquatable<ID>
+        {
+            public readonly string Value;
+
+            public ID(string value) { Value = value; }
+
+            public bool Equals(ID other) => Value == other.Value;
+            public override bool Equals(object obj) => obj is ID other && Equals(other);
+            public override int GetHashCode() => Value?.GetHashCode() ?? 0;
+            public static bool operator ==(ID a, ID b) => a.Equals(b);
+            public static bool operator !=(ID a, ID b) => !a.Equals(b);
+            public override string ToString() => Value;
+            public static implicit operator Proto.ID(ID id) => new Proto.ID(id.Value);
+        }
+
+        public new ID Id => new ID(base.Id.Value);
+
+        public EntityProto(Proto.ID id, Str strings) : base(id, strings) { }
     }
 }

@@ -12,7 +12,7 @@ using Mafi.Core.Prototypes;
 using Mafi.Core.World.Entities;
 using Mafi.Localization;
 using Mafi.Serialization;
-using Ids = COIExtended.Ids;
+using Ids = COIExtended.Core.Ids;
 
 namespace COIExtended.Core.Prototypes.World.VariableMineEntity;
 

@@ -11,7 +11,7 @@ namespace Mafi.Core.Entities.Static.Layout
         public readonly EntityLayout Layout;
         public readonly Gfx Graphics;
 
-        public LayoutEntityProto(ID id, Str strings, EntityLayout layout, Gfx graphics) : base(id, strings)
+        public LayoutEntityProto(Proto.ID id, Str strings, EntityLayout layout, Gfx graphics) : base(id, strings)
         {
             Layout = layout;
             Graphics = graphics;
