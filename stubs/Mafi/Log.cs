@@ -15,6 +15,9 @@ namespace Mafi
         public static void Info(string message) => Output.WriteLine(message);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void Debug(string message) => Output.WriteLine("Debug: " + message);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Warning(string message) => Output.WriteLine("Warning: " + message);
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using COIExtended.Core;
-using COIExtended.UI;
 using Mafi;
 using Mafi.Collections;
 
@@ -118,9 +117,9 @@ namespace COIExtended.Core.RandomWorldGen
             // layout can be reproduced later.
             string m_Seed = m_Config.MapSeed ?? GetRandomSeed(12);
             Log.Info($"[COIExtended] Map Generation started with seed: {m_Seed}");
-            // The string seed is reduced to an int through its hash code. Only that int seeds the
-            // generator.
-            m_Random = new System.Random(m_Seed.GetHashCode());
+            // The string seed is reduced to an int through a stable (FNV-1a) hash, the same in every
+            // process. Only that int seeds the generator.
+            m_Random = new System.Random(m_Seed.Aggregate(unchecked((int)2166136261), (h, c) => unchecked((h ^ c) * 16777619)));
             // The grid must exist before SetupStaticLocations adds nodes into it.
             InitializeGrid();
             m_PointsById = new Dictionary<int, PointNode>();
@@ -539,12 +538,13 @@ namespace COIExtended.Core.RandomWorldGen
                     return dots;
                 }
 
-                // Select random anchor dot (exclude home node if possible)
+                // Home is never an anchor, so with Home alone there is nothing to branch from.
+                if (dots.Count < 2) return dots;
                 var anchorDot = dots[m_Random.Next(1, dots.Count)]; // Skip home node
-                // An anchor that is already at MaxPointConnections is skipped. This round does not
-                // count toward consecutiveFailures.
+                // An anchor that is already at MaxPointConnections is skipped, and the round counts
+                // as a failure, so a map of saturated anchors ends.
                 if (anchorDot.Connections.Length >= m_Config.MaxPointConnections)
-                    continue;
+                { consecutiveFailures++; continue; }
 
                 // Collect existing branch directions
                 var existingDirections = new List<int>();
@@ -1098,11 +1098,6 @@ namespace COIExtended.Core.RandomWorldGen
         /// </summary>
         private List<PointNode> GenerateBackbone(List<PointNode> seedNodes)
         {
-            // Without HasEnoughLocations, the backbone stage leaves the nodes unchanged.
-            if (!m_Config.HasEnoughLocations)
-            {
-                return seedNodes;
-            }
             if (!m_PointsById.TryGetValue(0, out PointNode homeNode))
             {
                 Log.Error("Home node with ID 0 not found; cannot generate backbone nodes");
@@ -1131,8 +1126,9 @@ namespace COIExtended.Core.RandomWorldGen
                 sectorPaths[sectorId].Add(new System.Drawing.Point(node.Location.X, node.Location.Y));
             }
 
-            // Limit backbone size to half the target point count plus one node per sector
-            int maxBackboneNodes = (int)(m_Config.MapPointCount * 0.5f) + m_Config.NumOfSectors;
+            // Limit backbone size to half the target point count plus one node per sector, and to
+            // the number of locations the map can hold
+            int maxBackboneNodes = Math.Min((int)(m_Config.MapPointCount * 0.5f) + m_Config.NumOfSectors, MapGeneratorConfig.EstimateLocationCount(m_Config));
             bool madeProgress = true;
             while (madeProgress && nodes.Count < maxBackboneNodes)
             {
@@ -1962,6 +1958,15 @@ namespace COIExtended.Core.RandomWorldGen
                         ExpandMap();
                         InitializeGrid();
                         mapExpanded = true;
+                        // The seeds move with Home and go back into the emptied grid.
+                        int shiftX = m_PointsById[0].Location.X - (int)homeX, shiftY = m_PointsById[0].Location.Y - (int)homeY;
+                        nodes = nodes.Select(n => n.Id == 0 ? m_PointsById[0] : n.WithNewLocation(n.Location.X + shiftX, n.Location.Y + shiftY)).ToList();
+                        foreach (var n in nodes)
+                        {
+                            m_PointsById[n.Id] = n;
+                            int cx = MafiMath.FloorDiv(n.Location.X, m_Config.MinPointDistance), cy = MafiMath.FloorDiv(n.Location.Y, m_Config.MinPointDistance);
+                            m_Grid[cx, cy] = m_Grid[cx, cy].AddPoint(n);
+                        }
                         // Update home coordinates
                         homeX = m_PointsById[0].Location.X;
                         homeY = m_PointsById[0].Location.Y;
