@@ -13,6 +13,8 @@ using Mafi.Core;
 using Mafi.Core.Console;
 using Mafi.Core.Mods;
 using Mafi.Core.Prototypes;
+using Mafi.Core.Simulation;
+using Mafi.Serialization;
 using Mafi.Unity;
 
 namespace GameHost
@@ -47,13 +49,15 @@ namespace GameHost
 
         public static readonly string[] DefaultParts = { "Core", "ItemSink", "StoragePlus", "Tweaks" };
 
-        public readonly DependencyResolver Resolver = new DependencyResolver();
-        public readonly ProtosDb ProtosDb = new ProtosDb();
-        public readonly List<IMod> Mods = new List<IMod>();
+        public DependencyResolver Resolver { get; private set; } = new DependencyResolver();
+        public ProtosDb ProtosDb { get; private set; } = new ProtosDb();
+        public List<IMod> Mods { get; private set; } = new List<IMod>();
         public UnlockedProtosDb UnlockedProtosDb { get; private set; }
         public string StartOutput { get; private set; }
 
         private readonly List<(object Target, MethodInfo Method)> m_commands = new List<(object, MethodInfo)>();
+        private string[] m_parts;
+        private bool m_isDefaultSet;
 
         private Game() { }
 
@@ -65,8 +69,12 @@ namespace GameHost
             return game;
         }
 
-        private void start(string[] parts, bool isDefaultSet)
+        /// <param name="save">A saved game to load (its mods' configs, then the game's state), or null for a new game.</param>
+        private void start(string[] parts, bool isDefaultSet, BlobReader save = null)
         {
+            m_parts = parts;
+            m_isDefaultSet = isDefaultSet;
+            bool loaded = save != null;
             // Like a fresh process of the game: no patch of an earlier game stays.
             new HarmonyLib.Harmony("GameHost").UnpatchAll();
 
@@ -80,6 +88,10 @@ namespace GameHost
                 Resolver.RegisterInstance(mod);
                 mod.RegisterPrototypes(registrator);
             }
+
+            // The mods' configs, from the save, handed to their constructors.
+            if (loaded)
+                readSaved(save);
 
             // 2. The mods' entry classes, through the resolver.
             foreach (string part in parts)
@@ -102,20 +114,28 @@ namespace GameHost
                 mod.RegisterPrototypes(registrator);
                 Console.WriteLine($"Loaded {mod.Name} v{mod.Version}: {ProtosDb.All().Count() - before} protos added.");
             }
-            UnlockedProtosDb = new UnlockedProtosDb(ProtosDb);
-            Resolver.RegisterInstance(UnlockedProtosDb);
             var builder = new DependencyResolverBuilder();
             Resolver.RegisterInstance(builder);
             foreach (IMod mod in Mods)
-                mod.RegisterDependencies(builder, ProtosDb, false);
+                mod.RegisterDependencies(builder, ProtosDb, loaded);
+            // The game's state (with the mods' saved managers): loaded from the save, or new.
+            if (loaded)
+                readSaved(save);
+            UnlockedProtosDb = Resolver.AllInstances.OfType<UnlockedProtosDb>().FirstOrDefault() ?? register(new UnlockedProtosDb(ProtosDb));
+            if (!loaded)
+            {
+                register(new SimLoopEvents());
+                register(new Mafi.Core.Simulation.Calendar());
+            }
             foreach (Type type in builder.RegisteredTypes)
                 construct(type);
             foreach (Type type in Mods.SelectMany(m => m.GetType().Assembly.GetTypes()).Where(isGlobal))
                 construct(type);
+            save?.FinishLoading();
             foreach (IMod mod in Mods)
                 mod.EarlyInit(Resolver);
             foreach (IMod mod in Mods)
-                mod.Initialize(Resolver, false);
+                mod.Initialize(Resolver, loaded);
             findCommands();
         }
 

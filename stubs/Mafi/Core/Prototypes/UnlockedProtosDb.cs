@@ -2,9 +2,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Mafi.Serialization;
 
 namespace Mafi.Core.Prototypes
 {
+    [GenerateSerializer]
     public class UnlockedProtosDb
     {
         private readonly HashSet<Proto.ID> m_unlocked = new HashSet<Proto.ID>();
