@@ -20,6 +20,8 @@ namespace Mafi
 
         public static Duration operator +(Duration a, Duration b) => new Duration(a.Ticks + b.Ticks);
         public static Duration operator -(Duration a, Duration b) => new Duration(a.Ticks - b.Ticks);
+        public static Duration operator *(Duration a, int b) => new Duration(a.Ticks * b);
+        public static Duration operator /(Duration a, int b) => new Duration(a.Ticks / b);
         public static bool operator <(Duration a, Duration b) => a.Ticks < b.Ticks;
         public static bool operator >(Duration a, Duration b) => a.Ticks > b.Ticks;
         public static bool operator <=(Duration a, Duration b) => a.Ticks <= b.Ticks;

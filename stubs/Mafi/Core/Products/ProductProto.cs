@@ -24,6 +24,11 @@ namespace Mafi.Core.Products
 
         public new ID Id => new ID(base.Id.Value);
 
-        public ProductProto(ID id, Str strings) : base(id, strings) { }
+        public bool IsPhantom { get; }
+
+        public ProductProto(ID id, Str strings, bool isPhantom = false) : base(id, strings)
+        {
+            IsPhantom = isPhantom;
+        }
     }
 }

@@ -29,6 +29,17 @@ namespace Mafi.Core.Factory.Machines
 
         public new ID Id => new ID(base.Id.Value);
 
-        public MachineProto(ID id, Str strings, EntityLayout layout, Gfx graphics) : base(id, strings, layout, graphics) { }
+        public readonly EntityCosts Costs;
+        public readonly Electricity ElectricityConsumed;
+        public readonly Computing ComputingConsumed;
+
+        public MachineProto(ID id, Str strings, EntityLayout layout, Gfx graphics, EntityCosts costs = null,
+            Electricity electricityConsumed = default, Computing computingConsumed = default)
+            : base(id, strings, layout, graphics)
+        {
+            Costs = costs;
+            ElectricityConsumed = electricityConsumed;
+            ComputingConsumed = computingConsumed;
+        }
     }
 }

@@ -1,0 +1,37 @@
+using Mafi;
+using Mafi.Core.Entities;
+using Mafi.Core.Factory.Machines;
+using Mafi.Core.Input;
+
+namespace COIExtended.Core.Factory.Overclocking
+{
+    [GlobalDependency(RegistrationMode.AsEverything, false, false)]
+    internal class OverclockCommandsProcessor : ICommandProcessor<OverclockSetOverclockSpeedCmd>
+    {
+        private readonly EntitiesManager m_entitiesManager;
+
+        public OverclockCommandsProcessor(EntitiesManager entitiesManager)
+        {
+            m_entitiesManager = entitiesManager;
+        }
+
+        public void Invoke(OverclockSetOverclockSpeedCmd cmd)
+        {
+            if (!m_entitiesManager.TryGetEntity(cmd.MachineId, out Machine machine))
+            {
+                cmd.SetResultError($"Machine '{cmd.MachineId}' was not found.");
+                return;
+            }
+            if (OverclockManager.TrySetOverclockRate(machine, cmd.OverclockRate, out string message))
+            {
+                Log.Info(message);
+                cmd.SetResultSuccess();
+            }
+            else
+            {
+                Log.Warning(message);
+                cmd.SetResultError(message);
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for the game's entities manager (not the game's code): the built entities by id.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Mafi.Core.Entities
+{
+    public class EntitiesManager
+    {
+        private readonly Dictionary<EntityId, IEntity> m_entities = new Dictionary<EntityId, IEntity>();
+        private int m_lastId;
+
+        public IEnumerable<IEntity> Entities => m_entities.Values;
+
+        public EntityId GetNextId() => new EntityId(++m_lastId);
+
+        public void Add(IEntity entity) => m_entities.Add(entity.Id, entity);
+
+        public void Remove(IEntity entity) => m_entities.Remove(entity.Id);
+
+        public bool TryGetEntity<T>(EntityId id, out T entity) where T : class, IEntity
+        {
+            entity = m_entities.TryGetValue(id, out IEntity e) ? e as T : null;
+            return entity != null;
+        }
+
+        public Option<T> GetEntity<T>(EntityId id) where T : class, IEntity
+            => TryGetEntity(id, out T entity) ? entity : Option<T>.None;
+
+        public IEnumerable<T> GetAllEntitiesOfType<T>() where T : IEntity => m_entities.Values.OfType<T>();
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for the game's maintenance costs (not the game's code): what they were given.
+using Mafi.Core.Products;
+
+namespace Mafi.Core.Maintenance
+{
+    public readonly struct MaintenanceCosts
+    {
+        public readonly ProductProto Product;
+        public readonly PartialQuantity MaintenancePerMonth;
+        public readonly PartialQuantity MaxMaintenancePerMonth;
+        public readonly Duration ExtraBufferDuration;
+        public readonly Percent InitialMaintenanceBoost;
+
+        public MaintenanceCosts(ProductProto product, PartialQuantity maintenancePerMonth, PartialQuantity maxMaintenancePerMonth, Duration extraBufferDuration, Percent initialMaintenanceBoost)
+        {
+            Product = product;
+            MaintenancePerMonth = maintenancePerMonth;
+            MaxMaintenancePerMonth = maxMaintenancePerMonth;
+            ExtraBufferDuration = extraBufferDuration;
+            InitialMaintenanceBoost = initialMaintenanceBoost;
+        }
+
+        public override string ToString() => $"{MaintenancePerMonth} {Product?.Id} a month (max {MaxMaintenancePerMonth})";
+    }
+}
