@@ -42,6 +42,31 @@ namespace COIExtended.Core
         public static void UniversalSetPrivateProperty<T>(this object obj, string propertyName, T value)
             => setMember(obj, propertyName, value, convertValue: true);
 
+        /// <summary>
+        /// Calls a method of any visibility declared on the object's type or a base type, picked by
+        /// name and number of arguments.
+        /// </summary>
+        public static object Call(this object obj, string methodName, params object[] args)
+            => findMethod(obj.GetType(), methodName, args.Length, INSTANCE).Invoke(obj, args);
+
+        public static T CallAs<T>(this object obj, string methodName, params object[] args)
+            => (T)obj.Call(methodName, args);
+
+        /// <summary>Calls a static method of the object's type (or a base type).</summary>
+        public static T CallStaticAs<T>(this object obj, string methodName, params object[] args)
+            => (T)findMethod(obj.GetType(), methodName, args.Length, STATIC).Invoke(null, args);
+
+        private static MethodInfo findMethod(Type start, string name, int argCount, BindingFlags flags)
+        {
+            for (Type type = start; type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethods(flags).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == argCount);
+                if (method != null)
+                    return method;
+            }
+            throw new MissingMethodException(start.Name, name);
+        }
+
         private static object getMember(object obj, string name)
         {
             for (Type type = obj.GetType(); type != null; type = type.BaseType)

@@ -19,6 +19,12 @@ namespace Mafi.Collections.ImmutableCollections
         public bool IsNotEmpty => Items.Length != 0;
         public T this[int index] => Items[index];
 
+        public ImmutableArray<T> Add(T item) => new ImmutableArray<T>(Items.Append(item).ToArray());
+        public bool Contains(T item) => Items.Contains(item);
+        public ImmutableArray<TOut> Map<TOut>(Func<T, TOut> map) => new ImmutableArray<TOut>(Items.Select(map).ToArray());
+        public ImmutableArray<TOut> Map<TOut>(Func<T, int, TOut> map) => new ImmutableArray<TOut>(Items.Select(map).ToArray());
+        public ImmutableArray<T> Filter(Func<T, bool> predicate) => new ImmutableArray<T>(Items.Where(predicate).ToArray());
+
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)Items).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 

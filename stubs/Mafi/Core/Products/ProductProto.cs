@@ -26,6 +26,9 @@ namespace Mafi.Core.Products
 
         public bool IsPhantom { get; }
 
+        /// <summary>The kind of product (countable, loose, fluid, ...): its proto's class.</summary>
+        public ProductType Type => new ProductType(GetType());
+
         public ProductProto(ID id, Str strings, bool isPhantom = false) : base(id, strings)
         {
             IsPhantom = isPhantom;

@@ -29,6 +29,12 @@ namespace Mafi.Core.Prototypes
 
         public Option<Proto> Get(Proto.ID id) => Get<Proto>(id);
 
+        public bool TryGetProto<T>(Proto.ID id, out T proto) where T : Proto
+        {
+            proto = Get<T>(id).ValueOrNull;
+            return proto != null;
+        }
+
         public T GetOrThrow<T>(Proto.ID id) where T : Proto
             => Get<T>(id).ValueOrNull ?? throw new InvalidOperationException($"Proto '{id}' of type {typeof(T).Name} not found.");
 

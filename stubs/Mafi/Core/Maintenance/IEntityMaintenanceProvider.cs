@@ -1,0 +1,8 @@
+// Stand-in for the game's maintenance of one entity (not the game's code).
+namespace Mafi.Core.Maintenance
+{
+    public interface IEntityMaintenanceProvider
+    {
+        MaintenanceStatus Status { get; }
+    }
+}

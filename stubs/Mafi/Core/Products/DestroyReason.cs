@@ -1,0 +1,9 @@
+// Stand-in for the game's reasons a product is destroyed (not the game's code).
+namespace Mafi.Core.Products
+{
+    public enum DestroyReason
+    {
+        General,
+        Consumed,
+    }
+}

@@ -1,0 +1,53 @@
+// Stand-in for the game's product buffer (not the game's code): one product up to a capacity.
+using System;
+
+namespace Mafi.Core.Products
+{
+    public class ProductBuffer : IProductBuffer
+    {
+        public ProductProto Product { get; }
+        public Quantity Capacity { get; }
+        public Quantity Quantity { get; private set; }
+
+        public ProductBuffer(Quantity capacity, ProductProto product)
+        {
+            Capacity = capacity;
+            Product = product;
+        }
+
+        public bool IsEmpty => Quantity.IsZero;
+        public bool IsNotEmpty => Quantity.IsPositive;
+        public bool IsFull => Quantity >= Capacity;
+        public Quantity UsableCapacity => (Capacity - Quantity).Max(Quantity.Zero);
+
+        public void StoreExactly(Quantity quantity)
+        {
+            if (quantity > UsableCapacity)
+                throw new InvalidOperationException($"Buffer of {Product.Id} can't store {quantity}: {UsableCapacity} free.");
+            Quantity += quantity;
+        }
+
+        public void RemoveExactly(Quantity quantity)
+        {
+            if (quantity > Quantity)
+                throw new InvalidOperationException($"Buffer of {Product.Id} can't give {quantity}: holds {Quantity}.");
+            Quantity -= quantity;
+        }
+
+        public Quantity StoreAsMuchAs(Quantity quantity)
+        {
+            Quantity stored = quantity.Min(UsableCapacity);
+            Quantity += stored;
+            return quantity - stored;
+        }
+
+        public Quantity RemoveAsMuchAs(Quantity quantity)
+        {
+            Quantity removed = quantity.Min(Quantity);
+            Quantity -= removed;
+            return removed;
+        }
+
+        public override string ToString() => $"{Quantity}/{Capacity} {Product?.Id}";
+    }
+}
