@@ -22,7 +22,7 @@ namespace Mafi.Core.Factory.NuclearReactors
         public static readonly Percent MAX_POWER_INCREASE_PER_TICK = 10.Percent();
         public static readonly Percent MAX_POWER_DECREASE_PER_TICK = 20.Percent();
         public const int POWER_LEVEL_HEAT_CAPACITY = 100;
-        public static readonly Duration MELTDOWN_OVERHEAT_DAMAGE_INTERVAL = 10.Seconds();
+        public static readonly Duration MELTDOWN_OVERHEAT_DAMAGE_INTERVAL = 100.Ticks();
 
         private readonly ProductBuffer m_waterInBuffer;
         private readonly ProductBuffer m_steamOutBuffer;
