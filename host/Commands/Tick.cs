@@ -2,6 +2,7 @@
 // then the calendar counts the step (and a new day starts every Duration.OneDay steps).
 using System;
 using System.Linq;
+using Mafi.Core.Entities;
 using Mafi.Core.Simulation;
 
 namespace GameHost
@@ -17,6 +18,8 @@ namespace GameHost
             for (int i = 0; i < steps; i++)
             {
                 sim.AdvanceStep();
+                foreach (IEntityWithSimUpdate entity in Resolver.Resolve<EntitiesManager>().GetAllEntitiesOfType<IEntityWithSimUpdate>().ToArray())
+                    entity.SimUpdate();
                 sim.InvokeUpdate();
                 calendar.OnSimStep();
             }

@@ -194,10 +194,21 @@ namespace Mafi.Serialization
                     add.Invoke(obj, new[] { readAny() });
                 return;
             }
-            foreach (FieldInfo field in BlobWriter.SavedFields(type))
+            readFields(obj, type, _ => true);
+        }
+
+        /// <summary>Reads what BlobWriter.WriteStandInFields wrote.</summary>
+        public void ReadStandInFields(object obj) => readFields(obj, obj.GetType(), t => t.Assembly == typeof(BlobReader).Assembly);
+
+        /// <summary>Reads the saved fields declared by the types chosen, then sets up their other fields and after-load methods.</summary>
+        private void readFields(object obj, Type type, Func<Type, bool> declaredBy)
+        {
+            foreach (FieldInfo field in BlobWriter.SavedFields(type).Where(f => declaredBy(f.DeclaringType)))
                 field.SetValue(obj, readAny());
             for (Type t = type; t != null; t = t.BaseType)
             {
+                if (!declaredBy(t))
+                    continue;
                 foreach (FieldInfo field in t.GetFields(ALL | BindingFlags.DeclaredOnly).Where(f => f.GetCustomAttribute<DoNotSaveCreateNewOnLoadAttribute>() != null))
                     field.SetValue(obj, Activator.CreateInstance(field.FieldType, true));
                 foreach (MethodInfo method in t.GetMethods(ALL | BindingFlags.DeclaredOnly))

@@ -193,6 +193,13 @@ namespace Mafi.Serialization
             return false;
         }
 
+        /// <summary>Writes the fields that the stand-in's own classes declare on the object (the game's part of a mod's subclass).</summary>
+        public void WriteStandInFields(object obj)
+        {
+            foreach (FieldInfo field in SavedFields(obj.GetType()).Where(f => f.DeclaringType.Assembly == typeof(BlobWriter).Assembly))
+                writeAny(field.GetValue(obj));
+        }
+
         private void writeDelegate(Delegate del)
         {
             WriteString(del.GetType().AssemblyQualifiedName);

@@ -1,9 +1,11 @@
 // Stand-in for the game's entities manager (not the game's code): the built entities by id.
 using System.Collections.Generic;
 using System.Linq;
+using Mafi.Serialization;
 
 namespace Mafi.Core.Entities
 {
+    [GenerateSerializer]
     public class EntitiesManager
     {
         private readonly Dictionary<EntityId, IEntity> m_entities = new Dictionary<EntityId, IEntity>();

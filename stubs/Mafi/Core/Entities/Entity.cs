@@ -1,4 +1,6 @@
 // Stand-in for the game's entity base (not the game's code): an id, a proto and a destroy step.
+using Mafi.Serialization;
+
 namespace Mafi.Core.Entities
 {
     public abstract class Entity : IEntity
@@ -20,6 +22,11 @@ namespace Mafi.Core.Entities
         }
 
         protected virtual void OnDestroy() { }
+
+        /// <summary>Saves the fields of the stand-in's entity classes; a mod's entity saves its own after calling this.</summary>
+        protected virtual void SerializeData(BlobWriter writer) => writer.WriteStandInFields(this);
+
+        protected virtual void DeserializeData(BlobReader reader) => reader.ReadStandInFields(this);
 
         public override string ToString() => $"{Prototype.Id} #{Id}";
     }
