@@ -19,6 +19,10 @@ namespace Mafi
         public T Value => m_value ?? throw new InvalidOperationException($"Option<{typeof(T).Name}> has no value.");
 
         public static implicit operator Option<T>(T value) => new Option<T>(value);
+        public static bool operator ==(Option<T> a, Option<T> b) => Equals(a.m_value, b.m_value);
+        public static bool operator !=(Option<T> a, Option<T> b) => !Equals(a.m_value, b.m_value);
+        public override bool Equals(object obj) => obj is Option<T> other ? this == other : Equals(m_value, obj);
+        public override int GetHashCode() => m_value?.GetHashCode() ?? 0;
 
         public override string ToString() => HasValue ? m_value.ToString() : "None";
     }

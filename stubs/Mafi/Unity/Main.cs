@@ -1,0 +1,39 @@
+// Stand-in for the game's main program (not the game's code): the mods it loaded and the map editor
+// it was last asked to start, with the mods it was given.
+using Mafi.Collections.ImmutableCollections;
+using Mafi.Core.Mods;
+using Mafi.Core.Terrain.Generation;
+using Mafi.Unity.MapEditor;
+
+namespace Mafi.Unity
+{
+    public class Main : IMain
+    {
+        public ImmutableArray<LoadedModData> LoadedMods { get; }
+        public ImmutableArray<LoadedModData> AvailableThirdPartyMods { get; }
+        public AssetsDb AssetsDb { get; } = new AssetsDb();
+        public Option<MapEditor.MapEditor> CurrentMapEditor { get; private set; }
+
+        public Main(ImmutableArray<LoadedModData> loadedMods, ImmutableArray<LoadedModData> availableThirdPartyMods)
+        {
+            LoadedMods = loadedMods;
+            AvailableThirdPartyMods = availableThirdPartyMods;
+        }
+
+        public void StartMapEditor(ImmutableArray<IConfig> configs, ImmutableArray<LoadedModData> mods)
+            => openEditor(new MapEditor.MapEditor(this, "new map", new WorldRegionMap(new RelTile2i(1024, 1024)), mods));
+
+        public void LoadMapEditor(string mapPath, ImmutableArray<LoadedModData> mods)
+            => openEditor(new MapEditor.MapEditor(this, mapPath, new WorldRegionMap(new RelTile2i(1024, 1024)), mods));
+
+        public void LoadMapEditor(MapEditorConfig config, WorldRegionMap map, WorldRegionMapPreviewData previewData,
+            WorldRegionMapAdditionalData additionalData, ImmutableArray<LoadedModData> mods)
+            => openEditor(new MapEditor.MapEditor(this, config.MapFileName, map, mods));
+
+        private void openEditor(MapEditor.MapEditor editor)
+        {
+            CurrentMapEditor.ValueOrNull?.Dispose();
+            CurrentMapEditor = editor;
+        }
+    }
+}
