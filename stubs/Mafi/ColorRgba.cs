@@ -3,6 +3,13 @@ namespace Mafi
 {
     public readonly struct ColorRgba
     {
+        public static readonly ColorRgba Empty = default;
+        public static readonly ColorRgba White = new ColorRgba(255, 255, 255);
+        public static readonly ColorRgba Red = new ColorRgba(255, 0, 0);
+        public static readonly ColorRgba Green = new ColorRgba(0, 255, 0);
+        public static readonly ColorRgba Gold = new ColorRgba(255, 215, 0);
+        public static readonly ColorRgba DarkDarkGray = new ColorRgba(40, 40, 40);
+
         public readonly byte R;
         public readonly byte G;
         public readonly byte B;
@@ -15,6 +22,12 @@ namespace Mafi
             B = (byte)b;
             A = (byte)a;
         }
+
+        public ColorRgba(float r, float g, float b, float a)
+            : this((int)(r * 255 + 0.5f), (int)(g * 255 + 0.5f), (int)(b * 255 + 0.5f), (int)(a * 255 + 0.5f)) { }
+
+        /// <summary>From 0xRRGGBB, opaque.</summary>
+        public static explicit operator ColorRgba(int rgb) => new ColorRgba((rgb >> 16) & 0xFF, (rgb >> 8) & 0xFF, rgb & 0xFF);
 
         public override string ToString() => $"#{R:X2}{G:X2}{B:X2}{A:X2}";
     }

@@ -3,6 +3,8 @@ namespace Mafi
 {
     public readonly struct RelTile3f
     {
+        public static readonly RelTile3f Zero = default;
+
         public readonly Fix32 X;
         public readonly Fix32 Y;
         public readonly Fix32 Z;
@@ -13,5 +15,7 @@ namespace Mafi
             Y = y;
             Z = z;
         }
+
+        public override string ToString() => $"({X}, {Y}, {Z})";
     }
 }

@@ -15,5 +15,7 @@ namespace Mafi
         }
 
         public RelTile3f CornerRelTile3f => new RelTile3f(X, Y, Z);
+
+        public override string ToString() => $"({X}, {Y}, {Z})";
     }
 }

@@ -17,6 +17,15 @@ namespace Mafi.Base
             public static readonly ProductProto.ID TitaniumAlloy = new ProductProto.ID("Product_TitaniumAlloy");
         }
 
+        public static partial class IoPortShapes
+        {
+            public static readonly Proto.ID FlatConveyor = new Proto.ID("FlatConveyor");
+            public static readonly Proto.ID LooseMaterialConveyor = new Proto.ID("LooseMaterialConveyor");
+            public static readonly Proto.ID Pipe = new Proto.ID("Pipe");
+            public static readonly Proto.ID MoltenMetalChannel = new Proto.ID("MoltenMetalChannel");
+            public static readonly Proto.ID Shaft = new Proto.ID("Shaft");
+        }
+
         public static partial class Fleet
         {
             public static partial class Armor

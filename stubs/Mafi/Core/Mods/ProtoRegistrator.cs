@@ -10,11 +10,12 @@ namespace Mafi.Core.Mods
     public class ProtoRegistrator
     {
         public ProtosDb PrototypesDb { get; }
-        public LayoutParser LayoutParser { get; } = new LayoutParser();
+        public EntityLayoutParser LayoutParser { get; }
 
         public ProtoRegistrator(ProtosDb protosDb)
         {
             PrototypesDb = protosDb;
+            LayoutParser = new EntityLayoutParser(protosDb);
         }
 
         public void RegisterData<T>() where T : IModData, new() => new T().RegisterData(this);

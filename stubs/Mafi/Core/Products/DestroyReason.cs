@@ -5,5 +5,9 @@ namespace Mafi.Core.Products
     {
         General,
         Consumed,
+        WasteRecycling,
+        DumpedOnTerrain,
+        UsedAsFuel,
+        Cheated,
     }
 }

@@ -24,14 +24,32 @@ namespace Mafi.Core.Products
 
         public new ID Id => new ID(base.Id.Value);
 
-        public bool IsPhantom { get; }
-
         /// <summary>The kind of product (countable, loose, fluid, ...): its proto's class.</summary>
         public ProductType Type => new ProductType(GetType());
+        public Gfx Graphics { get; }
+        public bool IsStorable { get; private set; } = true;
+        public bool IsPhantom { get; }
 
-        public ProductProto(ID id, Str strings, bool isPhantom = false) : base(id, strings)
+        public ProductProto(ID id, Str strings, Gfx graphics = null, bool isPhantom = false) : base(id, strings)
         {
             IsPhantom = isPhantom;
+            Graphics = graphics ?? new Gfx(Option<string>.None, "");
+        }
+
+        public class Gfx
+        {
+            public Option<string> PrefabPath { get; }
+            public string IconPath { get; private set; }
+            public ColorRgba Color { get; }
+
+            public Gfx(Option<string> prefabPath, string iconPath, ColorRgba color = default, object accentColor = null, object extra = null)
+            {
+                PrefabPath = prefabPath;
+                IconPath = iconPath;
+                Color = color;
+            }
+
+            public override string ToString() => IconPath;
         }
     }
 }
