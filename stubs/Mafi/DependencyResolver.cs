@@ -11,6 +11,11 @@ namespace Mafi
         private readonly Dictionary<Type, object> m_instances = new Dictionary<Type, object>();
         private readonly List<object> m_all = new List<object>();
 
+        public DependencyResolver()
+        {
+            m_instances[typeof(DependencyResolver)] = this;
+        }
+
         public IEnumerable<object> AllInstances => m_all;
 
         public void RegisterInstance(object instance, params Type[] asTypes)
@@ -33,10 +38,31 @@ namespace Mafi
             if (assignable != null)
                 return assignable;
             if (type.IsAbstract || type.IsInterface)
-                throw new InvalidOperationException($"Nothing registered for {type.Name}.");
+            {
+                // The game's own implementation, when the stand-in holds exactly one.
+                Type[] implementations = typeof(DependencyResolver).Assembly.GetTypes()
+                    .Where(t => !t.IsAbstract && !t.ContainsGenericParameters && type.IsAssignableFrom(t)).ToArray();
+                if (implementations.Length != 1)
+                    throw new InvalidOperationException($"Nothing registered for {type.Name}.");
+                return Resolve(implementations[0]);
+            }
             object instance = Instantiate(type);
             RegisterInstance(instance);
             return instance;
+        }
+
+        public bool TryResolve<T>(out T instance)
+        {
+            try
+            {
+                instance = Resolve<T>();
+                return true;
+            }
+            catch (InvalidOperationException)
+            {
+                instance = default;
+                return false;
+            }
         }
 
         /// <summary>Builds a new instance, resolving each constructor parameter.</summary>

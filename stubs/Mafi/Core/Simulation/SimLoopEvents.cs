@@ -1,11 +1,12 @@
 // Stand-in for the game's simulation (not the game's code): the host's tick advances it one step
 // at a time.
+using Mafi.Core.Input;
 using Mafi.Serialization;
 
 namespace Mafi.Core.Simulation
 {
     [GenerateSerializer]
-    public class SimLoopEvents : ISimLoopEvents
+    public class SimLoopEvents : ISimLoopEvents, ICommandProcessor<GameSpeedChangeCmd>
     {
         private readonly Event m_update = new Event();
 
@@ -19,5 +20,7 @@ namespace Mafi.Core.Simulation
 
         /// <summary>Ends the step: calls the Update handlers.</summary>
         public void InvokeUpdate() => m_update.Invoke();
+
+        public void Invoke(GameSpeedChangeCmd cmd) => SimSpeedMult = cmd.NewSpeedMult;
     }
 }
