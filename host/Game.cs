@@ -129,7 +129,8 @@ namespace GameHost
             }
             foreach (Type type in builder.RegisteredTypes)
                 construct(type);
-            foreach (Type type in Mods.SelectMany(m => m.GetType().Assembly.GetTypes()).Where(isGlobal))
+            // The game's own services that live from the load on (the stand-in's global dependencies), then the mods'.
+            foreach (Type type in typeof(GlobalDependencyAttribute).Assembly.GetTypes().Concat(Mods.SelectMany(m => m.GetType().Assembly.GetTypes())).Where(isGlobal))
                 construct(type);
             save?.FinishLoading();
             foreach (IMod mod in Mods)

@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace Mafi.Unity.Weather
 {
+    [GlobalDependency(RegistrationMode.AsSelf)]
     public class WeatherController
     {
         private readonly FogController m_fogController;
