@@ -21,6 +21,10 @@ namespace Mafi.Core.Simulation
         /// <summary>Ends the step: calls the Update handlers.</summary>
         public void InvokeUpdate() => m_update.Invoke();
 
-        public void Invoke(GameSpeedChangeCmd cmd) => SimSpeedMult = cmd.NewSpeedMult;
+        public void Invoke(GameSpeedChangeCmd cmd)
+        {
+            SimSpeedMult = cmd.NewSpeedMult;
+            cmd.SetResultSuccess();
+        }
     }
 }
