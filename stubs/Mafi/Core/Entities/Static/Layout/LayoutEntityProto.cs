@@ -11,6 +11,9 @@ namespace Mafi.Core.Entities.Static.Layout
         public readonly EntityLayout Layout;
         public readonly Gfx Graphics;
 
+        /// <summary>The ports of its layout.</summary>
+        public ImmutableArray<Mafi.Core.Ports.Io.IoPortTemplate> Ports => Layout.Ports;
+
         public LayoutEntityProto(Proto.ID id, Str strings, EntityLayout layout, Gfx graphics) : base(id, strings)
         {
             Layout = layout;
