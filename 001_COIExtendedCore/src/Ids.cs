@@ -514,7 +514,7 @@ namespace COIExtended.Core
 
             public static class Hulls
             {
-                public static readonly Proto.ID Patrol = Mafi.Base.Ids.Fleet.Hulls.Patrol;
+                public static readonly FleetEntityHullProto.ID Patrol = Mafi.Base.Ids.Fleet.Hulls.Patrol;
             }
         }
 

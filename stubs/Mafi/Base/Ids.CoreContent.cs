@@ -65,7 +65,7 @@ namespace Mafi.Base
 
             public static partial class Hulls
             {
-                public static readonly Proto.ID Patrol = new Proto.ID("Patrol");
+                public static readonly FleetEntityHullProto.ID Patrol = new FleetEntityHullProto.ID("Patrol");
             }
         }
     }

@@ -14,5 +14,11 @@ namespace Mafi.Collections
 
         public bool IsEmpty => Count == 0;
         public bool IsNotEmpty => Count != 0;
+
+        public void AddRepeated(T item, int count)
+        {
+            for (int i = 0; i < count; i++)
+                Add(item);
+        }
     }
 }

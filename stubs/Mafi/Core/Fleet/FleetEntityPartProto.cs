@@ -24,6 +24,9 @@ namespace Mafi.Core.Fleet
 
         public new ID Id => new ID(base.Id.Value);
 
-        public FleetEntityPartProto(ID id, Str strings) : base(id, strings) { }
+        /// <summary>What the part adds to a ship's battle score.</summary>
+        public readonly int BattleScore;
+
+        public FleetEntityPartProto(ID id, Str strings, int battleScore = 0) : base(id, strings) { BattleScore = battleScore; }
     }
 }

@@ -1,0 +1,51 @@
+// The host's new game: its world map comes from the registered IWorldMapGenerator.
+using System;
+using System.Linq;
+using Mafi.Core;
+using Mafi.Core.World;
+using Mafi.Core.World.Entities;
+
+namespace GameHost
+{
+    public sealed partial class Game
+    {
+        [HostCommand("newgame", "newgame [seed]", "a new game; its world map comes from the registered IWorldMapGenerator")]
+        private void newGame(string[] args, string rest)
+        {
+            string seed = args.Length > 0 ? args[0] : Guid.NewGuid().ToString("N").Substring(0, 12);
+            Resolver.RegisterInstance(new RandomProvider(RandomProvider.StableHash(seed)));
+            object registered = Resolver.AllInstances.FirstOrDefault(i => i is IWorldMapGenerator);
+            if (registered == null)
+            {
+                Console.WriteLine("No world map generator is registered.");
+                return;
+            }
+            // A new game gets a generator of its own, built after its seed is known.
+            var generator = (IWorldMapGenerator)Resolver.Instantiate(registered.GetType());
+            WorldMap map = generator.CreateWorldMap();
+            Resolver.Resolve<WorldMapManager>().Map = map;
+            printWorldMap(map, seed, generator.GetType().Name);
+        }
+
+        private static void printWorldMap(WorldMap map, string seed, string generatorName)
+        {
+            Console.WriteLine($"New game (seed {seed}), world map by {generatorName}: size {map.Size.X}x{map.Size.Y}, "
+                              + $"{map.Locations.Count} locations, {map.Connections.Count()} connections, home #{map.HomeLocation?.Id} {map.HomeLocation}.");
+            Console.WriteLine("Entities:");
+            foreach (WorldMapLocation location in map.Locations.Where(l => l.EntityProto.HasValue || l.Graphics.HasValue))
+            {
+                string entity = location.EntityProto.ValueOrNull is WorldMapMineProto mine ? $"{mine.Id} (mine of {mine.Product.Product.Id})"
+                    : location.EntityProto.ValueOrNull?.Id.Value ?? "no entity";
+                string graphics = location.Graphics.HasValue ? $", picture {location.Graphics.Value.Id}" : "";
+                Console.WriteLine($"  #{location.Id} {location}: {entity}{graphics}");
+            }
+            Console.WriteLine("Loot and enemies:");
+            foreach (WorldMapLocation location in map.Locations.Where(l => l.Loot.HasValue || l.Enemy.HasValue))
+            {
+                string loot = location.Loot.HasValue ? $" loot {location.Loot.Value}" : "";
+                string enemy = location.Enemy.HasValue ? $" enemy {location.Enemy.Value}" : "";
+                Console.WriteLine($"  #{location.Id} {location}:{loot}{enemy}");
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for the game's world map (not the game's code): locations, routes and home.
+using System.Collections.Generic;
+using System.Linq;
+using Mafi.Collections;
+
+namespace Mafi.Core.World
+{
+    public class WorldMap
+    {
+        private readonly Lyst<WorldMapLocation> m_locations = new Lyst<WorldMapLocation>();
+        private readonly Set<WorldMapConnection> m_connections = new Set<WorldMapConnection>();
+
+        public Vector2i Size { get; set; }
+        public WorldMapLocation HomeLocation { get; private set; }
+        public IReadOnlyList<WorldMapLocation> Locations => m_locations;
+        public Dict<WorldMapLocId, WorldMapLocation> LocationsDict { get; } = new Dict<WorldMapLocId, WorldMapLocation>();
+        public IEnumerable<WorldMapConnection> Connections => m_connections;
+
+        /// <summary>Adds a location and gives it the next id.</summary>
+        public void AddLocation(WorldMapLocation location, bool addLocationToNavMesh)
+        {
+            location.Id = new WorldMapLocId(m_locations.Count);
+            m_locations.Add(location);
+            LocationsDict.Add(location.Id, location);
+        }
+
+        public void AddConnection(WorldMapLocation location1, WorldMapLocation location2)
+            => m_connections.Add(new WorldMapConnection(location1, location2));
+
+        public void SetHomeLocation(WorldMapLocation location) => HomeLocation = location;
+
+        public IEnumerable<WorldMapLocation> NeighborsOf(WorldMapLocation location)
+            => m_connections.Where(c => c.Location1 == location || c.Location2 == location)
+                .Select(c => c.Location1 == location ? c.Location2 : c.Location1);
+    }
+}
