@@ -12,6 +12,7 @@ namespace Mafi
         public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
         public static int Sign(long value) => Math.Sign(value);
+        public static int Abs(int value) => Math.Abs(value);
         public static int Squared(int value) => value * value;
         public static float Squared(float value) => value * value;
         public static float Sqrt(float value) => MathF.Sqrt(value);

@@ -9,6 +9,8 @@ namespace Mafi
 
         public RelTile1i(int value) { Value = value; }
 
+        public bool IsNegative => Value < 0;
+
         public bool Equals(RelTile1i other) => Value == other.Value;
         public override bool Equals(object obj) => obj is RelTile1i other && Equals(other);
         public override int GetHashCode() => Value;
