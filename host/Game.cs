@@ -11,6 +11,7 @@ using Mafi;
 using Mafi.Base;
 using Mafi.Core;
 using Mafi.Core.Console;
+using Mafi.Core.Entities;
 using Mafi.Core.Mods;
 using Mafi.Core.Prototypes;
 using Mafi.Core.Simulation;
@@ -52,6 +53,8 @@ namespace GameHost
         public DependencyResolver Resolver { get; private set; } = new DependencyResolver();
         public ProtosDb ProtosDb { get; private set; } = new ProtosDb();
         public List<IMod> Mods { get; private set; } = new List<IMod>();
+        /// <summary>The game's entities (made by the resolver when first asked for, or loaded with the game).</summary>
+        public EntitiesManager EntitiesManager => Resolver.Resolve<EntitiesManager>();
         public UnlockedProtosDb UnlockedProtosDb { get; private set; }
         public string StartOutput { get; private set; }
 
@@ -257,13 +260,13 @@ namespace GameHost
             Console.WriteLine($"{count} protos.");
         }
 
-        /// <summary>What an object holds: its public fields and properties, below Proto's own.</summary>
-        public static IEnumerable<(string Name, string Value)> members(object obj)
+        /// <summary>What an object holds: its public fields and properties, below those of the type given (Proto's own by default).</summary>
+        public static IEnumerable<(string Name, string Value)> members(object obj, Type below = null)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public;
             foreach (MemberInfo member in obj.GetType().GetMembers(flags))
             {
-                if (member.DeclaringType == typeof(Proto) || member.DeclaringType == typeof(object))
+                if (member.DeclaringType.IsAssignableFrom(below ?? typeof(Proto)))
                     continue;
                 object value;
                 try

@@ -65,14 +65,15 @@ namespace Mafi
             }
         }
 
-        /// <summary>Builds a new instance, resolving each constructor parameter.</summary>
-        public object Instantiate(Type type)
+        /// <summary>Builds a new instance, resolving each constructor parameter that no given argument fills.</summary>
+        public object Instantiate(Type type, params object[] given)
         {
             ConstructorInfo ctor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .OrderByDescending(c => c.GetParameters().Length).FirstOrDefault()
                 ?? throw new InvalidOperationException($"{type.Name} has no constructor.");
             object[] args = ctor.GetParameters().Select(p =>
-                p.HasDefaultValue && !m_instances.ContainsKey(p.ParameterType) ? p.DefaultValue
+                given.FirstOrDefault(p.ParameterType.IsInstanceOfType) is object arg ? arg
+                : p.HasDefaultValue && !m_instances.ContainsKey(p.ParameterType) ? p.DefaultValue
                 : p.ParameterType.IsValueType || p.ParameterType == typeof(string) ? defaultOf(p.ParameterType)
                 : Resolve(p.ParameterType)).ToArray();
             try

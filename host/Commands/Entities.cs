@@ -1,0 +1,69 @@
+// The host's entity commands: build an entity of a proto as the game does when its construction ends, and list them.
+using System;
+using System.Linq;
+using System.Reflection;
+using Mafi.Core.Entities;
+using Mafi.Core.Entities.Static.Layout;
+using Mafi.Core.Prototypes;
+
+namespace GameHost
+{
+    public sealed partial class Game
+    {
+        [HostCommand("build", "build <protoId>", "an entity of that proto, as the game makes it when construction ends")]
+        private void build(string[] args, string rest)
+        {
+            Proto proto = ProtosDb.Get(new Proto.ID(rest)).ValueOrNull;
+            if (proto == null)
+            {
+                Console.WriteLine($"No proto '{rest}'.");
+                return;
+            }
+            Type entityType = entityTypeFor(proto);
+            if (entityType == null)
+            {
+                Console.WriteLine($"No entity class takes a {proto.GetType().Name}.");
+                return;
+            }
+            var entity = (Entity)Resolver.Instantiate(entityType, EntitiesManager.GetNextId(), proto);
+            EntitiesManager.Add(entity);
+            Console.WriteLine($"Built {entity} of {proto.Id}.");
+        }
+
+        [HostCommand("entities", "entities", "entities with id, proto and state")]
+        private void printEntities(string[] args, string rest)
+        {
+            IEntity[] entities = EntitiesManager.Entities.ToArray();
+            foreach (IEntity entity in entities)
+            {
+                Console.WriteLine($"#{entity.Id} {entity.GetType().Name} of {entity.Prototype.Id}");
+                foreach (var (name, value) in members(entity, typeof(LayoutEntity)))
+                    Console.WriteLine($"    {name}: {value}");
+            }
+            Console.WriteLine($"{entities.Length} entities.");
+        }
+
+        /// <summary>The entity class the game builds for a proto: a non-abstract entity class of the stand-in or a
+        /// loaded mod whose constructor takes that proto's type or a base of it (the nearest one wins).</summary>
+        private Type entityTypeFor(Proto proto)
+        {
+            var candidates =
+                from assembly in Mods.Select(m => m.GetType().Assembly).Prepend(typeof(Entity).Assembly).Distinct()
+                from type in assembly.GetTypes()
+                where !type.IsAbstract && !type.ContainsGenericParameters && typeof(Entity).IsAssignableFrom(type)
+                from ctor in type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                from parameter in ctor.GetParameters()
+                where typeof(Proto).IsAssignableFrom(parameter.ParameterType) && parameter.ParameterType.IsInstanceOfType(proto)
+                select (type, depth: depthOf(parameter.ParameterType));
+            return candidates.OrderByDescending(c => c.depth).Select(c => c.type).FirstOrDefault();
+        }
+
+        private static int depthOf(Type type)
+        {
+            int depth = 0;
+            for (; type != null; type = type.BaseType)
+                depth++;
+            return depth;
+        }
+    }
+}

@@ -1,0 +1,146 @@
+// The host's UI commands: open an entity's inspector, show what is open as a tree, press and set its controls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Mafi.Core.Entities;
+using Mafi.Unity.Ui;
+using Mafi.Unity.UiToolkit.Component;
+
+namespace GameHost
+{
+    public sealed partial class Game
+    {
+        /// <summary>The window or inspector that is open (one at a time, as the player sees it); null when none is.</summary>
+        public UiComponent OpenUi { get; set; }
+
+        [HostCommand("inspect", "inspect <entityId>", "the inspector that InspectorsManager holds for the entity's type")]
+        private void inspect(string[] args, string rest)
+        {
+            IEntity entity = EntitiesManager.Entities.FirstOrDefault(e => e.Id.Value.ToString() == rest.TrimStart('#'));
+            if (entity == null)
+            {
+                Console.WriteLine($"No entity #{rest}.");
+                return;
+            }
+            UiComponent inspector = Resolver.Resolve<InspectorsManager>().OpenInspectorFor(entity);
+            if (inspector == null)
+            {
+                Console.WriteLine($"No inspector for {entity.GetType().Name}.");
+                return;
+            }
+            OpenUi = inspector;
+            Console.WriteLine($"Opened {inspector.GetType().Name} on {entity}.");
+        }
+
+        [HostCommand("ui", "ui", "the open window or inspector as an indented tree: type, text, value")]
+        private void printUi(string[] args, string rest)
+        {
+            if (OpenUi == null)
+            {
+                Console.WriteLine("Nothing is open.");
+                return;
+            }
+            OpenUi.SyncAll();
+            printTree(OpenUi, 0);
+        }
+
+        [HostCommand("click", "click <text>", "press the button or toggle with that text or tooltip")]
+        private void click(string[] args, string text)
+        {
+            UiComponent found = shown().FirstOrDefault(c => c.IsClickable && matches(c, text));
+            if (found == null)
+            {
+                Console.WriteLine($"No button or toggle '{text}' is shown.");
+                return;
+            }
+            if (!found.IsEnabled)
+            {
+                Console.WriteLine($"{describe(found)} is disabled.");
+                return;
+            }
+            found.Click();
+            OpenUi.SyncAll();
+            Console.WriteLine($"Pressed {describe(found)}.");
+        }
+
+        [HostCommand("set", "set <label> <value>", "set the field, slider, toggle or dropdown after that label; fires its callback")]
+        private void set(string[] args, string rest)
+        {
+            List<UiComponent> components = shown().ToList();
+            for (int words = 1; words < args.Length; words++)
+            {
+                string label = string.Join(" ", args.Take(words));
+                int at = components.FindIndex(c => matches(c, label));
+                UiComponent found = at < 0 ? null : components.Skip(at).FirstOrDefault(c => c.IsSettable);
+                if (found == null)
+                    continue;
+                if (!found.IsEnabled)
+                {
+                    Console.WriteLine($"{describe(found)} is disabled.");
+                    return;
+                }
+                found.SetFromText(string.Join(" ", args.Skip(words)));
+                OpenUi.SyncAll();
+                Console.WriteLine($"Set {describe(found)}.");
+                return;
+            }
+            Console.WriteLine($"No field after '{rest}' is shown.");
+        }
+
+        /// <summary>The open UI's components that the player sees, in the order shown, with the floaters of those shown.</summary>
+        private IEnumerable<UiComponent> shown()
+        {
+            if (OpenUi == null)
+                return Enumerable.Empty<UiComponent>();
+            OpenUi.SyncAll();
+            return walk(OpenUi, onlyShown: true);
+        }
+
+        private static IEnumerable<UiComponent> walk(UiComponent component, bool onlyShown)
+        {
+            if (onlyShown && !component.IsVisible)
+                yield break;
+            yield return component;
+            foreach (UiComponent child in component.ChildComponents)
+                foreach (UiComponent c in walk(child, onlyShown))
+                    yield return c;
+            if (component.Floater != null)
+                foreach (UiComponent c in walk(component.Floater(), onlyShown))
+                    yield return c;
+        }
+
+        private static bool matches(UiComponent c, string text)
+            => new[] { c.DisplayText, c.LabelText, c.TooltipText }.Any(t => string.Equals(t?.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase));
+
+        private static void printTree(UiComponent component, int depth, string prefix = "")
+        {
+            Console.WriteLine(new string(' ', depth * 2) + prefix + describe(component));
+            foreach (UiComponent child in component.ChildComponents)
+                printTree(child, depth + 1);
+            if (component.Floater != null)
+                printTree(component.Floater(), depth + 1, "floater: ");
+        }
+
+        private static string describe(UiComponent c)
+        {
+            var parts = new List<string> { c.GetType().Name.Split('`')[0] };
+            if (!string.IsNullOrEmpty(c.LabelText))
+                parts.Add($"[{c.LabelText}]");
+            if (!string.IsNullOrEmpty(c.DisplayText))
+                parts.Add($"\"{c.DisplayText}\"");
+            if (c.DisplayValue != null)
+                parts.Add($"= {c.DisplayValue}");
+            if (!string.IsNullOrEmpty(c.TooltipText))
+                parts.Add($"(tooltip: {c.TooltipText})");
+            if (c.ErrorText != null)
+                parts.Add($"(error: {c.ErrorText})");
+            if (!c.IsEnabled)
+                parts.Add("[disabled]");
+            if (!c.IsVisible)
+                parts.Add("[hidden]");
+            if (c.IsSelected)
+                parts.Add("[selected]");
+            return string.Join(" ", parts);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the game's Unity part (not the game's code): a service handed to the inspectors manager.
+namespace Mafi.Unity.InputControl
+{
+    public class CursorPickingManager { }
+}

@@ -1,0 +1,47 @@
+// Stand-in for the game's UI (not the game's code): the base of an entity's inspector; panels are added
+// one below the other and the inspector shows the entity it was opened on.
+using System;
+using Mafi.Core.Entities;
+using Mafi.Core.Input;
+using Mafi.Localization;
+using Mafi.Unity.UiToolkit.Component;
+using Mafi.Unity.UiToolkit.Library;
+
+namespace Mafi.Unity.Ui.Library.Inspectors
+{
+    public abstract class BaseInspector<T> : Column where T : class, IEntity
+    {
+        protected readonly UiContext Context;
+        public readonly Row TopRightButtons = new Row();
+
+        public T Entity { get; private set; }
+
+        protected BaseInspector(UiContext context)
+        {
+            Context = context;
+            Add(TopRightButtons);
+        }
+
+        /// <summary>Shows the entity: it becomes Entity, then OnActivated runs and every observer reads it.</summary>
+        public void Activate(T entity)
+        {
+            Entity = entity;
+            DisplayText = entity.ToString();
+            OnActivated();
+            SyncAll();
+        }
+
+        protected virtual void OnActivated() { }
+
+        protected void ScheduleCommand<TCmd>(TCmd cmd) where TCmd : InputCommand => Context.InputScheduler.ScheduleInputCmd(cmd);
+
+        protected PanelWithHeader AddPanelWithHeader(params UiComponent[] children) => AddPanelWithHeader(_ => { }, children);
+
+        protected PanelWithHeader AddPanelWithHeader(Action<Column> style, params UiComponent[] children)
+        {
+            PanelWithHeader panel = new PanelWithHeader().BodyAdd(style, children);
+            Add(panel);
+            return panel;
+        }
+    }
+}

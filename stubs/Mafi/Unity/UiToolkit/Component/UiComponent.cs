@@ -1,0 +1,88 @@
+// Stand-in for the engine's UI toolkit (not its code): a component is a plain object with text,
+// tooltip, value, enabled/visible state, children and callbacks; nothing is rendered.
+// The state lives under names of its own (DisplayText, IsEnabled, ...) so that the fluent methods
+// the mods call (Text(), Enabled(), Visible(), Children(), ...) stay free for extension methods.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Mafi.Core.Syncers;
+
+namespace Mafi.Unity.UiToolkit.Component
+{
+    public class UiComponent : IEnumerable<UiComponent>
+    {
+        private readonly List<UiComponent> m_children = new List<UiComponent>();
+        private readonly List<SyncerBase> m_syncers = new List<SyncerBase>();
+
+        public IReadOnlyList<UiComponent> ChildComponents => m_children;
+        public UiComponent ParentComponent { get; private set; }
+
+        /// <summary>The text it shows (a label's value, a button's text, a panel's title).</summary>
+        public string DisplayText;
+        public string LabelText;
+        public string TooltipText;
+        /// <summary>The error message shown while the component is marked as an error.</summary>
+        public string ErrorText;
+        public bool IsEnabled = true;
+        public bool IsVisible = true;
+        public bool IsSelected;
+        /// <summary>A component shown on hover, built when asked for.</summary>
+        public Func<UiComponent> Floater;
+
+        /// <summary>The value it holds (a field's text, a toggle's state, a slider's position), if any.</summary>
+        public virtual string DisplayValue => null;
+
+        /// <summary>Whether it is pressed as a button or toggle (the host's click).</summary>
+        public virtual bool IsClickable => false;
+
+        public virtual void Click() { }
+
+        /// <summary>Whether it takes a value typed by the player (the host's set).</summary>
+        public virtual bool IsSettable => false;
+
+        /// <summary>Sets the value the way the player does, firing the component's callbacks.</summary>
+        public virtual void SetFromText(string value) { }
+
+        public void Add(params UiComponent[] children)
+        {
+            foreach (UiComponent child in children)
+            {
+                if (child == null)
+                    continue;
+                child.ParentComponent = this;
+                m_children.Add(child);
+            }
+        }
+
+        public void Remove(UiComponent child)
+        {
+            if (m_children.Remove(child))
+                child.ParentComponent = null;
+        }
+
+        public void Clear()
+        {
+            foreach (UiComponent child in m_children)
+                child.ParentComponent = null;
+            m_children.Clear();
+        }
+
+        /// <summary>Starts observing a value; Do(...) on the result registers what runs when it changes.</summary>
+        public Syncer<T1> Observe<T1>(Func<T1> getter) => new Syncer<T1>(this, getter);
+
+        internal void AddSyncer(SyncerBase syncer) => m_syncers.Add(syncer);
+
+        /// <summary>Runs every observer of this component and of its children whose values changed (the game does it each frame).</summary>
+        public void SyncAll()
+        {
+            foreach (SyncerBase syncer in m_syncers.ToArray())
+                syncer.Sync();
+            foreach (UiComponent child in m_children.ToArray())
+                child.SyncAll();
+        }
+
+        public IEnumerator<UiComponent> GetEnumerator() => m_children.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the engine's UI toolkit (not its code): a button with a text.
+using System;
+using Mafi.Localization;
+
+namespace Mafi.Unity.UiToolkit.Library
+{
+    public class ButtonText : Button
+    {
+        public ButtonText(LocStrFormatted text, Action onClick = null)
+        {
+            DisplayText = text.Value;
+            OnClickAction = onClick;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the engine's UI toolkit (not its code): children one below the other.
+using System;
+using Mafi.Unity.UiToolkit.Component;
+
+namespace Mafi.Unity.UiToolkit.Library
+{
+    public class Column : UiComponent
+    {
+        public Column(Px? gap = null) { }
+
+        /// <summary>Applies a style to the column (nothing is rendered, so it only runs it).</summary>
+        public Column Add(Action<Column> style)
+        {
+            style(this);
+            return this;
+        }
+    }
+}

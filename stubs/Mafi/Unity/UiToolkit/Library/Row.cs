@@ -1,0 +1,18 @@
+// Stand-in for the engine's UI toolkit (not its code): children side by side.
+using System;
+using Mafi.Unity.UiToolkit.Component;
+
+namespace Mafi.Unity.UiToolkit.Library
+{
+    public class Row : UiComponent
+    {
+        public Row(Px? gap = null) { }
+
+        /// <summary>Applies a style to the row (nothing is rendered, so it only runs it).</summary>
+        public Row Add(Action<Row> style)
+        {
+            style(this);
+            return this;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for the engine's UI toolkit (not its code): a text input; the player types, then presses Return.
+using System;
+using Mafi.Localization;
+using Mafi.Unity.UiToolkit.Component;
+
+namespace Mafi.Unity.UiToolkit.Library
+{
+    public class TextField : UiComponent
+    {
+        private string m_text = "";
+        private Action<string> m_onValueChanged;
+        private Action m_onReturn;
+
+        public override string DisplayValue => m_text;
+        public override bool IsSettable => true;
+
+        public string GetText() => m_text;
+
+        /// <summary>Sets the text without firing callbacks (as code does, not the player).</summary>
+        public TextField Text(string text)
+        {
+            m_text = text ?? "";
+            return this;
+        }
+
+        public void SetValue(LocStrFormatted text) => Text(text.Value);
+
+        public TextField OnValueChanged(Action<string> onValueChanged)
+        {
+            m_onValueChanged = onValueChanged;
+            return this;
+        }
+
+        public TextField OnReturn(Action onReturn)
+        {
+            m_onReturn = onReturn;
+            return this;
+        }
+
+        public TextField MarkAsError(bool isError, LocStrFormatted message = default)
+        {
+            ErrorText = isError ? message.Value ?? "" : null;
+            return this;
+        }
+
+        public TextField SelectAllOnFocus(bool selectAll = true) => this;
+        public TextField ClearFocusOnEscape() => this;
+        public TextField ForFieldSetMaxWidth(Px width) => this;
+
+        /// <summary>The value typed (each change fires OnValueChanged), then submitted with Return.</summary>
+        public override void SetFromText(string value)
+        {
+            m_text = value;
+            m_onValueChanged?.Invoke(value);
+            m_onReturn?.Invoke();
+        }
+    }
+}
