@@ -35,5 +35,23 @@ namespace Mafi
         public static bool IsNear(float a, float b, float epsilon = 1e-4f) => Math.Abs(a - b) <= epsilon;
 
         public static AngleDegrees1f Atan2(Fix32 y, Fix32 x) => AngleDegrees1f.FromRadians(MathF.Atan2(y.ToFloat(), x.ToFloat()));
+
+        /// <summary>The greatest common divisor of the numbers.</summary>
+        public static int Gcd(System.Collections.Generic.IEnumerable<int> values)
+        {
+            int gcd = 0;
+            foreach (int value in values)
+                gcd = Gcd(gcd, value);
+            return gcd;
+        }
+
+        public static int Gcd(int a, int b)
+        {
+            a = Math.Abs(a);
+            b = Math.Abs(b);
+            while (b != 0)
+                (a, b) = (b, a % b);
+            return a;
+        }
     }
 }

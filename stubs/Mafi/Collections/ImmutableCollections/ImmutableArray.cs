@@ -24,6 +24,10 @@ namespace Mafi.Collections.ImmutableCollections
         public ImmutableArray<TOut> Map<TOut>(Func<T, TOut> map) => new ImmutableArray<TOut>(Items.Select(map).ToArray());
         public ImmutableArray<TOut> Map<TOut>(Func<T, int, TOut> map) => new ImmutableArray<TOut>(Items.Select(map).ToArray());
         public ImmutableArray<T> Filter(Func<T, bool> predicate) => new ImmutableArray<T>(Items.Where(predicate).ToArray());
+        public ImmutableArray<T> Concat(ImmutableArray<T> other) => new ImmutableArray<T>(Items.Concat(other.Items).ToArray());
+        public ImmutableArray<TOut> As<TOut>() where TOut : class => new ImmutableArray<TOut>(Items.Cast<TOut>().ToArray());
+        public T First => Items[0];
+        public T Last => Items[Items.Length - 1];
 
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)Items).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

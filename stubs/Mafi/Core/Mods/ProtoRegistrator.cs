@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.Entities.Static.Layout;
+using Mafi.Core.Factory.Machines;
+using Mafi.Core.Factory.Recipes;
 using Mafi.Core.Prototypes;
 
 namespace Mafi.Core.Mods
@@ -11,11 +13,13 @@ namespace Mafi.Core.Mods
     {
         public ProtosDb PrototypesDb { get; }
         public EntityLayoutParser LayoutParser { get; }
+        public RecipeProtoBuilder RecipeProtoBuilder { get; }
 
         public ProtoRegistrator(ProtosDb protosDb)
         {
             PrototypesDb = protosDb;
             LayoutParser = new EntityLayoutParser(protosDb);
+            RecipeProtoBuilder = new RecipeProtoBuilder(protosDb);
         }
 
         public void RegisterData<T>() where T : IModData, new() => new T().RegisterData(this);

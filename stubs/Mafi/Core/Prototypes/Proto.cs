@@ -32,6 +32,30 @@ namespace Mafi.Core.Prototypes
         public ID Id { get; }
         public Str Strings { get; }
 
+        /// <summary>Extra data of the proto, one of each type.</summary>
+        public Mafi.Collections.Lyst<IProtoParam> Params { get; } = new Mafi.Collections.Lyst<IProtoParam>();
+
+        /// <summary>The game initializes protos once all are registered; until then they may be changed.</summary>
+        public bool IsInitialized { get; private set; }
+
+        public Proto AddParam(IProtoParam param)
+        {
+            Params.Add(param);
+            return this;
+        }
+
+        public void AddOrReplaceParam(IProtoParam param)
+        {
+            Params.RemoveAll(p => p.GetType() == param.GetType());
+            Params.Add(param);
+        }
+
+        public bool TryGetParam<T>(out T param) where T : class, IProtoParam
+        {
+            param = Params.Find(p => p is T) as T;
+            return param != null;
+        }
+
         public Proto(ID id, Str strings)
         {
             Id = id;

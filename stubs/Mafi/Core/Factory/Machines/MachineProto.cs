@@ -1,6 +1,11 @@
 // Stand-in for the game's prototypes (not the game's code): a proto holds what it was given.
 using System;
+using Mafi.Collections;
+using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.Entities;
+using Mafi.Core.Entities.Animations;
+using Mafi.Core.Factory.Recipes;
+using Mafi.Core.Ports.Io;
 using Mafi.Core.Entities.Static;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Prototypes;
@@ -33,6 +38,15 @@ namespace Mafi.Core.Factory.Machines
         public readonly Electricity ElectricityConsumed;
         public readonly Computing ComputingConsumed;
 
+        /// <summary>The recipes the machine runs; a recipe adds itself when it is built.</summary>
+        public Lyst<RecipeProto> Recipes { get; } = new Lyst<RecipeProto>();
+        public ImmutableArray<IoPortTemplate> InputPorts { get; private set; }
+        public ImmutableArray<IoPortTemplate> OutputPorts { get; private set; }
+        public bool UseAllRecipesAtStartOrAfterUnlock { get; set; }
+        public bool IsBoostable { get; set; } = true;
+        public bool DisableLogisticsByDefault { get; set; }
+        public ImmutableArray<AnimationParams> AnimationParams { get; set; } = ImmutableArray<AnimationParams>.Empty;
+
         public MachineProto(ID id, Str strings, EntityLayout layout, Gfx graphics, EntityCosts costs = null,
             Electricity electricityConsumed = default, Computing computingConsumed = default)
             : base(id, strings, layout, graphics)
@@ -40,6 +54,12 @@ namespace Mafi.Core.Factory.Machines
             Costs = costs;
             ElectricityConsumed = electricityConsumed;
             ComputingConsumed = computingConsumed;
+            InputPorts = layout == null ? ImmutableArray<IoPortTemplate>.Empty : layout.Ports.Filter(p => p.Type == IoPortType.Input);
+            OutputPorts = layout == null ? ImmutableArray<IoPortTemplate>.Empty : layout.Ports.Filter(p => p.Type == IoPortType.Output);
         }
+
+        public void AddRecipe(RecipeProto recipe) => Recipes.Add(recipe);
+
+        public void SetNextTier(MachineProto nextTier) => SetNextTierIndirect(nextTier);
     }
 }

@@ -8,8 +8,13 @@ namespace Mafi.Core.Entities.Static.Layout
 {
     public class LayoutEntityProto : EntityProto
     {
-        public readonly EntityLayout Layout;
-        public readonly Gfx Graphics;
+        public EntityLayout Layout { get; private set; }
+        public Gfx Graphics { get; }
+
+        /// <summary>The proto that this one upgrades to, when it has one.</summary>
+        public Option<LayoutEntityProto> NextTier { get; private set; }
+
+        public void SetNextTierIndirect(LayoutEntityProto nextTier) => NextTier = nextTier;
 
         /// <summary>The ports of its layout.</summary>
         public ImmutableArray<Mafi.Core.Ports.Io.IoPortTemplate> Ports => Layout.Ports;
@@ -24,6 +29,8 @@ namespace Mafi.Core.Entities.Static.Layout
         {
             public readonly string PrefabPath;
             public readonly ImmutableArray<ToolbarEntryData> Categories;
+            public string IconPath { get; private set; }
+            public bool IconIsCustom { get; private set; }
 
             public Gfx(string prefabPath, ImmutableArray<ToolbarEntryData>? categories = null)
             {
@@ -31,7 +38,16 @@ namespace Mafi.Core.Entities.Static.Layout
                 Categories = categories ?? ImmutableArray<ToolbarEntryData>.Empty;
             }
 
-            public override string ToString() => $"{PrefabPath}, categories {Categories}";
+            public Gfx(string prefabPath, RelTile3f customHitboxSize, Option<string> customIconPath, ColorRgba? color, bool a,
+                object b, ImmutableArray<ToolbarEntryData>? categories, bool c, bool d, object e, object f, ImmutableArray<string> g,
+                object h, int i, bool j, bool k, object l, bool m)
+                : this(prefabPath, categories)
+            {
+                IconPath = customIconPath.ValueOrNull;
+                IconIsCustom = customIconPath.HasValue;
+            }
+
+            public override string ToString() => $"{PrefabPath}, categories {Categories}" + (IconPath == null ? "" : $", icon {IconPath}");
         }
     }
 }
