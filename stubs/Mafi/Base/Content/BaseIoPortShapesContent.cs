@@ -1,4 +1,4 @@
-// Stand-in for the base game's content (not the game's code): the port shapes, by the character
+// Stand-in for the base game's content (not the game's code), run first (BaseMod runs by name): the port shapes, by the character
 // that stands for them in layouts.
 using Mafi.Core.Mods;
 using Mafi.Core.Ports.Io;
@@ -7,7 +7,7 @@ using Mafi.Core.Prototypes;
 
 namespace Mafi.Base.Content
 {
-    public class PortShapesContent : IModData
+    public class BaseIoPortShapesContent : IModData
     {
         public void RegisterData(ProtoRegistrator registrator)
         {

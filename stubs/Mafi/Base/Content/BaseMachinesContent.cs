@@ -11,7 +11,7 @@ using Mafi.Core.Prototypes;
 
 namespace Mafi.Base.Content
 {
-    public class MachinesContent : IModData
+    public class BaseMachinesContent : IModData
     {
         private static readonly Dictionary<string, (string Inputs, string Outputs)> s_ports = new Dictionary<string, (string, string)>
         {

@@ -10,7 +10,7 @@ using Mafi.Core.Prototypes;
 
 namespace Mafi.Base.Content
 {
-    public class ProductsContent : IModData
+    public class BaseProductsContent : IModData
     {
         private static readonly string[] s_loose =
         {
