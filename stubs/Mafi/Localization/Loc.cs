@@ -6,5 +6,7 @@ namespace Mafi.Localization
         public static LocStr Str(string id, string enUs, string comment) => new LocStr(id, enUs);
 
         public static LocStr1 Str1(string id, string enUs, string comment) => new LocStr1(id, enUs);
+
+        public static LocStr2 Str2(string id, string enUs, string comment) => new LocStr2(id, enUs);
     }
 }

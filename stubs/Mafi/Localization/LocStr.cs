@@ -3,6 +3,8 @@ namespace Mafi.Localization
 {
     public readonly struct LocStr
     {
+        public static readonly LocStr Empty = new LocStr("", "");
+
         public readonly string Id;
         public readonly string TranslatedString;
 

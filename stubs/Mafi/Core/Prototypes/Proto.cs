@@ -1,5 +1,6 @@
 // Stand-in for the game's prototypes (not the game's code): a proto holds what it was given.
 using System;
+using Mafi.Localization;
 
 namespace Mafi.Core.Prototypes
 {
@@ -21,12 +22,14 @@ namespace Mafi.Core.Prototypes
 
         public readonly struct Str
         {
-            public readonly string Name;
-            public readonly string DescShort;
+            public readonly LocStr Name;
+            public readonly LocStr DescShort;
 
-            public Str(string name, string descShort = "") { Name = name; DescShort = descShort; }
+            public Str(LocStr name, LocStr descShort = default) { Name = name; DescShort = descShort; }
 
-            public override string ToString() => Name;
+            public Str(string name, string descShort = "") : this(new LocStr(name, name), new LocStr(name + "__desc", descShort)) { }
+
+            public override string ToString() => Name.ToString();
         }
 
         public ID Id { get; }
@@ -62,8 +65,11 @@ namespace Mafi.Core.Prototypes
             Strings = strings;
         }
 
-        public static Str CreateStr(ID id, string name, string descShort = "", string translationComment = "")
-            => new Str(name, descShort);
+        public static Str CreateStr(ID id, string name, string description = "", string translationComment = "")
+            => new Str(new LocStr(id.Value + "__name", name), new LocStr(id.Value + "__desc", description));
+
+        public static Str CreateStr(ID id, string name, LocStr description, string translationComment = "")
+            => new Str(new LocStr(id.Value + "__name", name), description);
 
         public override string ToString() => Id.Value;
     }

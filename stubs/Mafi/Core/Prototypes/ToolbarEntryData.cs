@@ -11,6 +11,6 @@ namespace Mafi.Core.Prototypes
 
         public ToolbarEntryData(ToolbarCategoryProto category) { Category = category; }
 
-        public override string ToString() => Category.Strings.Name;
+        public override string ToString() => Category.Strings.Name.ToString();
     }
 }

@@ -1,0 +1,15 @@
+// Stand-in for the game's localization (not the game's code): texts made at run time keep their
+// English text.
+namespace Mafi.Localization
+{
+    public static class LocalizationManager
+    {
+        public static bool IgnoringDuplicates { get; private set; }
+
+        public static void IgnoreDuplicates() => IgnoringDuplicates = true;
+
+        public static LocStr CreateAlreadyLocalizedStr(string id, string text) => new LocStr(id, text);
+
+        public static LocStrFormatted CreateAlreadyLocalizedFormatted(string id, string text) => new LocStrFormatted(text);
+    }
+}
