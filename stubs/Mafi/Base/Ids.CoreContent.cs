@@ -15,6 +15,7 @@ namespace Mafi.Base
     {
         public static partial class Products
         {
+            public static readonly ProductProto.ID MaintenanceT1 = new ProductProto.ID("Product_Maintenance1");
             public static readonly ProductProto.ID Aluminum = new ProductProto.ID("Product_Aluminum");
             public static readonly ProductProto.ID Ammonia = new ProductProto.ID("Product_Ammonia");
             public static readonly ProductProto.ID Biomass = new ProductProto.ID("Product_Biomass");

@@ -13,12 +13,14 @@ namespace Mafi.Core.Mods
     {
         public ProtosDb PrototypesDb { get; }
         public EntityLayoutParser LayoutParser { get; }
+        public MachineProtoBuilder MachineProtoBuilder { get; }
         public RecipeProtoBuilder RecipeProtoBuilder { get; }
 
         public ProtoRegistrator(ProtosDb protosDb)
         {
             PrototypesDb = protosDb;
             LayoutParser = new EntityLayoutParser(protosDb);
+            MachineProtoBuilder = new MachineProtoBuilder(this);
             RecipeProtoBuilder = new RecipeProtoBuilder(protosDb);
         }
 
