@@ -16,6 +16,8 @@ namespace Mafi.Localization
 
         public static implicit operator LocStrFormatted(LocStr str) => new LocStrFormatted(str.TranslatedString);
 
+        public static implicit operator string(LocStr str) => str.TranslatedString ?? "";
+
         public override string ToString() => TranslatedString ?? "";
     }
 }

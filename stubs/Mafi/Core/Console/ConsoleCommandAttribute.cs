@@ -12,5 +12,7 @@ namespace Mafi.Core.Console
     public sealed class ConsoleCommandAttribute : Attribute
     {
         public ConsoleCommandAttribute() { }
+
+        public ConsoleCommandAttribute(bool flag1, bool flag2, string name, string description) { }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the game's world map (not the game's code): the id of a location.
 using System;
+using Mafi.Serialization;
 
 namespace Mafi.Core.World
 {
@@ -8,6 +9,9 @@ namespace Mafi.Core.World
         public readonly int Value;
 
         public WorldMapLocId(int value) { Value = value; }
+
+        public static void Serialize(WorldMapLocId value, BlobWriter writer) => writer.WriteInt(value.Value);
+        public static WorldMapLocId Deserialize(BlobReader reader) => new WorldMapLocId(reader.ReadInt());
 
         public static bool operator ==(WorldMapLocId a, WorldMapLocId b) => a.Value == b.Value;
         public static bool operator !=(WorldMapLocId a, WorldMapLocId b) => a.Value != b.Value;
