@@ -9,6 +9,8 @@ namespace Mafi
         public static readonly ColorRgba Green = new ColorRgba(0, 255, 0);
         public static readonly ColorRgba Gold = new ColorRgba(255, 215, 0);
         public static readonly ColorRgba DarkDarkGray = new ColorRgba(40, 40, 40);
+        public static readonly ColorRgba CornflowerBlue = new ColorRgba(100, 149, 237);
+        public static readonly ColorRgba Magenta = new ColorRgba(255, 0, 255);
 
         public readonly byte R;
         public readonly byte G;
@@ -28,6 +30,14 @@ namespace Mafi
 
         /// <summary>From 0xRRGGBB, opaque.</summary>
         public static explicit operator ColorRgba(int rgb) => new ColorRgba((rgb >> 16) & 0xFF, (rgb >> 8) & 0xFF, rgb & 0xFF);
+
+        public bool IsEmpty => R == 0 && G == 0 && B == 0 && A == 0;
+        public bool IsNotEmpty => !IsEmpty;
+
+        public static bool operator ==(ColorRgba a, ColorRgba b) => a.R == b.R && a.G == b.G && a.B == b.B && a.A == b.A;
+        public static bool operator !=(ColorRgba a, ColorRgba b) => !(a == b);
+        public override bool Equals(object obj) => obj is ColorRgba other && this == other;
+        public override int GetHashCode() => (R, G, B, A).GetHashCode();
 
         public override string ToString() => $"#{R:X2}{G:X2}{B:X2}{A:X2}";
     }

@@ -15,6 +15,13 @@ namespace Mafi.Collections
         public bool IsEmpty => Count == 0;
         public bool IsNotEmpty => Count != 0;
 
+        public T PopLast()
+        {
+            T last = this[Count - 1];
+            RemoveAt(Count - 1);
+            return last;
+        }
+
         public void AddRepeated(T item, int count)
         {
             for (int i = 0; i < count; i++)

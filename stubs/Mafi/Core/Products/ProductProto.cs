@@ -41,6 +41,8 @@ namespace Mafi.Core.Products
             public Option<string> PrefabPath { get; }
             public string IconPath { get; private set; }
             public ColorRgba Color { get; }
+            public ColorRgba TransportColor { get; set; }
+            public ColorRgba TransportAccentColor { get; set; }
 
             public Gfx(Option<string> prefabPath, string iconPath, ColorRgba color = default, object accentColor = null, object extra = null)
             {

@@ -1,0 +1,33 @@
+// Stand-in for the game's conveyor (not the game's code): its path, its two ports (in at the start,
+// out at the end) and the first product on it.
+using Mafi.Collections.ImmutableCollections;
+using Mafi.Core.Entities;
+using Mafi.Core.Ports.Io;
+
+namespace Mafi.Core.Factory.Transports
+{
+    public class Transport : Entity, IEntityWithPorts
+    {
+        public new TransportProto Prototype => (TransportProto)base.Prototype;
+        public TransportTrajectory Trajectory { get; }
+        public ImmutableArray<IoPort> Ports { get; }
+        public IoPort StartInputPort => Ports[0];
+        public IoPort EndOutputPort => Ports[1];
+        public TransportedProductMutable? FirstProduct { get; set; }
+        public bool IsConstructed { get; set; } = true;
+
+        public Transport(EntityId id, TransportProto proto, TransportTrajectory trajectory, IoPortIdFactory portIdFactory) : base(id, proto)
+        {
+            Trajectory = trajectory;
+            Ports = ImmutableArray.Create(
+                new IoPort(portIdFactory.GetNextId(), this, new IoPortTemplate(new PortSpec('A', IoPortType.Input, null, false), default, default), 0),
+                new IoPort(portIdFactory.GetNextId(), this, new IoPortTemplate(new PortSpec('B', IoPortType.Output, null, false), default, default), 1));
+            foreach (IoPort port in Ports)
+                port.MaxThroughputPerTick = proto.ThroughputPerTick;
+        }
+
+        public Quantity ReceiveAsMuchAsFromPort(ProductQuantity pq, IoPortToken sourcePort) => pq.Quantity;
+
+        public void OnPortConnectionChanged(IoPort ourPort, IoPort otherPort) { }
+    }
+}

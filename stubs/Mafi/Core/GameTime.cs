@@ -1,0 +1,10 @@
+// Stand-in for the game's frame time (not the game's code).
+namespace Mafi.Core
+{
+    public readonly struct GameTime
+    {
+        public readonly bool IsGamePaused;
+
+        public GameTime(bool isGamePaused) { IsGamePaused = isGamePaused; }
+    }
+}
