@@ -5,15 +5,8 @@ namespace Mafi.Core.Factory.Transports
 {
     public class TransportTrajectory
     {
-        public readonly struct Waypoint
-        {
-            public readonly RelTile3f Position;
+        public readonly ImmutableArray<TransportWaypoint> Waypoints;
 
-            public Waypoint(RelTile3f position) { Position = position; }
-        }
-
-        public readonly ImmutableArray<Waypoint> Waypoints;
-
-        public TransportTrajectory(ImmutableArray<Waypoint> waypoints) { Waypoints = waypoints; }
+        public TransportTrajectory(ImmutableArray<TransportWaypoint> waypoints) { Waypoints = waypoints; }
     }
 }
