@@ -213,6 +213,8 @@ namespace COIExtended.Core
             public static readonly RecipeProto.ID SourWaterStrippingT2 = new RecipeProto.ID("SourWaterStrippingT2");
             public static readonly RecipeProto.ID SourWaterStrippingT2Sp = new RecipeProto.ID("SourWaterStrippingT2Sp");
             public static readonly RecipeProto.ID SpentBrineDumping = new RecipeProto.ID("SpentBrineDumping");
+            public static readonly RecipeProto.ID SynfuelGasRefining = new RecipeProto.ID("SynfuelGasRefining");
+            public static readonly RecipeProto.ID SynfuelLiquidRefining = new RecipeProto.ID("SynfuelLiquidRefining");
             public static readonly RecipeProto.ID SupercomputerSatelliteAssembly = new RecipeProto.ID("SupercomputerSatelliteAssembly");
             public static readonly RecipeProto.ID WasteDisposalFishOil = new RecipeProto.ID("WasteDisposalFishOil");
             public static readonly RecipeProto.ID WaterTreatmentAlkaline = new RecipeProto.ID("WaterTreatmentAlkaline");

@@ -10,6 +10,8 @@ namespace Mafi
         public static readonly Electricity Zero = default;
         public static readonly Electricity MaxValue = new Electricity(int.MaxValue);
 
+        public static Electricity FromKw(int kw) => new Electricity(kw);
+
         public Electricity(int kw) { Value = kw; }
 
         public bool IsPositive => Value > 0;

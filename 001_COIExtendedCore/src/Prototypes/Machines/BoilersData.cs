@@ -4,9 +4,10 @@ using Mafi.Core.Factory.Machines;
 using Mafi.Core.Mods;
 using COIExtended;
 using Mafi.Collections.ImmutableCollections;
-using Base = Mafi.Base;
 
 namespace COIExtended.Core.Prototypes.Machines;
+
+using Base = Mafi.Base;
 
 /// <summary>
 /// Registers the high pressure boiler and its eight fuel recipes. Every recipe takes water on port

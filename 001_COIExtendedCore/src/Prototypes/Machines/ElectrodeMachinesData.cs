@@ -4,9 +4,10 @@ using Mafi.Core.Entities.Animations;
 using Mafi.Core.Factory.Machines;
 using Mafi.Core.Mods;
 using Mafi.Localization;
-using Base = Mafi.Base;
 
 namespace COIExtended.Core.Prototypes.Machines;
+
+using Base = Mafi.Base;
 
 /// <summary>
 /// Registers the electrode separator and the electrode coater, each with its recipes.

@@ -1,5 +1,8 @@
 namespace COIExtended.Core.Prototypes.Machines;
 
+using Base = Mafi.Base;
+using Ids = COIExtended.Core.Ids;
+
 using System.Runtime.CompilerServices;
 
 using Mafi;

@@ -1,5 +1,8 @@
 namespace COIExtended.Core.Prototypes.Machines;
 
+using Base = Mafi.Base;
+using Ids = COIExtended.Core.Ids;
+
 using Mafi;
 using Mafi.Base;
 using Mafi.Collections.ImmutableCollections;

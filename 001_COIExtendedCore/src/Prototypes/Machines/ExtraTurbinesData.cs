@@ -4,7 +4,6 @@ using Mafi.Base.Prototypes.Machines.PowerGenerators;
 using Mafi.Collections;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core;
-using Mafi.Core.Buildings.Modules.Palettes;
 using Mafi.Core.Entities.Animations;
 using Mafi.Core.Factory.MechanicalPower;
 using Mafi.Core.Mods;

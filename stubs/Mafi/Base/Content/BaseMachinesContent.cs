@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Factory.Machines;
 using Mafi.Core.Mods;
@@ -36,7 +37,7 @@ namespace Mafi.Base.Content
                     (i < inputs.Length ? $"{inputs[i]}#>" : "   ") + "[3][3][3]" + (i < outputs.Length ? $">#{outputs[i]}" : "   ")).ToArray();
                 EntityLayout layout = registrator.LayoutParser.ParseLayoutOrThrow(lines);
                 registrator.PrototypesDb.Add(new MachineProto(id, Proto.CreateStr(id, field.Name), layout,
-                    new LayoutEntityProto.Gfx($"Assets/Base/Machines/{field.Name}.prefab")));
+                    new MachineProto.Gfx($"Assets/Base/Machines/{field.Name}.prefab", ImmutableArray<ToolbarEntryData>.Empty)));
             }
         }
     }

@@ -26,6 +26,8 @@ namespace Mafi.Collections.ImmutableCollections
         public ImmutableArray<T> Filter(Func<T, bool> predicate) => new ImmutableArray<T>(Items.Where(predicate).ToArray());
         public ImmutableArray<T> Concat(ImmutableArray<T> other) => new ImmutableArray<T>(Items.Concat(other.Items).ToArray());
         public ImmutableArray<TOut> As<TOut>() where TOut : class => new ImmutableArray<TOut>(Items.Cast<TOut>().ToArray());
+        public static implicit operator ImmutableArray<T>(ImmutableArray.EmptyArray empty) => Empty;
+
         public T First => Items[0];
         public T Last => Items[Items.Length - 1];
 
@@ -37,6 +39,13 @@ namespace Mafi.Collections.ImmutableCollections
 
     public static class ImmutableArray
     {
+        /// <summary>An empty array of any item type.</summary>
+        public static EmptyArray Empty => default;
+
+        public readonly struct EmptyArray
+        {
+        }
+
         public static ImmutableArray<T> Create<T>(params T[] items) => new ImmutableArray<T>((T[])items.Clone());
         public static ImmutableArray<T> ToImmutableArray<T>(this IEnumerable<T> items) => new ImmutableArray<T>(items.ToArray());
     }

@@ -9,5 +9,7 @@ namespace Mafi.Core.Products
         DumpedOnTerrain,
         UsedAsFuel,
         Cheated,
+        Refund,
+        Produced,
     }
 }

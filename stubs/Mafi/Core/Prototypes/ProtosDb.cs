@@ -11,18 +11,14 @@ namespace Mafi.Core.Prototypes
         private readonly List<Proto> m_ordered = new List<Proto>();
 
         /// <summary>Adds a proto; a second proto with an id already there is refused.</summary>
-        public T Add<T>(T proto, bool unlockOnAdd = false) where T : Proto
+        public T Add<T>(T proto, bool overrideExistingProtoConcreteness = false) where T : Proto
         {
             if (m_protos.ContainsKey(proto.Id))
                 throw new InvalidOperationException($"Proto '{proto.Id}' is already registered.");
             m_protos.Add(proto.Id, proto);
             m_ordered.Add(proto);
-            if (unlockOnAdd)
-                UnlockedOnAdd.Add(proto.Id);
             return proto;
         }
-
-        internal readonly HashSet<Proto.ID> UnlockedOnAdd = new HashSet<Proto.ID>();
 
         public Option<T> Get<T>(Proto.ID id) where T : Proto
             => m_protos.TryGetValue(id, out Proto proto) ? proto as T : Option<T>.None;
@@ -37,6 +33,15 @@ namespace Mafi.Core.Prototypes
 
         public T GetOrThrow<T>(Proto.ID id) where T : Proto
             => Get<T>(id).ValueOrNull ?? throw new InvalidOperationException($"Proto '{id}' of type {typeof(T).Name} not found.");
+
+        /// <summary>Removes the proto with that id and returns it; throws when there is none.</summary>
+        public Proto RemoveOrThrow(Proto.ID id)
+        {
+            if (!m_protos.Remove(id, out Proto proto))
+                throw new InvalidOperationException($"Proto '{id}' cannot be removed: it is not registered.");
+            m_ordered.Remove(proto);
+            return proto;
+        }
 
         public IEnumerable<T> All<T>() => m_ordered.OfType<T>();
 

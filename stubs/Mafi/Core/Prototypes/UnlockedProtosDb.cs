@@ -13,7 +13,6 @@ namespace Mafi.Core.Prototypes
 
         public UnlockedProtosDb(ProtosDb protosDb)
         {
-            m_unlocked.UnionWith(protosDb.UnlockedOnAdd);
         }
 
         public void Unlock(IProto proto) => m_unlocked.Add(proto.Id);

@@ -24,6 +24,8 @@ namespace Mafi.Core.Entities.Animations
     {
         public LoopAnimationParams(Percent baseSpeed, string animationStateName = null) : base(baseSpeed, animationStateName) { }
 
+        public LoopAnimationParams(Percent baseSpeed, bool randomizeStart) : base(baseSpeed, null) { }
+
         public override string ToString() => $"loop at {BaseSpeed}";
     }
 }

@@ -6,6 +6,7 @@ using Mafi.Core.Entities;
 using Mafi.Core.Entities.Animations;
 using Mafi.Core.Factory.Recipes;
 using Mafi.Core.Ports.Io;
+using Mafi.Core.Prototypes;
 using Mafi.Core.Entities.Static;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Prototypes;
@@ -59,6 +60,23 @@ namespace Mafi.Core.Factory.Machines
         }
 
         public void AddRecipe(RecipeProto recipe) => Recipes.Add(recipe);
+
+        public new class Gfx : LayoutEntityProto.Gfx
+        {
+            public readonly ImmutableArray<ParticlesParams> ParticlesParams;
+            public readonly ImmutableArray<EmissionParams> EmissionParams;
+            public readonly string MachineSoundPrefabPath;
+
+            public Gfx(string prefabPath, ImmutableArray<ToolbarEntryData> categories, RelTile3f prefabOffset = default, Option<string> customIconPath = default,
+                ImmutableArray<ParticlesParams>? particlesParams = null, ImmutableArray<EmissionParams>? emissionParams = null, string machineSoundPrefabPath = null)
+                : base(prefabPath, prefabOffset, customIconPath, null, false, null, categories, false, false, null, null,
+                    ImmutableArray<string>.Empty, null, int.MaxValue, false, false, null, false)
+            {
+                ParticlesParams = particlesParams ?? ImmutableArray<ParticlesParams>.Empty;
+                EmissionParams = emissionParams ?? ImmutableArray<EmissionParams>.Empty;
+                MachineSoundPrefabPath = machineSoundPrefabPath;
+            }
+        }
 
         public void SetNextTier(MachineProto nextTier) => SetNextTierIndirect(nextTier);
     }

@@ -63,10 +63,12 @@ namespace Mafi.Core.Factory.Machines
 
             protected T AddToDb<T>(T proto) where T : Proto => Builder.ProtosDb.Add(proto);
 
-            protected LayoutEntityProto.Gfx CreateMachineGfx()
-                => new LayoutEntityProto.Gfx(PrefabPath, new RelTile3f(), CustomIconPath, null, false, null,
-                    Builder.Registrator.GetCategoriesProtos(Categories.ToArray()), false, false, null, null,
-                    ImmutableArray<string>.Empty, null, int.MaxValue, false, false, null, false);
+            protected string MachineSound;
+            protected Lyst<EmissionParams> Emissions = new Lyst<EmissionParams>();
+
+            protected MachineProto.Gfx CreateMachineGfx()
+                => new MachineProto.Gfx(PrefabPath, Builder.Registrator.GetCategoriesProtos(Categories.ToArray()), default, CustomIconPath,
+                    null, Emissions.ToImmutableArray(), MachineSound);
 
             public MachineProto BuildAndAdd()
             {
@@ -189,11 +191,19 @@ namespace Mafi.Core.Factory.Machines
 
             public TState ShowVirtualResourcesOnCreation(VirtualResourceProductProto product) => self;
 
-            public TState SetMachineSound(string soundPrefabPath) => self;
+            public TState SetMachineSound(string soundPrefabPath)
+            {
+                MachineSound = soundPrefabPath;
+                return self;
+            }
 
             public TState SetEmissionWhenWorking(int intensity) => self;
 
-            public TState AddEmissionParams(EmissionParams emissionParams) => self;
+            public TState AddEmissionParams(EmissionParams emissionParams)
+            {
+                Emissions.Add(emissionParams);
+                return self;
+            }
 
             public TState SetLodActivationConfig(LodActivationConfig config) => self;
 

@@ -50,9 +50,9 @@ namespace Mafi.Core.Factory.Recipes
                 return this;
             }
 
-            public State AddOutput(int quantity, ProductProto.ID productId, string ports = "*", bool outputAtStart = false, bool hideInUi = false)
+            public State AddOutput(int quantity, ProductProto.ID productId, string ports = "*", bool isByProduct = false, bool hideInUi = false)
             {
-                m_outputs.Add(new RecipeOutput(findPorts(ports, m_machine.OutputPorts), product(productId), new Quantity(quantity), outputAtStart, hideInUi));
+                m_outputs.Add(new RecipeOutput(findPorts(ports, m_machine.OutputPorts), product(productId), new Quantity(quantity), false, hideInUi));
                 return this;
             }
 
