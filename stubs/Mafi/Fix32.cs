@@ -19,6 +19,7 @@ namespace Mafi
         public static Fix32 FromRaw(int raw) => new Fix32(raw);
         public static Fix32 FromInt(int value) => new Fix32(value * SCALE);
         public static Fix32 FromDouble(double value) => new Fix32((int)Math.Round(value * SCALE));
+        public static Fix32 FromFloat(float value) => FromDouble(value);
         public static Fix32 FromFraction(long numerator, long denominator) => new Fix32((int)(numerator * SCALE / denominator));
 
         public bool IsPositive => RawValue > 0;

@@ -35,5 +35,6 @@ namespace Mafi
     {
         public static Upoints Upoints(this int value) => new Upoints(Fix32.FromInt(value));
         public static Upoints Upoints(this double value) => new Upoints(Fix32.FromDouble(value));
+        public static Upoints Upoints(this float value) => new Upoints(Fix32.FromDouble(value));
     }
 }

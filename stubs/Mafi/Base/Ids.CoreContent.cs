@@ -16,6 +16,7 @@ namespace Mafi.Base
         public static partial class Products
         {
             public static readonly ProductProto.ID MaintenanceT1 = new ProductProto.ID("Product_Maintenance1");
+            public static readonly ProductProto.ID CrudeOil = new ProductProto.ID("Product_CrudeOil");
             public static readonly ProductProto.ID Aluminum = new ProductProto.ID("Product_Aluminum");
             public static readonly ProductProto.ID Ammonia = new ProductProto.ID("Product_Ammonia");
             public static readonly ProductProto.ID Biomass = new ProductProto.ID("Product_Biomass");
@@ -219,6 +220,7 @@ namespace Mafi.Base
 
         public static partial class ToolbarCategories
         {
+            public static readonly Proto.ID Vehicles = new Proto.ID("Vehicles");
             public static readonly Proto.ID MachinesFood = new Proto.ID("MachinesFood");
             public static readonly Proto.ID Oil_Distillation = new Proto.ID("Oil_Distillation");
             public static readonly Proto.ID Power_General = new Proto.ID("Power_General");

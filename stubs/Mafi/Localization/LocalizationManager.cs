@@ -10,6 +10,6 @@ namespace Mafi.Localization
 
         public static LocStr CreateAlreadyLocalizedStr(string id, string text) => new LocStr(id, text);
 
-        public static LocStrFormatted CreateAlreadyLocalizedFormatted(string id, string text) => new LocStrFormatted(text);
+        public static LocStr CreateAlreadyLocalizedFormatted(string id, LocStrFormatted text) => new LocStr(id, text.Value);
     }
 }

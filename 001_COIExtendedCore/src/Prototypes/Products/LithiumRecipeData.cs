@@ -1,7 +1,5 @@
-using COIExtended.Core.Prototypes.Items;
 using Mafi;
 using Mafi.Core;
-using Mafi.Core.Assets;
 using Mafi.Core.Factory.Machines;
 using Mafi.Core.Factory.Recipes;
 using Mafi.Core.Mods;

@@ -17,6 +17,8 @@ using Mafi.Localization;
 
 namespace COIExtended.Core.Prototypes.World;
 
+using Products = Mafi.Base.Ids.Products;
+
 /// <summary>
 /// Registers four single-ore world mines and one trading settlement. Each mine gets its own workers
 /// category so its productivity is tracked apart from the others.

@@ -6,7 +6,6 @@ using Mafi.Core.Mods;
 using Mafi.Core.Products;
 using Mafi.Core;
 using Mafi.Core.Prototypes;
-using Mafi.Core.Localization.Quantity;
 
 namespace COIExtended.Core.Prototypes.World;
 

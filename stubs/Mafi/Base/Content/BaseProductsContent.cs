@@ -24,13 +24,13 @@ namespace Mafi.Base.Content
 
         private static readonly string[] s_fluid =
         {
-            "Ammonia", "Brine", "CarbonDioxide", "ChemicalFuel", "Chlorine", "CookingOil", "Diesel", "Ethanol", "Exhaust",
+            "Ammonia", "Brine", "CrudeOil", "CarbonDioxide", "ChemicalFuel", "Chlorine", "CookingOil", "Diesel", "Ethanol", "Exhaust",
             "FuelGas", "HeavyOil", "Hydrogen", "LightOil", "MediumOil", "Naphtha", "Nitrogen", "Oil", "Oxygen", "PollutedWater",
             "Seawater", "SourWater", "SteamDepleted", "SteamHi", "SteamSp", "WasteWater", "Water", "Disinfectant",
             "MoltenAluminum", "MoltenCopper", "MoltenGlass", "MoltenIron",
         };
 
-        private static readonly string[] s_virtual = { "PollutedAir" };
+        private static readonly string[] s_virtual = { "PollutedAir", "MaintenanceT1", "MaintenanceT2", "MaintenanceT3" };
 
         public void RegisterData(ProtoRegistrator registrator)
         {

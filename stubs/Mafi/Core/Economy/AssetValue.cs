@@ -11,6 +11,14 @@ namespace Mafi.Core.Economy
 
         public AssetValue(ImmutableArray<ProductQuantity> products) { Products = products; }
 
+        public AssetValue(ProductQuantity product) : this(ImmutableArray.Create(product)) { }
+
+        /// <summary>Every quantity scaled by the percent, rounded to whole units.</summary>
+        public AssetValue ScaledBy(Percent percent)
+            => new AssetValue(Products.Map(p => p.WithNewQuantity(p.Quantity.ScaledBy(percent))));
+
+        public AssetValue Apply(Percent percent) => ScaledBy(percent);
+
         public override string ToString() => string.Join(", ", Products.Select(p => p.ToString()));
     }
 }

@@ -20,6 +20,9 @@ namespace Mafi.Core.Maintenance
             InitialMaintenanceBoost = initialMaintenanceBoost;
         }
 
+        public MaintenanceCosts(ProductProto product, Quantity maintenancePerMonth, Duration extraBufferDuration, Percent initialMaintenanceBoost)
+            : this(product, new PartialQuantity(maintenancePerMonth.Value), new PartialQuantity(maintenancePerMonth.Value), extraBufferDuration, initialMaintenanceBoost) { }
+
         public override string ToString() => $"{MaintenancePerMonth} {Product?.Id} a month (max {MaxMaintenancePerMonth})";
     }
 }

@@ -11,5 +11,6 @@ namespace Mafi.Core.Products
         Cheated,
         Refund,
         Produced,
+        BeingCleanedExplicitly,
     }
 }

@@ -17,7 +17,7 @@ namespace Mafi.Core.Prototypes
         public EntityCosts(int workers, MaintenanceCosts maintenance)
             : this(new AssetValue(ImmutableArray<ProductQuantity>.Empty), 0, workers, maintenance) { }
 
-        public EntityCosts(AssetValue baseConstructionCost, int defaultPriority, int workers, MaintenanceCosts maintenance)
+        public EntityCosts(AssetValue baseConstructionCost, int defaultPriority, int workers = 0, MaintenanceCosts maintenance = default)
         {
             BaseConstructionCost = baseConstructionCost;
             DefaultPriority = defaultPriority;

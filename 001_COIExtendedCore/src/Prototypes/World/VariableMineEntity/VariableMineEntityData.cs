@@ -3,7 +3,9 @@ using System.Linq;
 using COIExtended;
 using Mafi;
 using Mafi.Collections.ImmutableCollections;
+using Mafi.Core;
 using Mafi.Core.Economy;
+using Mafi.Core.Entities;
 using Mafi.Core.Maintenance;
 using Mafi.Core.Mods;
 using Mafi.Core.Population;
@@ -16,6 +18,8 @@ using Ids = COIExtended.Core.Ids;
 
 namespace COIExtended.Core.Prototypes.World.VariableMineEntity;
 
+using Products = Mafi.Base.Ids.Products;
+
 /// <summary>
 /// A mine prototype that carries a list of possible outputs, and whose entities are created as
 /// VariableMineEntity.
@@ -23,7 +27,20 @@ namespace COIExtended.Core.Prototypes.World.VariableMineEntity;
 public class VariableMineEntityProto : WorldMapMineProto
 {
     public readonly ImmutableArray<ProductQuantity> AvailableProducts;
-    
+
+    /// <summary>
+    /// A mine that can produce any of the given products; it starts on the first one. All other
+    /// values are those of a plain world mine.
+    /// </summary>
+    public VariableMineEntityProto(EntityProto.ID id, Str strings, ImmutableArray<ProductQuantity> product, Duration productionInterval,
+        Upoints baseProductivity, UpointsCategoryProto workersCategory, EntityCosts baseEntityCosts, Func<int, EntityCosts> upgradeCostsPerLevel,
+        int tilesForFirstLevel, Quantity deposit, Gfx gfx)
+        : base(id, strings, product[0], productionInterval, baseProductivity, workersCategory, baseEntityCosts, upgradeCostsPerLevel,
+            tilesForFirstLevel, deposit, gfx)
+    {
+        AvailableProducts = product;
+    }
+
     public override Type EntityType => typeof(COIExtended.Core.World.VariableMineEntity.VariableMineEntity);
 }
 

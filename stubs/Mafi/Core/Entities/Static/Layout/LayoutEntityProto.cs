@@ -38,6 +38,12 @@ namespace Mafi.Core.Entities.Static.Layout
                 Categories = categories ?? ImmutableArray<ToolbarEntryData>.Empty;
             }
 
+            public Gfx(string prefabPath, string iconPath, ImmutableArray<ToolbarEntryData>? toolbarCategories)
+                : this(prefabPath, toolbarCategories)
+            {
+                IconPath = iconPath;
+            }
+
             public Gfx(string prefabPath, RelTile3f customHitboxSize, Option<string> customIconPath, ColorRgba? color, bool a,
                 object b, ImmutableArray<ToolbarEntryData>? categories, bool c, bool d, object e, object f, ImmutableArray<string> g,
                 object h, int i, bool j, bool k, object l, bool m)
