@@ -109,8 +109,11 @@ namespace GameHost
                     yield return c;
         }
 
+        /// <summary>Whether the component shows that text, label or tooltip, alone or after its type's name (to tell apart two of one label).</summary>
         private static bool matches(UiComponent c, string text)
-            => new[] { c.DisplayText, c.LabelText, c.TooltipText }.Any(t => string.Equals(t?.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase));
+            => new[] { c.DisplayText, c.LabelText, c.TooltipText }.Where(t => t != null)
+                .Any(t => string.Equals(t.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase)
+                          || string.Equals($"{c.GetType().Name.Split('`')[0]} {t.Trim()}", text.Trim(), StringComparison.OrdinalIgnoreCase));
 
         private static void printTree(UiComponent component, int depth, string prefix = "")
         {

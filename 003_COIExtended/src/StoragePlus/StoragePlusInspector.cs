@@ -6,6 +6,7 @@ using Mafi.Core.Buildings.Storages;
 using Mafi.Core.Buildings.Storages.NuclearWaste;
 using Mafi.Core.Entities;
 using Mafi.Core.Entities.Priorities;
+using Mafi.Core.Input;
 using Mafi.Core.Vehicles;
 using Mafi.Core.Vehicles.Trucks;
 using Mafi.Localization;
@@ -91,7 +92,7 @@ namespace COIExtended.StoragePlus
             Row quickRemoveRow = new Row(2.pt());
             quickRemoveRow.Add(quickRemoveButton);
 
-            Column trashFloater = new Column(2.pt()) { quickRemoveRow }.MaxWidth(350.px());
+            Column trashFloater = new Column(2.pt()) { trashTooltip, quickRemoveRow }.MaxWidth(350.px());
 
             // --- Trash/clear button with floater tooltip ---
             ButtonIcon trashButton = storageProductPicker.AddTrashButton().Toggleable()

@@ -11,8 +11,6 @@ namespace Mafi.Localization
 
         public bool IsEmpty => string.IsNullOrEmpty(Value);
 
-        public static explicit operator LocStrFormatted(string value) => new LocStrFormatted(value);
-
         public override string ToString() => Value ?? "";
     }
 }

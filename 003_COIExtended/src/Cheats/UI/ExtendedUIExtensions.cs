@@ -22,7 +22,7 @@ public static class ExtendedUIExtensions
         return column;
     }
 
-    public static UiComponent StartNewRow(params UiComponent[] children)
+    public static UiComponent StartNewRow(this UiComponent[] children)
     {
         // Setting Row = Row (spacing) -> Children
         Row row = new Row(2.pt());

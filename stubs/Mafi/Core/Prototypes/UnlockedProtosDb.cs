@@ -18,5 +18,7 @@ namespace Mafi.Core.Prototypes
         public void Unlock(IProto proto) => m_unlocked.Add(proto.Id);
 
         public bool IsUnlocked(IProto proto) => m_unlocked.Contains(proto.Id);
+
+        public IEnumerable<T> FilterUnlocked<T>(IEnumerable<T> protos) where T : IProto => protos.Where(p => IsUnlocked(p));
     }
 }

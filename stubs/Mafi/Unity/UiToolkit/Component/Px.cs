@@ -7,6 +7,8 @@ namespace Mafi.Unity.UiToolkit.Component
 
         public Px(float value) { Value = value; }
 
+        public static Px operator -(Px px) => new Px(-px.Value);
+
         public override string ToString() => $"{Value}px";
     }
 }

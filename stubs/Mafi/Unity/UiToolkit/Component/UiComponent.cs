@@ -54,6 +54,12 @@ namespace Mafi.Unity.UiToolkit.Component
             }
         }
 
+        public T AddAndReturn<T>(T child) where T : UiComponent
+        {
+            Add(child);
+            return child;
+        }
+
         public void Remove(UiComponent child)
         {
             if (m_children.Remove(child))

@@ -33,13 +33,6 @@ namespace Mafi.Unity.UiToolkit.Library
             return this;
         }
 
-        /// <summary>Keeps the state equal to the getter, observed on the toggle itself.</summary>
-        public Toggle ObserveValue(Func<bool> isOn)
-        {
-            Observe(isOn).Do(on => m_isOn = on);
-            return this;
-        }
-
         public override void Click() => setByPlayer(!m_isOn);
 
         public override void SetFromText(string value)

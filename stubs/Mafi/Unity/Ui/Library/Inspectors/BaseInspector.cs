@@ -4,6 +4,7 @@ using System;
 using Mafi.Core.Entities;
 using Mafi.Core.Input;
 using Mafi.Localization;
+using Mafi.Unity.InputControl;
 using Mafi.Unity.UiToolkit.Component;
 using Mafi.Unity.UiToolkit.Library;
 
@@ -43,5 +44,14 @@ namespace Mafi.Unity.Ui.Library.Inspectors
             Add(panel);
             return panel;
         }
+
+        /// <summary>The panel of the buildings this one exports to and imports from (none are assigned in the stand-in).</summary>
+        protected PanelWithHeader AddBuildingsAssignerForExportImport<TEntity>(AssignedBuildingsHighlighter highlighter, BuildingsAssigner assigner,
+            LocStr exportTooltip, LocStr importTooltip) where TEntity : class, IEntity
+            => AddPanelWithHeader().Title("Assigned buildings".AsLoc(), exportTooltip);
+
+        /// <summary>The panel of the vehicles assigned to the entity (none are in the stand-in).</summary>
+        protected PanelWithHeader AddVehicleAssigner<TEntity, TVehicleProto>(LocStr title, LocStr tooltip) where TEntity : class, IEntity
+            => AddPanelWithHeader().Title(title, tooltip);
     }
 }

@@ -1,0 +1,10 @@
+// Stand-in for the game's vehicles (not the game's code): a prototype of a truck.
+using Mafi.Core.Entities.Dynamic;
+
+namespace Mafi.Core.Vehicles.Trucks
+{
+    public class TruckProto : DynamicEntityProto
+    {
+        public TruckProto(ID id, Str strings) : base(id, strings) { }
+    }
+}
