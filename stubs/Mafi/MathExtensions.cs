@@ -1,9 +1,14 @@
-// Stand-in for the game's basic types (not the game's code): Min and Max on numbers.
+// Stand-in for the game's basic types (not the game's code): Min, Max, rounding and comparing numbers.
 namespace Mafi
 {
     public static class MathExtensions
     {
         public static int Min(this int value, int other) => value < other ? value : other;
         public static int Max(this int value, int other) => value > other ? value : other;
+        public static int CeilToInt(this double value) => (int)System.Math.Ceiling(value);
+        public static int CeilToInt(this float value) => (int)System.Math.Ceiling(value);
+        public static int RoundToInt(this float value) => (int)System.Math.Round(value);
+        public static int RoundToInt(this double value) => (int)System.Math.Round(value);
+        public static bool IsNear(this float value, float other, float epsilon = 1e-4f) => System.Math.Abs(value - other) <= epsilon;
     }
 }

@@ -1,16 +1,10 @@
 using Mafi.Base;
-using Mafi.Core.Buildings.Mining;
 using Mafi.Core.Entities.Static.Layout;
-using Mafi.Core.Products.Synthesis;
 using Mafi.Core.Prototypes;
-using Mafi.Core.Recipes;
-using Mafi.Core.Recipes.ResourceRequirements;
 using Mafi.Core.Research;
 using COIExtended.Base;
-using COIExtended.Core.Entities.Cargo;
 using Mafi.Base.Prototypes.Vehicles;
 using Mafi.Core.Game;
-using Mafi.Unity.VehicleRendererSystem;
 
 using Mafi;
 using Mafi.Core.Entities.Static;

@@ -1,7 +1,6 @@
 using Mafi;
 using Mafi.Base;
 using Mafi.Core;
-using Mafi.Core.Buildings.LayoutEntities;
 using Mafi.Core.Entities;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Mods;

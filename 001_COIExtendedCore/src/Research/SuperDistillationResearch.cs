@@ -1,11 +1,8 @@
 using Mafi;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core;
-using Mafi.Core.Buildings.Research;
 using Mafi.Core.Entities;
-using Mafi.Core.Factory.ComponentPacks;
 using Mafi.Core.Mods;
-using Mafi.Core.Problems;
 using Mafi.Core.Products;
 using Mafi.Core.Research;
 using Mafi.Core.Syncers;

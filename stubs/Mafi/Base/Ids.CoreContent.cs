@@ -152,6 +152,8 @@ namespace Mafi.Base
 
         public static partial class Research
         {
+            public static readonly ResearchNodeProto.ID ResearchLab5 = new ResearchNodeProto.ID("ResearchLab5");
+            public static readonly ResearchNodeProto.ID ShipRadar = new ResearchNodeProto.ID("ShipRadar");
             public static readonly ResearchNodeProto.ID AluminumSmelting = new ResearchNodeProto.ID("AluminumSmelting");
             public static readonly ResearchNodeProto.ID ArcFurnace2 = new ResearchNodeProto.ID("ArcFurnace2");
             public static readonly ResearchNodeProto.ID AsteroidBooster = new ResearchNodeProto.ID("AsteroidBooster");
@@ -272,6 +274,12 @@ namespace Mafi.Base
 
         public static partial class World
         {
+        }
+
+        public static partial class Rockets
+        {
+            /// <summary>The id of the transporter that carries the rocket to its launch pad.</summary>
+            public static DynamicEntityProto.ID GetRocketTransporterId(DynamicEntityProto.ID rocketId) => new DynamicEntityProto.ID(rocketId.Value + "_Transporter");
         }
 
         public static partial class IoPortShapes

@@ -9,6 +9,7 @@ namespace Mafi.Collections
     public class Dict<TKey, TValue> : Dictionary<TKey, TValue>
     {
         public Dict() { }
+        public Dict(int capacity) : base(capacity) { }
         public Dict(IDictionary<TKey, TValue> items) : base(items) { }
     }
 }

@@ -6,6 +6,7 @@ using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Factory.Machines;
 using Mafi.Core.Factory.Recipes;
 using Mafi.Core.Prototypes;
+using Mafi.Core.Research;
 
 namespace Mafi.Core.Mods
 {
@@ -15,6 +16,7 @@ namespace Mafi.Core.Mods
         public EntityLayoutParser LayoutParser { get; }
         public MachineProtoBuilder MachineProtoBuilder { get; }
         public RecipeProtoBuilder RecipeProtoBuilder { get; }
+        public ResearchNodeProtoBuilder ResearchNodeProtoBuilder { get; }
 
         public ProtoRegistrator(ProtosDb protosDb)
         {
@@ -22,6 +24,7 @@ namespace Mafi.Core.Mods
             LayoutParser = new EntityLayoutParser(protosDb);
             MachineProtoBuilder = new MachineProtoBuilder(this);
             RecipeProtoBuilder = new RecipeProtoBuilder(protosDb);
+            ResearchNodeProtoBuilder = new ResearchNodeProtoBuilder(protosDb);
         }
 
         public void RegisterData<T>() where T : IModData, new() => new T().RegisterData(this);

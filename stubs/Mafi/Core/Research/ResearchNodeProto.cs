@@ -1,5 +1,7 @@
 // Stand-in for the game's prototypes (not the game's code): a proto holds what it was given.
 using System;
+using Mafi.Collections.ImmutableCollections;
+using Mafi.Collections;
 using Mafi.Core.Prototypes;
 
 namespace Mafi.Core.Research
@@ -23,6 +25,26 @@ namespace Mafi.Core.Research
         }
 
         public new ID Id => new ID(base.Id.Value);
+
+        public Duration ResearchDuration { get; internal set; }
+        public Vector2i GridPosition { get; set; }
+
+        private Lyst<ResearchNodeProto> m_parents = new Lyst<ResearchNodeProto>();
+
+        public ImmutableArray<ResearchNodeProto> Parents
+        {
+            get => m_parents.ToImmutableArray();
+            internal set => m_parents = new Lyst<ResearchNodeProto>(value);
+        }
+
+        /// <summary>What finishing the research unlocks.</summary>
+        public ImmutableArray<Proto> ProtosToUnlock { get; internal set; } = ImmutableArray<Proto>.Empty;
+
+        /// <summary>Nodes or protos that must be done or built before this node can be researched.</summary>
+        public ImmutableArray<Proto> RequiredProtos { get; internal set; } = ImmutableArray<Proto>.Empty;
+        public int VehicleCapIncrease { get; internal set; }
+        public bool RequiresSpacePoints { get; internal set; }
+        public ImmutableArray<string> Icons { get; internal set; } = ImmutableArray<string>.Empty;
 
         public ResearchNodeProto(ID id, Str strings) : base(id, strings) { }
     }
