@@ -22,6 +22,8 @@ namespace Mafi
 
         public static Mafi.Collections.Dict<TKey, TValue> ToDict<TKey, TValue>(this IDictionary<TKey, TValue> items) => new Mafi.Collections.Dict<TKey, TValue>(items);
 
+        public static bool IsNotEmpty<T>(this IReadOnlyCollection<T> items) => items.Count != 0;
+
         public static bool IsEmpty<TKey, TValue>(this IReadOnlyDictionary<TKey, TValue> items) => items.Count == 0;
     }
 }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Mafi.Collections
 {
-    public class Lyst<T> : List<T>
+    public class Lyst<T> : List<T>, Mafi.Collections.ReadonlyCollections.IIndexable<T>
     {
         public Lyst() { }
         public Lyst(IEnumerable<T> items) : base(items) { }
@@ -14,6 +14,8 @@ namespace Mafi.Collections
 
         public bool IsEmpty => Count == 0;
         public bool IsNotEmpty => Count != 0;
+        public T First => this[0];
+        public T Last => this[Count - 1];
 
         public T PopLast()
         {

@@ -27,6 +27,7 @@ namespace Mafi.Core.Products
         /// <summary>The kind of product (countable, loose, fluid, ...): its proto's class.</summary>
         public ProductType Type => new ProductType(GetType());
         public Gfx Graphics { get; }
+        public string IconPath => Graphics.IconPath;
         public bool IsStorable { get; private set; } = true;
         public bool IsPhantom { get; }
 

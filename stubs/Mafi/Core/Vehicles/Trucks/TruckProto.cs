@@ -3,8 +3,8 @@ using Mafi.Core.Entities.Dynamic;
 
 namespace Mafi.Core.Vehicles.Trucks
 {
-    public class TruckProto : DynamicEntityProto
+    public class TruckProto : DrivingEntityProto
     {
-        public TruckProto(ID id, Str strings) : base(id, strings) { }
+        public TruckProto(ID id, Str strings, FuelTankProto fuelTankProto = null) : base(id, strings, fuelTankProto) { }
     }
 }
