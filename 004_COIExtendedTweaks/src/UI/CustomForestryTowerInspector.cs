@@ -1,4 +1,3 @@
-using ExtendedUi;
 using Mafi;
 using Mafi.Collections;
 using Mafi.Core;

@@ -3,6 +3,7 @@ using System.Linq;
 using HarmonyLib;
 using Mafi;
 using Mafi.Core.Mods;
+using Mafi.Unity;
 using Mafi.Unity.Audio;
 using Mafi.Unity.InputControl;
 using Mafi.Unity.Ui;
@@ -35,7 +36,7 @@ public class InspectorsManagerPatch {
         IMod[] originalMods = [.. allMods.Implementations.Where(mod => mod.GetType() != myModType)];
         // The wrapper is rebuilt through reflection from the filtered array and replaces the
         // argument. The constructor then receives only the remaining mods.
-        allMods = Activator.CreateInstance(typeof(AllImplementationsOf<IMod>), originalMods) as
+        allMods = Activator.CreateInstance(typeof(AllImplementationsOf<IMod>), new object[] { originalMods }) as
                       AllImplementationsOf<IMod>;
     }
 }

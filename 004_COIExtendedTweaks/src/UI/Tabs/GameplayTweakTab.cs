@@ -50,7 +50,7 @@ namespace COIExtended.Tweaks.UI.Tabs
             // Copied into a local so the toggle lambda below keeps this controller; it is not
             // stored in a field like the other services.
             TreeHarvestingDesignatorController forestryController1 = forestryController;
-            this.Add<TweakTab>(ExtendedUIExtensions.StartNewSection("Gameplay Tweaks".AsLoc(), new UiComponent[1]
+            this.Add<TweakTab>(ExtendedUIExtensions.StartNewSection("Gameplay Tweaks".AsLoc(), new UiComponent[3]
             {
                 (UiComponent) ExtendedUIExtensions.StartNewRow(new UiComponent[3]
                 {
