@@ -85,6 +85,7 @@ namespace GameHost
             var registrator = new ProtoRegistrator(ProtosDb);
             Resolver.RegisterInstance(ProtosDb);
             Resolver.RegisterInstance(registrator);
+            followUiRoot();
             var gameMods = new IMod[] { new CoreMod(), new BaseMod(), new UnityMod() };
             foreach (IMod mod in gameMods)
             {

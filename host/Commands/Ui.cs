@@ -98,7 +98,7 @@ namespace GameHost
 
         private static IEnumerable<UiComponent> walk(UiComponent component, bool onlyShown)
         {
-            if (onlyShown && !component.IsVisible)
+            if (onlyShown && !component.IsShown)
                 yield break;
             yield return component;
             foreach (UiComponent child in component.ChildComponents)
@@ -139,7 +139,7 @@ namespace GameHost
                 parts.Add($"(error: {c.ErrorText})");
             if (!c.IsEnabled)
                 parts.Add("[disabled]");
-            if (!c.IsVisible)
+            if (!c.IsShown)
                 parts.Add("[hidden]");
             if (c.IsSelected)
                 parts.Add("[selected]");

@@ -7,6 +7,8 @@ namespace Mafi
         public static readonly ColorRgba White = new ColorRgba(255, 255, 255);
         public static readonly ColorRgba Red = new ColorRgba(255, 0, 0);
         public static readonly ColorRgba Green = new ColorRgba(0, 255, 0);
+        public static readonly ColorRgba Blue = new ColorRgba(0, 0, 255);
+        public static readonly ColorRgba Black = new ColorRgba(0, 0, 0);
         public static readonly ColorRgba Gold = new ColorRgba(255, 215, 0);
         public static readonly ColorRgba DarkDarkGray = new ColorRgba(40, 40, 40);
         public static readonly ColorRgba CornflowerBlue = new ColorRgba(100, 149, 237);
@@ -29,6 +31,9 @@ namespace Mafi
             : this((int)(r * 255 + 0.5f), (int)(g * 255 + 0.5f), (int)(b * 255 + 0.5f), (int)(a * 255 + 0.5f)) { }
 
         /// <summary>From 0xRRGGBB, opaque.</summary>
+        /// <summary>The same colour with another alpha.</summary>
+        public ColorRgba SetA(int a) => new ColorRgba(R, G, B, a);
+
         public static explicit operator ColorRgba(int rgb) => new ColorRgba((rgb >> 16) & 0xFF, (rgb >> 8) & 0xFF, rgb & 0xFF);
 
         public bool IsEmpty => R == 0 && G == 0 && B == 0 && A == 0;

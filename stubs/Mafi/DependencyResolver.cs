@@ -32,6 +32,8 @@ namespace Mafi
         {
             if (m_instances.TryGetValue(type, out object found))
                 return found;
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(NewInstanceOf<>))
+                return Activator.CreateInstance(type, Instantiate(type.GetGenericArguments()[0]));
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(AllImplementationsOf<>))
                 return Activator.CreateInstance(type, allOf(type.GetGenericArguments()[0]));
             object assignable = m_all.FirstOrDefault(type.IsInstanceOfType);

@@ -17,6 +17,11 @@ namespace Mafi
         public Duration(int ticks) { Ticks = ticks; }
 
         public int Value => Ticks;
+        /// <summary>Whole months (of 30 days).</summary>
+        public int Months => Ticks / OneMonth.Ticks;
+        /// <summary>Years (of 12 months).</summary>
+        public Fix32 Years => Fix32.FromFraction(Ticks, 12L * OneMonth.Ticks);
+        public Duration ScaledBy(Percent percent) => new Duration(percent.Apply(Ticks));
 
         public static Duration operator +(Duration a, Duration b) => new Duration(a.Ticks + b.Ticks);
         public static Duration operator -(Duration a, Duration b) => new Duration(a.Ticks - b.Ticks);

@@ -38,6 +38,15 @@ namespace Mafi
         public Fix32 ScaledBy(Percent percent) => new Fix32((int)((long)RawValue * percent.RawValue / Percent.SCALE));
         public Quantity ToQuantityCeiled() => new Quantity(ToIntCeiled());
         public Quantity ToQuantityRounded() => new Quantity(ToIntRounded());
+        public Percent ToPercent() => Percent.FromRaw((int)((long)RawValue * Percent.SCALE / SCALE));
+        public Fix64 ToFix64() => new Fix64(ToDouble());
+        /// <summary>Rounded to at most that many decimals, fewer for large numbers.</summary>
+        public string ToStringRoundedAdaptive(int maxDecimals)
+        {
+            double value = ToDouble();
+            int decimals = Math.Abs(value) >= 100 ? 0 : Math.Abs(value) >= 10 ? Math.Min(1, maxDecimals) : maxDecimals;
+            return Math.Round(value, decimals).ToString(CultureInfo.InvariantCulture);
+        }
 
         public static Fix32 operator +(Fix32 a, Fix32 b) => new Fix32(a.RawValue + b.RawValue);
         public static Fix32 operator -(Fix32 a, Fix32 b) => new Fix32(a.RawValue - b.RawValue);
@@ -68,5 +77,6 @@ namespace Mafi
         public static Fix32 ToFix32(this int value) => Fix32.FromInt(value);
         public static Fix32 ToFix32(this float value) => Fix32.FromDouble(value);
         public static Fix32 ToFix32(this double value) => Fix32.FromDouble(value);
+        public static PartialQuantity Quantity(this Fix32 value) => new PartialQuantity(value);
     }
 }

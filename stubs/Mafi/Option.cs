@@ -19,6 +19,9 @@ namespace Mafi
         public T Value => m_value ?? throw new InvalidOperationException($"Option<{typeof(T).Name}> has no value.");
 
         public static implicit operator Option<T>(T value) => new Option<T>(value);
+
+        /// <summary>The value, or none when it is null.</summary>
+        public static Option<T> Create(T value) => new Option<T>(value);
         public static bool operator ==(Option<T> a, Option<T> b) => Equals(a.m_value, b.m_value);
         public static bool operator !=(Option<T> a, Option<T> b) => !Equals(a.m_value, b.m_value);
         public override bool Equals(object obj) => obj is Option<T> other ? this == other : Equals(m_value, obj);
@@ -31,5 +34,8 @@ namespace Mafi
     {
         public static Option<T> Some<T>(T value) where T : class => new Option<T>(value ?? throw new ArgumentNullException(nameof(value)));
         public static Option<T> None<T>() where T : class => Option<T>.None;
+
+        /// <summary>The value, or none when it is null.</summary>
+        public static Option<T> Create<T>(T value) where T : class => new Option<T>(value);
     }
 }

@@ -27,6 +27,7 @@ namespace Mafi
         public bool IsNotPositive => RawValue <= 0;
         public bool IsNotZero => RawValue != 0;
 
+        public string ToStringRounded() => ToIntPercentRounded() + "%";
         public int ToIntPercentRounded() => (int)Math.Round(RawValue / 100.0, MidpointRounding.AwayFromZero);
         public float ToFloat() => (float)RawValue / SCALE;
         public Fix32 ToFix32() => Fix32.FromFraction(RawValue, SCALE);
@@ -44,6 +45,7 @@ namespace Mafi
         public static Percent operator *(Percent a, int b) => new Percent(a.RawValue * b);
         public static Percent operator *(int a, Percent b) => new Percent(a * b.RawValue);
         public static Percent operator /(Percent a, int b) => new Percent(a.RawValue / b);
+        public static Percent operator /(Percent a, Percent b) => new Percent((int)((long)a.RawValue * SCALE / b.RawValue));
         public static bool operator ==(Percent a, Percent b) => a.RawValue == b.RawValue;
         public static bool operator !=(Percent a, Percent b) => a.RawValue != b.RawValue;
         public static bool operator <(Percent a, Percent b) => a.RawValue < b.RawValue;

@@ -5,5 +5,10 @@ namespace Mafi.Localization
     {
         /// <summary>A text shown as it is, without translation.</summary>
         public static LocStrFormatted AsLoc(this string text) => new LocStrFormatted(text);
+
+        /// <summary>The text followed by a colon (a label before a value).</summary>
+        public static LocStrFormatted AppendColon(this LocStrFormatted text) => new LocStrFormatted(text.Value + ":");
+
+        public static LocStrFormatted AppendColon(this LocStr text) => new LocStrFormatted(text.TranslatedString + ":");
     }
 }

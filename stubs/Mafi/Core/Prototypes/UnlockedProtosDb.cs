@@ -11,8 +11,11 @@ namespace Mafi.Core.Prototypes
     {
         private readonly HashSet<Proto.ID> m_unlocked = new HashSet<Proto.ID>();
 
+        private readonly ProtosDb m_protosDb;
+
         public UnlockedProtosDb(ProtosDb protosDb)
         {
+            m_protosDb = protosDb;
         }
 
         public void Unlock(IProto proto) => m_unlocked.Add(proto.Id);
@@ -20,5 +23,7 @@ namespace Mafi.Core.Prototypes
         public bool IsUnlocked(IProto proto) => m_unlocked.Contains(proto.Id);
 
         public IEnumerable<T> FilterUnlocked<T>(IEnumerable<T> protos) where T : IProto => protos.Where(p => IsUnlocked(p));
+
+        public IEnumerable<T> AllUnlocked<T>() where T : Proto => m_protosDb.All<T>().Where(IsUnlocked);
     }
 }

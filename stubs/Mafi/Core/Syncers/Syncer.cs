@@ -15,6 +15,8 @@ namespace Mafi.Core.Syncers
             Register(v => action((T1)v[0]));
             return this;
         }
+
+        public Syncer<T1> DoOnSync(Action<T1> action) => Do(action);
     }
 
     public sealed class Syncer<T1, T2> : SyncerBase

@@ -29,6 +29,9 @@ namespace Mafi.Unity.Camera
             return true;
         }
 
+        /// <summary>Moves the camera over the point.</summary>
+        public void PanTo(Tile2f point) => Log.Info($"Camera: moved to {point}");
+
         private void ReleaseDamping()
         {
             m_dampingReleased = true;

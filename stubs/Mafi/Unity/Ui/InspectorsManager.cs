@@ -35,15 +35,31 @@ namespace Mafi.Unity.Ui
             }
         }
 
-        /// <summary>The inspector held for the entity's type (or its nearest base type), opened on it; null if none.</summary>
+        private UiComponent m_open;
+
+        /// <summary>Opens the inspector for the entity, shown as the game's open UI; false if none is held for its type.</summary>
+        public bool TryActivateFor(IEntity entity)
+        {
+            UiComponent inspector = OpenInspectorFor(entity);
+            if (inspector != null)
+                m_resolver.Resolve<UiRoot>().Show(inspector);
+            return inspector != null;
+        }
+
+        /// <summary>The inspector held for the entity's type (or its nearest base type), opened on it (the one open
+        /// before is closed); null if none.</summary>
         public UiComponent OpenInspectorFor(IEntity entity)
         {
+            if (m_open != null)
+                m_open.GetType().GetMethod("Deactivate").Invoke(m_open, null);
+            m_open = null;
             for (Type type = entity.GetType(); type != null; type = type.BaseType)
             {
                 if (!m_inspectorsImplTypes.TryGetValue(type, out Type inspectorType))
                     continue;
                 var inspector = (UiComponent)m_resolver.Resolve(inspectorType);
                 inspectorType.GetMethod(nameof(BaseInspector<IEntity>.Activate)).Invoke(inspector, new object[] { entity });
+                m_open = inspector;
                 return inspector;
             }
             return null;

@@ -15,6 +15,8 @@ namespace Mafi.Unity.UiToolkit.Component
         private readonly List<SyncerBase> m_syncers = new List<SyncerBase>();
 
         public IReadOnlyList<UiComponent> ChildComponents => m_children;
+        public bool IsEmpty => m_children.Count == 0;
+        public bool IsNotEmpty => m_children.Count != 0;
         public UiComponent ParentComponent { get; private set; }
 
         /// <summary>The text it shows (a label's value, a button's text, a panel's title).</summary>
@@ -24,7 +26,7 @@ namespace Mafi.Unity.UiToolkit.Component
         /// <summary>The error message shown while the component is marked as an error.</summary>
         public string ErrorText;
         public bool IsEnabled = true;
-        public bool IsVisible = true;
+        public bool IsShown = true;
         public bool IsSelected;
         /// <summary>A component shown on hover, built when asked for.</summary>
         public Func<UiComponent> Floater;
@@ -75,6 +77,9 @@ namespace Mafi.Unity.UiToolkit.Component
 
         /// <summary>Starts observing a value; Do(...) on the result registers what runs when it changes.</summary>
         public Syncer<T1> Observe<T1>(Func<T1> getter) => new Syncer<T1>(this, getter);
+
+        /// <summary>Starts observing a list; Do(...) on the result gets a copy of its items when they change.</summary>
+        public IndexableSyncer<T> ObserveIndexable<T>(Func<Mafi.Collections.ReadonlyCollections.IIndexable<T>> getter) => new IndexableSyncer<T>(this, getter);
 
         internal void AddSyncer(SyncerBase syncer) => m_syncers.Add(syncer);
 

@@ -6,6 +6,18 @@ namespace Mafi.Unity.UiToolkit.Library
 {
     public class Button : UiComponent
     {
+        /// <summary>The look of a button.</summary>
+        public enum Variant
+        {
+            General,
+            Primary,
+            IconOnly,
+        }
+
+        public const Variant General = Variant.General;
+        public const Variant Primary = Variant.Primary;
+        public const Variant IconOnly = Variant.IconOnly;
+
         internal Action OnClickAction;
 
         public override bool IsClickable => true;

@@ -11,5 +11,13 @@ namespace Mafi.Unity.UiToolkit.Library
             button.OnClickAction = onClick;
             return button;
         }
+
+        /// <summary>Sets what pressing it does; only a button is pressed by the host.</summary>
+        public static T OnClick<T>(this T component, Action onClick, bool playSound) where T : Mafi.Unity.UiToolkit.Component.UiComponent
+        {
+            if (component is Button button)
+                button.OnClickAction = onClick;
+            return component;
+        }
     }
 }

@@ -9,7 +9,9 @@ namespace Mafi.Unity.UiToolkit.Library
         public string IconPath;
         public bool IsToggleable;
 
-        public ButtonIcon(string iconPath, Action onClick = null)
+        public ButtonIcon(string iconPath, Action onClick = null) : this(General, iconPath, onClick) { }
+
+        public ButtonIcon(Variant variant, string iconPath, Action onClick = null)
         {
             IconPath = iconPath;
             DisplayText = Path.GetFileNameWithoutExtension(iconPath);

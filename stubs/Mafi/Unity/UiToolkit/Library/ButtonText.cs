@@ -6,7 +6,9 @@ namespace Mafi.Unity.UiToolkit.Library
 {
     public class ButtonText : Button
     {
-        public ButtonText(LocStrFormatted text, Action onClick = null)
+        public ButtonText(LocStrFormatted text, Action onClick = null) : this(General, text, onClick) { }
+
+        public ButtonText(Variant variant, LocStrFormatted text, Action onClick = null)
         {
             DisplayText = text.Value;
             OnClickAction = onClick;

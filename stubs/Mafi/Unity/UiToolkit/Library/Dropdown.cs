@@ -1,5 +1,6 @@
 // Stand-in for the engine's UI toolkit (not its code): a choice among options; each option is shown by the
-// component its factory makes, and the player picks one by that component's text.
+// component its factory makes (listed as the dropdown's floater, as when it is open), and the player picks
+// one by that component's text.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,21 +12,36 @@ namespace Mafi.Unity.UiToolkit.Library
     {
         private readonly Func<T, int, bool, UiComponent> m_optionFactory;
         private readonly List<T> m_options = new List<T>();
+        private readonly Column m_optionsList = new Column();
         private Action<T, int> m_onValueChanged;
         private int m_selected = -1;
 
         public Dropdown(Func<T, int, bool, UiComponent> optionFactory)
         {
             m_optionFactory = optionFactory;
+            Floater = () =>
+            {
+                m_optionsList.SyncAll();
+                return m_optionsList;
+            };
         }
 
         public override string DisplayValue => m_selected >= 0 ? optionText(m_selected) : "";
         public override bool IsSettable => true;
 
+        public T SelectedValue => m_selected >= 0 ? m_options[m_selected] : default;
+
+        /// <summary>Sets the options; each one's component is made once, here.</summary>
         public Dropdown<T> SetOptions(IEnumerable<T> options)
         {
+            T selected = SelectedValue;
+            bool hadSelection = m_selected >= 0;
             m_options.Clear();
             m_options.AddRange(options);
+            m_optionsList.Clear();
+            for (int i = 0; i < m_options.Count; i++)
+                m_optionsList.Add(m_optionFactory(m_options[i], i, true));
+            m_selected = hadSelection ? m_options.IndexOf(selected) : -1;
             return this;
         }
 
@@ -34,6 +50,17 @@ namespace Mafi.Unity.UiToolkit.Library
             m_onValueChanged = onValueChanged;
             return this;
         }
+
+        /// <summary>Selects the option equal to the value (none if no option is); fires the callback if asked.</summary>
+        public void SetValue(T value, bool notify)
+        {
+            m_selected = m_options.IndexOf(value);
+            if (notify && m_selected >= 0)
+                m_onValueChanged?.Invoke(value, m_selected);
+        }
+
+        /// <summary>Selects the option at the index, without firing the callback.</summary>
+        public void SetValueIndex(int index) => m_selected = index < m_options.Count ? index : -1;
 
         public override void SetFromText(string value)
         {
@@ -46,7 +73,7 @@ namespace Mafi.Unity.UiToolkit.Library
 
         private string optionText(int index)
         {
-            UiComponent shown = m_optionFactory(m_options[index], index, true);
+            UiComponent shown = m_optionsList.ChildComponents[index];
             return shown.DisplayText ?? shown.ChildComponents.Select(c => c.DisplayText).FirstOrDefault(t => !string.IsNullOrEmpty(t)) ?? m_options[index]?.ToString();
         }
     }

@@ -11,10 +11,23 @@ namespace Mafi.Unity.UiToolkit.Library
             DisplayText = text.Value;
         }
 
+        /// <summary>Where the info icon of a label with a tooltip sits.</summary>
+        public enum InfoIconPos
+        {
+            Left,
+            After,
+        }
+
         public Label Value(LocStrFormatted text)
         {
             DisplayText = text.Value;
             return this;
         }
+
+        public Label Value(int value) => Value(new LocStrFormatted(value.ToString()));
+        public Label Value(Percent value) => Value(new LocStrFormatted(value.ToString()));
+        public Label Value(PartialQuantity value) => Value(new LocStrFormatted(value.ToString()));
+
+        public Label InfoIconPosition(InfoIconPos position) => this;
     }
 }

@@ -22,6 +22,11 @@ namespace Mafi.Unity.UiToolkit.Library
             return this;
         }
 
+        public PanelWithHeader BodyGap(Px gap) => this;
+
+        /// <summary>Starts folded; the body still shows its values to the host.</summary>
+        public PanelWithHeader Collapsed() => this;
+
         public PanelWithHeader BodyAdd(params UiComponent[] children)
         {
             Body.Add(children);

@@ -10,6 +10,8 @@ namespace Mafi.Unity.UiToolkit.Library
         private string m_text = "";
         private Action<string> m_onValueChanged;
         private Action m_onReturn;
+        private Action<string> m_onEditEnd;
+        public string PlaceholderText;
 
         public override string DisplayValue => m_text;
         public override bool IsSettable => true;
@@ -28,6 +30,25 @@ namespace Mafi.Unity.UiToolkit.Library
         public TextField OnValueChanged(Action<string> onValueChanged)
         {
             m_onValueChanged = onValueChanged;
+            return this;
+        }
+
+        /// <summary>Sets the text without firing callbacks (as code does, not the player).</summary>
+        public TextField Value(LocStrFormatted text) => Text(text.Value);
+
+        /// <summary>The callback for each change; the flag (whether to wait for a pause in typing) changes nothing here.</summary>
+        public TextField OnValueChanged(Action<string> onValueChanged, bool delayed) => OnValueChanged(onValueChanged);
+
+        /// <summary>Called with the text when the player ends the edit (Return or leaving the field).</summary>
+        public TextField OnEditEnd(Action<string> onEditEnd)
+        {
+            m_onEditEnd = onEditEnd;
+            return this;
+        }
+
+        public TextField Placeholder(LocStrFormatted placeholder)
+        {
+            PlaceholderText = placeholder.Value;
             return this;
         }
 
@@ -53,6 +74,7 @@ namespace Mafi.Unity.UiToolkit.Library
             m_text = value;
             m_onValueChanged?.Invoke(value);
             m_onReturn?.Invoke();
+            m_onEditEnd?.Invoke(value);
         }
     }
 }

@@ -1,13 +1,28 @@
 // Stand-in for the engine's UI toolkit (not its code): a window with a title; the host shows it as a tree.
 using Mafi.Localization;
+using Mafi.Unity.UiToolkit.Component;
 
 namespace Mafi.Unity.UiToolkit.Library
 {
     public class Window : Column
     {
-        public Window(LocStrFormatted title)
+        /// <summary>The window's content, below its title.</summary>
+        public readonly Column Body = new Column();
+
+        public Window(LocStrFormatted title, bool closeOnEscape = true)
         {
             DisplayText = title.Value;
+            Add(Body);
         }
+
+        public void Title(LocStrFormatted title) => DisplayText = title.Value;
+
+        /// <summary>The shortcut shown in the title bar.</summary>
+        public void ShortcutToShow(string shortcut) => LabelText = shortcut;
+
+        public void WindowSize(Percent width, Px height) { }
+        public void WindowSize(Px width, Px height) { }
+        public void MakeMovable() { }
+        public void EnablePinning() { }
     }
 }

@@ -14,13 +14,15 @@ namespace Mafi.Unity.Ui.Library.Inspectors
     {
         protected readonly UiContext Context;
         public readonly Row TopRightButtons = new Row();
+        public readonly Row TopLeftDisplays = new Row();
+        protected readonly InfoRow Info = new InfoRow();
 
         public T Entity { get; private set; }
 
         protected BaseInspector(UiContext context)
         {
             Context = context;
-            Add(TopRightButtons);
+            Add(TopRightButtons, TopLeftDisplays, Info);
         }
 
         /// <summary>Shows the entity: it becomes Entity, then OnActivated runs and every observer reads it.</summary>
@@ -33,6 +35,44 @@ namespace Mafi.Unity.Ui.Library.Inspectors
         }
 
         protected virtual void OnActivated() { }
+
+        /// <summary>Closes the inspector: OnDeactivated runs.</summary>
+        public void Deactivate() => OnDeactivated();
+
+        protected virtual void OnDeactivated() { }
+
+        /// <summary>A panel of the children, styled by the action.</summary>
+        protected Column AddPanel(Action<Column> style, params UiComponent[] children)
+        {
+            Column panel = new Column().Add(style);
+            panel.Add(children);
+            Add(panel);
+            return panel;
+        }
+
+        /// <summary>A panel with the entity's assigned vehicles of the proto's kind, counted.</summary>
+        protected void AddVehicleAssigner<TEntity, TProto>(LocStr title, LocStr assignerTitle, bool showPriority)
+            where TEntity : T, Mafi.Core.Vehicles.IEntityAssignedWithVehicles where TProto : Mafi.Core.Entities.Dynamic.DrivingEntityProto
+        {
+            var count = new Label();
+            count.Observe(() => System.Linq.Enumerable.Count(((TEntity)Entity).AllVehicles, v => v.Prototype is TProto)).Do(n => count.Value(n));
+            Add(new PanelWithHeader(title).BodyAdd(count));
+        }
+
+        /// <summary>The buttons that assign buildings to export to and import from.</summary>
+        protected void AddBuildingsAssignerForExportImport(AssignedBuildingsHighlighter highlighter, BuildingsAssigner assigner,
+            LocStr exportTooltip, LocStr importTooltip)
+        {
+            var row = new Row();
+            row.Add(new ButtonText(new LocStrFormatted("Export")).Tooltip(exportTooltip), new ButtonText(new LocStrFormatted("Import")).Tooltip(importTooltip));
+            Add(row);
+        }
+
+        /// <summary>The info line at the top: the tutorials about the entity.</summary>
+        public class InfoRow : Row
+        {
+            public void AddTutorial(Mafi.Core.Ui.NotificationCenter.MessageProto.ID tutorial) => Add(new Label(new LocStrFormatted($"Tutorial: {tutorial}")));
+        }
 
         protected void ScheduleCommand<TCmd>(TCmd cmd) where TCmd : InputCommand => Context.InputScheduler.ScheduleInputCmd(cmd);
 

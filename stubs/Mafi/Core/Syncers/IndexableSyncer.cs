@@ -1,0 +1,36 @@
+// Stand-in for the game (not the game's code): an observer of a list; its action gets a copy of the
+// items whenever one of them changed.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Mafi.Collections;
+using Mafi.Collections.ReadonlyCollections;
+using Mafi.Unity.UiToolkit.Component;
+
+namespace Mafi.Core.Syncers
+{
+    public sealed class IndexableSyncer<T> : SyncerBase
+    {
+        public IndexableSyncer(UiComponent owner, Func<IIndexable<T>> getter) : base(owner, new Func<object>[] { () => new Snapshot(getter()) }) { }
+
+        public IndexableSyncer<T> Do(Action<Lyst<T>> action)
+        {
+            Register(v => action(new Lyst<T>(((Snapshot)v[0]).Items)));
+            return this;
+        }
+
+        public IndexableSyncer<T> DoOnSync(Action<Lyst<T>> action) => Do(action);
+
+        /// <summary>The items at one sync, equal to another when they hold the same items in the same order.</summary>
+        private sealed class Snapshot
+        {
+            public readonly T[] Items;
+
+            public Snapshot(IEnumerable<T> items) { Items = items.ToArray(); }
+
+            public override bool Equals(object obj) => obj is Snapshot other && Items.SequenceEqual(other.Items);
+
+            public override int GetHashCode() => Items.Length;
+        }
+    }
+}

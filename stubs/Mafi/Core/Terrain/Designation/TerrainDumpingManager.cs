@@ -1,0 +1,7 @@
+// Stand-in for the game (not the game's code): dumping designations; the Tweaks window is handed it.
+namespace Mafi.Core.Terrain.Designation
+{
+    public class TerrainDumpingManager
+    {
+    }
+}

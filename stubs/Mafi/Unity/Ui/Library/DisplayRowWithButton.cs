@@ -1,0 +1,17 @@
+// Stand-in for the game's UI (not the game's code): a row of values with a button that picks them.
+using Mafi.Unity.UiToolkit.Component;
+using Mafi.Unity.UiToolkit.Library;
+
+namespace Mafi.Unity.Ui.Library
+{
+    public class DisplayRowWithButton : UiComponent
+    {
+        public readonly Row Row = new Row();
+        public readonly ButtonText Btn = new ButtonText(new Mafi.Localization.LocStrFormatted("Select"));
+
+        public DisplayRowWithButton(Button.Variant buttonVariant)
+        {
+            Add(Row, Btn);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the game (not the game's code): the game's namespace Mafi.Unity.Ui.Renderers, which the mods import;
+// nothing of it is called, so the stand-in holds only this empty marker.
+namespace Mafi.Unity.Ui.Renderers
+{
+    internal static class NamespaceOfTheGame
+    {
+    }
+}
