@@ -14,6 +14,9 @@ namespace Mafi.Localization
 
         public LocStrFormatted Format(object arg) => new LocStrFormatted(string.Format(TranslatedString, arg));
 
+        /// <summary>With the number that picks the plural form (the stand-in keeps one, English form).</summary>
+        public LocStrFormatted Format(object arg, object pluralCount) => Format(arg);
+
         public override string ToString() => TranslatedString ?? "";
     }
 }

@@ -38,7 +38,7 @@ namespace COIExtended.Tweaks.UI.Components
                 this.Observe(() => Task?.ReplacedCount ?? 0)
                     .Do(count => replacementsDone.Value(count));
                 this.Observe(() => Task?.IsCompleted ?? false)
-                    .Do(completed => status.Value((completed ? "Completed" : "In progress").AsLoc(), completed));
+                    .Do(completed => status.Value((completed ? "Completed" : "In progress").AsLoc()));
             }
         }
     }

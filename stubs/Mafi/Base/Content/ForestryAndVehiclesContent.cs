@@ -1,5 +1,5 @@
 // Stand-in for the base game's content (not the game's code): a tree, its planting group and the
-// forestry tower, and a few vehicles (trucks of two tiers, a tree planter) with their fuel.
+// forestry tower, and a few vehicles (trucks of two tiers, a tree planter) with their fuel; the trucks and the planter are there from the start.
 using Mafi.Core;
 using Mafi.Core.Buildings.Forestry;
 using Mafi.Core.Entities.Dynamic;
@@ -26,9 +26,9 @@ namespace Mafi.Base.Content
                 new ForestryTowerProto.AreaData(new RelTile1i(40), new RelTile1i(80))));
 
             var diesel = new FuelTankProto(db.GetOrThrow<ProductProto>(Ids.Products.Diesel));
-            db.Add(new TruckProto(Ids.Vehicles.TruckT1, Proto.CreateStr(Ids.Vehicles.TruckT1, "Pickup truck"), diesel), unlockOnAdd: true);
-            db.Add(new TruckProto(Ids.Vehicles.TruckT2, Proto.CreateStr(Ids.Vehicles.TruckT2, "Large truck"), diesel), unlockOnAdd: true);
-            db.Add(new TreePlanterProto(Ids.Vehicles.TreePlanterT1, Proto.CreateStr(Ids.Vehicles.TreePlanterT1, "Tree planter"), diesel), unlockOnAdd: true);
+            db.Add(new TruckProto(Ids.Vehicles.TruckT1, Proto.CreateStr(Ids.Vehicles.TruckT1, "Pickup truck"), diesel));
+            db.Add(new TruckProto(Ids.Vehicles.TruckT2, Proto.CreateStr(Ids.Vehicles.TruckT2, "Large truck"), diesel));
+            db.Add(new TreePlanterProto(Ids.Vehicles.TreePlanterT1, Proto.CreateStr(Ids.Vehicles.TreePlanterT1, "Tree planter"), diesel));
         }
     }
 }

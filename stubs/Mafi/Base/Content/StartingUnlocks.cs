@@ -1,5 +1,5 @@
 // Stand-in for the base game (not the game's code): what the player has from the start of a game, as the
-// game's first research gives it: the base storages and the products they store.
+// game's first research gives it: the base storages and the products they store, and the first vehicles.
 using System.Linq;
 using Mafi.Core.Buildings.Storages;
 using Mafi.Core.Prototypes;
@@ -17,6 +17,8 @@ namespace Mafi.Base.Content
                 foreach (IProto product in storage.StorableProducts)
                     unlockedProtosDb.Unlock(product);
             }
+            foreach (Proto.ID vehicle in new Proto.ID[] { Ids.Vehicles.TruckT1, Ids.Vehicles.TruckT2, Ids.Vehicles.TreePlanterT1 })
+                unlockedProtosDb.Unlock(protosDb.GetOrThrow<Proto>(vehicle));
         }
     }
 }
