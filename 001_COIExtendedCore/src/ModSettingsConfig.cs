@@ -1,6 +1,4 @@
 using System;
-using Mafi.Base.Prototypes.Machines.ResearchLab;
-using Mafi.Core.Game;
 using Mafi.Core.Mods;
 using Mafi.Core.Research;
 using Mafi.Serialization;

@@ -16,6 +16,9 @@ namespace Mafi
 
         public Duration(int ticks) { Ticks = ticks; }
 
+        /// <summary>The length of an animation of that many keyframes played at the given speed.</summary>
+        public static Duration FromKeyframes(int keyframes, float speed = 1f) => new Duration((int)System.Math.Round(keyframes * 10 / 30f / speed));
+
         public int Value => Ticks;
         /// <summary>Whole months (of 30 days).</summary>
         public int Months => Ticks / OneMonth.Ticks;

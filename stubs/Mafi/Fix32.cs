@@ -12,6 +12,8 @@ namespace Mafi
         public static readonly Fix32 Zero = default;
         public static readonly Fix32 One = FromInt(1);
         public static readonly Fix32 Three = FromInt(3);
+        public static readonly Fix32 Half = FromFraction(1, 2);
+        public static readonly Fix32 Quarter = FromFraction(1, 4);
         public static readonly Fix32 MaxValue = FromRaw(int.MaxValue);
 
         private Fix32(int raw) { RawValue = raw; }

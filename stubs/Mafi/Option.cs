@@ -22,6 +22,8 @@ namespace Mafi
 
         /// <summary>The value, or none when it is null.</summary>
         public static Option<T> Create(T value) => new Option<T>(value);
+
+        public static implicit operator Option<T>(Option.NoneOption none) => default;
         public static bool operator ==(Option<T> a, Option<T> b) => Equals(a.m_value, b.m_value);
         public static bool operator !=(Option<T> a, Option<T> b) => !Equals(a.m_value, b.m_value);
         public override bool Equals(object obj) => obj is Option<T> other ? this == other : Equals(m_value, obj);
@@ -33,9 +35,15 @@ namespace Mafi
     public static class Option
     {
         public static Option<T> Some<T>(T value) where T : class => new Option<T>(value ?? throw new ArgumentNullException(nameof(value)));
-        public static Option<T> None<T>() where T : class => Option<T>.None;
 
         /// <summary>The value, or none when it is null.</summary>
         public static Option<T> Create<T>(T value) where T : class => new Option<T>(value);
+
+        /// <summary>No value, of any option type.</summary>
+        public static NoneOption None => default;
+
+        public readonly struct NoneOption
+        {
+        }
     }
 }

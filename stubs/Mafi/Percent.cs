@@ -20,6 +20,7 @@ namespace Mafi
         public static Percent FromRaw(int raw) => new Percent(raw);
         public static Percent FromRatio(long numerator, long denominator) => new Percent((int)(numerator * SCALE / denominator));
         public static Percent FromFloat(float ratio) => new Percent((int)Math.Round(ratio * SCALE));
+        public static Percent FromInt(int percent) => new Percent(percent * SCALE / 100);
 
         public bool IsPositive => RawValue > 0;
         public bool IsNegative => RawValue < 0;

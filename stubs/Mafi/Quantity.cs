@@ -10,6 +10,7 @@ namespace Mafi
         public static readonly Quantity Zero = default;
         public static readonly Quantity One = new Quantity(1);
         public static readonly Quantity MaxValue = new Quantity(int.MaxValue);
+        public static readonly Quantity MinValue = new Quantity(int.MinValue);
 
         public Quantity(int value) { Value = value; }
 

@@ -5,6 +5,8 @@ namespace Mafi
 {
     public readonly struct RelTile1f : IEquatable<RelTile1f>
     {
+        public static readonly RelTile1f Zero = default;
+
         public readonly Fix32 Value;
 
         public RelTile1f(Fix32 value) { Value = value; }

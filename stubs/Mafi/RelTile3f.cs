@@ -16,6 +16,10 @@ namespace Mafi
             Z = z;
         }
 
+        /// <summary>A size in meters, as tiles (a tile is two meters).</summary>
+        public static RelTile3f FromDimensionsInMeters(float x, float y, float z)
+            => new RelTile3f((x / 2.0).ToFix32(), (y / 2.0).ToFix32(), (z / 2.0).ToFix32());
+
         public override string ToString() => $"({X}, {Y}, {Z})";
     }
 }

@@ -22,12 +22,12 @@ public readonly struct ModSettingBool: IModSetting, IEquatable<ModSettingBool> {
   /// Only the name is required. A null description is stored as empty, so Serialize and Equals
   /// always get a string.
   /// </summary>
-  public ModSettingBool(string name, string description, bool defaultValue) {
-    if (string.IsNullOrEmpty(name)) {
+  public ModSettingBool(string settingName, string description, bool defaultValue) {
+    if (string.IsNullOrEmpty(settingName)) {
       throw new ArgumentException("Name is required.");
     }
 
-    Name = name;
+    Name = settingName;
     Description = description ?? string.Empty;
     Value = defaultValue;
   }
@@ -53,7 +53,7 @@ public readonly struct ModSettingBool: IModSetting, IEquatable<ModSettingBool> {
   public static ModSettingBool Deserialize(BlobReader reader) {
     // The saved current value is passed as defaultValue, so it becomes Value again.
     return new ModSettingBool(
-      name: reader.ReadString(),
+      settingName: reader.ReadString(),
       description: reader.ReadString(),
       defaultValue: reader.ReadBool());
   }

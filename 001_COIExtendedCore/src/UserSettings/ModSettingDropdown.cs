@@ -33,8 +33,8 @@ public readonly struct ModSettingDropdown: IModSetting, IEquatable<ModSettingDro
   /// <summary>
   /// Initializes a new instance of the <see cref="ModSettingDropdown" /> struct.
   /// </summary>
-  public ModSettingDropdown(string name, string description, int defaultValue, string[] options) {
-    if (string.IsNullOrEmpty(name)) {
+  public ModSettingDropdown(string settingName, string description, int defaultValue, string[] options) {
+    if (string.IsNullOrEmpty(settingName)) {
       throw new ArgumentException("Name is required.");
     }
 
@@ -43,7 +43,7 @@ public readonly struct ModSettingDropdown: IModSetting, IEquatable<ModSettingDro
       throw new ArgumentException("Options array cannot be null or empty.");
     }
 
-    Name = name;
+    Name = settingName;
     Description = description ?? string.Empty;
     Options = options;
     // Options is assigned first because HasOptions reads it. An out-of-range index falls back to

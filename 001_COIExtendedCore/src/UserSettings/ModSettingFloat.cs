@@ -39,13 +39,13 @@ public readonly struct ModSettingFloat: IModSetting, IEquatable<ModSettingFloat>
   /// </summary>
   /// <exception cref="ArgumentException"><paramref name="minValue" /> is larger than <paramref name="maxValue" />.</exception>
   public ModSettingFloat(
-    string name,
+    string settingName,
     string description,
     float defaultValue,
     float minValue = float.NegativeInfinity,
     float maxValue = float.PositiveInfinity) {
     // Name is required. A null description is stored as empty.
-    if (string.IsNullOrEmpty(name)) {
+    if (string.IsNullOrEmpty(settingName)) {
       throw new ArgumentException("Name is required.");
     }
 
@@ -54,7 +54,7 @@ public readonly struct ModSettingFloat: IModSetting, IEquatable<ModSettingFloat>
       throw new ArgumentException("MinValue must be <= MaxValue.");
     }
 
-    Name = name;
+    Name = settingName;
     Description = description ?? string.Empty;
     // Out-of-range defaults are clamped, not rejected: with a range of 0..1, SetValue(1.5f) yields
     // 1.

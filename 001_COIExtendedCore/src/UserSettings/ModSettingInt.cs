@@ -39,13 +39,13 @@ public readonly struct ModSettingInt: IModSetting, IEquatable<ModSettingInt> {
   /// </summary>
   /// <exception cref="ArgumentException"><paramref name="minValue" /> is larger than <paramref name="maxValue" />.</exception>
   public ModSettingInt(
-    string name,
+    string settingName,
     string description,
     int defaultValue,
     int minValue = int.MinValue,
     int maxValue = int.MaxValue) {
     // Name is required. A null description becomes empty.
-    if (string.IsNullOrEmpty(name)) {
+    if (string.IsNullOrEmpty(settingName)) {
       throw new ArgumentException("Name is required.");
     }
 
@@ -54,7 +54,7 @@ public readonly struct ModSettingInt: IModSetting, IEquatable<ModSettingInt> {
       throw new ArgumentException("MinValue must be <= MaxValue.");
     }
 
-    Name = name;
+    Name = settingName;
     Description = description ?? string.Empty;
     // The value is clamped into the range: with 1..10, a default of 0 becomes 1 and SetValue(50)
     // becomes 10.

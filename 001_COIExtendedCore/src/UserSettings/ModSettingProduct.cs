@@ -36,15 +36,15 @@ public readonly struct ModSettingProduct: IModSetting, IEquatable<ModSettingProd
   /// if <paramref name="defaultValue" /> is not a valid one.</para>
   /// </summary>
   public ModSettingProduct(
-    string name,
+    string settingName,
     string description,
     ProductProto.ID defaultValue,
     ProductProto.ID[]? validValues = null) {
-    if (string.IsNullOrEmpty(name)) {
+    if (string.IsNullOrEmpty(settingName)) {
       throw new ArgumentException("Name is required.");
     }
 
-    Name = name;
+    Name = settingName;
     Description = description ?? string.Empty;
     // A null list becomes empty, which allows any product; ValidValues is never null after
     // construction.

@@ -4,16 +4,10 @@ using Mafi.Base;
 using Mafi.Core;
 using Mafi.Core.Buildings.OreSorting;
 using Mafi.Core.Buildings.Shipyard;
-using Mafi.Core.Buildings.Trucks;
-using Mafi.Core.Entities.Costs;
 using Mafi.Core.Factory.MechanicalPower;
-using Mafi.Core.Game;
 using Mafi.Core.Mods;
-using Mafi.Core.MultiplayerClientServer;
-using Mafi.Core.MultiplayerClientServer.Settings;
 using Mafi.Core.Population;
 using Mafi.Core.Prototypes;
-using Mafi.Core.ProductLogistics;
 using Mafi.Core.Vehicles.Trucks;
 using Mafi.Localization;
 

@@ -10,6 +10,9 @@ namespace Mafi.Collections
     {
         public Dict() { }
         public Dict(int capacity) : base(capacity) { }
+
+        public bool IsEmpty => Count == 0;
+        public bool IsNotEmpty => Count != 0;
         public Dict(IDictionary<TKey, TValue> items) : base(items) { }
     }
 }

@@ -3,7 +3,7 @@ namespace Mafi.Localization
 {
     public static class Loc
     {
-        public static LocStr Str(string id, string enUs, string comment) => new LocStr(id, enUs);
+        public static LocStr Str(string id, string enUs, string comment = null) => new LocStr(id, enUs);
 
         public static LocStr1 Str1(string id, string enUs, string comment) => new LocStr1(id, enUs);
 

@@ -12,8 +12,6 @@ using System;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.PathFinding;
 using Mafi.Core.Roads;
-using Mafi.Core.Game;
-using COIExtended.Core.Creators;
 
 namespace COIExtended.Core.Prototypes.Vehicles {
     public class ExtraTreePlantersData : IModData {

@@ -48,5 +48,6 @@ namespace Mafi.Collections.ImmutableCollections
 
         public static ImmutableArray<T> Create<T>(params T[] items) => new ImmutableArray<T>((T[])items.Clone());
         public static ImmutableArray<T> ToImmutableArray<T>(this IEnumerable<T> items) => new ImmutableArray<T>(items.ToArray());
+        public static ImmutableArray<TOut> ToImmutableArray<T, TOut>(this IEnumerable<T> items, Func<T, TOut> map) => new ImmutableArray<TOut>(items.Select(map).ToArray());
     }
 }

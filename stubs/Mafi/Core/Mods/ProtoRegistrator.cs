@@ -7,6 +7,8 @@ using Mafi.Core.Factory.Machines;
 using Mafi.Core.Factory.Recipes;
 using Mafi.Core.Prototypes;
 using Mafi.Core.Research;
+using Mafi.Core.Vehicles;
+using Mafi.Core.Vehicles.Trucks;
 
 namespace Mafi.Core.Mods
 {
@@ -17,6 +19,11 @@ namespace Mafi.Core.Mods
         public MachineProtoBuilder MachineProtoBuilder { get; }
         public RecipeProtoBuilder RecipeProtoBuilder { get; }
         public ResearchNodeProtoBuilder ResearchNodeProtoBuilder { get; }
+        public TruckProtoBuilder TruckProtoBuilder { get; }
+        public FuelTankProtoBuilder FuelTankProtoBuilder { get; }
+
+        /// <summary>The game's option to build vehicles without fuel tanks; off.</summary>
+        public bool DisableVehicleFuelConsumption { get; set; }
 
         public ProtoRegistrator(ProtosDb protosDb)
         {
@@ -25,6 +32,8 @@ namespace Mafi.Core.Mods
             MachineProtoBuilder = new MachineProtoBuilder(this);
             RecipeProtoBuilder = new RecipeProtoBuilder(protosDb);
             ResearchNodeProtoBuilder = new ResearchNodeProtoBuilder(protosDb);
+            TruckProtoBuilder = new TruckProtoBuilder(this);
+            FuelTankProtoBuilder = new FuelTankProtoBuilder(protosDb);
         }
 
         public void RegisterData<T>() where T : IModData, new() => new T().RegisterData(this);

@@ -20,6 +20,9 @@ namespace Mafi.Core.Products
             public static bool operator !=(ID a, ID b) => !a.Equals(b);
             public override string ToString() => Value;
             public static implicit operator Proto.ID(ID id) => new Proto.ID(id.Value);
+
+            public static void Serialize(ID id, Mafi.Serialization.BlobWriter writer) => writer.WriteString(id.Value);
+            public static ID Deserialize(Mafi.Serialization.BlobReader reader) => new ID(reader.ReadString());
         }
 
         public new ID Id => new ID(base.Id.Value);
