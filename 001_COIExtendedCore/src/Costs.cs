@@ -48,6 +48,8 @@ namespace COIExtended.Core
             public static EntityCostsTpl ShipyardAdvanced => Build.CP4(300).Product(200, Products.Steel).Workers(20);
             public static EntityCostsTpl RetainingWall => Build.CP(4);
             public static EntityCostsTpl SolarPanelT3 => Build.CP3(20).Product(10, Products.Electronics3);
+            public static EntityCostsTpl SatelliteReceiver => Build.CP4(80).Product(40, Products.Electronics3).Workers(4).MaintenanceT3(Fix32.FromInt(2));
+            public static EntityCostsTpl SatelliteControlCenter => Build.CP4(120).Product(60, Products.Electronics4).Workers(8).MaintenanceT3(Fix32.FromInt(3));
         }
 
         public static class Vehicles

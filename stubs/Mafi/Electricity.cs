@@ -1,5 +1,6 @@
 // Stand-in for the game's electric power (not the game's code): kilowatts held in an int.
 using System;
+using Mafi.Serialization;
 
 namespace Mafi
 {
@@ -14,8 +15,10 @@ namespace Mafi
 
         public Electricity(int kw) { Value = kw; }
 
+        public bool IsZero => Value == 0;
         public bool IsPositive => Value > 0;
         public bool IsNotPositive => Value <= 0;
+        public Electricity Min(Electricity other) => Value <= other.Value ? this : other;
         public Electricity ScaledBy(Percent percent) => new Electricity(percent.Apply(Value));
 
         public static Electricity operator +(Electricity a, Electricity b) => new Electricity(a.Value + b.Value);
@@ -31,6 +34,9 @@ namespace Mafi
         public override bool Equals(object obj) => obj is Electricity other && Equals(other);
         public override int GetHashCode() => Value;
         public int CompareTo(Electricity other) => Value.CompareTo(other.Value);
+        public static void Serialize(Electricity value, BlobWriter writer) => writer.WriteInt(value.Value);
+        public static Electricity Deserialize(BlobReader reader) => new Electricity(reader.ReadInt());
+
         public override string ToString() => Value + " kW";
         public string ToString(string format, IFormatProvider provider) => ToString();
     }

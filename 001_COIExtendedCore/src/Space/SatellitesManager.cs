@@ -19,6 +19,9 @@ namespace COIExtended.Core.Space {
 		private readonly Mafi.Core.Simulation.ICalendar m_calendar;
 		private readonly IEntitiesManager m_entitiesManager;
 		private readonly IRocketLaunchManager m_rocketLaunchManager;
+		private readonly RandomProvider m_randomProvider;
+		[DoNotSave(0, null)]
+		private IRandom m_random;
 
 		[DoNotSaveCreateNewOnLoad("new Dict<SatelliteType, int>()")]
 		private readonly Dict<SatelliteType, int> m_deployedSatellites;
@@ -103,7 +106,7 @@ namespace COIExtended.Core.Space {
 				float scaleBonus = 1f + (superCount / 1000f) * SatellitesConstants.COMPUTING_SCALE_BONUS_PER_1000;
 				output *= scaleBonus;
 
-				return Computing.FromTFlops(output.RoundToInt());
+				return new Computing(output.RoundToInt());
 			}
 		}
 
@@ -136,7 +139,7 @@ namespace COIExtended.Core.Space {
 			float scaleBonus = 1f + (superCount / 1000f) * SatellitesConstants.COMPUTING_SCALE_BONUS_PER_1000;
 			output *= scaleBonus;
 
-			return Computing.FromTFlops(output.RoundToInt());
+			return new Computing(output.RoundToInt());
 		}
 
 		public Electricity GetAllocatedPowerForType(SatelliteType type) {
@@ -210,8 +213,10 @@ namespace COIExtended.Core.Space {
 		public SatellitesManager(
 			Mafi.Core.Simulation.ICalendar calendar,
 			IEntitiesManager entitiesManager,
-			IRocketLaunchManager rocketLaunchManager) {
+			IRocketLaunchManager rocketLaunchManager,
+			RandomProvider randomProvider) {
 			m_calendar = calendar;
+			m_randomProvider = randomProvider;
 			m_entitiesManager = entitiesManager;
 			m_rocketLaunchManager = rocketLaunchManager;
 			m_deployedSatellites = new Dict<SatelliteType, int>();
@@ -318,13 +323,23 @@ namespace COIExtended.Core.Space {
 				m_receiversByType[kvp.Key] = list;
 			}
 
-			// Both maps are rebuilt from the enabled receiver entities, then every type is
-			// reallocated; receivers that are disabled are left out.
-			m_receiverAllocations.Clear();
+			// The type lists are rebuilt from the enabled receiver entities: a receiver keeps its
+			// loaded allocation (and alignment), one without an allocation is registered anew, and
+			// allocations of receivers that are gone or disabled are dropped. Then every type is
+			// reallocated.
 			var enabledReceivers = m_entitiesManager.GetAllEntitiesOfType<ISatelliteReceiverEntity>()
-				.Where(r => r.IsEnabled);
+				.Where(r => r.IsEnabled).ToLyst();
+			foreach (EntityId goneId in m_receiverAllocations.Keys.Where(id => enabledReceivers.All(r => r.Id != id)).ToList()) {
+				m_receiverAllocations.Remove(goneId);
+			}
 			foreach (var receiver in enabledReceivers) {
-				registerReceiver(receiver);
+				if (m_receiverAllocations.TryGetValue(receiver.Id, out ReceiverAllocation loaded)) {
+					var list = m_receiversByType[loaded.Type];
+					list.Add(receiver.Id);
+					m_receiversByType[loaded.Type] = list;
+				} else {
+					registerReceiver(receiver);
+				}
 			}
 
 			recalculateAllAllocations();
@@ -642,7 +657,7 @@ namespace COIExtended.Core.Space {
 				// Chance scales with health. Example: health 0.5 gives 0.3 times 0.5, a 15 percent
 				// chance per check.
 				float chance = ALIGNMENT_CHANCE_PER_RECEIVER * m_totalNetworkHealth;
-				float roll = UnityEngine.Random.value;
+				float roll = (m_random ??= m_randomProvider.GetSimRandomFor(this)).NextFloat();
 
 				// Once aligned a receiver stays aligned until it is unregistered; there is no path
 				// back to unaligned here.
@@ -960,6 +975,7 @@ namespace COIExtended.Core.Space {
 			Log.Info($"SatellitesManager: Deserialized - Deployed: {TotalSatellitesDeployed}, Stored: {TotalSatellitesStored}, Network health: {m_totalNetworkHealth:F2}, Receivers: {m_receiverAllocations.Count}, Pending discoveries: {m_pendingDiscoveries}");
 			// Receiver lists and allocations are rebuilt from entities once the load finishes.
 			reader.RegisterInitAfterLoad(this, "initAfterLoad", InitPriority.Normal);
+			reader.RegisterResolvedMember(this, "m_randomProvider", typeof(RandomProvider), true);
 		}
 
 		/// <summary>

@@ -5,5 +5,8 @@ namespace Mafi.Core
     {
         /// <summary>A number from 0 to maxValue - 1.</summary>
         int NextInt(int maxValue);
+
+        /// <summary>A number from 0 up to (not including) 1.</summary>
+        float NextFloat();
     }
 }

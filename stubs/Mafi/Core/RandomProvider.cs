@@ -12,6 +12,9 @@ namespace Mafi.Core
 
         public IRandom GetNonSimRandomFor(object owner, string seed) => new SeededRandom(m_gameSeed ^ StableHash(seed));
 
+        /// <summary>The simulation's random source for an owner, seeded from the game's seed and the owner's type.</summary>
+        public IRandom GetSimRandomFor(object owner) => new SeededRandom(m_gameSeed ^ StableHash(owner.GetType().FullName));
+
         /// <summary>FNV-1a over the characters: the same number in every process.</summary>
         public static int StableHash(string text)
         {
@@ -31,6 +34,8 @@ namespace Mafi.Core
             public SeededRandom(int seed) { m_random = new Random(seed); }
 
             public int NextInt(int maxValue) => m_random.Next(maxValue);
+
+            public float NextFloat() => (float)m_random.NextDouble();
         }
     }
 }

@@ -6,18 +6,33 @@ using Mafi.Serialization;
 namespace Mafi.Core.Entities
 {
     [GenerateSerializer]
-    public class EntitiesManager
+    public class EntitiesManager : IEntitiesManager
     {
         private readonly Dictionary<EntityId, IEntity> m_entities = new Dictionary<EntityId, IEntity>();
+        private readonly Event<IEntity, bool> m_entityEnabledChanged = new Event<IEntity, bool>();
+        private readonly Event<IEntity> m_entityRemoved = new Event<IEntity>();
+
+        public IEvent<IEntity, bool> EntityEnabledChanged => m_entityEnabledChanged;
+        public IEvent<IEntity> EntityRemoved => m_entityRemoved;
         private int m_lastId;
 
         public IEnumerable<IEntity> Entities => m_entities.Values;
 
         public EntityId GetNextId() => new EntityId(++m_lastId);
 
-        public void Add(IEntity entity) => m_entities.Add(entity.Id, entity);
+        /// <summary>Adds a built entity; one that works from the start tells so, as when its construction ends.</summary>
+        public void Add(IEntity entity)
+        {
+            m_entities.Add(entity.Id, entity);
+            if (entity.IsEnabled)
+                m_entityEnabledChanged.Invoke(entity, true);
+        }
 
-        public void Remove(IEntity entity) => m_entities.Remove(entity.Id);
+        public void Remove(IEntity entity)
+        {
+            if (m_entities.Remove(entity.Id))
+                m_entityRemoved.Invoke(entity);
+        }
 
         public bool TryGetEntity<T>(EntityId id, out T entity) where T : class, IEntity
         {

@@ -9,6 +9,11 @@ namespace Mafi.Core.Entities
         public EntityProto Prototype { get; }
         public bool IsDestroyed { get; private set; }
 
+        /// <summary>Whether the entity works now; subclasses add their own conditions.</summary>
+        public bool IsEnabled => IsEnabledNow;
+
+        protected virtual bool IsEnabledNow => !IsDestroyed;
+
         protected Entity(EntityId id, EntityProto prototype)
         {
             Id = id;

@@ -26,6 +26,11 @@ namespace Mafi.Core.Entities
 
         public new ID Id => new ID(base.Id.Value);
 
+        /// <summary>What building it costs, its workers and maintenance (none unless given).</summary>
+        public EntityCosts Costs { get; }
+
         public EntityProto(Proto.ID id, Str strings) : base(id, strings) { }
+
+        public EntityProto(Proto.ID id, Str strings, EntityCosts costs) : base(id, strings) { Costs = costs; }
     }
 }

@@ -5,5 +5,6 @@ namespace Mafi.Core.Entities
     {
         EntityId Id { get; }
         EntityProto Prototype { get; }
+        bool IsEnabled { get; }
     }
 }

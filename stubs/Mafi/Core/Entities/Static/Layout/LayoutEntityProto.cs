@@ -25,6 +25,12 @@ namespace Mafi.Core.Entities.Static.Layout
             Graphics = graphics;
         }
 
+        public LayoutEntityProto(Proto.ID id, Str strings, EntityLayout layout, EntityCosts costs, Gfx graphics) : base(id, strings, costs)
+        {
+            Layout = layout;
+            Graphics = graphics;
+        }
+
         public class Gfx
         {
             public readonly string PrefabPath;

@@ -1,7 +1,8 @@
 // Stand-in for the game's entity id (not the game's code).
 using System;
+using Mafi.Serialization;
 
-namespace Mafi.Core.Entities
+namespace Mafi
 {
     public readonly struct EntityId : IEquatable<EntityId>, IComparable<EntityId>
     {
@@ -11,6 +12,9 @@ namespace Mafi.Core.Entities
         public EntityId(int value) { Value = value; }
 
         public bool IsValid => Value > 0;
+
+        public static void Serialize(EntityId value, BlobWriter writer) => writer.WriteInt(value.Value);
+        public static EntityId Deserialize(BlobReader reader) => new EntityId(reader.ReadInt());
 
         public bool Equals(EntityId other) => Value == other.Value;
         public override bool Equals(object obj) => obj is EntityId other && Equals(other);
