@@ -39,7 +39,7 @@ namespace COIExtended.Core.UserInterface
         /// <summary>
         /// Displays its children in a row them must not overflow their container vertically, or nothing will be shown
         /// </summary>
-        public static UiComponent StartNewRow(UiComponent[] children)
+        public static UiComponent StartNewRow(this UiComponent[] children)
         {
             // Empty style delegate: the row keeps the default layout and only exists to host the
             // children.

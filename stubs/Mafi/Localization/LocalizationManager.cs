@@ -6,6 +6,9 @@ namespace Mafi.Localization
     {
         public static bool IgnoringDuplicates { get; private set; }
 
+        /// <summary>The culture numbers are shown in; the stand-in's is the invariant one.</summary>
+        public static System.Globalization.CultureInfo CurrentCultureInfo => System.Globalization.CultureInfo.InvariantCulture;
+
         public static void IgnoreDuplicates() => IgnoringDuplicates = true;
 
         public static LocStr CreateAlreadyLocalizedStr(string id, string text) => new LocStr(id, text);

@@ -10,5 +10,11 @@ namespace Mafi.Localization
         public static LocStrFormatted AppendColon(this LocStrFormatted text) => new LocStrFormatted(text.Value + ":");
 
         public static LocStrFormatted AppendColon(this LocStr text) => new LocStrFormatted(text.TranslatedString + ":");
+
+        /// <summary>A text not translated yet, shown as it is.</summary>
+        public static LocStrFormatted ToDoLoc(this string text) => new LocStrFormatted(text);
+
+        /// <summary>A number shown as a text.</summary>
+        public static LocStrFormatted ToLocCached(this int value) => new LocStrFormatted(value.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 }

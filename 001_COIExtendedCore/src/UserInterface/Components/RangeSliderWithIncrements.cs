@@ -57,6 +57,56 @@ namespace COIExtended.Core.UserInterface.Components
         public int LowValue => m_lowValue;
         public int HighValue => m_highValue;
 
+        public RangeSliderWithIncrements() : base()
+        {
+            Min = 0;
+            Max = 100;
+            m_lowValue = Min;
+            m_highValue = Max;
+
+            this.AlignSelfStretch().FlexGrow(1).AlignItemsStretch().Gap(2.px());
+
+            // The marks row sits above the track and spreads one mark per step across its width.
+            m_marksRow = new Row()
+                .AlignSelfCenter()
+                .Width(100.Percent())
+                .Height(LONG_MARKS_HEIGHT)
+                .JustifyItemsSpaceBetween();
+            this.Add(m_marksRow);
+
+            m_input = new Row()
+                .Class(Cls.displayBgCompact)
+                .AlignSelfStretch()
+                .Height(Mafi.Unity.Ui.Library.ProgressBar.SIZE);
+            this.Add(m_input);
+
+            // The fill spans the selected range between the two thumbs.
+            m_fill = new UiComponent().Class(Cls.stateBg, Cls.progressBarHorizontal);
+            m_input.Add(m_fill);
+
+            m_input.Add(new UiComponent().Class(Cls.displayGlass).IgnoreInputPicking());
+
+            // Hovering the track highlights both thumbs.
+            var track = new Row();
+            track.Class(Cls.clickable)
+                .Width(100.Percent())
+                .AlignSelfStretch()
+                .OnMouseEnterLeave(OnEnterState, OnExitState);
+
+            m_lowThumb = new UiComponent().Class(Cls.slider_thumbArrow).Class(Cls.clickable);
+            m_highThumb = new UiComponent().Class(Cls.slider_thumbArrow).Class(Cls.clickable);
+            track.Add(m_lowThumb);
+            track.Add(m_highThumb);
+
+            m_input.Add(track);
+
+            m_input.RegisterCallback<PointerDownEvent>(OnPointerDown);
+            m_input.RegisterCallback<PointerMoveEvent>(OnPointerMove);
+            m_input.RegisterCallback<PointerUpEvent>(OnPointerUp);
+
+            UpdateVisuals();
+        }
+
         /// <summary>
         /// Force a new display state (e.g., hover, disabled) on the slider track
         /// </summary>

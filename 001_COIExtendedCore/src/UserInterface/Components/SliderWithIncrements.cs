@@ -36,6 +36,43 @@ public class SliderWithIncrements : Column, IComponentWithStateColor
     private bool m_useIncrements;
     private float m_incrementStep;
 
+    public SliderWithIncrements() : base()
+    {
+        Min = 0f;
+        Max = 1f;
+        m_value = Min;
+
+        this.AlignSelfStretch().FlexGrow(1).AlignItemsStretch().Gap(2.px());
+
+        // The marks row sits above the track and spreads one mark per step across its width.
+        m_marksRow = new Row()
+            .AlignSelfCenter()
+            .Width(100.Percent())
+            .Height(LONG_MARKS_HEIGHT)
+            .JustifyItemsSpaceBetween();
+        this.Add(m_marksRow);
+
+        m_input = new Row()
+            .Class(Cls.displayBgCompact)
+            .AlignSelfStretch()
+            .Height(ProgressBar.SIZE);
+        this.Add(m_input);
+
+        m_fill = new UiComponent().Class(Cls.stateBg, Cls.progressBarHorizontal);
+        m_input.Add(m_fill);
+
+        m_input.Add(new UiComponent().Class(Cls.displayGlass).IgnoreInputPicking());
+
+        m_thumb = new UiComponent().Class(Cls.slider_thumbArrow).Class(Cls.clickable);
+        m_input.Add(m_thumb);
+
+        m_input.RegisterCallback<PointerDownEvent>(OnPointerDown);
+        m_input.RegisterCallback<PointerMoveEvent>(OnPointerMove);
+        m_input.RegisterCallback<PointerUpEvent>(OnPointerUp);
+
+        UpdateVisuals();
+    }
+
     public void SetState(DisplayState state)
     {
         m_state = state.ApplyOn(this, m_state);

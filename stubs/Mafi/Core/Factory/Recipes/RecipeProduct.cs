@@ -35,6 +35,9 @@ namespace Mafi.Core.Factory.Recipes
     {
         public readonly bool TriggerAtStart;
 
+        /// <summary>Whether it is polluted air or water, shown apart from the products.</summary>
+        public bool IsPollution => Product.Id == Mafi.Base.Ids.Products.PollutedAir || Product.Id == Mafi.Base.Ids.Products.PollutedWater;
+
         public RecipeOutput(ImmutableArray<IoPortTemplate> ports, ProductProto product, Quantity quantity, bool triggerAtStart, bool hideInUi)
             : base(ports, product, quantity, hideInUi)
         {

@@ -8,7 +8,7 @@ using Mafi.Core.Prototypes;
 namespace Mafi.Core.Factory.Recipes
 {
     /// <summary>A prototype of a recipe.</summary>
-    public class RecipeProto : Proto
+    public class RecipeProto : Proto, IRecipeForUi
     {
         public new readonly struct ID : IEquatable<ID>
         {

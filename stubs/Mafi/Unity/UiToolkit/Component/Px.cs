@@ -10,7 +10,11 @@ namespace Mafi.Unity.UiToolkit.Component
 
         public Px(float value) { Value = value; }
 
-        public static explicit operator Px(int value) => new Px(value);
+        public static implicit operator Px(int value) => new Px(value);
+
+        public static Px operator +(Px a, Px b) => new Px(a.Value + b.Value);
+        public static Px operator *(Px a, int b) => new Px(a.Value * b);
+
         public static Px operator -(Px px) => new Px(-px.Value);
 
         public override string ToString() => $"{Value}px";

@@ -28,6 +28,14 @@ namespace Mafi.Unity.UiToolkit.Component
         public bool IsEnabled = true;
         public bool IsShown = true;
         public bool IsSelected;
+        /// <summary>The display state it was last given (Positive, Warning, ...), if any.</summary>
+        public string StateName;
+        /// <summary>The style classes it carries.</summary>
+        public readonly HashSet<string> Classes = new HashSet<string>();
+        /// <summary>The engine element under it: the event handlers registered on the component.</summary>
+        public readonly UnityEngine.UIElements.VisualElement RootElement = new UnityEngine.UIElements.VisualElement();
+        /// <summary>The behaviours added to it (drag to reorder, ...).</summary>
+        public readonly List<object> Manipulators = new List<object>();
         /// <summary>A component shown on hover, built when asked for.</summary>
         public Func<UiComponent> Floater;
 
@@ -61,6 +69,23 @@ namespace Mafi.Unity.UiToolkit.Component
             Add(child);
             return child;
         }
+
+        /// <summary>Adds a component that the factory makes.</summary>
+        public void AddCached<T>(Func<T> factory) where T : UiComponent => Add(factory());
+
+        public void SetChildren(params UiComponent[] children)
+        {
+            Clear();
+            Add(children);
+        }
+
+        public int ChildrenCount => m_children.Count;
+        public IEnumerable<UiComponent> AllChildren => m_children;
+        public UnityEngine.Rect WorldBound => RootElement.worldBound;
+
+        public void RemoveFromHierarchy() => ParentComponent?.Remove(this);
+
+        public void RegisterCallback<TEventType>(UnityEngine.UIElements.EventCallback<TEventType> callback) => RootElement.RegisterCallback(callback);
 
         public void Remove(UiComponent child)
         {

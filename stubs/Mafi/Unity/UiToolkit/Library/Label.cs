@@ -4,7 +4,7 @@ using Mafi.Unity.UiToolkit.Component;
 
 namespace Mafi.Unity.UiToolkit.Library
 {
-    public class Label : UiComponent
+    public class Label : UiComponent, IComponentWithText
     {
         public Label(LocStrFormatted text = default)
         {
@@ -17,6 +17,8 @@ namespace Mafi.Unity.UiToolkit.Library
             Left,
             After,
         }
+
+        public void SetText(LocStrFormatted text) => DisplayText = text.Value;
 
         public Label Value(LocStrFormatted text)
         {

@@ -1,0 +1,7 @@
+// Stand-in for the engine's pointer events (not the engine's code).
+namespace UnityEngine.UIElements
+{
+    public class PointerMoveEvent : PointerEventBase
+    {
+    }
+}
