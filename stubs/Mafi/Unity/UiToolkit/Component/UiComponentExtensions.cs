@@ -57,9 +57,8 @@ namespace Mafi.Unity.UiToolkit.Component
         public static T Width<T>(this T c, Px width) where T : UiComponent => c;
         public static T Width<T>(this T c, Percent width) where T : UiComponent => c;
         public static T Height<T>(this T c, Px height) where T : UiComponent => c;
-        public static T FlexGrow<T>(this T c, float grow) where T : UiComponent => c;
+        public static T FlexGrow<T>(this T c, float grow = 1) where T : UiComponent => c;
         public static T StyleGroup<T>(this T c) where T : UiComponent => c;
-        public static T Class<T>(this T c, string cssClass) where T : UiComponent => c;
         public static T FontBold<T>(this T c) where T : UiComponent => c;
         public static T TextRightMiddle<T>(this T c) where T : UiComponent => c;
         public static T Color<T>(this T c, ColorRgba color) where T : UiComponent => c;

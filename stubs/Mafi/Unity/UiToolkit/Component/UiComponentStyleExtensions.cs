@@ -6,16 +6,16 @@ namespace Mafi.Unity.UiToolkit.Component
 {
     public static class UiComponentStyleExtensions
     {
-        public static T Class<T>(this T c, params Cls[] classes) where T : UiComponent
+        public static T Class<T>(this T c, params string[] classes) where T : UiComponent
         {
-            foreach (Cls cls in classes)
-                c.Classes.Add(cls.Name);
+            foreach (string cls in classes)
+                c.Classes.Add(cls);
             return c;
         }
 
-        public static T ClassRemove<T>(this T c, Cls cls) where T : UiComponent
+        public static T ClassRemove<T>(this T c, string cls) where T : UiComponent
         {
-            c.Classes.Remove(cls.Name);
+            c.Classes.Remove(cls);
             return c;
         }
 
@@ -25,32 +25,20 @@ namespace Mafi.Unity.UiToolkit.Component
             return c;
         }
 
-        public static T Width<T>(this T c, Px width) where T : UiComponent => c;
-        public static T Width<T>(this T c, Percent width) where T : UiComponent => c;
-        public static T Height<T>(this T c, Px height) where T : UiComponent => c;
         public static T Height<T>(this T c, Percent height) where T : UiComponent => c;
         public static T WidthAuto<T>(this T c) where T : UiComponent => c;
         public static T HeightAuto<T>(this T c) where T : UiComponent => c;
-        public static T MaxHeight<T>(this T c, Px height) where T : UiComponent => c;
-        public static T MinHeight<T>(this T c, Px height) where T : UiComponent => c;
         public static T Size<T>(this T c, Px size) where T : UiComponent => c;
-        public static T Padding<T>(this T c, Px padding) where T : UiComponent => c;
-        public static T PaddingTop<T>(this T c, Px padding) where T : UiComponent => c;
-        public static T PaddingRight<T>(this T c, Px padding) where T : UiComponent => c;
         public static T PaddingTopBottom<T>(this T c, Px padding) where T : UiComponent => c;
         public static T PaddingLeftRight<T>(this T c, Px padding) where T : UiComponent => c;
         public static T MarginRight<T>(this T c, Px margin) where T : UiComponent => c;
         public static T MarginBottom<T>(this T c, Px margin) where T : UiComponent => c;
-        public static T MarginLeftRight<T>(this T c, Px margin) where T : UiComponent => c;
         public static T AlignItemsCenter<T>(this T c) where T : UiComponent => c;
         public static T AlignItemsEnd<T>(this T c) where T : UiComponent => c;
-        public static T AlignSelfStretch<T>(this T c) where T : UiComponent => c;
         public static T AlignSelfEnd<T>(this T c) where T : UiComponent => c;
         public static T AlignSelfStart<T>(this T c) where T : UiComponent => c;
         public static T JustifyItemsSpaceBetween<T>(this T c) where T : UiComponent => c;
         public static T JustifyItemsStart<T>(this T c) where T : UiComponent => c;
-        public static T JustifyItemsEnd<T>(this T c) where T : UiComponent => c;
-        public static T FlexGrow<T>(this T c, int grow = 1) where T : UiComponent => c;
         public static T FlexShrink<T>(this T c, int shrink = 1) where T : UiComponent => c;
         public static T RelativePosition<T>(this T c) where T : UiComponent => c;
         public static T AbsolutePosition<T>(this T c, Px? top = null, Px? right = null, Px? bottom = null, Px? left = null) where T : UiComponent => c;
@@ -59,18 +47,13 @@ namespace Mafi.Unity.UiToolkit.Component
         public static T TranslateX<T>(this T c, Percent x) where T : UiComponent => c;
         public static T IgnoreInputPicking<T>(this T c) where T : UiComponent => c;
         public static T OnMouseEnterLeave<T>(this T c, Action onEnter, Action onLeave) where T : UiComponent => c;
-        public static T Background<T>(this T c, ColorRgba color) where T : UiComponent => c;
         public static T Background<T>(this T c, int rgb) where T : UiComponent => c;
         public static T BorderRight<T>(this T c, Px width, int rgb) where T : UiComponent => c;
         public static T BorderRadiusLeft<T>(this T c, int radius) where T : UiComponent => c;
         public static T Opacity<T>(this T c, float opacity) where T : UiComponent => c;
         public static T FontSize<T>(this T c, int size) where T : UiComponent => c;
-        public static T FontBold<T>(this T c) where T : UiComponent => c;
         public static T TextCenterMiddle<T>(this T c) where T : UiComponent => c;
         public static T TextCenterTop<T>(this T c) where T : UiComponent => c;
         public static T NoTextWrap<T>(this T c) where T : UiComponent => c;
-        public static T TextColor<T>(this T c, ColorRgba color) where T : UiComponent => c;
-        public static T Color<T>(this T c, ColorRgba color) where T : UiComponent => c;
-        public static T StyleGroup<T>(this T c) where T : UiComponent => c;
     }
 }
