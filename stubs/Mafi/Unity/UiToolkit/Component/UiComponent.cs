@@ -70,9 +70,6 @@ namespace Mafi.Unity.UiToolkit.Component
             return child;
         }
 
-        /// <summary>Adds a component that the factory makes.</summary>
-        public void AddCached<T>(Func<T> factory) where T : UiComponent => Add(factory());
-
         public void SetChildren(params UiComponent[] children)
         {
             Clear();
