@@ -74,7 +74,7 @@ namespace Mafi
         public string ToString(string format, IFormatProvider provider) => ToString();
     }
 
-    public static class Fix32Extensions
+    public static class FloatExtensions
     {
         public static Fix32 ToFix32(this int value) => Fix32.FromInt(value);
         public static Fix32 ToFix32(this float value) => Fix32.FromDouble(value);

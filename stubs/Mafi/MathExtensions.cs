@@ -9,6 +9,8 @@ namespace Mafi
         public static int CeilToInt(this float value) => (int)System.Math.Ceiling(value);
         public static int RoundToInt(this float value) => (int)System.Math.Round(value);
         public static int RoundToInt(this double value) => (int)System.Math.Round(value);
+        /// <summary>The nearest multiple of the step, e.g. 1.26 to a step of 0.1 is 1.3.</summary>
+        public static float RoundToMultipleOf(this float value, float step) => (float)(System.Math.Round(value / step) * step);
         public static bool IsNear(this float value, float other, float epsilon = 1e-4f) => System.Math.Abs(value - other) <= epsilon;
     }
 }

@@ -12,6 +12,8 @@ namespace Mafi
             Y = y;
         }
 
+        public RelTile2f(int x, int y) : this(new RelTile1f(Fix32.FromInt(x)), new RelTile1f(Fix32.FromInt(y))) { }
+
         public static RelTile2f FromMeters(float x, float y) => new RelTile2f(x.Meters(), y.Meters());
 
         public override string ToString() => $"({X}, {Y})";

@@ -3,7 +3,6 @@ using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Prototypes;
 using Mafi.Core.Research;
 using COIExtended.Base;
-using Mafi.Base.Prototypes.Vehicles;
 using Mafi.Core.Game;
 
 using Mafi;

@@ -1,7 +1,6 @@
 using Mafi;
 using Mafi.Base;
 using Mafi.Base.Prototypes.Research;
-using Mafi.Base.Prototypes.Vehicles;
 using Mafi.Collections;
 using Mafi.Core;
 using Mafi.Core.Buildings.Settlements;

@@ -276,6 +276,24 @@ namespace Mafi.Base
         {
         }
 
+        public static partial class Trains
+        {
+            public static readonly EntityProto.ID LocomotiveT1Diesel = new EntityProto.ID("LocomotiveT1Diesel");
+            public static readonly EntityProto.ID WagonT1Unit = new EntityProto.ID("WagonT1Unit");
+            public static readonly EntityProto.ID WagonT1Fluid = new EntityProto.ID("WagonT1Fluid");
+            public static readonly EntityProto.ID WagonT1Loose = new EntityProto.ID("WagonT1Loose");
+
+            /// <summary>The id of a locomotive's tank for a fuel.</summary>
+            public static Proto.ID GetFuelTankId(EntityProto.ID locomotiveId, ProductProto.ID fuelId) => new Proto.ID(locomotiveId.Value + "_Tank_" + fuelId.Value);
+        }
+
+        public static partial class TrainTracks
+        {
+            public static readonly StaticEntityProto.ID TrainStationUnit = new StaticEntityProto.ID("TrainStationUnit");
+            public static readonly StaticEntityProto.ID TrainStationFluid = new StaticEntityProto.ID("TrainStationFluid");
+            public static readonly StaticEntityProto.ID TrainStationLoose = new StaticEntityProto.ID("TrainStationLoose");
+        }
+
         public static partial class Rockets
         {
             /// <summary>The id of the transporter that carries the rocket to its launch pad.</summary>

@@ -2,6 +2,7 @@ namespace COIExtended.Core.Prototypes.Machines;
 
 using Base = Mafi.Base;
 using Ids = COIExtended.Core.Ids;
+using Costs = COIExtended.Core.Costs;
 
 using System.Runtime.CompilerServices;
 

@@ -1,5 +1,5 @@
 using Mafi;
-using Mafi.Base.Costs.Trains;
+using static Mafi.Base.Costs.Trains;
 using Mafi.Base.Prototypes.Trains;
 using Mafi.Core;
 using Mafi.Core.Entities;

@@ -1,5 +1,5 @@
 using Mafi;
-using Mafi.Base.Costs.Buildings;
+using static Mafi.Base.Costs.Buildings;
 using Mafi.Base.Prototypes.Trains;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core;

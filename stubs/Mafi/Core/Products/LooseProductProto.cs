@@ -7,6 +7,11 @@ namespace Mafi.Core.Products
     {
         public static readonly ProductType ProductType = new ProductType(typeof(LooseProductProto));
 
+        /// <summary>The terrain material the product forms when dumped; a material made of it sets it.</summary>
+        public Option<Mafi.Core.Terrain.TerrainMaterialProto> TerrainMaterial { get; private set; }
+
         public LooseProductProto(ID id, Str strings, Gfx graphics = null) : base(id, strings, graphics) { }
+
+        internal void SetTerrainMaterial(Mafi.Core.Terrain.TerrainMaterialProto material) => TerrainMaterial = material;
     }
 }

@@ -34,6 +34,9 @@ namespace Mafi.Core.Products
         public bool IsStorable { get; private set; } = true;
         public bool IsPhantom { get; }
 
+        /// <summary>The loose product this one turns into when dumped on the terrain, if any.</summary>
+        public Option<LooseProductProto> DumpableProduct => this as LooseProductProto;
+
         public ProductProto(ID id, Str strings, Gfx graphics = null, bool isPhantom = false) : base(id, strings)
         {
             IsPhantom = isPhantom;

@@ -31,6 +31,12 @@ namespace Mafi.Core.Entities.Static.Layout
             Graphics = graphics;
         }
 
+        /// <summary>The overlays (such as the terrain under the entity) shown while it is placed.</summary>
+        public class VisualizedLayers
+        {
+            public static readonly VisualizedLayers Empty = new VisualizedLayers();
+        }
+
         public class Gfx
         {
             public readonly string PrefabPath;

@@ -1,11 +1,12 @@
 // Stand-in for the game's vehicles (not the game's code): the smoke of a vehicle's exhaust.
-namespace Mafi.Core.Vehicles
+namespace Mafi.Core.Entities.Dynamic
 {
     public class VehicleExhaustParticlesSpec
     {
         public readonly string[] ExhaustSubmodels;
 
-        public VehicleExhaustParticlesSpec(string[] exhaustSubmodels, float a, float b, float c, float d, float e)
+        public VehicleExhaustParticlesSpec(string[] exhaustSubmodels, float burstEmitRateScalar, float burstInitialSpeed, float burstSpeedSpread,
+            float ambientMaxInitialHorizontalSpeed, float ambientVerticalSpeed)
         {
             ExhaustSubmodels = exhaustSubmodels;
         }
