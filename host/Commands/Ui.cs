@@ -137,6 +137,8 @@ namespace GameHost
                 parts.Add($"(tooltip: {c.TooltipText})");
             if (c.ErrorText != null)
                 parts.Add($"(error: {c.ErrorText})");
+            if (c.BackgroundColor.HasValue)
+                parts.Add($"(background: {c.BackgroundColor})");
             if (!c.IsEnabled)
                 parts.Add("[disabled]");
             if (!c.IsShown)

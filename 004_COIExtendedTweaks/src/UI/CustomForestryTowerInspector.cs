@@ -217,7 +217,7 @@ namespace COIExtended.Tweaks.UI {
 
                 // Recomputes whenever the harvest target or the designation collection changes.
                 m_throughputDisplay.Observe(() => Entity.TargetHarvestPercent)
-                    .Observe(() => Entity.ManagedDesignations)
+                    .Observe(() => Entity.ManagedDesignations.Count)
                     .Do((cutAt, areaTiles) => {
                         m_throughputDisplay.Value(DetermineTotalThroughput(Entity, tree1, treePlantingGroupProto));
                     });

@@ -359,33 +359,36 @@ namespace COIExtended.Tweaks.UI.Components
             var text = (assignee.Entity.IsNone
                         ? (assignee.UnassignedOnly ? Tr.VehiclesReplacerFilter__Unassigned : Tr.VehiclesReplacerFilter__All)
                         : assignee.Entity.Value.GetTitle().AsLoc());
+            // Each option keeps its own count label and icon, and observes them on its own row.
+            Label vehiclesCount;
+            Icon icon;
             var row = new Row()
             {
                 c => c.PaddingTop(4.px()),
                 new Label(text.AppendColon()),
-                (this.vehiclesCount = new Label().Value(0)
+                (vehiclesCount = new Label().Value(0)
                                                  .MarginLeft(2.pt())
                                                  .Hide()),
-                (this.icon = new Icon("Assets/Unity/UserInterface/Toolbar/Vehicles.svg").Medium().MarginLeft(2.px()).Hide())
+                (icon = new Icon("Assets/Unity/UserInterface/Toolbar/Vehicles.svg").Medium().MarginLeft(2.px()).Hide())
             };
             if (assignee.Entity.HasValue)
             {
                 // Counts vehicles of the chosen type that are enabled and not already queued for
                 // replacement. With no type chosen nothing matches m_currentProto, so the count is
                 // 0, and the label is hidden anyway.
-                this.Observe(() => assignee.Entity.Value.AllVehicles.AsEnumerable().Count(x => x.Prototype == m_currentProto && x.IsEnabled && x.ReplacementProto.IsNone))
+                row.Observe(() => assignee.Entity.Value.AllVehicles.AsEnumerable().Count(x => x.Prototype == m_currentProto && x.IsEnabled && x.ReplacementProto.IsNone))
                     .DoOnSync(count => vehiclesCount.Value(count));
             }
             else
             {
                 // For ALL and UNASSIGNED the count covers every vehicle in the selected zone.
                 // UNASSIGNED also requires no assignee.
-                this.Observe(() => m_vehiclesManager.AllVehicles.Count(x =>
+                row.Observe(() => m_vehiclesManager.AllVehicles.Count(x =>
                     (x.ZoneMask & m_selectedZone.Mask) != 0UL && x.Prototype == m_currentProto && x.IsEnabled
                     && x.ReplacementProto.IsNone && (!assignee.UnassignedOnly || x.AssignedTo.IsNone))
                 ).DoOnSync(count => vehiclesCount.Value(count));
             }
-            this.Observe(() => m_currentProto).DoOnSync(current =>
+            row.Observe(() => m_currentProto).DoOnSync(current =>
             {
                 bool hasCurrent = current != null;
                 if (hasCurrent)

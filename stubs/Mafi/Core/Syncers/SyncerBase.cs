@@ -29,13 +29,15 @@ namespace Mafi.Core.Syncers
         }
 
         /// <summary>Reads the observed values and runs the action if one changed (always the first time).</summary>
-        public void Sync()
+        /// <returns>Whether the action ran.</returns>
+        public bool Sync()
         {
             object[] values = Getters.Select(g => g()).ToArray();
             if (m_last != null && values.SequenceEqual(m_last))
-                return;
+                return false;
             m_last = values;
             m_action(values);
+            return true;
         }
     }
 }

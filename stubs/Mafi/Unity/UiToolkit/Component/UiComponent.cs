@@ -36,6 +36,8 @@ namespace Mafi.Unity.UiToolkit.Component
         public readonly UnityEngine.UIElements.VisualElement RootElement = new UnityEngine.UIElements.VisualElement();
         /// <summary>The behaviours added to it (drag to reorder, ...).</summary>
         public readonly List<object> Manipulators = new List<object>();
+        /// <summary>The colour it is drawn on, when one was set.</summary>
+        public ColorRgba? BackgroundColor;
         /// <summary>A component shown on hover, built when asked for.</summary>
         public Func<UiComponent> Floater;
 
@@ -108,10 +110,18 @@ namespace Mafi.Unity.UiToolkit.Component
         /// <summary>Runs every observer of this component and of its children whose values changed (the game does it each frame).</summary>
         public void SyncAll()
         {
+            // As frames follow each other: an action that changes what another observes is seen at the next pass.
+            for (int pass = 0; pass < 5 && syncTree(); pass++) { }
+        }
+
+        private bool syncTree()
+        {
+            bool changed = false;
             foreach (SyncerBase syncer in m_syncers.ToArray())
-                syncer.Sync();
+                changed |= syncer.Sync();
             foreach (UiComponent child in m_children.ToArray())
-                child.SyncAll();
+                changed |= child.syncTree();
+            return changed;
         }
 
         public IEnumerator<UiComponent> GetEnumerator() => m_children.GetEnumerator();

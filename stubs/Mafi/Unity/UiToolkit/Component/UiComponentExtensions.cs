@@ -62,7 +62,11 @@ namespace Mafi.Unity.UiToolkit.Component
         public static T FontBold<T>(this T c) where T : UiComponent => c;
         public static T TextRightMiddle<T>(this T c) where T : UiComponent => c;
         public static T Color<T>(this T c, ColorRgba color) where T : UiComponent => c;
-        public static T Background<T>(this T c, ColorRgba? color) where T : UiComponent => c;
+        public static T Background<T>(this T c, ColorRgba? color) where T : UiComponent
+        {
+            c.BackgroundColor = color;
+            return c;
+        }
         public static T Rotate<T>(this T c, int? degrees) where T : UiComponent => c;
 
         public static bool IsVisible(this UiComponent c) => c.IsShown;

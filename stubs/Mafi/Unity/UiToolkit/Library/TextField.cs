@@ -46,9 +46,11 @@ namespace Mafi.Unity.UiToolkit.Library
             return this;
         }
 
+        /// <summary>The hint shown in the empty field; the host shows it as the field's label.</summary>
         public TextField Placeholder(LocStrFormatted placeholder)
         {
             PlaceholderText = placeholder.Value;
+            LabelText ??= placeholder.Value;
             return this;
         }
 

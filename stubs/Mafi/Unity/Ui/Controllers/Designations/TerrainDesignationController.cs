@@ -1,5 +1,6 @@
 // Stand-in for the game's mining tool (not the game's code): a drag with the left mouse button
 // designates the area, its edges cut to MAX_AREA_SIZE_ADD.
+using System;
 using Mafi.Core.Terrain.Designation;
 using Mafi.Unity.InputControl;
 
@@ -30,9 +31,9 @@ namespace Mafi.Unity.Ui.Controllers.Designations
                 return false;
             Tile2i from = m_inputManager.DragStartTile;
             Tile2i to = m_inputManager.CursorTile;
-            int edge = MAX_AREA_SIZE_ADD.Value;
+            long edge = MAX_AREA_SIZE_ADD.Value;
             // The drag is cut to the tool's limit, measured from where it started.
-            to = new Tile2i(to.X.Min(from.X + edge).Max(from.X - edge), to.Y.Min(from.Y + edge).Max(from.Y - edge));
+            to = new Tile2i((int)Math.Clamp(to.X, from.X - edge, from.X + edge), (int)Math.Clamp(to.Y, from.Y - edge, from.Y + edge));
             m_designationsManager.Designate(from, to);
             return true;
         }
