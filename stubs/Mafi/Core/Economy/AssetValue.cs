@@ -11,7 +11,9 @@ namespace Mafi.Core.Economy
 
         public AssetValue(ImmutableArray<ProductQuantity> products) { Products = products; }
 
-        public AssetValue(ProductQuantity product) : this(ImmutableArray.Create(product)) { }
+        public static readonly AssetValue Empty = new AssetValue(ImmutableArray<ProductQuantity>.Empty);
+
+        public AssetValue(params ProductQuantity[] products) : this(ImmutableArray.Create(products)) { }
 
         /// <summary>Every quantity scaled by the percent, rounded to whole units.</summary>
         public AssetValue ScaledBy(Percent percent)

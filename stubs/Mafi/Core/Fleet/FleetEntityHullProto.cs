@@ -1,5 +1,7 @@
 // Stand-in for the game's prototypes (not the game's code): a proto holds what it was given.
 using System;
+using Mafi.Collections.ImmutableCollections;
+using Mafi.Core.Economy;
 using Mafi.Core.Prototypes;
 
 namespace Mafi.Core.Fleet
@@ -27,6 +29,30 @@ namespace Mafi.Core.Fleet
         /// <summary>What the hull adds to a ship's battle score.</summary>
         public readonly int BattleScore;
 
+        public int BattlePriority { get; internal set; }
+        public int HitChanceWeight { get; internal set; }
+        public int ExtraRoundsToEscape { get; internal set; }
+        public int HullHp { get; internal set; }
+        public AssetValue HullValue { get; internal set; } = AssetValue.Empty;
+        public Gfx Graphics { get; internal set; }
+
+        /// <summary>The groups of parts the hull can be fitted with (engines, weapons, armor, radar, fuel tanks).</summary>
+        public ImmutableArray<FleetPartsGroupProto> PartsGroups { get; internal set; } = ImmutableArray<FleetPartsGroupProto>.Empty;
+
         public FleetEntityHullProto(ID id, Str strings, int battleScore = 0) : base(id, strings) { BattleScore = battleScore; }
+
+        public class Gfx
+        {
+            public readonly string IconPath;
+            public readonly Percent Width;
+            public readonly Percent Height;
+
+            public Gfx(string iconPath, Percent width, Percent height)
+            {
+                IconPath = iconPath;
+                Width = width;
+                Height = height;
+            }
+        }
     }
 }

@@ -21,6 +21,7 @@ namespace Mafi.Core.Mods
         public ResearchNodeProtoBuilder ResearchNodeProtoBuilder { get; }
         public TruckProtoBuilder TruckProtoBuilder { get; }
         public FuelTankProtoBuilder FuelTankProtoBuilder { get; }
+        public Mafi.Core.Fleet.FleetEntityHullProtoBuilder FleetEntityHullProtoBuilder { get; }
 
         /// <summary>The game's option to build vehicles without fuel tanks; off.</summary>
         public bool DisableVehicleFuelConsumption { get; set; }
@@ -34,6 +35,7 @@ namespace Mafi.Core.Mods
             ResearchNodeProtoBuilder = new ResearchNodeProtoBuilder(protosDb);
             TruckProtoBuilder = new TruckProtoBuilder(this);
             FuelTankProtoBuilder = new FuelTankProtoBuilder(protosDb);
+            FleetEntityHullProtoBuilder = new Mafi.Core.Fleet.FleetEntityHullProtoBuilder(protosDb);
         }
 
         public void RegisterData<T>() where T : IModData, new() => new T().RegisterData(this);
