@@ -237,44 +237,6 @@ namespace COIExtended.Logistics {
             }
         }
 
-        /// <summary>
-        /// The ID strings must match the names the registered data classes use, or lookups will not
-        /// find them.
-        /// </summary>
-        public static class Ids {
-            public static class Transports {
-                /// <summary>
-                /// Only new T4 or T2 pieces get IDs here; lower tiers come from the base game.
-                /// </summary>
-                public static readonly StaticEntityProto.ID FlatConveyorT4 = new StaticEntityProto.ID("FlatConveyorT4");
-                public static readonly StaticEntityProto.ID LooseMaterialConveyorT4 = new StaticEntityProto.ID("LooseMaterialConveyorT4");
-                public static readonly StaticEntityProto.ID MoltenMetalChannelT2 = new StaticEntityProto.ID("MoltenMetalChannelT2");
-            }
-
-            public static class Trains {
-                public static readonly EntityProto.ID LocomotiveT1Hydrogen = new EntityProto.ID("LocomotiveT1Hydrogen");
-            }
-
-            public static class TrainTracks {
-                public static readonly StaticEntityProto.ID TrainStationFuelHydrogen = new StaticEntityProto.ID("TrainStationFuelHydrogen");
-            }
-
-            public static class Research {
-                public static readonly ResearchNodeProto.ID ConveyorBeltsT4 = new ResearchNodeProto.ID("ConveyorBeltsT4");
-            }
-
-            public static class Roads {
-                public static readonly StaticEntityProto.ID RoadSegmentSmall = new StaticEntityProto.ID("RoadSegmentSmall");
-                public static readonly StaticEntityProto.ID RoadSegmentSmallEntrance = new StaticEntityProto.ID("RoadSegmentSmallEntrance");
-                public static readonly StaticEntityProto.ID RoadSegmentSmallConnector = new StaticEntityProto.ID("RoadSegmentSmallConnector");
-                public static readonly StaticEntityProto.ID RoadSegmentLarge = new StaticEntityProto.ID("RoadSegmentLarge");
-                public static readonly StaticEntityProto.ID RoadSegmentLargeEntrance = new StaticEntityProto.ID("RoadSegmentLargeEntrance");
-                public static readonly StaticEntityProto.ID RoadSegmentLargeConnector = new StaticEntityProto.ID("RoadSegmentLargeConnector");
-                public static readonly StaticEntityProto.ID RoadSegmentTest = new StaticEntityProto.ID("RoadSegmentTest");
-                public static readonly StaticEntityProto.ID RoadRampTest = new StaticEntityProto.ID("RoadRampTest");
-            }
-        }
-
         public static class IdsCore {
             public static class Transports {
                 /// <summary>
@@ -282,6 +244,44 @@ namespace COIExtended.Logistics {
                 /// </summary>
                 public static StaticEntityProto.ID GetCounterIdFor(IoPortShapeProto.ID shapeId) => new StaticEntityProto.ID("Counter_" + shapeId.Value);
             }
+        }
+    }
+
+    /// <summary>
+    /// The ID strings must match the names the registered data classes use, or lookups will not
+    /// find them.
+    /// </summary>
+    public static class Ids {
+        public static class Transports {
+            /// <summary>
+            /// Only new T4 or T2 pieces get IDs here; lower tiers come from the base game.
+            /// </summary>
+            public static readonly StaticEntityProto.ID FlatConveyorT4 = new StaticEntityProto.ID("FlatConveyorT4");
+            public static readonly StaticEntityProto.ID LooseMaterialConveyorT4 = new StaticEntityProto.ID("LooseMaterialConveyorT4");
+            public static readonly StaticEntityProto.ID MoltenMetalChannelT2 = new StaticEntityProto.ID("MoltenMetalChannelT2");
+        }
+
+        public static class Trains {
+            public static readonly EntityProto.ID LocomotiveT1Hydrogen = new EntityProto.ID("LocomotiveT1Hydrogen");
+        }
+
+        public static class TrainTracks {
+            public static readonly StaticEntityProto.ID TrainStationFuelHydrogen = new StaticEntityProto.ID("TrainStationFuelHydrogen");
+        }
+
+        public static class Research {
+            public static readonly ResearchNodeProto.ID ConveyorBeltsT4 = new ResearchNodeProto.ID("ConveyorBeltsT4");
+        }
+
+        public static class Roads {
+            public static readonly StaticEntityProto.ID RoadSegmentSmall = new StaticEntityProto.ID("RoadSegmentSmall");
+            public static readonly StaticEntityProto.ID RoadSegmentSmallEntrance = new StaticEntityProto.ID("RoadSegmentSmallEntrance");
+            public static readonly StaticEntityProto.ID RoadSegmentSmallConnector = new StaticEntityProto.ID("RoadSegmentSmallConnector");
+            public static readonly StaticEntityProto.ID RoadSegmentLarge = new StaticEntityProto.ID("RoadSegmentLarge");
+            public static readonly StaticEntityProto.ID RoadSegmentLargeEntrance = new StaticEntityProto.ID("RoadSegmentLargeEntrance");
+            public static readonly StaticEntityProto.ID RoadSegmentLargeConnector = new StaticEntityProto.ID("RoadSegmentLargeConnector");
+            public static readonly StaticEntityProto.ID RoadSegmentTest = new StaticEntityProto.ID("RoadSegmentTest");
+            public static readonly StaticEntityProto.ID RoadRampTest = new StaticEntityProto.ID("RoadRampTest");
         }
     }
 

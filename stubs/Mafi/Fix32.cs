@@ -77,6 +77,7 @@ namespace Mafi
     public static class FloatExtensions
     {
         public static Fix32 ToFix32(this int value) => Fix32.FromInt(value);
+        public static Fix32 ToFix32Unchecked(this int value) => Fix32.FromInt(value);
         public static Fix32 ToFix32(this float value) => Fix32.FromDouble(value);
         public static Fix32 ToFix32(this double value) => Fix32.FromDouble(value);
         public static PartialQuantity Quantity(this Fix32 value) => new PartialQuantity(value);

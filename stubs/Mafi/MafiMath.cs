@@ -21,6 +21,7 @@ namespace Mafi
         public static int RoundToInt(float value) => (int)MathF.Round(value);
         public static int FloorToInt(float value) => (int)MathF.Floor(value);
         public static int CeilToInt(float value) => (int)MathF.Ceiling(value);
+        public static int CeilToInt(double value) => (int)Math.Ceiling(value);
 
         /// <summary>Division rounded towards negative infinity.</summary>
         public static int FloorDiv(int a, int b) => (int)Math.Floor((double)a / b);

@@ -1,5 +1,6 @@
 // Stand-in for the game's product quantity (not the game's code): whole units held in an int.
 using System;
+using Mafi.Serialization;
 
 namespace Mafi
 {
@@ -43,6 +44,9 @@ namespace Mafi
         public override int GetHashCode() => Value;
         public int CompareTo(Quantity other) => Value.CompareTo(other.Value);
         public override string ToString() => Value.ToString();
+
+        public static void Serialize(Quantity value, BlobWriter writer) => writer.WriteInt(value.Value);
+        public static Quantity Deserialize(BlobReader reader) => new Quantity(reader.ReadInt());
         public string ToString(string format, IFormatProvider provider) => Value.ToString(format, provider);
     }
 

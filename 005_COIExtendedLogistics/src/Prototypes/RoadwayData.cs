@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Mafi;
@@ -162,11 +163,11 @@ namespace COIExtended.Logistics.Prototypes {
                 // Each row is 8 tiles, matching the ramp curves that run from x 0 to 8. Height
                 // rises from 1 through the "<R1" and "<R2" tiles to 3 at the elevated edge.
                 string[] asciiDump = new string[]{
-                    "_1_<R1<R1<R1<R2<R2<R2_3=", "_1_<R1<R1<R1<R2<R2<R2_3=", "_1_<R1<R1<R1<R2<R2<R2_3=",
-                    "_1_<R1<R1<R1<R2<R2<R2_3=", "_1_<R1<R1<R1<R2<R2<R2_3=", "_1_<R1<R1<R1<R2<R2<R2_3=",
-                    "_1_<R1<R1<R1<R2<R2<R2_3=", "_1_<R1<R1<R1<R2<R2<R2_3=", "_1_<R1<R1<R1<R2<R2<R2_3=",
-                    "_1_<R1<R1<R1<R2<R2<R2_3=", "_1_<R1<R1<R1<R2<R2<R2_3=", "_1_<R1<R1<R1<R2<R2<R2_3=",
-                    "_1_<R1<R1<R1<R2<R2<R2_3="};
+                    "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=",
+                    "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=",
+                    "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=",
+                    "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=",
+                    "_1=<R1<R1<R1<R2<R2<R2_3="};
 
                 EntityLayout asciiLayout = registrator.LayoutParser.ParseLayoutOrThrow(entityLayoutParams, asciiDump);
                 Log.Info("Constructing test created specs");
@@ -224,9 +225,9 @@ namespace COIExtended.Logistics.Prototypes {
 
                     RoadwayEntranceProto.Gfx bananaBus = new RoadwayEntranceProto.Gfx(
                        prefabPath: "Assets/COIExtended/Roads/RoadwayRamp.prefab",
-                       soundPath: "Assets/COIExtended/Sounds/RoadwayRamp.prefab",
+                       soundPrefabPath: "Assets/COIExtended/Sounds/RoadwayRamp.prefab",
                        categories: ImmutableArray.Create<ToolbarEntryData>(registrator.GetCategory(Mafi.Base.Ids.ToolbarCategories.Vehicles)),
-                       rotation: 45.Degrees()
+                       yawForGeneratedIcon: 45.Degrees()
                    );
                     Log.Info("Constructing test roadway ramp proto");
 

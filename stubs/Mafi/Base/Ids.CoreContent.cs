@@ -300,13 +300,14 @@ namespace Mafi.Base
             public static DynamicEntityProto.ID GetRocketTransporterId(DynamicEntityProto.ID rocketId) => new DynamicEntityProto.ID(rocketId.Value + "_Transporter");
         }
 
+        /// <summary>A port shape's id is "IoPortShape_" and its name, as the counters' ids need (Counter_IoPortShape_Pipe).</summary>
         public static partial class IoPortShapes
         {
-            public static readonly Proto.ID FlatConveyor = new Proto.ID("FlatConveyor");
-            public static readonly Proto.ID LooseMaterialConveyor = new Proto.ID("LooseMaterialConveyor");
-            public static readonly Proto.ID Pipe = new Proto.ID("Pipe");
-            public static readonly Proto.ID MoltenMetalChannel = new Proto.ID("MoltenMetalChannel");
-            public static readonly Proto.ID Shaft = new Proto.ID("Shaft");
+            public static readonly Proto.ID FlatConveyor = new Proto.ID("IoPortShape_FlatConveyor");
+            public static readonly Proto.ID LooseMaterialConveyor = new Proto.ID("IoPortShape_LooseMaterialConveyor");
+            public static readonly Proto.ID Pipe = new Proto.ID("IoPortShape_Pipe");
+            public static readonly Proto.ID MoltenMetalChannel = new Proto.ID("IoPortShape_MoltenMetalChannel");
+            public static readonly Proto.ID Shaft = new Proto.ID("IoPortShape_Shaft");
         }
 
         public static partial class Fleet

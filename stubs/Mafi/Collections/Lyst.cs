@@ -13,6 +13,14 @@ namespace Mafi.Collections
         public Lyst(int capacity) : base(capacity) { }
 
         public bool IsEmpty => Count == 0;
+
+        /// <summary>Empties the list and returns it, to be filled again.</summary>
+        public Lyst<T> ClearAndReturn()
+        {
+            Clear();
+            return this;
+        }
+
         public bool IsNotEmpty => Count != 0;
         public T First => this[0];
         public T Last => this[Count - 1];

@@ -1,4 +1,4 @@
-// Stand-in for the game's frame time (not the game's code).
+// Stand-in for the game's frame time (not the game's code): whether the game is paused.
 namespace Mafi.Core
 {
     public readonly struct GameTime

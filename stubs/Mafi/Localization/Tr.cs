@@ -51,5 +51,10 @@ namespace Mafi.Localization
         public static readonly LocStr AssignedTreeHarvesters__ForestryTower_Title = Loc.Str("AssignedTreeHarvesters__ForestryTower_Title", "Tree harvesters of this forestry tower", "");
         public static readonly LocStr AssignedForLogistics__ExportTooltipForestryTower = Loc.Str("AssignedForLogistics__ExportTooltipForestryTower", "Buildings that take wood from this tower", "");
         public static readonly LocStr AssignedForLogistics__ImportTooltipForestryTower = Loc.Str("AssignedForLogistics__ImportTooltipForestryTower", "Buildings that bring saplings to this tower", "");
+        public static readonly LocStr AdditionError__OutsideOfMap = new LocStr("AdditionError__OutsideOfMap", "Outside of the map.");
+        public static readonly LocStr AdditionError__OceanNotAllowed = new LocStr("AdditionError__OceanNotAllowed", "Cannot be built on the ocean.");
+        public static readonly LocStr1 TrAdditionError__Blocked = new LocStr1("TrAdditionError__Blocked", "Blocked by {0}.");
+        public static readonly LocStr TrAdditionError__TypesNoMatch = new LocStr("TrAdditionError__TypesNoMatch", "The transport carries another kind of product.");
+        public static readonly LocStr TransportedProducts = new LocStr("TransportedProducts", "Transported products");
     }
 }

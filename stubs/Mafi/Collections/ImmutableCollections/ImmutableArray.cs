@@ -14,6 +14,8 @@ namespace Mafi.Collections.ImmutableCollections
         internal ImmutableArray(T[] items) { m_items = items; }
 
         private T[] Items => m_items ?? Array.Empty<T>();
+        public bool IsValid => m_items != null;
+        public bool IsNotValid => m_items == null;
         public int Length => Items.Length;
         public bool IsEmpty => Items.Length == 0;
         public bool IsNotEmpty => Items.Length != 0;
@@ -35,6 +37,9 @@ namespace Mafi.Collections.ImmutableCollections
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
         public override string ToString() => "[" + string.Join(", ", Items.Select(x => x?.ToString())) + "]";
+
+        public static void Serialize(ImmutableArray<T> value, Mafi.Serialization.BlobWriter writer) => writer.WriteGeneric(value);
+        public static ImmutableArray<T> Deserialize(Mafi.Serialization.BlobReader reader) => reader.ReadGenericAs<ImmutableArray<T>>();
     }
 
     public static class ImmutableArray

@@ -1,7 +1,19 @@
-// Stand-in for the game (not the game's code): asset transactions; the Tweaks window is handed it.
+// Stand-in for the game's economy (not the game's code): keeps the products cleared out of entities; the
+// Tweaks window is handed it.
+using Mafi.Collections;
+using Mafi.Serialization;
+
 namespace Mafi.Core.Economy
 {
+    [GenerateSerializer]
     public class AssetTransactionManager : IAssetTransactionManager
     {
+        public readonly Lyst<ProductQuantity> ClearedProducts = new Lyst<ProductQuantity>();
+
+        public void StoreClearedProduct(ProductQuantity pq)
+        {
+            if (pq.IsNotEmpty)
+                ClearedProducts.Add(pq);
+        }
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the game (not the game's code): asset transactions.
+// Stand-in for the game's economy (not the game's code): where products taken out of entities go.
 namespace Mafi.Core.Economy
 {
     public interface IAssetTransactionManager
     {
+        void StoreClearedProduct(ProductQuantity pq);
     }
 }

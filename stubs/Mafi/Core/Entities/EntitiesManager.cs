@@ -20,10 +20,12 @@ namespace Mafi.Core.Entities
 
         public EntityId GetNextId() => new EntityId(++m_lastId);
 
-        /// <summary>Adds a built entity; one that works from the start tells so, as when its construction ends.</summary>
+        /// <summary>Adds a built entity (a static one joins the map: its ports connect); one that works from the
+        /// start tells so, as when its construction ends.</summary>
         public void Add(IEntity entity)
         {
             m_entities.Add(entity.Id, entity);
+            (entity as Static.StaticEntity)?.AddToWorld(EntityAddReason.New);
             if (entity.IsEnabled)
                 m_entityEnabledChanged.Invoke(entity, true);
         }

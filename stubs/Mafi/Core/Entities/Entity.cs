@@ -8,6 +8,8 @@ namespace Mafi.Core.Entities
         public EntityId Id { get; }
         public EntityProto Prototype { get; }
         public bool IsDestroyed { get; private set; }
+        /// <summary>Built and ready; a static entity is once its construction ended.</summary>
+        public virtual bool IsConstructed => true;
 
         /// <summary>Whether the entity works now; subclasses add their own conditions.</summary>
         public bool IsEnabled => IsEnabledNow;

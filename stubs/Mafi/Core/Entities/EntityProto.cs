@@ -29,6 +29,9 @@ namespace Mafi.Core.Entities
         /// <summary>What building it costs, its workers and maintenance (none unless given).</summary>
         public EntityCosts Costs { get; }
 
+        /// <summary>The class of the entities the game makes of this proto.</summary>
+        public virtual Type EntityType => null;
+
         public EntityProto(Proto.ID id, Str strings) : base(id, strings) { }
 
         public EntityProto(Proto.ID id, Str strings, EntityCosts costs) : base(id, strings) { Costs = costs; }

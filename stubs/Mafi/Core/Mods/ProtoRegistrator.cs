@@ -40,6 +40,8 @@ namespace Mafi.Core.Mods
 
         public void RegisterData<T>() where T : IModData, new() => new T().RegisterData(this);
 
+        public ToolbarEntryData GetCategory(Proto.ID id) => new ToolbarEntryData(PrototypesDb.GetOrThrow<ToolbarCategoryProto>(id));
+
         public ImmutableArray<ToolbarEntryData> GetCategoriesProtos(params Proto.ID[] ids)
         {
             var protos = new List<ToolbarEntryData>();

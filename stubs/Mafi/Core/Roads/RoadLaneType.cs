@@ -6,6 +6,7 @@ namespace Mafi.Core.Roads
         None,
         Ground,
         Road,
+        GroundRoad,
         ElevatedRoad,
         WithWalls,
     }

@@ -21,8 +21,11 @@ namespace Mafi.Core.Syncers
 
         public IndexableSyncer<T> DoOnSync(Action<Lyst<T>> action) => Do(action);
 
+        /// <summary>Observes one more value besides the items.</summary>
+        public IndexableSyncer<T, T2> Observe<T2>(Func<T2> getter) => new IndexableSyncer<T, T2>(Owner, With(() => getter()));
+
         /// <summary>The items at one sync, equal to another when they hold the same items in the same order.</summary>
-        private sealed class Snapshot
+        internal sealed class Snapshot
         {
             public readonly T[] Items;
 
@@ -32,5 +35,18 @@ namespace Mafi.Core.Syncers
 
             public override int GetHashCode() => Items.Length;
         }
+    }
+
+    public sealed class IndexableSyncer<T, T2> : SyncerBase
+    {
+        public IndexableSyncer(UiComponent owner, Func<object>[] getters) : base(owner, getters) { }
+
+        public IndexableSyncer<T, T2> Do(Action<Lyst<T>, T2> action)
+        {
+            Register(v => action(new Lyst<T>(((IndexableSyncer<T>.Snapshot)v[0]).Items), (T2)v[1]));
+            return this;
+        }
+
+        public IndexableSyncer<T, T2> DoOnSync(Action<Lyst<T>, T2> action) => Do(action);
     }
 }

@@ -1,10 +1,14 @@
-// Stand-in for the game's static entities (not the game's code): an entity placed on the map.
+// Stand-in for the game's static entities (not the game's code): an entity placed on the map, with
+// its construction state. It is enabled once constructed.
+using Mafi.Core.Ports.Io;
+
 namespace Mafi.Core.Entities.Static
 {
-    public abstract class StaticEntity : Entity
+    public abstract class StaticEntity : Entity, IStaticEntity
     {
         public TileTransform Transform { get; }
         public EntityContext Context { get; }
+        public ConstructionState ConstructionState { get; protected set; }
 
         protected StaticEntity(EntityId id, EntityProto proto, TileTransform transform, EntityContext context)
             : base(id, proto)
@@ -12,5 +16,32 @@ namespace Mafi.Core.Entities.Static
             Transform = transform;
             Context = context;
         }
+
+        public override bool IsConstructed => ConstructionState == ConstructionState.Constructed;
+        public virtual bool CanBePaused => true;
+        protected override bool IsEnabledNow => base.IsEnabledNow && IsConstructed;
+        public bool IsNotEnabled => !IsEnabled;
+
+        public void StartConstructionIfNotStarted()
+        {
+            if (ConstructionState == ConstructionState.NotInitialized)
+                ConstructionState = ConstructionState.InConstruction;
+        }
+
+        /// <summary>The end of construction: the entity is built and enabled.</summary>
+        public void FinishConstruction() => ConstructionState = ConstructionState.Constructed;
+
+        /// <summary>Called by EntitiesManager.Add: the entity's ports join the map, then it is told it was added.</summary>
+        internal void AddToWorld(EntityAddReason reason)
+        {
+            if (this is IEntityWithPorts withPorts)
+                foreach (var port in withPorts.Ports)
+                    Context.IoPortsManager.AddPortAndTryConnect(port);
+            OnAddedToWorld(reason);
+        }
+
+        protected virtual void OnAddedToWorld(EntityAddReason reason) { }
+
+        protected virtual void OnUpgradeDone(IEntityProto oldProto, IEntityProto newProto) { }
     }
 }

@@ -27,5 +27,7 @@ namespace Mafi.Core.Entities.Static
         public new ID Id => new ID(base.Id.Value);
 
         public StaticEntityProto(ID id, Str strings, EntityLayout layout, Gfx graphics) : base(id, strings, layout, graphics) { }
+
+        public StaticEntityProto(ID id, Str strings, EntityLayout layout, Mafi.Core.Prototypes.EntityCosts costs, Gfx graphics) : base(id, strings, layout, costs, graphics) { }
     }
 }

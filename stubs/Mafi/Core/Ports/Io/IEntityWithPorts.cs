@@ -7,6 +7,7 @@ namespace Mafi.Core.Ports.Io
     public interface IEntityWithPorts : IEntity
     {
         ImmutableArray<IoPort> Ports { get; }
+        bool IsConstructed { get; }
 
         /// <summary>Takes what it can of the products from its port; returns what it did not take.</summary>
         Quantity ReceiveAsMuchAsFromPort(ProductQuantity pq, IoPortToken sourcePort);

@@ -103,5 +103,6 @@ namespace Mafi.Unity.UiToolkit.Component
             c.Add(child);
             return child;
         }
+        public static T AbsolutePosition<T>(this T c, Px? left, Px? top, Px? right, Px? bottom, bool fromCenter = false) where T : UiComponent => c;
     }
 }

@@ -10,5 +10,7 @@ namespace Mafi.Unity.UiToolkit.Component
             c.LabelText = label.Value;
             return c;
         }
+
+        public static void SetValue(this IComponentWithText c, LocStrFormatted text) => c.SetText(text);
     }
 }

@@ -12,11 +12,13 @@ namespace Mafi.Unity.UiToolkit.Library
             General,
             Primary,
             IconOnly,
+            Unity,
         }
 
         public const Variant General = Variant.General;
         public const Variant Primary = Variant.Primary;
         public const Variant IconOnly = Variant.IconOnly;
+        public const Variant Unity = Variant.Unity;
 
         internal Action OnClickAction;
 

@@ -39,6 +39,28 @@ namespace Mafi.Core.Entities.Static.Layout
             }
         }
 
+        /// <summary>A point relative to the layout's center, turned and reflected as the transform says.</summary>
+        public Vector2f TransformRelativeF_Point_RelToCenterTile(Vector2f point, TileTransform transform)
+        {
+            var (x, y) = transform.Transform90RotFlip.Apply(point.X.ToDouble(), point.Y.ToDouble());
+            return new Vector2f(x.ToFix32(), y.ToFix32());
+        }
+
+        /// <summary>A point relative to the layout's center, on the map.</summary>
+        public Vector2f TransformPoint_RelToCenterTile(Vector2f point, TileTransform transform)
+        {
+            Vector2f relative = TransformRelativeF_Point_RelToCenterTile(point, transform);
+            return new Vector2f(relative.X + transform.Position.X, relative.Y + transform.Position.Y);
+        }
+
+        public Vector2f TransformDirection(Vector2f direction, TileTransform transform) => TransformRelativeF_Point_RelToCenterTile(direction, transform);
+
+        public Vector2i TransformDirection(Vector2i direction, TileTransform transform)
+        {
+            var (x, y) = transform.Transform90RotFlip.Apply(direction.X, direction.Y);
+            return new Vector2i((int)x, (int)y);
+        }
+
         public override string ToString()
             => string.Join(" / ", SourceLayoutStr.Split('\n').Select(l => l.Trim()))
                + (Ports.IsEmpty ? "" : "; ports " + string.Join(", ", Ports.Select(p => $"{p.Type} {p.Name} {p.Shape?.LayoutChar}")));

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Mafi.Collections.ImmutableCollections;
+using Mafi.Core.Prototypes;
 
 namespace Mafi.Core.Entities.Static.Layout
 {
@@ -17,6 +18,9 @@ namespace Mafi.Core.Entities.Static.Layout
         public readonly ImmutableArray<KeyValuePair<char, int>> ExtraCustomTokens;
         public readonly bool OptionalTile;
         public readonly bool PortsCanOnlyConnectToTransports;
+
+        /// <summary>The surface of the tiles that a token marks as hardened floor (none in the stand-in).</summary>
+        public readonly Proto.ID HardenedFloorSurfaceId;
 
         public EntityLayoutParams(
             Predicate<LayoutTile> requirementsCheckOverride = null,

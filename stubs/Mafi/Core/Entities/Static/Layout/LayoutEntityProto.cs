@@ -1,5 +1,6 @@
 // Stand-in for the game's layout entities (not the game's code): a layout keeps the lines it was parsed from.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.Prototypes;
@@ -31,6 +32,12 @@ namespace Mafi.Core.Entities.Static.Layout
             Graphics = graphics;
         }
 
+        /// <summary>The full form; what it says beyond the layout, costs and graphics is kept by the game only.</summary>
+        public LayoutEntityProto(Proto.ID id, Str strings, EntityLayout layout, EntityCosts costs, Gfx graphics, Duration? constructionDurationPerProduct,
+            Upoints? boostCost, bool cannotBeBuiltByPlayer, bool cannotBeReflected, bool doNotCheckVehicleGoalHeightRange, bool a, bool b, bool c,
+            Percent? d, ThicknessTilesF? e, IEnumerable<Tag> tags)
+            : this(id, strings, layout, costs, graphics) { }
+
         /// <summary>The overlays (such as the terrain under the entity) shown while it is placed.</summary>
         public class VisualizedLayers
         {
@@ -59,6 +66,15 @@ namespace Mafi.Core.Entities.Static.Layout
             public Gfx(string prefabPath, RelTile3f customHitboxSize, Option<string> customIconPath, ColorRgba? color, bool a,
                 object b, ImmutableArray<ToolbarEntryData>? categories, bool c, bool d, object e, object f, ImmutableArray<string> g,
                 object h, int i, bool j, bool k, object l, bool m)
+                : this(prefabPath, categories)
+            {
+                IconPath = customIconPath.ValueOrNull;
+                IconIsCustom = customIconPath.HasValue;
+            }
+
+            public Gfx(string prefabPath, RelTile3f prefabOrigin, Option<string> customIconPath, ColorRgba color, bool hideBlockedPortsIcon,
+                VisualizedLayers? visualizedLayers, ImmutableArray<ToolbarEntryData>? categories, bool a, bool b, string c,
+                IReadOnlyDictionary<string, string> d, ImmutableArray<string> e, int f, bool g, AngleDegrees1f? h)
                 : this(prefabPath, categories)
             {
                 IconPath = customIconPath.ValueOrNull;

@@ -16,13 +16,15 @@ namespace Mafi.Unity.Ui.Library.Inspectors
         public readonly Row TopRightButtons = new Row();
         public readonly Row TopLeftDisplays = new Row();
         protected readonly InfoRow Info = new InfoRow();
+        /// <summary>The panel with the entity's title and status, at the top.</summary>
+        public readonly PanelWithHeader HeaderPanel = new PanelWithHeader();
 
         public T Entity { get; private set; }
 
         protected BaseInspector(UiContext context)
         {
             Context = context;
-            Add(TopRightButtons, TopLeftDisplays, Info);
+            Add(HeaderPanel, TopRightButtons, TopLeftDisplays, Info);
         }
 
         /// <summary>Shows the entity: it becomes Entity, then OnActivated runs and every observer reads it.</summary>

@@ -1,0 +1,34 @@
+// Stand-in for the engine (not the engine's code): where a game object is, and its children.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Transform : Component
+    {
+        private readonly List<Transform> m_children = new List<Transform>();
+
+        public Transform parent { get; private set; }
+        public int childCount => m_children.Count;
+
+        public void SetParent(Transform newParent)
+        {
+            parent?.m_children.Remove(this);
+            parent = newParent;
+            newParent?.m_children.Add(this);
+        }
+
+        /// <summary>The descendant at a path of names separated by '/', or null.</summary>
+        public Transform Find(string path)
+        {
+            Transform current = this;
+            foreach (string name in path.Split('/'))
+            {
+                current = current.m_children.FirstOrDefault(c => c.gameObject.name == name);
+                if (current == null)
+                    return null;
+            }
+            return current;
+        }
+    }
+}
