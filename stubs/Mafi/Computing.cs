@@ -40,6 +40,9 @@ namespace Mafi
         public static void Serialize(Computing value, BlobWriter writer) => writer.WriteInt(value.Value);
         public static Computing Deserialize(BlobReader reader) => new Computing(reader.ReadInt());
 
+        /// <summary>The value as the UI shows it.</summary>
+        public Mafi.Localization.LocStrFormatted Format() => new Mafi.Localization.LocStrFormatted(ToString());
+
         public override string ToString() => (Value / (double)SCALE).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + " TFlops";
         public string ToString(string format, IFormatProvider provider) => ToString();
     }

@@ -37,6 +37,9 @@ namespace Mafi
         public static void Serialize(Electricity value, BlobWriter writer) => writer.WriteInt(value.Value);
         public static Electricity Deserialize(BlobReader reader) => new Electricity(reader.ReadInt());
 
+        /// <summary>The value as the UI shows it.</summary>
+        public Mafi.Localization.LocStrFormatted Format() => new Mafi.Localization.LocStrFormatted(ToString());
+
         public override string ToString() => Value + " kW";
         public string ToString(string format, IFormatProvider provider) => ToString();
     }

@@ -5,6 +5,7 @@ namespace Mafi
     {
         public static int Min(this int value, int other) => value < other ? value : other;
         public static int Max(this int value, int other) => value > other ? value : other;
+        public static int Clamp(this int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static int CeilToInt(this double value) => (int)System.Math.Ceiling(value);
         public static int CeilToInt(this float value) => (int)System.Math.Ceiling(value);
         public static int RoundToInt(this float value) => (int)System.Math.Round(value);

@@ -7,6 +7,13 @@ namespace Mafi.Unity.UiToolkit.Component
 {
     public static class UiComponentExtensions
     {
+        /// <summary>Adds the children, in order.</summary>
+        public static T Children<T>(this T c, params UiComponent[] children) where T : UiComponent
+        {
+            c.Add(children);
+            return c;
+        }
+
         public static T Enabled<T>(this T c, bool enabled) where T : UiComponent
         {
             c.IsEnabled = enabled;

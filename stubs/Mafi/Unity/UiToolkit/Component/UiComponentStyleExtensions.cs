@@ -38,6 +38,8 @@ namespace Mafi.Unity.UiToolkit.Component
         public static T AlignSelfEnd<T>(this T c) where T : UiComponent => c;
         public static T AlignSelfStart<T>(this T c) where T : UiComponent => c;
         public static T JustifyItemsSpaceBetween<T>(this T c) where T : UiComponent => c;
+        public static T JustifyItemsSpaceAround<T>(this T c) where T : UiComponent => c;
+        public static T MaxHeight<T>(this T c, Px height) where T : UiComponent => c;
         public static T JustifyItemsStart<T>(this T c) where T : UiComponent => c;
         public static T FlexShrink<T>(this T c, int shrink = 1) where T : UiComponent => c;
         public static T RelativePosition<T>(this T c) where T : UiComponent => c;

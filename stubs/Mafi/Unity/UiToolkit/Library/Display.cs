@@ -4,8 +4,10 @@ using Mafi.Unity.UiToolkit.Component;
 
 namespace Mafi.Unity.UiToolkit.Library
 {
-    public class Display : UiComponent
+    public class Display : UiComponent, IComponentWithStateColor
     {
+        public void SetState(DisplayState state) => StateName = state.ToString();
+
         public Display Value(LocStrFormatted text)
         {
             DisplayText = text.Value;
@@ -14,6 +16,15 @@ namespace Mafi.Unity.UiToolkit.Library
 
         public Display Value(int value) => Value(new LocStrFormatted(value.ToString()));
         public Display Value(PartialQuantity value) => Value(new LocStrFormatted(value.ToString()));
+
+        /// <summary>Keeps the value equal to the getter, observed on itself.</summary>
+        public Display ObserveValue(System.Func<LocStrFormatted> value)
+        {
+            Observe(value).Do(v => Value(v));
+            return this;
+        }
+
+        public Display Large() => this;
 
         /// <summary>Shown in the colour of a good state.</summary>
         public Display StatePositive() => this;

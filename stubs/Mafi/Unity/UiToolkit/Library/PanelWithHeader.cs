@@ -27,6 +27,8 @@ namespace Mafi.Unity.UiToolkit.Library
         /// <summary>Starts folded; the body still shows its values to the host.</summary>
         public PanelWithHeader Collapsed() => this;
 
+        public PanelWithHeader Collapsed(bool collapsed) => this;
+
         public PanelWithHeader BodyAdd(params UiComponent[] children)
         {
             Body.Add(children);

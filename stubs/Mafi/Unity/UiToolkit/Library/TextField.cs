@@ -40,6 +40,13 @@ namespace Mafi.Unity.UiToolkit.Library
         public TextField OnValueChanged(Action<string> onValueChanged, bool delayed) => OnValueChanged(onValueChanged);
 
         /// <summary>Called with the text when the player ends the edit (Return or leaving the field).</summary>
+        /// <summary>Keeps the text equal to the getter, observed on itself.</summary>
+        public TextField ObserveValue(Func<LocStrFormatted> value)
+        {
+            Observe(value).Do(v => Text(v.Value));
+            return this;
+        }
+
         public TextField OnEditEnd(Action<string> onEditEnd)
         {
             m_onEditEnd = onEditEnd;

@@ -18,13 +18,15 @@ namespace Mafi.Unity.Ui.Library.Inspectors
         protected readonly InfoRow Info = new InfoRow();
         /// <summary>The panel with the entity's title and status, at the top.</summary>
         public readonly PanelWithHeader HeaderPanel = new PanelWithHeader();
+        /// <summary>The entity's status, shown at the top.</summary>
+        protected readonly StatusDisplay Status = new StatusDisplay();
 
         public T Entity { get; private set; }
 
         protected BaseInspector(UiContext context)
         {
             Context = context;
-            Add(HeaderPanel, TopRightButtons, TopLeftDisplays, Info);
+            Add(HeaderPanel, TopRightButtons, TopLeftDisplays, Status, Info);
         }
 
         /// <summary>Shows the entity: it becomes Entity, then OnActivated runs and every observer reads it.</summary>
@@ -42,6 +44,11 @@ namespace Mafi.Unity.Ui.Library.Inspectors
         public void Deactivate() => OnDeactivated();
 
         protected virtual void OnDeactivated() { }
+
+        protected Column AddPanel(params UiComponent[] children) => AddPanel(_ => { }, children);
+
+        /// <summary>The size of the inspector's window (nothing is drawn, so it keeps nothing).</summary>
+        protected void WindowSize(Px width, Px height) { }
 
         /// <summary>A panel of the children, styled by the action.</summary>
         protected Column AddPanel(Action<Column> style, params UiComponent[] children)
