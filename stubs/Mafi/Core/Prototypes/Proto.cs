@@ -53,6 +53,8 @@ namespace Mafi.Core.Prototypes
             Params.Add(param);
         }
 
+        public Option<T> GetParam<T>() where T : class, IProtoParam => Params.Find(p => p is T) as T;
+
         public bool TryGetParam<T>(out T param) where T : class, IProtoParam
         {
             param = Params.Find(p => p is T) as T;
