@@ -81,5 +81,6 @@ namespace Mafi
         public static Fix32 ToFix32(this float value) => Fix32.FromDouble(value);
         public static Fix32 ToFix32(this double value) => Fix32.FromDouble(value);
         public static PartialQuantity Quantity(this Fix32 value) => new PartialQuantity(value);
+        public static PartialQuantity Quantity(this double value) => new PartialQuantity(value.ToFix32());
     }
 }
