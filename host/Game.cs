@@ -188,7 +188,8 @@ namespace GameHost
                 catch (Exception e)
                 {
                     Exception inner = e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e;
-                    Console.WriteLine($"Error: {inner.GetType().Name}: {inner.Message}");
+                    // Like the game's console, a command that fails is logged as an error.
+                    Log.Error($"{inner.GetType().Name}: {inner.Message}");
                 }
             });
         }

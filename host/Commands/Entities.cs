@@ -2,7 +2,9 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using Mafi;
 using Mafi.Core.Entities;
+using Mafi.Core.Entities.Static;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Prototypes;
 
@@ -10,22 +12,27 @@ namespace GameHost
 {
     public sealed partial class Game
     {
-        [HostCommand("build", "build <protoId>", "an entity of that proto, as the game makes it when construction ends")]
+        [HostCommand("build", "build <protoId> [x y z [turns]]", "an entity of that proto, as the game makes it when construction ends, at a tile, turned by quarter turns")]
         private void build(string[] args, string rest)
         {
-            Proto proto = ProtosDb.Get(new Proto.ID(rest)).ValueOrNull;
+            string id = args.Length > 0 ? args[0] : rest;
+            Proto proto = ProtosDb.Get(new Proto.ID(id)).ValueOrNull;
             if (proto == null)
             {
-                Console.WriteLine($"No proto '{rest}'.");
+                Console.WriteLine($"No proto '{id}'.");
                 return;
             }
+            int[] numbers = args.Skip(1).Select(int.Parse).ToArray();
+            var transform = new TileTransform(numbers.Length >= 3 ? new Tile3i(numbers[0], numbers[1], numbers[2]) : default,
+                new Transform90RotFlip(numbers.Length >= 4 ? numbers[3] : 0, false));
             Type entityType = entityTypeFor(proto);
             if (entityType == null)
             {
                 Console.WriteLine($"No entity class takes a {proto.GetType().Name}.");
                 return;
             }
-            var entity = (Entity)Resolver.Instantiate(entityType, EntitiesManager.GetNextId(), proto);
+            var entity = (Entity)Resolver.Instantiate(entityType, EntitiesManager.GetNextId(), proto, transform);
+            (entity as StaticEntity)?.FinishConstruction();
             EntitiesManager.Add(entity);
             Console.WriteLine($"Built {entity} of {proto.Id}.");
         }

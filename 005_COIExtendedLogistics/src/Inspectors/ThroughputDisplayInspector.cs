@@ -1,4 +1,5 @@
 using COIExtended.Logistics.Entities;
+using HarmonyLib;
 using Mafi;
 using Mafi.Collections;
 using Mafi.Core;
@@ -28,10 +29,15 @@ namespace COIExtended.Logistics.Inspectors
     /// Inspector for ThroughputDisplay. It shows the buffered products with a quick-clear button
     /// and a throughput label, and it drops the default header panel.
     /// </summary>
+    [GlobalDependency(RegistrationMode.AsEverything)]
     internal class ThroughputDisplayInspector : BaseInspector<ThroughputDisplay>
     {
-        public ThroughputDisplayInspector(UiContext context) : base(context)
+        public ThroughputDisplayInspector(UiContext context, InspectorsManager inspectorsManager) : base(context)
         {
+            // Registers itself for ThroughputDisplay, as InspectorManagerPatch hides this mod from the
+            // manager's own search.
+            ((Dict<Type, Type>)AccessTools.Field(typeof(InspectorsManager), "m_inspectorsImplTypes").GetValue(inspectorsManager))[typeof(ThroughputDisplay)] = typeof(ThroughputDisplayInspector);
+
             // One list is reused for every observation instead of allocating a new one per sync.
             // The buffer UI therefore always receives this same instance.
             Lyst<ProductQuantity> bufferedProductsCache = new Lyst<ProductQuantity>();

@@ -6,6 +6,7 @@ using Mafi.Core.Notifications;
 using Mafi.Core.Roads;
 using Mafi.Collections;
 using COIExtended.Logistics.Prototypes.Roadways;
+using Mafi.Serialization;
 
 namespace COIExtended.Logistics.Entities.Roadways;
 
@@ -16,6 +17,42 @@ internal class ElevatedRoadway : LayoutEntityBase, IRoadGraphEntity
 {
     private EntityNotificator m_badConnectionNotif;
     private readonly RoadsManager m_roadsManager;
+
+    public static void Serialize(ElevatedRoadway value, BlobWriter writer)
+    {
+        if (writer.TryStartClassSerialization(value))
+            writer.EnqueueDataSerialization(value, s_serializeDataDelayedAction);
+    }
+
+    /// <summary>
+    /// The prototype, the roads manager and the notificator are written after the base entity data,
+    /// in the order DeserializeData reads them back.
+    /// </summary>
+    protected override void SerializeData(BlobWriter writer)
+    {
+        base.SerializeData(writer);
+        writer.WriteGeneric(Prototype);
+        writer.WriteGeneric(m_roadsManager);
+        writer.WriteGeneric(m_badConnectionNotif);
+    }
+
+    public static ElevatedRoadway Deserialize(BlobReader reader)
+    {
+        if (reader.TryStartClassDeserialization(out ElevatedRoadway obj))
+            reader.EnqueueDataDeserialization(obj, s_deserializeDataDelayedAction);
+        return obj;
+    }
+
+    protected override void DeserializeData(BlobReader reader)
+    {
+        base.DeserializeData(reader);
+        Prototype = reader.ReadGenericAs<ElevatedRoadwayProto>();
+        reader.SetField(this, "m_roadsManager", reader.ReadGenericAs<RoadsManager>());
+        m_badConnectionNotif = reader.ReadGenericAs<EntityNotificator>();
+    }
+
+    private static readonly System.Action<object, BlobWriter> s_serializeDataDelayedAction = (obj, writer) => ((ElevatedRoadway)obj).SerializeData(writer);
+    private static readonly System.Action<object, BlobReader> s_deserializeDataDelayedAction = (obj, reader) => ((ElevatedRoadway)obj).DeserializeData(reader);
 
     public new ElevatedRoadwayProto Prototype { get; private set; }
     
