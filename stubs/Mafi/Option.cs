@@ -20,6 +20,8 @@ namespace Mafi
 
         public static implicit operator Option<T>(T value) => new Option<T>(value);
 
+        public static Option<T> Some(T value) => Option.Some(value);
+
         /// <summary>The value, or none when it is null.</summary>
         public static Option<T> Create(T value) => new Option<T>(value);
 

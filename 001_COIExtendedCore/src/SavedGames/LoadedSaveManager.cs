@@ -14,7 +14,6 @@ using Mafi.Core.Research;
 using Mafi.Core.UnlockingTree;
 using Mafi.Core.Vehicles;
 using Mafi.Core.World;
-using Mafi.Unity.VehicleRendererSystem;
 using UnityEngine;
 
 namespace COIExtended.Core.SavedGames;

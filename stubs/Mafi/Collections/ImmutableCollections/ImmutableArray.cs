@@ -30,6 +30,12 @@ namespace Mafi.Collections.ImmutableCollections
         public ImmutableArray<TOut> As<TOut>() where TOut : class => new ImmutableArray<TOut>(Items.Cast<TOut>().ToArray());
         public static implicit operator ImmutableArray<T>(ImmutableArray.EmptyArray empty) => Empty;
 
+        /// <summary>The same array (not equal items).</summary>
+        public static bool operator ==(ImmutableArray<T> a, ImmutableArray<T> b) => a.m_items == b.m_items;
+        public static bool operator !=(ImmutableArray<T> a, ImmutableArray<T> b) => a.m_items != b.m_items;
+        public override bool Equals(object obj) => obj is ImmutableArray<T> other && this == other;
+        public override int GetHashCode() => m_items?.GetHashCode() ?? 0;
+
         public T First => Items[0];
         public T Last => Items[Items.Length - 1];
 

@@ -32,6 +32,11 @@ namespace Mafi.Core.Prototypes
             public override string ToString() => Name.ToString();
         }
 
+        /// <summary>Whether the player has not unlocked it yet; UnlockedProtosDb keeps it up to date.</summary>
+        public bool IsLocked { get; internal set; } = true;
+        public bool IsNotLocked => !IsLocked;
+        public bool IsUnlockedAndAvailable => !IsLocked;
+
         public ID Id { get; }
         public Str Strings { get; }
 

@@ -18,7 +18,20 @@ namespace Mafi.Core.Prototypes
             m_protosDb = protosDb;
         }
 
-        public void Unlock(IProto proto) => m_unlocked.Add(proto.Id);
+        public void Unlock(IProto proto)
+        {
+            m_unlocked.Add(proto.Id);
+            if (proto is Proto p)
+                p.IsLocked = false;
+        }
+
+        /// <summary>The protos of a loaded game show the unlocks that were saved.</summary>
+        [InitAfterLoad(InitPriority.Normal)]
+        private void syncLockStates()
+        {
+            foreach (Proto proto in m_protosDb.All())
+                proto.IsLocked = !m_unlocked.Contains(proto.Id);
+        }
 
         public bool IsUnlocked(IProto proto) => m_unlocked.Contains(proto.Id);
 

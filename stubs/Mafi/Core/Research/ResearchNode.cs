@@ -15,6 +15,8 @@ namespace Mafi.Core.Research
 
         public Vector2i GridPosition => Proto.GridPosition;
 
+        public Mafi.Collections.ImmutableCollections.ImmutableArray<Mafi.Core.UnlockingTree.IUnlockNodeUnit> Units => Proto.Units;
+
         public ResearchNode(ResearchNodeProto proto) { Proto = proto; }
 
         public bool IsNotAvailable() => !IsAvailable;

@@ -40,6 +40,10 @@ namespace Mafi.Core.Research
         /// <summary>What finishing the research unlocks.</summary>
         public ImmutableArray<Proto> ProtosToUnlock { get; internal set; } = ImmutableArray<Proto>.Empty;
 
+        /// <summary>What finishing the research unlocks, as units of the unlocking tree.</summary>
+        public ImmutableArray<Mafi.Core.UnlockingTree.IUnlockNodeUnit> Units
+            => ImmutableArray.Create<Mafi.Core.UnlockingTree.IUnlockNodeUnit>(new Mafi.Core.UnlockingTree.ProtoUnlock(ProtosToUnlock.As<IProto>()));
+
         /// <summary>Nodes or protos that must be done or built before this node can be researched.</summary>
         public ImmutableArray<Proto> RequiredProtos { get; internal set; } = ImmutableArray<Proto>.Empty;
         public int VehicleCapIncrease { get; internal set; }

@@ -1,7 +1,13 @@
-// Stand-in for the game (not the game's code): the settlements; the Tweaks window is handed it.
+// Stand-in for the game (not the game's code): the settlements of the game.
+using System.Collections.Generic;
+using Mafi.Collections;
+
 namespace Mafi.Core.Buildings.Settlements
 {
     public class SettlementsManager
     {
+        private readonly Lyst<Settlement> m_settlements = new Lyst<Settlement>();
+
+        public IEnumerable<Settlement> Settlements => m_settlements;
     }
 }
