@@ -75,6 +75,8 @@ namespace Mafi
                 ?? throw new InvalidOperationException($"{type.Name} has no constructor.");
             object[] args = ctor.GetParameters().Select(p =>
                 given.FirstOrDefault(p.ParameterType.IsInstanceOfType) is object arg ? arg
+                : p.GetCustomAttribute<Mafi.Core.ProtoDepAttribute>() is Mafi.Core.ProtoDepAttribute dep
+                    ? Resolve<Mafi.Core.Prototypes.ProtosDb>().Get(new Mafi.Core.Prototypes.Proto.ID(dep.ProtoId)).Value
                 : p.HasDefaultValue && !m_instances.ContainsKey(p.ParameterType) ? p.DefaultValue
                 : p.ParameterType.IsValueType || p.ParameterType == typeof(string) ? defaultOf(p.ParameterType)
                 : Resolve(p.ParameterType)).ToArray();

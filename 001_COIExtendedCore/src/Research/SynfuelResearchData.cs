@@ -36,8 +36,8 @@ internal class SynfuelResearchData : IModData
                 "Synfuel Refining research enables the Synfuel Refinery to convert crude oil, hydrogen, and steam into high-energy synfuel liquid or gas. It produces valuable byproducts like sour water and fuel gas, supporting diverse industrial applications. This unlocks a powerful fuel source for late-game factory expansion.")
             .SetGridPosition(148, 47)
             .AddParents(registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.ResearchLab5))
-            .AddAllRecipesOfMachineToUnlock(Machines.SynfuelRefinery)
-            .AddMachineToUnlock(Machines.SynfuelRefinery)
+            .AddAllRecipesOfMachineToUnlock(Ids.Machines.SynfuelRefinery)
+            .AddMachineToUnlock(Ids.Machines.SynfuelRefinery)
             .BuildAndAdd();
 
         registrator.ResearchNodeProtoBuilder.Start(
@@ -48,7 +48,7 @@ internal class SynfuelResearchData : IModData
                 "Synfuel Generator research unlocks generators that burn synfuel liquid to produce 12 MW of electricity with minimal exhaust. These compact machines deliver high-efficiency power, ideal for scaling up your factory’s energy grid. It’s a key step for robust, high-output power production.")
             .SetGridPosition(156, 47)
             .AddParents(registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.ResearchLab5))
-            .AddMachineToUnlock(Machines.SynfuelGenerator)
+            .AddMachineToUnlock(Ids.Machines.SynfuelGenerator)
             .BuildAndAdd();
 
         // Has two parents, the base super pressure steam node and this mod's Synfuel Refining
@@ -63,8 +63,8 @@ internal class SynfuelResearchData : IModData
             .AddParents(
                 registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.SuperPressSteam),
                 registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Ids.Research.SynfuelRefining))
-            .AddMachineToUnlock(Machines.HighPressureBoiler)
-            .AddAllRecipesOfMachineToUnlock(Machines.HighPressureBoiler)
+            .AddMachineToUnlock(Ids.Machines.HighPressureBoiler)
+            .AddAllRecipesOfMachineToUnlock(Ids.Machines.HighPressureBoiler)
             .BuildAndAdd();
 
         // This node sets no unlocks, only a position, cost and parent.

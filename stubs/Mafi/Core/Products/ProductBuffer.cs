@@ -48,6 +48,10 @@ namespace Mafi.Core.Products
             return removed;
         }
 
+        public static void Serialize(ProductBuffer value, Mafi.Serialization.BlobWriter writer) => writer.WriteGeneric(value);
+
+        public static ProductBuffer Deserialize(Mafi.Serialization.BlobReader reader) => reader.ReadGenericAs<ProductBuffer>();
+
         public override string ToString() => $"{Quantity}/{Capacity} {Product?.Id}";
     }
 }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Mafi.Collections;
 using Mafi.Core.Entities;
+using Mafi.Core.Prototypes;
 using Mafi.Core.Entities.Static;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Factory.ComputingPower;
@@ -55,6 +56,17 @@ namespace Mafi.Core.Factory.Machines
                 foreach (RecipeProto recipe in prototype.Recipes)
                     assign(recipe);
         }
+
+        public Machine(EntityId id, MachineProto prototype, TileTransform transform, EntityContext context, VirtualBuffersMap virtualBuffersMap,
+            UnlockedProtosDb unlockedProtosDb, Mafi.Core.Vehicles.IVehicleBuffersRegistry vehicleBuffersRegistry,
+            Mafi.Core.Maintenance.IEntityMaintenanceProvidersFactory maintenanceProvidersFactory,
+            Mafi.Core.Entities.Animations.IAnimationStateFactory animationStateFactory)
+            : this(id, prototype, transform, context)
+        {
+        }
+
+        /// <summary>Whether the machine's virtual outputs go to limited buffers (a queue of ships, say).</summary>
+        protected virtual bool UsesVirtualLimitedBuffers => false;
 
         public Percent SpeedFactor
         {

@@ -59,6 +59,22 @@ namespace Mafi.Core.Factory.Machines
             OutputPorts = layout == null ? ImmutableArray<IoPortTemplate>.Empty : layout.Ports.Filter(p => p.Type == IoPortType.Output);
         }
 
+        public readonly int BuffersMultiplier = 1;
+
+        public MachineProto(ID id, Str strings, EntityLayout layout, EntityCosts costs, Electricity electricityConsumed, Computing computingConsumed,
+            int buffersMultiplier, bool useAllRecipesAtStartOrAfterUnlock, ImmutableArray<AnimationParams> animationParams, Gfx graphics,
+            object emissionParams, bool disableLogisticsByDefault, bool isBoostable, Upoints boostCost, System.Collections.Generic.IEnumerable<Tag> tags = null)
+            : this(id, strings, layout, graphics, costs, electricityConsumed, computingConsumed)
+        {
+            BuffersMultiplier = buffersMultiplier;
+            UseAllRecipesAtStartOrAfterUnlock = useAllRecipesAtStartOrAfterUnlock;
+            AnimationParams = animationParams;
+            DisableLogisticsByDefault = disableLogisticsByDefault;
+            IsBoostable = isBoostable;
+        }
+
+        public override System.Type EntityType => typeof(Machine);
+
         public void AddRecipe(RecipeProto recipe) => Recipes.Add(recipe);
 
         public new class Gfx : LayoutEntityProto.Gfx

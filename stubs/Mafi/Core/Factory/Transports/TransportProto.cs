@@ -25,5 +25,12 @@ namespace Mafi.Core.Factory.Transports
             PortsShape = portsShape;
             ElectricityPer100Tiles = electricityPer100Tiles;
         }
+
+        public TransportProto(ID id, Str strings, IoPortShapeProto portsShape, EntityCosts costs, Electricity electricityPer100Tiles,
+            PartialQuantity throughputPerTick)
+            : this(id, strings, portsShape, costs, electricityPer100Tiles)
+        {
+            ThroughputPerTick = throughputPerTick;
+        }
     }
 }

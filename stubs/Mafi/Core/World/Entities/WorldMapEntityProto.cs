@@ -11,7 +11,7 @@ namespace Mafi.Core.World.Entities
         public Gfx Graphics { get; }
 
         /// <summary>The type of the world entity that the game creates for this proto.</summary>
-        public virtual Type EntityType => typeof(IWorldMapEntity);
+        public override Type EntityType => typeof(IWorldMapEntity);
 
         public WorldMapEntityProto(Proto.ID id, Str strings, Gfx graphics = null) : base(id, strings)
         {
