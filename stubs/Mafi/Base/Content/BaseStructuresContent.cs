@@ -1,4 +1,4 @@
-// Stand-in for the base game's content (not the game's code): the base buildings, transports,
+// Stand-in for the base game's content (not the game's code), run after the port shapes and products: the base buildings, transports,
 // vehicles, recipes and settlement protos that Core looks up, one plain proto of the right type for
 // each id.
 using Mafi.Collections.ImmutableCollections;
@@ -21,7 +21,7 @@ using Mafi.Localization;
 
 namespace Mafi.Base.Content
 {
-    public class BaseCoreBuildingsContent : IModData
+    public class BaseStructuresContent : IModData
     {
         public void RegisterData(ProtoRegistrator registrator)
         {
