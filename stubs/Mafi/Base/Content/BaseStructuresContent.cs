@@ -1,6 +1,6 @@
 // Stand-in for the base game's content (not the game's code), run after the port shapes and products: the base buildings, transports,
 // vehicles, recipes and settlement protos that Core looks up, one plain proto of the right type for
-// each id.
+// each id (an id another content class registers already is left to it).
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.Buildings.Settlements;
 using Mafi.Core.Buildings.VehicleDepots;
@@ -27,18 +27,23 @@ namespace Mafi.Base.Content
         {
             ProtosDb db = registrator.PrototypesDb;
             EntityLayout tile = registrator.LayoutParser.ParseLayoutOrThrow("[1]");
+            void add(Proto proto)
+            {
+                if (db.Get(proto.Id).IsNone)
+                    add(proto);
+            }
             LayoutEntityProto.Gfx gfx(string name) => new LayoutEntityProto.Gfx($"Assets/Base/Buildings/{name}.prefab");
 
             foreach (StaticEntityProto.ID id in new[] { Ids.Buildings.BarrierStraight1, Ids.Buildings.BarrierCorner, Ids.Buildings.BarrierCross,
                          Ids.Buildings.BarrierEnding, Ids.Buildings.BarrierTee, Ids.Buildings.RetainingWallStraight1, Ids.Buildings.RetainingWallStraight4,
                          Ids.Buildings.RetainingWallCorner, Ids.Buildings.RetainingWallTee, Ids.Buildings.RetainingWallCross, Ids.Buildings.FuelStationT3,
                          Ids.Buildings.MaintenanceDepotT1, Ids.Transports.Stacker })
-                db.Add(new StaticEntityProto(id, Proto.CreateStr(id, id.Value, $"{id.Value} of the base game."), tile, gfx(id.Value)));
+                add(new StaticEntityProto(id, Proto.CreateStr(id, id.Value, $"{id.Value} of the base game."), tile, gfx(id.Value)));
             foreach (StaticEntityProto.ID id in new[] { Ids.Buildings.VehiclesDepot, Ids.Buildings.VehiclesDepotT2, Ids.Buildings.VehiclesDepotT3 })
-                db.Add(new VehicleDepotProto(id, Proto.CreateStr(id, id.Value), tile, gfx(id.Value)));
-            db.Add(new SettlementFoodModuleProto(Ids.Buildings.SettlementFoodModule, Proto.CreateStr(Ids.Buildings.SettlementFoodModule, "Food market"),
+                add(new VehicleDepotProto(id, Proto.CreateStr(id, id.Value), tile, gfx(id.Value)));
+            add(new SettlementFoodModuleProto(Ids.Buildings.SettlementFoodModule, Proto.CreateStr(Ids.Buildings.SettlementFoodModule, "Food market"),
                 tile, gfx("FoodMarket"), 1, new Quantity(200)));
-            db.Add(new SettlementFoodModuleProto(Ids.Buildings.SettlementFoodModuleT2, Proto.CreateStr(Ids.Buildings.SettlementFoodModuleT2, "Food market II"),
+            add(new SettlementFoodModuleProto(Ids.Buildings.SettlementFoodModuleT2, Proto.CreateStr(Ids.Buildings.SettlementFoodModuleT2, "Food market II"),
                 tile, gfx("FoodMarketT2"), 2, new Quantity(300)));
 
             (StaticEntityProto.ID Id, Proto.ID Shape, int PerMinute)[] transports =
@@ -51,29 +56,29 @@ namespace Mafi.Base.Content
                 (Ids.Transports.MoltenMetalChannel, Ids.IoPortShapes.MoltenMetalChannel, 300),
             };
             foreach (var (id, shape, perMinute) in transports)
-                db.Add(new TransportProto(id, Proto.CreateStr(id, id.Value), db.GetOrThrow<IoPortShapeProto>(shape), EntityCosts.None,
+                add(new TransportProto(id, Proto.CreateStr(id, id.Value), db.GetOrThrow<IoPortShapeProto>(shape), EntityCosts.None,
                     20.Kw(), new PartialQuantity(Fix32.FromFraction(perMinute, 600))));
 
-            db.Add(new VehicleGroupProto(Ids.VehicleGroups.TrucksT3, Proto.CreateStr(Ids.VehicleGroups.TrucksT3, "Haul trucks"), new VehicleGroupProto.Gfx("")));
+            add(new VehicleGroupProto(Ids.VehicleGroups.TrucksT3, Proto.CreateStr(Ids.VehicleGroups.TrucksT3, "Haul trucks"), new VehicleGroupProto.Gfx("")));
             var diesel = new FuelTankProto(db.GetOrThrow<ProductProto>(Ids.Products.Diesel));
             foreach (DynamicEntityProto.ID id in new[] { Ids.Vehicles.TruckT3Fluid, Ids.Vehicles.TruckT3FluidH, Ids.Vehicles.TruckT3Loose, Ids.Vehicles.TruckT3LooseH })
-                db.Add(new TruckProto(id, Proto.CreateStr(id, "Haul truck"), EntityCosts.None, 240.Seconds(), new Quantity(180), diesel, Option<VehicleGroupProto>.None, null,
+                add(new TruckProto(id, Proto.CreateStr(id, "Haul truck"), EntityCosts.None, 240.Seconds(), new Quantity(180), diesel, Option<VehicleGroupProto>.None, null,
                     ImmutableArray<AttachmentProto>.Empty));
             foreach (DynamicEntityProto.ID id in new[] { Ids.Vehicles.ExcavatorT3, Ids.Vehicles.ExcavatorT3H })
-                db.Add(new ExcavatorProto(id, Proto.CreateStr(id, "Mega excavator"), EntityCosts.None, 240.Seconds(), new Quantity(60), diesel));
+                add(new ExcavatorProto(id, Proto.CreateStr(id, "Mega excavator"), EntityCosts.None, 240.Seconds(), new Quantity(60), diesel));
 
             foreach (RecipeProto.ID id in new[] { Ids.Recipes.IronCasting, Ids.Recipes.IronSmeltingT1Scrap, Ids.Recipes.SmokeStackExhaust,
                          Ids.Recipes.VehicleParts3AssemblyT1, Ids.Recipes.VehicleParts3AssemblyT2, Ids.Recipes.VehicleParts3AssemblyT3 })
-                db.Add(new RecipeProto(id, Proto.CreateStr(id, id.Value), 20.Seconds(), ImmutableArray<RecipeInput>.Empty, ImmutableArray<RecipeOutput>.Empty, Percent.Hundred));
+                add(new RecipeProto(id, Proto.CreateStr(id, id.Value), 20.Seconds(), ImmutableArray<RecipeInput>.Empty, ImmutableArray<RecipeOutput>.Empty, Percent.Hundred));
 
             foreach (Proto.ID id in new[] { Ids.FoodCategories.Carbs, Ids.FoodCategories.Protein, Ids.FoodCategories.Vitamins, Ids.FoodCategories.Treats })
-                db.Add(new FoodCategoryProto(id, Proto.CreateStr(id, id.Value)));
+                add(new FoodCategoryProto(id, Proto.CreateStr(id, id.Value)));
             var minesStats = new Proto.ID("UpointsStatsCat_WorldMapMines");
-            db.Add(new UpointsStatsCategoryProto(minesStats, Proto.CreateStr(minesStats, "World mines")));
+            add(new UpointsStatsCategoryProto(minesStats, Proto.CreateStr(minesStats, "World mines")));
             for (int i = 1; i <= 5; i++)
             {
                 var id = new Proto.ID("Disease" + i);
-                db.Add(new DiseaseProto(id, Proto.CreateStr(id, "Disease " + i), LocStr.Empty, (10 * i).Percent(), (i / 10.0).Percent(), 6, 50 * i));
+                add(new DiseaseProto(id, Proto.CreateStr(id, "Disease " + i), LocStr.Empty, (10 * i).Percent(), (i / 10.0).Percent(), 6, 50 * i));
             }
         }
     }
