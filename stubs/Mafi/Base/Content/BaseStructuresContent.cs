@@ -30,7 +30,7 @@ namespace Mafi.Base.Content
             void add(Proto proto)
             {
                 if (db.Get(proto.Id).IsNone)
-                    add(proto);
+                    db.Add(proto);
             }
             LayoutEntityProto.Gfx gfx(string name) => new LayoutEntityProto.Gfx($"Assets/Base/Buildings/{name}.prefab");
 
