@@ -22,6 +22,9 @@ namespace Mafi.Collections
         }
 
         public bool IsNotEmpty => Count != 0;
+
+        /// <summary>The array that holds the items (its first Count entries).</summary>
+        public T[] GetBackingArray() => (T[])typeof(List<T>).GetField("_items", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(this);
         public T First => this[0];
         public T Last => this[Count - 1];
 

@@ -6,6 +6,12 @@ namespace Mafi.Core
         /// <summary>A number from 0 to maxValue - 1.</summary>
         int NextInt(int maxValue);
 
+        /// <summary>A number from minValue to maxValue - 1.</summary>
+        int NextInt(int minValue, int maxValue);
+
+        /// <summary>Shuffles count items of the array from start.</summary>
+        void Shuffle<T>(T[] array, int start, int count);
+
         /// <summary>A number from 0 up to (not including) 1.</summary>
         float NextFloat();
     }

@@ -15,6 +15,9 @@ namespace Mafi.Core
         /// <summary>The simulation's random source for an owner, seeded from the game's seed and the owner's type.</summary>
         public IRandom GetSimRandomFor(object owner) => new SeededRandom(m_gameSeed ^ StableHash(owner.GetType().FullName));
 
+        /// <summary>The simulation's random source for an owner and a seed string of its own.</summary>
+        public IRandom GetSimRandomFor(object owner, string seed) => new SeededRandom(m_gameSeed ^ StableHash(owner.GetType().FullName + seed));
+
         /// <summary>FNV-1a over the characters: the same number in every process.</summary>
         public static int StableHash(string text)
         {
@@ -34,6 +37,10 @@ namespace Mafi.Core
             public SeededRandom(int seed) { m_random = new Random(seed); }
 
             public int NextInt(int maxValue) => m_random.Next(maxValue);
+
+            public int NextInt(int minValue, int maxValue) => m_random.Next(minValue, maxValue);
+
+            public void Shuffle<T>(T[] array, int start, int count) => m_random.Shuffle(array.AsSpan(start, count));
 
             public float NextFloat() => (float)m_random.NextDouble();
         }

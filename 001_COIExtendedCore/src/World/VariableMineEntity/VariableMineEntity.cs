@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Mafi;
 using Mafi.Collections;
@@ -26,8 +28,8 @@ namespace COIExtended.Core.World.VariableMineEntity;
 public class VariableMineEntity : WorldMapMine
 {
     /// <summary>
-    /// Set from the first selected material in the constructor; not part of the serialized data
-    /// shown here.
+    /// Set from the first selected material in the constructor; saved with the materials in
+    /// SerializeData.
     /// </summary>
     private ProductProto m_currentProduct;
     private Lyst<ProductQuantity> m_availableMaterialsForInstance;
@@ -37,8 +39,14 @@ public class VariableMineEntity : WorldMapMine
 
     public ProductProto CurrentProduct
     {
+        get => m_currentProduct;
         private set => m_currentProduct = value;
     }
+
+    /// <summary>
+    /// The materials this mine can produce, chosen when it was created.
+    /// </summary>
+    public IEnumerable<ProductQuantity> AvailableMaterialsForInstance => m_availableMaterialsForInstance;
 
     public VariableMineEntity(
         EntityId entityId,
@@ -87,6 +95,17 @@ public class VariableMineEntity : WorldMapMine
         return allMaterials.ToLyst().TakeRandom(m_random, maxToSelect);
     }
 
+    /// <summary>
+    /// Switches the mine to another of its materials; a product it does not offer is ignored.
+    /// </summary>
+    public void SetCurrentProduct(ProductProto product)
+    {
+        if (product == m_currentProduct || !m_availableMaterialsForInstance.Any(m => m.Product == product))
+            return;
+        CurrentProduct = product;
+        ReplaceBuffer(product);
+    }
+
     private void ReplaceBuffer(ProductProto newProduct)
     {
         // Use reflection to replace the buffer with the correct product type
@@ -115,6 +134,23 @@ public class VariableMineEntity : WorldMapMine
             // registered.
             writer.EnqueueDataSerialization(value, s_serializeDataDelayedAction);
         }
+    }
+
+    /// <summary>
+    /// The mine's own state follows the base data: the current product, then the materials.
+    /// </summary>
+    protected override void SerializeData(BlobWriter writer)
+    {
+        base.SerializeData(writer);
+        writer.WriteGeneric(m_currentProduct);
+        writer.WriteGeneric(m_availableMaterialsForInstance);
+    }
+
+    protected override void DeserializeData(BlobReader reader)
+    {
+        base.DeserializeData(reader);
+        m_currentProduct = reader.ReadGenericAs<ProductProto>();
+        m_availableMaterialsForInstance = reader.ReadGenericAs<Lyst<ProductQuantity>>();
     }
 
     public static VariableMineEntity Deserialize(BlobReader reader)

@@ -3,5 +3,6 @@ namespace Mafi.Core.Maintenance
 {
     public interface IEntityMaintenanceProvidersFactory
     {
+        IEntityMaintenanceProvider CreateFor(IMaintainedEntity entity);
     }
 }

@@ -3,7 +3,8 @@ using Mafi.Core.Prototypes;
 
 namespace Mafi.Core.Notifications
 {
-    public class NotificationsManager
+    [GlobalDependency(RegistrationMode.AsEverything)]
+    public class NotificationsManager : INotificationsManager
     {
         public EntityNotificator CreateNotificatorFor(Proto.ID notificationId) => new EntityNotificator();
     }

@@ -5,7 +5,8 @@ using Mafi.Serialization;
 namespace Mafi.Core.Population
 {
     [GenerateSerializer]
-    public class UpointsManager
+    [GlobalDependency(RegistrationMode.AsEverything)]
+    public class UpointsManager : IUpointsManager
     {
         public Upoints Quantity { get; private set; }
         public Percent QuickActionCostMultiplier { get; set; } = Percent.Hundred;
