@@ -30,6 +30,12 @@ namespace Mafi
         public ColorRgba(float r, float g, float b, float a)
             : this((int)(r * 255 + 0.5f), (int)(g * 255 + 0.5f), (int)(b * 255 + 0.5f), (int)(a * 255 + 0.5f)) { }
 
+        /// <summary>From 0xRRGGBBAA.</summary>
+        public ColorRgba(uint rgba) : this((int)(rgba >> 24) & 0xFF, (int)(rgba >> 16) & 0xFF, (int)(rgba >> 8) & 0xFF, (int)rgba & 0xFF) { }
+
+        /// <summary>From 0xRRGGBBAA with another alpha.</summary>
+        public ColorRgba(int rgba, int alpha) : this((rgba >> 24) & 0xFF, (rgba >> 16) & 0xFF, (rgba >> 8) & 0xFF, alpha) { }
+
         /// <summary>From 0xRRGGBB, opaque.</summary>
         /// <summary>The same colour with another alpha.</summary>
         public ColorRgba SetA(int a) => new ColorRgba(R, G, B, a);

@@ -28,6 +28,11 @@ namespace Mafi
         public bool IsNotPositive => RawValue <= 0;
         public bool IsNotZero => RawValue != 0;
 
+        public bool IsNearHundred => System.Math.Abs(RawValue - SCALE) < 10;
+
+        public static Percent FromRatio(int numerator, int denominator, bool zeroForZeroDenominator)
+            => denominator == 0 && zeroForZeroDenominator ? Zero : FromRatio(numerator, (long)denominator);
+
         public string ToStringRounded() => ToIntPercentRounded() + "%";
         public int ToIntPercentRounded() => (int)Math.Round(RawValue / 100.0, MidpointRounding.AwayFromZero);
         public float ToFloat() => (float)RawValue / SCALE;

@@ -28,13 +28,13 @@ namespace COIExtended.Core.UserInterface
         private static readonly Px SECTION_GAP = 4.pt();
 
         /// <summary>
-        /// When gameWasLoaded is true, the page shows the current settings and locks options whose
+        /// When lobbyMode is true, the page shows the current settings and locks options whose
         /// ChangeDuringGame is false. It also disables the map editor button.
         /// </summary>
-        public ModSettingsTab(bool gameWasLoaded)
+        public ModSettingsTab(bool lobbyMode)
         {
             m_settingsDb = ModSettingsDb.Instance;
-            m_gameWasLoaded = gameWasLoaded;
+            m_gameWasLoaded = lobbyMode;
             update();
         }
 

@@ -9,6 +9,9 @@ namespace Mafi.Collections
     public class Set<T> : HashSet<T>
     {
         public Set() { }
+
+        public bool IsEmpty => Count == 0;
+        public bool IsNotEmpty => Count != 0;
         public Set(IEnumerable<T> items) : base(items) { }
     }
 }

@@ -10,6 +10,7 @@ namespace Mafi.Localization
         public LocStrFormatted(string value) { Value = value; }
 
         public bool IsEmpty => string.IsNullOrEmpty(Value);
+        public bool IsNotEmpty => !IsEmpty;
 
         public override string ToString() => Value ?? "";
     }

@@ -3,6 +3,24 @@ namespace Mafi.Localization
 {
     public static class Tr
     {
+        public static readonly LocStr EntityStatus__InvalidPlacement = new LocStr("EntityStatus__InvalidPlacement", "Invalid placement");
+        public static readonly LocStr EntityStatus__NoRecipe = new LocStr("EntityStatus__NoRecipe", "No recipe");
+        public static readonly LocStr EntityStatus__WaitingForProductsTooltip = new LocStr("EntityStatus__WaitingForProductsTooltip", "Waiting for");
+        public static readonly LocStr BoostMachine__Enable = new LocStr("BoostMachine__Enable", "Boost");
+        public static readonly LocStr BoostMachine__Disable = new LocStr("BoostMachine__Disable", "Stop boost");
+        public static readonly LocStr BoostMachine__Tooltip = new LocStr("BoostMachine__Tooltip", "Speeds the machine up for Unity.");
+        public static readonly LocStr RemoveProductsInBuffers__Title = new LocStr("RemoveProductsInBuffers__Title", "Clear unused buffers");
+        public static readonly LocStr RemoveProductsInBuffers__Tooltip = new LocStr("RemoveProductsInBuffers__Tooltip", "Removes the products that no assigned recipe uses.");
+        public static readonly LocStr NoRecipesAssigned = new LocStr("NoRecipesAssigned", "No recipes assigned");
+        public static readonly LocStr Recipes = new LocStr("Recipes", "Recipes");
+        public static readonly LocStr Recipes__SetAction = new LocStr("Recipes__SetAction", "Set recipes");
+        public static readonly LocStr Recipes__Tooltip = new LocStr("Recipes__Tooltip", "The recipes the machine runs, in order of priority.");
+        public static readonly LocStr NotifyOnLowReserve = new LocStr("NotifyOnLowReserve", "Notify on low reserve");
+        public static readonly LocStr ReserveStatus = new LocStr("ReserveStatus", "Reserve");
+        public static readonly LocStr Statistics = new LocStr("Statistics", "Statistics");
+        public static readonly LocStr GlobalMaintenanceDemand__Title = new LocStr("GlobalMaintenanceDemand__Title", "Global maintenance demand");
+        public static readonly LocStr GlobalMaintenanceStatus__Tooltip = new LocStr("GlobalMaintenanceStatus__Tooltip", "Maintenance stored and needed across the settlement.");
+        public static readonly LocStr1 EntityStatus__WorkingPartially = new LocStr1("EntityStatus__WorkingPartially", "Working at {0}");
         public static readonly LocStr StoredProduct__Title = new LocStr("StoredProduct__Title", "Stored product");
         public static readonly LocStr StoredProduct__Tooltip = new LocStr("StoredProduct__Tooltip", "The product this storage holds.");
         public static readonly LocStr StoredProduct__NothingStored = new LocStr("StoredProduct__NothingStored", "Nothing stored");

@@ -30,6 +30,8 @@ using COIExtended.Core.Factory.Overclocking;
 using COIExtended.Core.UserInterface.Components;
 
 namespace COIExtended.Core.UserInterface.Inspectors;
+// The game's strings, which Core's own Tr would hide in this namespace.
+using Tr = Mafi.Localization.Tr;
 
 #pragma warning disable CS0612 // Type or member is obsolete
 /// <summary>

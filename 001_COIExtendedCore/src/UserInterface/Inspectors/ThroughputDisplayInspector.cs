@@ -16,6 +16,8 @@ using COIExtended.Core.Factory.ThroughputDisplay;
 using HarmonyLib;
 
 namespace COIExtended.Core.UserInterface.Inspectors;
+// The game's strings, which Core's own Tr would hide in this namespace.
+using Tr = Mafi.Localization.Tr;
 
 [GlobalDependency(RegistrationMode.AsEverything, false, false)]
 public class ThroughputDisplayInspector

@@ -26,6 +26,8 @@ using HarmonyLib;
 using VariableMineEntity = COIExtended.Core.World.VariableMineEntity;
 
 namespace COIExtended.Core.UserInterface.Inspectors {
+    // The game's strings, which Core's own Tr would hide in this namespace.
+    using Tr = Mafi.Localization.Tr;
     [GlobalDependency(RegistrationMode.AsSelf)]
     public class VariableMineEntityInspector : BaseInspector<WorldMapMine> {
         

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using COIExtended.Core.RandomWorldGen;
 using COIExtended.Core.UserInterface.Components;
+// Core's own slider, not the game's of the same name.
+using SliderWithIncrements = COIExtended.Core.UserInterface.Components.SliderWithIncrements;
 using Mafi;
 using Mafi.Localization;
 using Mafi.Unity;

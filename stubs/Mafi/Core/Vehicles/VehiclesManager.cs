@@ -17,6 +17,9 @@ namespace Mafi.Core.Vehicles
         private readonly EntitiesManager m_entitiesManager;
         private readonly ProtosDb m_protosDb;
 
+        /// <summary>What recovering a vehicle costs (the boost of a machine costs as much).</summary>
+        public static readonly Upoints VEHICLE_RECOVERY_COST = 1.Upoints();
+
         public VehiclesManager(EntitiesManager entitiesManager, ProtosDb protosDb)
         {
             m_entitiesManager = entitiesManager;

@@ -18,6 +18,8 @@ namespace Mafi.Unity.InputControl
         public KeyBindings DecreaseGameSpeed { get; } = KeyBindings.FromKey(KbCategory.General, ShortcutMode.JustPressed, KeyCode.KeypadMinus);
         public KeyBindings ZoomIn { get; } = KeyBindings.FromKey(KbCategory.Camera, ShortcutMode.Default, KeyCode.PageUp);
         public KeyBindings ZoomOut { get; } = KeyBindings.FromKey(KbCategory.Camera, ShortcutMode.Default, KeyCode.PageDown);
+        public KeyBindings ToggleRecipesPicker { get; } = KeyBindings.FromKey(KbCategory.General, ShortcutMode.JustPressed, KeyCode.R);
+        public KeyBindings Search { get; } = KeyBindings.FromPrimaryKeys(KbCategory.General, ShortcutMode.JustPressed, KeyCode.LeftControl, KeyCode.F);
 
         /// <summary>The left mouse button, released at the end of a click or drag.</summary>
         public bool IsPrimaryActionUp => m_heldKeys.Contains(KeyCode.Mouse0);

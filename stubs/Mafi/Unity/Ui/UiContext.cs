@@ -33,5 +33,9 @@ namespace Mafi.Unity.Ui
 
         /// <summary>Taken when first asked for: the inspectors it opens are built with this context.</summary>
         public InspectorsManager InspectorsManager => m_resolver.Resolve<InspectorsManager>();
+
+        public Mafi.Unity.InputControl.ShortcutsManager ShortcutsManager => m_resolver.Resolve<Mafi.Unity.InputControl.ShortcutsManager>();
+
+        public Mafi.Core.Maintenance.MaintenanceManager MaintenanceManager => m_resolver.Resolve<Mafi.Core.Maintenance.MaintenanceManager>();
     }
 }

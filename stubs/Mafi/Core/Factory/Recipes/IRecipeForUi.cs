@@ -5,6 +5,7 @@ namespace Mafi.Core.Factory.Recipes
 {
     public interface IRecipeForUi
     {
+        RecipeProto.ID Id { get; }
         Duration Duration { get; }
         ImmutableArray<RecipeInput> AllUserVisibleInputs { get; }
         ImmutableArray<RecipeOutput> AllUserVisibleOutputs { get; }

@@ -6,7 +6,7 @@ using Mafi.Core.Ports.Io;
 
 namespace Mafi.Core.Factory.Transports
 {
-    public class Transport : Entity, IEntityWithPorts
+    public class Transport : Entity, IEntityWithPorts, IRenderedEntity
     {
         public new TransportProto Prototype => (TransportProto)base.Prototype;
         public TransportTrajectory Trajectory { get; }

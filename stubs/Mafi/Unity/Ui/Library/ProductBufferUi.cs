@@ -16,6 +16,9 @@ namespace Mafi.Unity.Ui.Library
 
         public override string DisplayValue => m_value;
 
+        public void Values(Option<ProductProto> product, Quantity quantity, Quantity capacity, bool isCompact)
+            => Values(product.ValueOrNull, quantity, capacity, isCompact);
+
         public void Values(ProductProto product, Quantity quantity, Quantity capacity, bool isCompact)
             => m_value = $"{product?.Strings.Name.TranslatedString} {quantity} / {capacity}";
     }

@@ -3,8 +3,8 @@ using Mafi.Localization;
 
 namespace Mafi.Unity.UiToolkit.Component
 {
-    public interface IComponentWithText
+    public interface IComponentWithText : IUiComponent
     {
-        void SetText(LocStrFormatted text);
+        void SetValue(LocStrFormatted text);
     }
 }

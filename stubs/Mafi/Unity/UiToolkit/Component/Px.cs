@@ -13,6 +13,7 @@ namespace Mafi.Unity.UiToolkit.Component
         public static implicit operator Px(int value) => new Px(value);
 
         public static Px operator +(Px a, Px b) => new Px(a.Value + b.Value);
+        public static Px operator -(Px a, Px b) => new Px(a.Value - b.Value);
         public static Px operator *(Px a, int b) => new Px(a.Value * b);
 
         public static Px operator -(Px px) => new Px(-px.Value);

@@ -9,7 +9,7 @@ using Mafi.Core.Syncers;
 
 namespace Mafi.Unity.UiToolkit.Component
 {
-    public class UiComponent : IEnumerable<UiComponent>
+    public class UiComponent : IEnumerable<UiComponent>, IUiComponent
     {
         private readonly List<UiComponent> m_children = new List<UiComponent>();
         private readonly List<SyncerBase> m_syncers = new List<SyncerBase>();
@@ -18,6 +18,8 @@ namespace Mafi.Unity.UiToolkit.Component
         public bool IsEmpty => m_children.Count == 0;
         public bool IsNotEmpty => m_children.Count != 0;
         public UiComponent ParentComponent { get; private set; }
+        public Option<UiComponent> Parent => ParentComponent;
+        public bool HasParent => ParentComponent != null;
 
         /// <summary>The text it shows (a label's value, a button's text, a panel's title).</summary>
         public string DisplayText;
@@ -66,6 +68,13 @@ namespace Mafi.Unity.UiToolkit.Component
             }
         }
 
+        /// <summary>Puts the child at the index among the children.</summary>
+        public void Insert(int index, UiComponent child)
+        {
+            child.ParentComponent = this;
+            m_children.Insert(System.Math.Min(index, m_children.Count), child);
+        }
+
         public T AddAndReturn<T>(T child) where T : UiComponent
         {
             Add(child);
@@ -85,6 +94,19 @@ namespace Mafi.Unity.UiToolkit.Component
         public void RemoveFromHierarchy() => ParentComponent?.Remove(this);
 
         public void RegisterCallback<TEventType>(UnityEngine.UIElements.EventCallback<TEventType> callback) => RootElement.RegisterCallback(callback);
+
+        public void Add(IEnumerable<UiComponent> children)
+        {
+            foreach (UiComponent child in children)
+                Add(child);
+        }
+
+        /// <summary>Adds components given through their interfaces.</summary>
+        public void Add(params IUiComponent[] children)
+        {
+            foreach (IUiComponent child in children)
+                Add((UiComponent)child);
+        }
 
         public void Remove(UiComponent child)
         {

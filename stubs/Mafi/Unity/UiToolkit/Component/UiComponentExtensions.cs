@@ -96,6 +96,8 @@ namespace Mafi.Unity.UiToolkit.Component
             = new System.Runtime.CompilerServices.ConditionalWeakTable<UiComponent, System.Collections.Generic.List<UiComponent>>();
 
         /// <summary>Adds a child of type T, reusing one made before for this place (after a Clear) instead of a new one.</summary>
+        public static T AddCached<T>(this UiComponent c) where T : UiComponent, new() => c.AddCached(() => new T());
+
         public static T AddCached<T>(this UiComponent c, Func<T> create) where T : UiComponent
         {
             var cached = s_cached.GetOrCreateValue(c);

@@ -52,8 +52,29 @@ namespace Mafi.Unity.UiToolkit.Component
         public static T Background<T>(this T c, int rgb) where T : UiComponent => c;
         public static T BorderRight<T>(this T c, Px width, int rgb) where T : UiComponent => c;
         public static T BorderRadiusLeft<T>(this T c, int radius) where T : UiComponent => c;
+        public static T Vertical<T>(this T c) where T : UiComponent => c;
+        public static T Compact<T>(this T c) where T : UiComponent => c;
+
+        /// <summary>A component shown on hover when the factory gives one.</summary>
+        public static T FloaterInteractive<T>(this T c, Func<Option<UiComponent>> floater) where T : UiComponent
+        {
+            c.Floater = () => floater().ValueOrNull;
+            return c;
+        }
         public static T Opacity<T>(this T c, float opacity) where T : UiComponent => c;
         public static T FontSize<T>(this T c, int size) where T : UiComponent => c;
+        public static T LabelWidth<T>(this T c, Px width) where T : UiComponent => c;
+        public static T LabelWidth<T>(this T c, Percent width) where T : UiComponent => c;
+        public static T TextColor<T>(this T c, ColorRgba color) where T : UiComponent => c;
+        public static T TextAlign<T>(this T c, TextAlignment alignment) where T : UiComponent => c;
+        public static T MinHeight<T>(this T c, Px height) where T : UiComponent => c;
+        public static T MarginRight<T>(this T c, Percent margin) where T : UiComponent => c;
+        public static T MarginLeft<T>(this T c, Percent margin) where T : UiComponent => c;
+        public static T SetVisible<T>(this T c, bool visible) where T : UiComponent
+        {
+            c.IsShown = visible;
+            return c;
+        }
         public static T TextCenterMiddle<T>(this T c) where T : UiComponent => c;
         public static T TextCenterTop<T>(this T c) where T : UiComponent => c;
         public static T NoTextWrap<T>(this T c) where T : UiComponent => c;

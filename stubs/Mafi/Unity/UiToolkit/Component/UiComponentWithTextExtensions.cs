@@ -10,7 +10,5 @@ namespace Mafi.Unity.UiToolkit.Component
             c.LabelText = label.Value;
             return c;
         }
-
-        public static void SetValue(this IComponentWithText c, LocStrFormatted text) => c.SetText(text);
     }
 }

@@ -13,12 +13,14 @@ namespace Mafi.Unity.UiToolkit.Library
             Primary,
             IconOnly,
             Unity,
+            ToggleGroup,
         }
 
         public const Variant General = Variant.General;
         public const Variant Primary = Variant.Primary;
         public const Variant IconOnly = Variant.IconOnly;
         public const Variant Unity = Variant.Unity;
+        public const Variant ToggleGroup = Variant.ToggleGroup;
 
         internal Action OnClickAction;
 

@@ -8,6 +8,8 @@ namespace Mafi.Unity.UiToolkit.Library
     {
         public readonly string IconPath;
 
+        public ButtonIconText(string iconPath, LocStrFormatted text, Action onClick = null) : this(General, iconPath, text, onClick) { }
+
         public ButtonIconText(Variant variant, string iconPath, LocStrFormatted text, Action onClick = null)
         {
             IconPath = iconPath;

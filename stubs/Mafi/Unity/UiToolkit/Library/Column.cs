@@ -9,6 +9,13 @@ namespace Mafi.Unity.UiToolkit.Library
         public Column(Px? gap = null) { }
 
         /// <summary>Applies a style to the column (nothing is rendered, so it only runs it).</summary>
+        /// <summary>Adds the children; returns the column, so more can be chained.</summary>
+        public new Column Add(params UiComponent[] children)
+        {
+            base.Add(children);
+            return this;
+        }
+
         public Column Add(Action<Column> style)
         {
             style(this);

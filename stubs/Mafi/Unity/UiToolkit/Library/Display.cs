@@ -6,7 +6,17 @@ namespace Mafi.Unity.UiToolkit.Library
 {
     public class Display : UiComponent, IComponentWithStateColor
     {
-        public void SetState(DisplayState state) => StateName = state.ToString();
+        private DisplayState m_state;
+
+        public void SetState(DisplayState state) => m_state = state.ApplyOn(this, m_state);
+
+        /// <summary>How many digits it has room for (nothing is laid out).</summary>
+        public Display MinDigits(int digits) => this;
+
+        public Display(LocStrFormatted text = default)
+        {
+            DisplayText = text.Value;
+        }
 
         public Display Value(LocStrFormatted text)
         {

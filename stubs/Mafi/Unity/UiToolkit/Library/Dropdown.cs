@@ -32,7 +32,10 @@ namespace Mafi.Unity.UiToolkit.Library
         public T SelectedValue => m_selected >= 0 ? m_options[m_selected] : default;
 
         /// <summary>Sets the options; each one's component is made once, here.</summary>
-        public Dropdown<T> SetOptions(IEnumerable<T> options)
+        public Dropdown<T> SetOptions(IEnumerable<T> options) => SetOptions(options.ToArray());
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public Dropdown<T> SetOptions(T[] options)
         {
             T selected = SelectedValue;
             bool hadSelection = m_selected >= 0;
@@ -52,11 +55,12 @@ namespace Mafi.Unity.UiToolkit.Library
         }
 
         /// <summary>Selects the option equal to the value (none if no option is); fires the callback if asked.</summary>
-        public void SetValue(T value, bool notify)
+        public Dropdown<T> SetValue(T value, bool notify)
         {
             m_selected = m_options.IndexOf(value);
             if (notify && m_selected >= 0)
                 m_onValueChanged?.Invoke(value, m_selected);
+            return this;
         }
 
         /// <summary>Selects the option at the index, without firing the callback.</summary>

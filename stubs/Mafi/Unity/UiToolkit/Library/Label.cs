@@ -14,11 +14,12 @@ namespace Mafi.Unity.UiToolkit.Library
         /// <summary>Where the info icon of a label with a tooltip sits.</summary>
         public enum InfoIconPos
         {
+            Next,
             Left,
             After,
         }
 
-        public void SetText(LocStrFormatted text) => DisplayText = text.Value;
+        public void SetValue(LocStrFormatted text) => DisplayText = text.Value;
 
         public Label Value(LocStrFormatted text)
         {

@@ -27,7 +27,15 @@ namespace Mafi.Unity.UiToolkit.Library
         /// <summary>Starts folded; the body still shows its values to the host.</summary>
         public PanelWithHeader Collapsed() => this;
 
-        public PanelWithHeader Collapsed(bool collapsed) => this;
+        public PanelWithHeader Collapsed(bool isCollapsed) => this;
+
+        public PanelWithHeader TitleTooltip(LocStrFormatted tooltip)
+        {
+            TooltipText = tooltip.Value;
+            return this;
+        }
+
+        public void SetVisible(bool isVisible) => IsShown = isVisible;
 
         public PanelWithHeader BodyAdd(params UiComponent[] children)
         {

@@ -9,6 +9,13 @@ namespace Mafi.Unity.UiToolkit.Library
         public Row(Px? gap = null) { }
 
         /// <summary>Applies a style to the row (nothing is rendered, so it only runs it).</summary>
+        /// <summary>Adds the children; returns the row, so more can be chained.</summary>
+        public new Row Add(params UiComponent[] children)
+        {
+            base.Add(children);
+            return this;
+        }
+
         public Row Add(Action<Row> style)
         {
             style(this);

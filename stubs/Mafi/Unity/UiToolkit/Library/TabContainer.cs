@@ -1,5 +1,6 @@
 // Stand-in for the engine's UI toolkit (not its code): tabs; a button a tab, and the content of the
 // selected one shown (the first, until the player presses another tab's button).
+using System;
 using System.Collections.Generic;
 using Mafi.Localization;
 using Mafi.Unity.UiToolkit.Component;
@@ -26,6 +27,28 @@ namespace Mafi.Unity.UiToolkit.Library
             SelectTab(m_tabs[0].Content);
             return this;
         }
+
+        /// <summary>Adds a tab at the index (at the end when none is given).</summary>
+        public TabContainer AddTab(LocStrFormatted title, UiComponent content, string iconPath = null, LocStrFormatted? tooltip = null,
+            bool isScrollable = false, bool isEnabled = true, int? index = null)
+        {
+            var button = new ButtonText(title);
+            button.OnClick(() => SelectTab(content));
+            if (tooltip.HasValue)
+                button.TooltipText = tooltip.Value.Value;
+            int at = Math.Min(index ?? m_tabs.Count, m_tabs.Count);
+            m_tabButtons.Insert(at, button);
+            m_tabs.Insert(at, (button, content));
+            Add(content);
+            SelectTab(m_tabs[0].Content);
+            return this;
+        }
+
+        public TabContainer Add(LocStrFormatted title, string iconPath, UiComponent content, Scroll scroll) => AddTab(title, content, iconPath);
+
+        public bool ContainsTab(UiComponent content) => m_tabs.Exists(t => t.Content == content);
+
+        public IEnumerable<UiComponent> GetAllTabs() => m_tabs.ConvertAll(t => t.Content);
 
         public void SelectTab(UiComponent content)
         {

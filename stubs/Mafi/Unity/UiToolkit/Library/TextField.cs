@@ -5,12 +5,13 @@ using Mafi.Unity.UiToolkit.Component;
 
 namespace Mafi.Unity.UiToolkit.Library
 {
-    public class TextField : UiComponent
+    public class TextField : UiComponent, IComponentWithText
     {
         private string m_text = "";
         private Action<string> m_onValueChanged;
         private Action m_onReturn;
         private Action<string> m_onEditEnd;
+        private Func<char, bool> m_isValidChar;
         public string PlaceholderText;
 
         public override string DisplayValue => m_text;
@@ -76,10 +77,25 @@ namespace Mafi.Unity.UiToolkit.Library
         public TextField SelectAllOnFocus(bool selectAll = true) => this;
         public TextField ClearFocusOnEscape() => this;
         public TextField ForFieldSetMaxWidth(Px width) => this;
+        public TextField ForFieldSetMinWidth(Px width) => this;
+
+        /// <summary>Takes only the characters the filter accepts; others typed are dropped.</summary>
+        public TextField OnValidateInput(Func<char, bool> isValid)
+        {
+            m_isValidChar = isValid;
+            return this;
+        }
+
+        public TextField NumericOnly() => OnValidateInput(c => char.IsDigit(c) || c == '-');
+
+        /// <summary>Shows the percent as its text, without firing callbacks.</summary>
+        public TextField Value(Percent value) => Text(value.ToString());
 
         /// <summary>The value typed (each change fires OnValueChanged), then submitted with Return.</summary>
         public override void SetFromText(string value)
         {
+            if (m_isValidChar != null)
+                value = new string(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(value, m_isValidChar)));
             m_text = value;
             m_onValueChanged?.Invoke(value);
             m_onReturn?.Invoke();

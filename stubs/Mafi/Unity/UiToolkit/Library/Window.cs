@@ -9,6 +9,9 @@ namespace Mafi.Unity.UiToolkit.Library
         /// <summary>The window's content, below its title.</summary>
         public readonly Column Body = new Column();
 
+        /// <summary>What a window adds to its content's width (its borders).</summary>
+        public static readonly Px WINDOW_WIDTH_OVERHEAD = new Px(20);
+
         public Window(LocStrFormatted title, bool closeOnEscape = true)
         {
             DisplayText = title.Value;

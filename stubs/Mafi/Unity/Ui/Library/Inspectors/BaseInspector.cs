@@ -20,13 +20,15 @@ namespace Mafi.Unity.Ui.Library.Inspectors
         public readonly PanelWithHeader HeaderPanel = new PanelWithHeader();
         /// <summary>The entity's status, shown at the top.</summary>
         protected readonly StatusDisplay Status = new StatusDisplay();
+        /// <summary>The alert icons next to the status.</summary>
+        protected readonly AlertIndicator AlertIndicator = new AlertIndicator();
 
         public T Entity { get; private set; }
 
         protected BaseInspector(UiContext context)
         {
             Context = context;
-            Add(HeaderPanel, TopRightButtons, TopLeftDisplays, Status, Info);
+            Add(HeaderPanel, TopRightButtons, TopLeftDisplays, Status, AlertIndicator, Info);
         }
 
         /// <summary>Shows the entity: it becomes Entity, then OnActivated runs and every observer reads it.</summary>
@@ -39,6 +41,9 @@ namespace Mafi.Unity.Ui.Library.Inspectors
         }
 
         protected virtual void OnActivated() { }
+
+        /// <summary>Handles the keys held now while the inspector is open; true when it used them.</summary>
+        public virtual bool InputUpdate() => false;
 
         /// <summary>Closes the inspector: OnDeactivated runs.</summary>
         public void Deactivate() => OnDeactivated();

@@ -1,7 +1,6 @@
 // Stand-in for the engine's UI toolkit (not its code): showing a component only while it is drawn.
-using Mafi.Unity.UiToolkit.Component;
 
-namespace Mafi.Unity.UiToolkit.Rendering
+namespace Mafi.Unity.UiToolkit.Component
 {
     public static class UiComponentRenderingExtensions
     {

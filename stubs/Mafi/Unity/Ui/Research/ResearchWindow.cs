@@ -1,0 +1,29 @@
+// Stand-in for the game's research window (not the game's code): the tree, one entry a node at its
+// grid position, in a pannable view.
+using System.Linq;
+using Mafi.Core.Input;
+using Mafi.Core.Research;
+using Mafi.Localization;
+using Mafi.Unity.InputControl;
+using Mafi.Unity.Ui.Library;
+using Mafi.Unity.UiToolkit.Library;
+
+namespace Mafi.Unity.Ui.Research
+{
+    public class ResearchWindow : Window
+    {
+        private readonly PanAndZoom m_treeView = new PanAndZoom();
+        private readonly ResearchManager m_researchManager;
+
+        public PanAndZoom TreeView => m_treeView;
+
+        public ResearchWindow(ResearchManager researchManager, IInputScheduler inputScheduler, NewInstanceOf<ResearchDetailUi> detailUi,
+            ShortcutsManager shortcutsManager)
+            : base(new LocStrFormatted("Research"))
+        {
+            m_researchManager = researchManager;
+            foreach (ResearchNode node in researchManager.AllNodes.OrderBy(n => n.GridPosition.Y).ThenBy(n => n.GridPosition.X))
+                Body.Add(new Label(new LocStrFormatted($"{node.Proto.Id} at {node.GridPosition}")));
+        }
+    }
+}
