@@ -11,14 +11,17 @@ namespace Mafi.Core.Buildings.ResearchLab
         public readonly Electricity ElectricityConsumed;
         public readonly ProductQuantity ConsumedPerMonth;
         public readonly int StepsPerMonth;
+        /// <summary>The unity category of the lab's workers.</summary>
+        public readonly Mafi.Core.Population.UpointsCategoryProto UpointsCategory;
 
         public ResearchLabProto(ID id, Str strings, EntityLayout layout, EntityCosts costs, Electricity electricityConsumed,
-            ProductQuantity consumedPerMonth, int stepsPerMonth, Gfx graphics)
+            ProductQuantity consumedPerMonth, int stepsPerMonth, Gfx graphics, Mafi.Core.Population.UpointsCategoryProto upointsCategory = null)
             : base(id, strings, layout, costs, graphics)
         {
             ElectricityConsumed = electricityConsumed;
             ConsumedPerMonth = consumedPerMonth;
             StepsPerMonth = stepsPerMonth;
+            UpointsCategory = upointsCategory;
         }
     }
 }

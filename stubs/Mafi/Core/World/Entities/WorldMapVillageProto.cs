@@ -25,10 +25,12 @@ namespace Mafi.Core.World.Entities
         public readonly ImmutableArray<QuickTradePairProto> QuickTrades;
         public readonly ImmutableArray<ContractProto> Contracts;
         public readonly ImmutableArray<ProductToLend> ProductsToLend;
+        /// <summary>The highest reputation the player can reach with the village.</summary>
+        public readonly int MaxReputation;
 
         public WorldMapVillageProto(Proto.ID id, Str strings, int popsAdoption, int startingReputation, Upoints baseProductivity,
             Func<int, AssetValue> befriendCostPerLevel, ImmutableArray<QuickTradePairProto> quickTrades, ImmutableArray<ContractProto> contracts,
-            ImmutableArray<ProductToLend> productsToLend, Gfx gfx)
+            ImmutableArray<ProductToLend> productsToLend, Gfx gfx, int maxReputation = 0)
             : base(id, strings, gfx)
         {
             PopsAdoption = popsAdoption;
@@ -38,6 +40,7 @@ namespace Mafi.Core.World.Entities
             QuickTrades = quickTrades;
             Contracts = contracts;
             ProductsToLend = productsToLend;
+            MaxReputation = maxReputation;
         }
     }
 }

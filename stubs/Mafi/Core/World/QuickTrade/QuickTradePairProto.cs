@@ -8,10 +8,14 @@ namespace Mafi.Core.World.QuickTrade
         public readonly ProductQuantity ProductToBuy;
         public readonly ProductQuantity ProductToPayWith;
 
-        public QuickTradePairProto(ID id, ProductQuantity productToBuy, ProductQuantity productToPayWith) : base(id, new Str(id.Value))
+        /// <summary>The reputation with the village that the trade needs.</summary>
+        public int MinReputationRequired;
+
+        public QuickTradePairProto(ID id, ProductQuantity productToBuy, ProductQuantity productToPayWith, int minReputationRequired = 0) : base(id, new Str(id.Value))
         {
             ProductToBuy = productToBuy;
             ProductToPayWith = productToPayWith;
+            MinReputationRequired = minReputationRequired;
         }
     }
 }

@@ -1,0 +1,22 @@
+// Stand-in for the game's world map village (not the game's code): a settlement on a location, with
+// the quick trades its proto offers.
+using System.Linq;
+using Mafi.Collections.ImmutableCollections;
+using Mafi.Core.Entities;
+using Mafi.Core.World.QuickTrade;
+
+namespace Mafi.Core.World.Entities
+{
+    public class WorldMapVillage : Entity, IWorldMapEntity
+    {
+        public WorldMapLocation Location { get; }
+        public new WorldMapVillageProto Prototype => (WorldMapVillageProto)base.Prototype;
+        public ImmutableArray<QuickTradePair> QuickTrades { get; }
+
+        public WorldMapVillage(EntityId id, WorldMapVillageProto proto, WorldMapLocation location) : base(id, proto)
+        {
+            Location = location;
+            QuickTrades = proto.QuickTrades.Select(q => new QuickTradePair(q)).ToImmutableArray();
+        }
+    }
+}
