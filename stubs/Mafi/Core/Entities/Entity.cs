@@ -6,7 +6,7 @@ namespace Mafi.Core.Entities
     public abstract class Entity : IEntity
     {
         public EntityId Id { get; }
-        public EntityProto Prototype { get; }
+        public EntityProto Prototype { get; protected set; }
         public bool IsDestroyed { get; private set; }
         /// <summary>Built and ready; a static entity is once its construction ended.</summary>
         public virtual bool IsConstructed => true;

@@ -16,6 +16,8 @@ namespace Mafi.Core.Entities
         public readonly IoPortIdFactory PortIdFactory;
         public readonly UpointsManager UpointsManager;
         public readonly IAssetTransactionManager AssetTransactionManager;
+        public readonly Mafi.Core.Factory.ElectricPower.ElectricityConsumerFactory ElectricityConsumerFactory = new Mafi.Core.Factory.ElectricPower.ElectricityConsumerFactory();
+        public readonly Mafi.Core.Factory.ComputingPower.ComputingConsumerFactory ComputingConsumerFactory = new Mafi.Core.Factory.ComputingPower.ComputingConsumerFactory();
 
         public EntityContext(ProtosDb protosDb, NotificationsManager notificationsManager, IoPortsManager ioPortsManager, IoPortIdFactory portIdFactory,
             UpointsManager upointsManager, AssetTransactionManager assetTransactionManager)

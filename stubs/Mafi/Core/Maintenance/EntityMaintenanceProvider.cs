@@ -4,5 +4,7 @@ namespace Mafi.Core.Maintenance
     public class EntityMaintenanceProvider : IEntityMaintenanceProvider
     {
         public MaintenanceStatus Status { get; set; }
+
+        public bool CanWork() => !Status.IsBroken;
     }
 }

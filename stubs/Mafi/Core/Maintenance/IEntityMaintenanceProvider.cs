@@ -4,5 +4,8 @@ namespace Mafi.Core.Maintenance
     public interface IEntityMaintenanceProvider
     {
         MaintenanceStatus Status { get; }
+
+        /// <summary>Whether maintenance lets the entity work (it is not broken).</summary>
+        bool CanWork();
     }
 }

@@ -6,5 +6,8 @@ namespace Mafi.Core.Maintenance
     public interface IMaintainedEntity : IEntity
     {
         MaintenanceCosts MaintenanceCosts { get; }
+
+        /// <summary>Whether the entity idles, so that its maintenance is lower.</summary>
+        bool IsIdleForMaintenance { get; }
     }
 }

@@ -6,5 +6,8 @@ namespace Mafi.Core.Population
     public interface IEntityWithWorkers : IEntity
     {
         int WorkersNeeded { get; }
+
+        /// <summary>Whether the entity had its workers when last asked (the game keeps it up to date).</summary>
+        bool HasWorkersCached { get; set; }
     }
 }

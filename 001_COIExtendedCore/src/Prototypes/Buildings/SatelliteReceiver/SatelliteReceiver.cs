@@ -1,6 +1,4 @@
 using System;
-using COIExtended.Core.Prototypes.Buildings.Common;
-using COIExtended.Core.Registry;
 using COIExtended.Core.Space;
 using COIExtended.Core.UserSettings;
 using Mafi;

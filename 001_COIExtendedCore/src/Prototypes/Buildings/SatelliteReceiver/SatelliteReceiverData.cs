@@ -1,4 +1,3 @@
-using COIExtended.Core.Prototypes.Buildings.Common;
 using COIExtended.Core.Space;
 using Mafi;
 using Mafi.Collections.ImmutableCollections;

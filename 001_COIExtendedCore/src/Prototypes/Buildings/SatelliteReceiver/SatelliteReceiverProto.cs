@@ -1,4 +1,3 @@
-using COIExtended.Core.Prototypes.Buildings.Common;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Prototypes;

@@ -9,12 +9,15 @@ namespace Mafi.Core.Entities.Static
         public TileTransform Transform { get; }
         public EntityContext Context { get; }
         public ConstructionState ConstructionState { get; protected set; }
+        /// <summary>Its priority for what it needs; the proto's default.</summary>
+        public int GeneralPriority { get; protected set; }
 
         protected StaticEntity(EntityId id, EntityProto proto, TileTransform transform, EntityContext context)
             : base(id, proto)
         {
             Transform = transform;
             Context = context;
+            GeneralPriority = proto.Costs?.DefaultPriority ?? 0;
         }
 
         public override bool IsConstructed => ConstructionState == ConstructionState.Constructed;

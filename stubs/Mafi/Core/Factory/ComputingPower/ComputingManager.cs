@@ -1,7 +1,8 @@
 // Stand-in for the game (not the game's code): computing; the Tweaks window is handed it.
 namespace Mafi.Core.Factory.ComputingPower
 {
-    public class ComputingManager
+    [GlobalDependency(RegistrationMode.AsEverything)]
+    public class ComputingManager : IComputingManager
     {
     }
 }

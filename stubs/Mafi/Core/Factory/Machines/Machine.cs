@@ -98,6 +98,10 @@ namespace Mafi.Core.Factory.Machines
             get => Prototype.Costs.Workers;
         }
 
+        bool IEntityWithWorkers.HasWorkersCached { get; set; }
+
+        bool IMaintainedEntity.IsIdleForMaintenance => false;
+
         /// <summary>Assigns the recipe if it is not assigned, else removes it.</summary>
         public bool ToggleRecipe(RecipeProto recipe)
         {

@@ -1,7 +1,7 @@
 using COIExtended.Core.Space;
 using Mafi;
 
-namespace COIExtended.Core.Prototypes.Buildings.Common;
+namespace COIExtended.Core.Prototypes.Buildings.SatelliteReceiver;
 
 /// <summary>
 /// One way a satellite receiver can work: which satellite network it listens to, how much it can
