@@ -9,6 +9,8 @@ namespace UnityEngine
         private readonly List<Transform> m_children = new List<Transform>();
 
         public Transform parent { get; private set; }
+        public Quaternion rotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
         public int childCount => m_children.Count;
 
         public void SetParent(Transform newParent)

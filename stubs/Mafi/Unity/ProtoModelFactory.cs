@@ -7,5 +7,7 @@ namespace Mafi.Unity
     public class ProtoModelFactory
     {
         public GameObject CreateModelFor(LayoutEntityProto proto) => new GameObject(proto.Graphics?.PrefabPath ?? proto.Id.Value);
+
+        public GameObject CreateModelFor<T>(T proto) where T : LayoutEntityProto => CreateModelFor((LayoutEntityProto)proto);
     }
 }

@@ -10,7 +10,7 @@ using Mafi.Core.Entities.Static;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Factory.Transports;
 using Mafi.Core.Factory.Zippers;
-using Mafi.Core.IdsCore;
+using static Mafi.Core.IdsCore;
 using Mafi.Core.Ports;
 using Mafi.Core.Ports.Io;
 using Mafi.Core.Prototypes;

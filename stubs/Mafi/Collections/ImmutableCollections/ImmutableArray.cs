@@ -23,6 +23,7 @@ namespace Mafi.Collections.ImmutableCollections
 
         public ImmutableArray<T> Add(T item) => new ImmutableArray<T>(Items.Append(item).ToArray());
         public bool Contains(T item) => Items.Contains(item);
+        public bool Any(Func<T, bool> predicate) => Items.Any(predicate);
         public ImmutableArray<TOut> Map<TOut>(Func<T, TOut> map) => new ImmutableArray<TOut>(Items.Select(map).ToArray());
         public ImmutableArray<TOut> Map<TOut>(Func<T, int, TOut> map) => new ImmutableArray<TOut>(Items.Select(map).ToArray());
         public ImmutableArray<T> Filter(Func<T, bool> predicate) => new ImmutableArray<T>(Items.Where(predicate).ToArray());

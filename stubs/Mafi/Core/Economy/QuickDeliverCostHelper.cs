@@ -4,6 +4,9 @@ namespace Mafi.Core.Economy
 {
     public static class QuickDeliverCostHelper
     {
+        /// <summary>The cost; the flag (whether it is for removing products) does not change it here.</summary>
+        public static Upoints? QuantityToUnityCost(int quantity, Percent multiplier, bool isForRemoval) => QuantityToUnityCost(quantity, multiplier);
+
         public static Upoints? QuantityToUnityCost(int quantity, Percent multiplier)
             => quantity <= 0 ? (Upoints?)null : new Upoints(Fix32.FromInt(quantity).ScaledBy(multiplier));
     }

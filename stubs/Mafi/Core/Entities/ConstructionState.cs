@@ -4,6 +4,7 @@ namespace Mafi.Core.Entities
     public enum ConstructionState
     {
         NotInitialized,
+        NotStarted = NotInitialized,
         InConstruction,
         Constructed,
     }

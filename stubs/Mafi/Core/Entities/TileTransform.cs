@@ -20,6 +20,8 @@ namespace Mafi.Core.Entities
             return new Tile3i(Position.X + (int)x, Position.Y + (int)y, Position.Z + point.Z);
         }
 
+        public bool IsReflected => Transform90RotFlip.IsReflected;
+
         public override string ToString() => $"{Position} {Transform90RotFlip}";
     }
 }

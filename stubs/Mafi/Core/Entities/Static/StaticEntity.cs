@@ -46,5 +46,8 @@ namespace Mafi.Core.Entities.Static
         protected virtual void OnAddedToWorld(EntityAddReason reason) { }
 
         protected virtual void OnUpgradeDone(IEntityProto oldProto, IEntityProto newProto) { }
+
+        /// <summary>The same step, for entities that take the new proto as an upgrade target.</summary>
+        protected virtual void OnUpgradeDone(IEntityProto oldProto, Mafi.Core.Prototypes.IProtoWithUpgrade newProto) { }
     }
 }

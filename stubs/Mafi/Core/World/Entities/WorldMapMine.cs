@@ -21,6 +21,9 @@ namespace Mafi.Core.World.Entities
 
         public ProductBuffer Buffer => m_buffer;
 
+        /// <summary>What is left of the mine's deposit; none when it never runs out.</summary>
+        public Quantity? QuantityAvailable { get; protected set; }
+
         public WorldMapMine(EntityId id, WorldMapMineProto proto, WorldMapLocation location, EntityContext context, WorldMapManager worldMapManager,
             IUpointsManager upointsManager, IInstaBuildManager instaBuildManager, IProductsManager productsManager,
             IEntityMaintenanceProvidersFactory maintenanceProvidersFactory, INotificationsManager notificationsManager)
@@ -28,6 +31,7 @@ namespace Mafi.Core.World.Entities
         {
             Location = location;
             m_buffer = new ProductBuffer(proto.Product.Quantity, proto.Product.Product);
+            QuantityAvailable = proto.Deposit.IsPositive ? proto.Deposit : (Quantity?)null;
         }
     }
 }

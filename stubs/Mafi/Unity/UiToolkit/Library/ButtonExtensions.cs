@@ -5,6 +5,13 @@ namespace Mafi.Unity.UiToolkit.Library
 {
     public static class ButtonExtensions
     {
+        /// <summary>Keeps the button selected while the getter says so, observed on the button itself.</summary>
+        public static T ObserveSelected<T>(this T button, Func<bool> isSelected) where T : Button
+        {
+            button.Observe(isSelected).Do(selected => button.IsSelected = selected);
+            return button;
+        }
+
         /// <summary>Sets what pressing the button does.</summary>
         public static T OnClick<T>(this T button, Action onClick) where T : Button
         {

@@ -4,7 +4,7 @@ using Mafi.Unity.UiToolkit.Component;
 
 namespace Mafi.Unity.UiToolkit.Library
 {
-    public class Display : UiComponent, IComponentWithStateColor
+    public class Display : UiComponent, IComponentWithStateColor, IComponentWithText
     {
         private DisplayState m_state;
 
@@ -12,6 +12,8 @@ namespace Mafi.Unity.UiToolkit.Library
 
         /// <summary>How many digits it has room for (nothing is laid out).</summary>
         public Display MinDigits(int digits) => this;
+
+        public void SetValue(LocStrFormatted text) => DisplayText = text.Value;
 
         public Display(LocStrFormatted text = default)
         {
