@@ -12,6 +12,7 @@ using Mafi.Unity.InputControl;
 using Mafi.Unity.Ui;
 using Mafi.Unity.UiStatic.Cursors;
 using Xunit;
+using Assert = Xunit.Assert;
 
 namespace COIExtended.Tests
 {

@@ -4,6 +4,7 @@ using HarmonyLib;
 using Mafi;
 using Mafi.Core.Buildings.Storages;
 using Xunit;
+using Assert = Xunit.Assert;
 
 namespace COIExtended.Tests
 {
