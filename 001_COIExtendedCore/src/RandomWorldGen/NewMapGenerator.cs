@@ -822,16 +822,16 @@ public class NewMapGenerator : IWorldMapGenerator
             int chance = (int)(lootFrequency*100);
             bool generateLoot = rng > chance;
             
-            // Generate loot
-            if(generateLoot) { GenerateLoot(location, tierLevel); }
-
-            // Chance for an enemy
+            // Chance for an enemy; it comes first so that its loot gets the pirate multiplier
             if (guaranteeLootCurrentLocation && distance >= tierLevels[0])
             {
                 // Generate enemy
                 GenerateEnemy(location, tierLevel);
                 
             }
+
+            // Generate loot
+            if(generateLoot) { GenerateLoot(location, tierLevel); }
         }
     }
 
@@ -864,8 +864,8 @@ public class NewMapGenerator : IWorldMapGenerator
         float tierMultiplier = 1.0f + (0.5f * (tier-1));
         float lootMultiplier = currentCfg.LootMultiplier;
         
-        // The pirate multiplier applies only when the location already holds an enemy when loot is
-        // rolled.
+        // The pirate multiplier applies when the location holds an enemy, which GenerateWorldEvents
+        // places before it rolls loot.
         if (location.Enemy.HasValue)
             lootMultiplier *= currentCfg.PirateLootMultiplier;
         int totalValue = (int)(baseValue * tierMultiplier * lootMultiplier);

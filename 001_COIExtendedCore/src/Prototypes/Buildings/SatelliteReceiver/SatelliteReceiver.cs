@@ -482,6 +482,7 @@ public sealed class SatelliteReceiver : LayoutEntity, ISatelliteReceiverEntity, 
         writer.WriteGeneric(m_electricityConsumer);
         writer.WriteGeneric(m_computingConsumer);
         writer.WriteGeneric(m_computingManager);
+        writer.WriteGeneric(m_electricityGenerator);
     }
 
     public static SatelliteReceiver Deserialize(BlobReader reader)
@@ -530,6 +531,7 @@ public sealed class SatelliteReceiver : LayoutEntity, ISatelliteReceiverEntity, 
             reader.SetField(this, "m_computingConsumer", reader.ReadGenericAs<IComputingConsumer>());
             reader.SetField(this, "m_computingManager", reader.ReadGenericAs<IComputingManager>());
         }
+        reader.SetField(this, "m_electricityGenerator", reader.ReadGenericAs<IElectricityGeneratorRegistrator>());
         // Registration with the satellite network is deferred until every object is loaded,
         // because the manager read here may not be ready yet.
         reader.RegisterInitAfterLoad(this, "initSelf", InitPriority.Normal);
