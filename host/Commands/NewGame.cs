@@ -1,7 +1,9 @@
-// The host's new game: its world map comes from the registered IWorldMapGenerator.
+// The host's new game: the seed is typed where the new-game window asks for one, then the world map
+// comes from the registered IWorldMapGenerator.
 using System;
 using System.Linq;
 using Mafi.Core;
+using Mafi.Unity.UiToolkit.Component;
 using Mafi.Core.World;
 using Mafi.Core.World.Entities;
 
@@ -13,6 +15,10 @@ namespace GameHost
         private void newGame(string[] args, string rest)
         {
             string seed = args.Length > 0 ? args[0] : Guid.NewGuid().ToString("N").Substring(0, 12);
+            if (args.Length > 0)
+                Console.WriteLine(enterSeedInNewGameWindow(seed)
+                    ? $"Seed {seed} typed in the new game window's seed field."
+                    : "The new game window has no seed field; the seed seeds the game's random sources only.");
             Resolver.RegisterInstance(new RandomProvider(RandomProvider.StableHash(seed)));
             object registered = Resolver.AllInstances.FirstOrDefault(i => i is IWorldMapGenerator);
             if (registered == null)
@@ -25,6 +31,17 @@ namespace GameHost
             WorldMap map = generator.CreateWorldMap();
             Resolver.Resolve<WorldMapManager>().Map = map;
             printWorldMap(map, seed, generator.GetType().Name);
+        }
+
+        /// <summary>As the player does: opens the new game window and types the seed in its seed field, if it has one.</summary>
+        private bool enterSeedInNewGameWindow(string seed)
+        {
+            capture(() => open(new[] { "NewGameWindow" }, "NewGameWindow"));
+            UiComponent field = OpenUi == null ? null : walk(OpenUi, onlyShown: false)
+                .FirstOrDefault(c => c.IsSettable && (c.LabelText ?? "").IndexOf("seed", StringComparison.OrdinalIgnoreCase) >= 0);
+            field?.SetFromText(seed);
+            OpenUi = null;
+            return field != null;
         }
 
         private static void printWorldMap(WorldMap map, string seed, string generatorName)
