@@ -52,6 +52,16 @@ namespace COIExtended.Core
             public static EntityCostsTpl SatelliteControlCenter => Build.CP4(120).Product(60, Products.Electronics4).Workers(8).MaintenanceT3(Fix32.FromInt(3));
         }
 
+        public static class Transports
+        {
+            /// <summary>Each tier uses 10 kW more per 100 tiles than the one below: T3 uses 40.</summary>
+            public static readonly Electricity ConveyorT4ElectricityPer100 = 50.Kw();
+
+            public static EntityCostsTpl FlatConveyorT4 => Build.CP4(28).Product(84, Products.Rubber).MaintenanceT1(Fix32.FromInt(2)).Priority(4);
+            public static EntityCostsTpl LooseMaterialConveyorT4 => Build.CP4(28).Product(84, Products.Rubber).MaintenanceT1(Fix32.FromInt(2)).Priority(4);
+            public static EntityCostsTpl MoltenMetalChannelT2 => Build.CP4(20).Product(40, Products.Steel).Priority(4);
+        }
+
         public static class Vehicles
         {
             public static EntityCostsTpl LargeTruckD => Build.Product(40, Products.VehicleParts3).Workers(2).MaintenanceT1(Fix32.FromInt(4));

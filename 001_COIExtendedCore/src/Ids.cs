@@ -107,6 +107,7 @@ namespace COIExtended.Core
             public static readonly RecipeProto.ID CannedFishFromSardines = new RecipeProto.ID("CannedFishFromSardines");
             public static readonly RecipeProto.ID CannedFruitProduction = new RecipeProto.ID("CannedFruitProduction");
             public static readonly RecipeProto.ID CannedVegetablesProduction = new RecipeProto.ID("CannedVegetablesProduction");
+            public static readonly RecipeProto.ID CargoShipAssembly = new RecipeProto.ID("CargoShipAssembly");
             public static readonly RecipeProto.ID ChlorAlkaliRegeneration = new RecipeProto.ID("ChlorAlkaliRegeneration");
             public static readonly RecipeProto.ID CleanExhaustVentingLg = new RecipeProto.ID("CleanExhaustVentingLg");
             public static readonly RecipeProto.ID CleanExhaustVentingSm = new RecipeProto.ID("CleanExhaustVentingSm");
@@ -259,6 +260,7 @@ namespace COIExtended.Core
             public static readonly StaticEntityProto.ID ResearchLab6 = new StaticEntityProto.ID("ResearchLab6");
             public static readonly StaticEntityProto.ID SatelliteControlCenter = new StaticEntityProto.ID("SatelliteControlCenter");
             public static readonly StaticEntityProto.ID SatelliteReceiver = new StaticEntityProto.ID("SatelliteReceiver");
+            public static readonly StaticEntityProto.ID SolarPanelT3 = new StaticEntityProto.ID("SolarPanelT3");
             public static readonly StaticEntityProto.ID ShipyardAdvanced = new StaticEntityProto.ID("ShipyardAdvanced");
         }
 
@@ -318,53 +320,54 @@ namespace COIExtended.Core
             public static readonly DynamicEntityProto.ID CargoRocketT3 = new DynamicEntityProto.ID("CargoRocketT3");
         }
 
+        /// <summary>Research node ids carry a "Research_" prefix, so that a node named after what it unlocks does not clash with it.</summary>
         public static class Research
         {
-            public static readonly ResearchNodeProto.ID AlloyRefinementT1 = new ResearchNodeProto.ID("AlloyRefinementT1");
-            public static readonly ResearchNodeProto.ID BatteryChemistry = new ResearchNodeProto.ID("BatteryChemistry");
-            public static readonly ResearchNodeProto.ID CarbonateChemistry = new ResearchNodeProto.ID("CarbonateChemistry");
-            public static readonly ResearchNodeProto.ID CargoDepot5 = new ResearchNodeProto.ID("CargoDepot5");
-            public static readonly ResearchNodeProto.ID CargoShipDrydock = new ResearchNodeProto.ID("CargoShipDrydock");
-            public static readonly ResearchNodeProto.ID ConveyorBeltsT4 = new ResearchNodeProto.ID("ConveyorBeltsT4");
-            public static readonly ResearchNodeProto.ID Engine4 = new ResearchNodeProto.ID("Engine4");
-            public static readonly ResearchNodeProto.ID Engine5 = new ResearchNodeProto.ID("Engine5");
-            public static readonly ResearchNodeProto.ID FishingDock = new ResearchNodeProto.ID("FishingDock");
-            public static readonly ResearchNodeProto.ID FishingDock2 = new ResearchNodeProto.ID("FishingDock2");
-            public static readonly ResearchNodeProto.ID FishingDock3 = new ResearchNodeProto.ID("FishingDock3");
-            public static readonly ResearchNodeProto.ID FuelStationsT4 = new ResearchNodeProto.ID("FuelStationsT4");
-            public static readonly ResearchNodeProto.ID FusionIgnition = new ResearchNodeProto.ID("FusionIgnition");
-            public static readonly ResearchNodeProto.ID HighPressureBoiler = new ResearchNodeProto.ID("HighPressureBoiler");
-            public static readonly ResearchNodeProto.ID HydraulicFracturing = new ResearchNodeProto.ID("HydraulicFracturing");
-            public static readonly ResearchNodeProto.ID HydrocrackingOil = new ResearchNodeProto.ID("HydrocrackingOil");
-            public static readonly ResearchNodeProto.ID IonExtraction = new ResearchNodeProto.ID("IonExtraction");
-            public static readonly ResearchNodeProto.ID IsotopeEnrichment = new ResearchNodeProto.ID("IsotopeEnrichment");
-            public static readonly ResearchNodeProto.ID LadleFurnaceScrapRecycling = new ResearchNodeProto.ID("LadleFurnaceScrapRecycling");
-            public static readonly ResearchNodeProto.ID LargeVehicles = new ResearchNodeProto.ID("LargeVehicles");
-            public static readonly ResearchNodeProto.ID LargeVehiclesH = new ResearchNodeProto.ID("LargeVehiclesH");
-            public static readonly ResearchNodeProto.ID MaintenanceDepotT4 = new ResearchNodeProto.ID("MaintenanceDepotT4");
-            public static readonly ResearchNodeProto.ID OceanicMaterials = new ResearchNodeProto.ID("OceanicMaterials");
-            public static readonly ResearchNodeProto.ID OrbitalAssembly = new ResearchNodeProto.ID("OrbitalAssembly");
-            public static readonly ResearchNodeProto.ID Overclocking = new ResearchNodeProto.ID("Overclocking");
-            public static readonly ResearchNodeProto.ID ResearchLab6 = new ResearchNodeProto.ID("ResearchLab6");
-            public static readonly ResearchNodeProto.ID SatelliteNetwork = new ResearchNodeProto.ID("SatelliteNetwork");
-            public static readonly ResearchNodeProto.ID ShipArmor3 = new ResearchNodeProto.ID("ShipArmor3");
-            public static readonly ResearchNodeProto.ID ShipArmor4 = new ResearchNodeProto.ID("ShipArmor4");
-            public static readonly ResearchNodeProto.ID ShipFuelTankUpgrade2 = new ResearchNodeProto.ID("ShipFuelTankUpgrade2");
-            public static readonly ResearchNodeProto.ID ShipRadar3 = new ResearchNodeProto.ID("ShipRadar3");
-            public static readonly ResearchNodeProto.ID ShipWeapons4 = new ResearchNodeProto.ID("ShipWeapons4");
-            public static readonly ResearchNodeProto.ID ShipWeapons5 = new ResearchNodeProto.ID("ShipWeapons5");
-            public static readonly ResearchNodeProto.ID ShipyardT2 = new ResearchNodeProto.ID("ShipyardT2");
-            public static readonly ResearchNodeProto.ID SiliconRecovery = new ResearchNodeProto.ID("SiliconRecovery");
-            public static readonly ResearchNodeProto.ID SuperDistillation = new ResearchNodeProto.ID("SuperDistillation");
-            public static readonly ResearchNodeProto.ID SupercriticalTurbines = new ResearchNodeProto.ID("SupercriticalTurbines");
-            public static readonly ResearchNodeProto.ID SynfuelCargoShips = new ResearchNodeProto.ID("SynfuelCargoShips");
-            public static readonly ResearchNodeProto.ID SynfuelGenerator = new ResearchNodeProto.ID("SynfuelGenerator");
-            public static readonly ResearchNodeProto.ID SynfuelLocomotives = new ResearchNodeProto.ID("SynfuelLocomotives");
-            public static readonly ResearchNodeProto.ID SynfuelRefining = new ResearchNodeProto.ID("SynfuelRefining");
-            public static readonly ResearchNodeProto.ID SynfuelRockets = new ResearchNodeProto.ID("SynfuelRockets");
-            public static readonly ResearchNodeProto.ID SynfuelVehicles = new ResearchNodeProto.ID("SynfuelVehicles");
-            public static readonly ResearchNodeProto.ID ThroughputCounters = new ResearchNodeProto.ID("ThroughputCounters");
-            public static readonly ResearchNodeProto.ID VehicleAssembly3S = new ResearchNodeProto.ID("VehicleAssembly3S");
+            public static readonly ResearchNodeProto.ID AlloyRefinementT1 = new ResearchNodeProto.ID("Research_AlloyRefinementT1");
+            public static readonly ResearchNodeProto.ID BatteryChemistry = new ResearchNodeProto.ID("Research_BatteryChemistry");
+            public static readonly ResearchNodeProto.ID CarbonateChemistry = new ResearchNodeProto.ID("Research_CarbonateChemistry");
+            public static readonly ResearchNodeProto.ID CargoDepot5 = new ResearchNodeProto.ID("Research_CargoDepot5");
+            public static readonly ResearchNodeProto.ID CargoShipDrydock = new ResearchNodeProto.ID("Research_CargoShipDrydock");
+            public static readonly ResearchNodeProto.ID ConveyorBeltsT4 = new ResearchNodeProto.ID("Research_ConveyorBeltsT4");
+            public static readonly ResearchNodeProto.ID Engine4 = new ResearchNodeProto.ID("Research_Engine4");
+            public static readonly ResearchNodeProto.ID Engine5 = new ResearchNodeProto.ID("Research_Engine5");
+            public static readonly ResearchNodeProto.ID FishingDock = new ResearchNodeProto.ID("Research_FishingDock");
+            public static readonly ResearchNodeProto.ID FishingDock2 = new ResearchNodeProto.ID("Research_FishingDock2");
+            public static readonly ResearchNodeProto.ID FishingDock3 = new ResearchNodeProto.ID("Research_FishingDock3");
+            public static readonly ResearchNodeProto.ID FuelStationsT4 = new ResearchNodeProto.ID("Research_FuelStationsT4");
+            public static readonly ResearchNodeProto.ID FusionIgnition = new ResearchNodeProto.ID("Research_FusionIgnition");
+            public static readonly ResearchNodeProto.ID HighPressureBoiler = new ResearchNodeProto.ID("Research_HighPressureBoiler");
+            public static readonly ResearchNodeProto.ID HydraulicFracturing = new ResearchNodeProto.ID("Research_HydraulicFracturing");
+            public static readonly ResearchNodeProto.ID HydrocrackingOil = new ResearchNodeProto.ID("Research_HydrocrackingOil");
+            public static readonly ResearchNodeProto.ID IonExtraction = new ResearchNodeProto.ID("Research_IonExtraction");
+            public static readonly ResearchNodeProto.ID IsotopeEnrichment = new ResearchNodeProto.ID("Research_IsotopeEnrichment");
+            public static readonly ResearchNodeProto.ID LadleFurnaceScrapRecycling = new ResearchNodeProto.ID("Research_LadleFurnaceScrapRecycling");
+            public static readonly ResearchNodeProto.ID LargeVehicles = new ResearchNodeProto.ID("Research_LargeVehicles");
+            public static readonly ResearchNodeProto.ID LargeVehiclesH = new ResearchNodeProto.ID("Research_LargeVehiclesH");
+            public static readonly ResearchNodeProto.ID MaintenanceDepotT4 = new ResearchNodeProto.ID("Research_MaintenanceDepotT4");
+            public static readonly ResearchNodeProto.ID OceanicMaterials = new ResearchNodeProto.ID("Research_OceanicMaterials");
+            public static readonly ResearchNodeProto.ID OrbitalAssembly = new ResearchNodeProto.ID("Research_OrbitalAssembly");
+            public static readonly ResearchNodeProto.ID Overclocking = new ResearchNodeProto.ID("Research_Overclocking");
+            public static readonly ResearchNodeProto.ID ResearchLab6 = new ResearchNodeProto.ID("Research_ResearchLab6");
+            public static readonly ResearchNodeProto.ID SatelliteNetwork = new ResearchNodeProto.ID("Research_SatelliteNetwork");
+            public static readonly ResearchNodeProto.ID ShipArmor3 = new ResearchNodeProto.ID("Research_ShipArmor3");
+            public static readonly ResearchNodeProto.ID ShipArmor4 = new ResearchNodeProto.ID("Research_ShipArmor4");
+            public static readonly ResearchNodeProto.ID ShipFuelTankUpgrade2 = new ResearchNodeProto.ID("Research_ShipFuelTankUpgrade2");
+            public static readonly ResearchNodeProto.ID ShipRadar3 = new ResearchNodeProto.ID("Research_ShipRadar3");
+            public static readonly ResearchNodeProto.ID ShipWeapons4 = new ResearchNodeProto.ID("Research_ShipWeapons4");
+            public static readonly ResearchNodeProto.ID ShipWeapons5 = new ResearchNodeProto.ID("Research_ShipWeapons5");
+            public static readonly ResearchNodeProto.ID ShipyardT2 = new ResearchNodeProto.ID("Research_ShipyardT2");
+            public static readonly ResearchNodeProto.ID SiliconRecovery = new ResearchNodeProto.ID("Research_SiliconRecovery");
+            public static readonly ResearchNodeProto.ID SuperDistillation = new ResearchNodeProto.ID("Research_SuperDistillation");
+            public static readonly ResearchNodeProto.ID SupercriticalTurbines = new ResearchNodeProto.ID("Research_SupercriticalTurbines");
+            public static readonly ResearchNodeProto.ID SynfuelCargoShips = new ResearchNodeProto.ID("Research_SynfuelCargoShips");
+            public static readonly ResearchNodeProto.ID SynfuelGenerator = new ResearchNodeProto.ID("Research_SynfuelGenerator");
+            public static readonly ResearchNodeProto.ID SynfuelLocomotives = new ResearchNodeProto.ID("Research_SynfuelLocomotives");
+            public static readonly ResearchNodeProto.ID SynfuelRefining = new ResearchNodeProto.ID("Research_SynfuelRefining");
+            public static readonly ResearchNodeProto.ID SynfuelRockets = new ResearchNodeProto.ID("Research_SynfuelRockets");
+            public static readonly ResearchNodeProto.ID SynfuelVehicles = new ResearchNodeProto.ID("Research_SynfuelVehicles");
+            public static readonly ResearchNodeProto.ID ThroughputCounters = new ResearchNodeProto.ID("Research_ThroughputCounters");
+            public static readonly ResearchNodeProto.ID VehicleAssembly3S = new ResearchNodeProto.ID("Research_VehicleAssembly3S");
         }
 
         public static class Technology

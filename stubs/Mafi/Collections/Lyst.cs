@@ -14,6 +14,9 @@ namespace Mafi.Collections
 
         public bool IsEmpty => Count == 0;
 
+        public Mafi.Collections.ImmutableCollections.ImmutableArray<T> ToImmutableArray()
+            => Mafi.Collections.ImmutableCollections.ImmutableArray.Create(ToArray());
+
         /// <summary>Empties the list and returns it, to be filled again.</summary>
         public Lyst<T> ClearAndReturn()
         {

@@ -24,7 +24,7 @@ namespace COIExtended.Core.Prototypes.Machines
                     .SetElectricityConsumption(800.Kw())
                     .Description("Informations informations without spoiling it.")
                     .SetCategories(new Proto.ID[1] { Mafi.Base.Ids.ToolbarCategories.Oil_Distillation })
-                    .SetLayout("   [0][0][0][0][0][1][1][1][1][1][1][0][0][0][0][0]   ", "   >@A[0][0][0][0][1][2][2][2][2][2][2][1][0][0][0][0]   ", ">@B[3][3][3][3][3][3][3][3][3][3][3][3][3][3][>@X", "v@C[3][3][3][3][3][3][3][3][3][3][3][3][3][3][v@^", "   [0][0][0][0][1][2][2][2][2][2][2][1][0][0][0][0]   ", "   >@Y[0][0][0][0][0][1][1][1][1][1][1][0][0][0][0][0]   ")
+                    .SetLayout("   [0][0][0][0][0][1][1][1][1][1][1][0][0][0][0][0]>@A", "   [0][0][0][0][1][2][2][2][2][2][2][1][0][0][0][0]>@B", "D@>[3][3][3][3][3][3][3][3][3][3][3][3][3][3][3][3]>@C", "E@>[3][3][3][3][3][3][3][3][3][3][3][3][3][3][3][3]>@X", "   [0][0][0][0][1][2][2][2][2][2][2][1][0][0][0][0]>@Y", "   [0][0][0][0][0][1][1][1][1][1][1][0][0][0][0][0]>@Z")
                     .SetPrefabPath("Assets/ModsContent/COIExtended/Prefabs/Machines/DistillationColumn/2/DistillationColumnT2.prefab")
                     .SetCustomIconPath("Assets/ModsContent/COIExtended/Unity/Atlas/Machines/Distillation/DistillationColumnT2.png")
                     .SetMachineSound("Assets/Base/Machines/Oil/DistillationColumn/DistillationColumnSound.prefab")

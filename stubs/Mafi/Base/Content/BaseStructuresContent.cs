@@ -8,7 +8,9 @@ using Mafi.Core.Entities.Dynamic;
 using Mafi.Core.Entities.Static;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Factory.Recipes;
+using Mafi.Core;
 using Mafi.Core.Factory.Transports;
+using Mafi.Core.Factory.Zippers;
 using Mafi.Core.Mods;
 using Mafi.Core.Population;
 using Mafi.Core.Ports.Io;
@@ -58,6 +60,18 @@ namespace Mafi.Base.Content
             foreach (var (id, shape, perMinute) in transports)
                 add(new TransportProto(id, Proto.CreateStr(id, id.Value), db.GetOrThrow<IoPortShapeProto>(shape), EntityCosts.None,
                     20.Kw(), new PartialQuantity(Fix32.FromFraction(perMinute, 600))));
+
+            foreach (Proto.ID shape in new[] { Ids.IoPortShapes.FlatConveyor, Ids.IoPortShapes.LooseMaterialConveyor, Ids.IoPortShapes.Pipe,
+                         Ids.IoPortShapes.MoltenMetalChannel })
+            {
+                foreach (string size in new[] { "", "_small", "_large", "_long" })
+                {
+                    StaticEntityProto.ID zipper = IdsCore.Transports.GetZipperIdFor(new Proto.ID(shape.Value + size));
+                    add(new ZipperProto(zipper, Proto.CreateStr(zipper, "Balancer"), tile, gfx(zipper.Value)));
+                }
+                StaticEntityProto.ID miniZipper = IdsCore.Transports.GetMiniZipperIdFor(shape);
+                add(new MiniZipperProto(miniZipper, Proto.CreateStr(miniZipper, "Connector"), tile, gfx(miniZipper.Value)));
+            }
 
             add(new VehicleGroupProto(Ids.VehicleGroups.TrucksT3, Proto.CreateStr(Ids.VehicleGroups.TrucksT3, "Haul trucks"), new VehicleGroupProto.Gfx("")));
             var diesel = new FuelTankProto(db.GetOrThrow<ProductProto>(Ids.Products.Diesel));

@@ -90,7 +90,7 @@ namespace Mafi.Core.Research
 
             public State AddLayoutEntityToUnlock(StaticEntityProto.ID id) => AddProtoToUnlock<Proto>(id);
 
-            public State AddMachineToUnlock(MachineProto.ID id, bool duplicateProductsForRecycling = false) => AddProtoToUnlock<MachineProto>(id);
+            public State AddMachineToUnlock(MachineProto.ID id, bool duplicateProductsForRecycling = false) => AddProtoToUnlock<Mafi.Core.Entities.Static.Layout.LayoutEntityProto>(id);
 
             public State AddRecipeToUnlock(RecipeProto.ID id, bool hideInUi = false) => AddProtoToUnlock<RecipeProto>(id);
 
