@@ -2,7 +2,7 @@
 namespace Mafi.Core.World.Entities
 {
     /// <summary>What stands on a world map location once it is built or discovered.</summary>
-    public interface IWorldMapEntity
+    public interface IWorldMapEntity : Mafi.Core.Entities.IEntity
     {
     }
 }

@@ -9,8 +9,19 @@ using Mafi.Core.Utils;
 
 namespace Mafi.Core.World.Entities
 {
-    public class WorldMapMine : Entity, IWorldMapEntity
+    public class WorldMapMine : WorldMapEntity
     {
+        public enum State
+        {
+            NotOwned,
+            Exploiting,
+            Paused,
+            Broken,
+        }
+
+        /// <summary>What the mine does: it mines once the player owns it.</summary>
+        public State CurrentState { get; set; } = State.NotOwned;
+
         private ProductBuffer m_buffer;
 
         public WorldMapLocation Location { get; }

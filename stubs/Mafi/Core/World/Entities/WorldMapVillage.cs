@@ -7,15 +7,17 @@ using Mafi.Core.World.QuickTrade;
 
 namespace Mafi.Core.World.Entities
 {
-    public class WorldMapVillage : Entity, IWorldMapEntity
+    public class WorldMapVillage : WorldMapEntity
     {
         public WorldMapLocation Location { get; }
         public new WorldMapVillageProto Prototype => (WorldMapVillageProto)base.Prototype;
         public ImmutableArray<QuickTradePair> QuickTrades { get; }
+        public int Reputation { get; set; }
 
         public WorldMapVillage(EntityId id, WorldMapVillageProto proto, WorldMapLocation location) : base(id, proto)
         {
             Location = location;
+            Reputation = proto.StartingReputation;
             QuickTrades = proto.QuickTrades.Select(q => new QuickTradePair(q)).ToImmutableArray();
         }
     }

@@ -41,7 +41,8 @@ namespace Mafi.Unity.UiToolkit.Component
         public static T JustifyItemsSpaceAround<T>(this T c) where T : UiComponent => c;
         public static T MaxHeight<T>(this T c, Px height) where T : UiComponent => c;
         public static T JustifyItemsStart<T>(this T c) where T : UiComponent => c;
-        public static T FlexShrink<T>(this T c, int shrink = 1) where T : UiComponent => c;
+        public static T FlexShrink<T>(this T c, float shrink = 1) where T : UiComponent => c;
+        public static T Wrap<T>(this T c, bool wrap) where T : UiComponent => c;
         public static T RelativePosition<T>(this T c) where T : UiComponent => c;
         public static T AbsolutePosition<T>(this T c, Px? top = null, Px? right = null, Px? bottom = null, Px? left = null) where T : UiComponent => c;
         public static T AbsolutePosition<T>(this T c, Percent? top = null, Percent? right = null, Percent? bottom = null, Percent? left = null) where T : UiComponent => c;

@@ -8,6 +8,18 @@ namespace Mafi.Unity.UiToolkit.Library
     public class PanelWithHeader : UiComponent
     {
         public readonly Column Body = new Column();
+        private Row m_header;
+
+        /// <summary>The row of the title, for components shown beside it (made when first asked for).</summary>
+        public Row Header
+        {
+            get
+            {
+                if (m_header == null)
+                    Insert(0, m_header = new Row());
+                return m_header;
+            }
+        }
 
         public PanelWithHeader(LocStrFormatted title = default)
         {

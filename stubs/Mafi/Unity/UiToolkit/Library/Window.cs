@@ -26,6 +26,14 @@ namespace Mafi.Unity.UiToolkit.Library
         public void WindowSize(Percent width, Px height) { }
         public void WindowSize(Px width, Px height) { }
         public void MakeMovable() { }
+
+        /// <summary>Whether it is shown, in the component it was opened in.</summary>
+        public bool IsOpen => ParentComponent != null;
+
+        /// <summary>Shows the window in another one (the stand-in keeps it as that one's child).</summary>
+        public void OpenIn(UiComponent parent) => parent.Add(this);
+
+        public void Close() => RemoveFromHierarchy();
         public void EnablePinning() { }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the engine's UI toolkit (not its code): a length; nothing is laid out.
-namespace Mafi.Unity.UiToolkit.Component
+namespace Mafi
 {
     public readonly struct Px
     {
