@@ -78,6 +78,7 @@ namespace Mafi
     {
         public static Fix32 ToFix32(this int value) => Fix32.FromInt(value);
         public static Fix32 ToFix32Unchecked(this int value) => Fix32.FromInt(value);
+        public static Fix64 ToFix64(this int value) => new Fix64(value);
         public static Fix32 ToFix32(this float value) => Fix32.FromDouble(value);
         public static Fix32 ToFix32(this double value) => Fix32.FromDouble(value);
         public static PartialQuantity Quantity(this Fix32 value) => new PartialQuantity(value);

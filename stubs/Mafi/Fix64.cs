@@ -10,6 +10,8 @@ namespace Mafi
 
         public Fix64(double value) { m_value = value; }
 
+        public static implicit operator Fix64(int value) => new Fix64(value);
+
         public double ToDouble() => m_value;
         public string ToStringRounded(int decimals = 0) => Math.Round(m_value, decimals).ToString(CultureInfo.InvariantCulture);
 

@@ -26,6 +26,7 @@ namespace Mafi
         public static PartialQuantity operator -(PartialQuantity a, PartialQuantity b) => new PartialQuantity(a.Value - b.Value);
         public static PartialQuantity operator *(PartialQuantity a, int b) => new PartialQuantity(a.Value * b);
         public static PartialQuantity operator *(int a, PartialQuantity b) => new PartialQuantity(b.Value * a);
+        public static PartialQuantity operator /(PartialQuantity a, int b) => new PartialQuantity(a.Value / b);
         public static bool operator ==(PartialQuantity a, PartialQuantity b) => a.Value == b.Value;
         public static bool operator !=(PartialQuantity a, PartialQuantity b) => a.Value != b.Value;
         public static bool operator <(PartialQuantity a, PartialQuantity b) => a.Value < b.Value;

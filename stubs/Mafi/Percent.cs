@@ -13,6 +13,7 @@ namespace Mafi
         public static readonly Percent Zero = default;
         public static readonly Percent Hundred = new Percent(SCALE);
         public static readonly Percent Fifty = new Percent(SCALE / 2);
+        public static readonly Percent Ninety = new Percent(SCALE * 9 / 10);
         public static readonly Percent MaxValue = new Percent(int.MaxValue);
 
         private Percent(int raw) { RawValue = raw; }
@@ -27,6 +28,9 @@ namespace Mafi
         public bool IsZero => RawValue == 0;
         public bool IsNotPositive => RawValue <= 0;
         public bool IsNotZero => RawValue != 0;
+
+        /// <summary>What is left of 100% after this: 25% gives 75%.</summary>
+        public Percent InverseTo100() => new Percent(SCALE - RawValue);
 
         public bool IsNearHundred => System.Math.Abs(RawValue - SCALE) < 10;
 

@@ -3,6 +3,17 @@ namespace Mafi.Localization
 {
     public static class Tr
     {
+        public static readonly LocStr EntityStatus__NeedsRepairs = new LocStr("EntityStatus__NeedsRepairs", "Needs repairs");
+        public static readonly LocStr EntityStatus__ResourceDepleted = new LocStr("EntityStatus__ResourceDepleted", "Resource depleted");
+        public static readonly LocStr EntityStatus__FullStorage = new LocStr("EntityStatus__FullStorage", "Storage full");
+        public static readonly LocStr StoredProduct__WorldMapTooltip = new LocStr("StoredProduct__WorldMapTooltip", "What the mine has produced and not shipped yet.");
+        public static readonly LocStr WorldMineProductionLvl__Title = new LocStr("WorldMineProductionLvl__Title", "Production level");
+        public static readonly LocStr WorldMineProductionLvl__Tooltip = new LocStr("WorldMineProductionLvl__Tooltip", "How many shifts the mine works; more shifts mine more.");
+        public static readonly LocStr WorldMine_ReserveEstimate__Tooltip = new LocStr("WorldMine_ReserveEstimate__Tooltip", "How long the reserve lasts at this level.");
+        public static readonly LocStr WorldMine_ReserveTooltip = new LocStr("WorldMine_ReserveTooltip", "What is left to mine.");
+        public static readonly LocStr2 WorldMine_ReducedOutputShort = new LocStr2("WorldMine_ReducedOutputShort", "Output reduced by {0} ({1} lost)");
+        public static readonly LocStr2 WorldMine_ReducedOutput = new LocStr2("WorldMine_ReducedOutput", "The mine's output is reduced by {0}: {1} lost every 60 seconds.");
+        public static readonly LocStr1 WorldMine_ReserveEstimate = new LocStr1("WorldMine_ReserveEstimate", "About {0} years left");
         public static readonly LocStr EntityStatus__InvalidPlacement = new LocStr("EntityStatus__InvalidPlacement", "Invalid placement");
         public static readonly LocStr EntityStatus__NoRecipe = new LocStr("EntityStatus__NoRecipe", "No recipe");
         public static readonly LocStr EntityStatus__WaitingForProductsTooltip = new LocStr("EntityStatus__WaitingForProductsTooltip", "Waiting for");

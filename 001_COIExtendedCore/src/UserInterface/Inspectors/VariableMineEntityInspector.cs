@@ -144,7 +144,7 @@ namespace COIExtended.Core.UserInterface.Inspectors {
                 .Do((entity, currentProduct) => {
                     // The icon and label keep their last values when no product is set.
                     if (entity is VariableMineEntity.VariableMineEntity varMineEntity && currentProduct != null) {
-                        productIcon.Value((Option<IProtoWithIcon>)(IProtoWithIcon)currentProduct);
+                        productIcon.Value(Option.Some<IProtoWithIcon>(currentProduct));
                         productDescriptionLabel.Value($"Currently mining: {currentProduct.Strings.Name}".AsLoc());
                     }
                 });

@@ -5,7 +5,7 @@ using Mafi.Core.Prototypes;
 namespace Mafi.Core.Products
 {
     /// <summary>A prototype of a product.</summary>
-    public class ProductProto : Proto
+    public class ProductProto : Proto, IProtoWithIcon
     {
         public new readonly struct ID : IEquatable<ID>
         {

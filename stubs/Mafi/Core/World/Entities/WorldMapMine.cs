@@ -13,14 +13,32 @@ namespace Mafi.Core.World.Entities
     {
         public enum State
         {
-            NotOwned,
+            Idle,
+            Working,
             Exploiting,
             Paused,
             Broken,
+            NoWorkers,
+            NoUnity,
+            ResourceDepleted,
+            OutputBufferFull,
         }
 
-        /// <summary>What the mine does: it mines once the player owns it.</summary>
-        public State CurrentState { get; set; } = State.NotOwned;
+        /// <summary>What the mine does; the stand-in's mine stays idle until the game sets it.</summary>
+        public State CurrentState { get; set; } = State.Idle;
+        public bool IsRepaired { get; set; } = true;
+        public bool IsPaused => CurrentState == State.Paused;
+        public bool WorkedLastTick { get; set; }
+        public Percent ProgressDone { get; set; }
+        /// <summary>The production level the player picked (the number of shifts), from 0 to MaxProductionSteps.</summary>
+        public int ProductionStep { get; set; } = 1;
+        public int MaxProductionSteps { get; set; } = 5;
+        public bool IsReserveUnlimited => !QuantityAvailable.HasValue;
+
+        public Percent GetProductionPenalty() => Percent.Zero;
+
+        /// <summary>What a production cycle yields at that level: the proto's yield for each step.</summary>
+        public PartialQuantity GetProducedWithBonus(int step) => new PartialQuantity(Fix32.FromInt(Prototype.Product.Quantity.Value * step));
 
         private ProductBuffer m_buffer;
 

@@ -19,6 +19,12 @@ namespace Mafi.Core.World.Entities
         public readonly int TilesForFirstLevel;
         public readonly Quantity Deposit;
 
+        public Duration ProductionDuration => ProductionInterval;
+        public ProductQuantity ProducedProductPerStep => Product;
+        /// <summary>How much the deposit holds; none when it never runs out.</summary>
+        public Quantity? QuantityAvailable => Deposit.IsPositive ? Deposit : (Quantity?)null;
+        public string IconPath => Graphics?.IconPath;
+
         public WorldMapMineProto(Proto.ID id, Str strings, ProductQuantity product) : base(id, strings) { Product = product; }
 
         public WorldMapMineProto(Proto.ID id, Str strings, ProductQuantity product, Duration productionInterval, Upoints baseProductivity,

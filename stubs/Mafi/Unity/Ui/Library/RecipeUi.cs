@@ -23,6 +23,12 @@ namespace Mafi.Unity.Ui.Library
                 return this;
             }
 
+            public NonProductUi Value(Fix32 value)
+            {
+                m_value = value.ToString();
+                return this;
+            }
+
             public NonProductUi Value(int value)
             {
                 m_value = value.ToString();

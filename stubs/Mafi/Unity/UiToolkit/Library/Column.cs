@@ -8,6 +8,8 @@ namespace Mafi.Unity.UiToolkit.Library
     {
         public Column(Px? gap = null) { }
 
+        public Column(Outer? outer, Inner? inner, Px? gap) { }
+
         /// <summary>Applies a style to the column (nothing is rendered, so it only runs it).</summary>
         /// <summary>Adds the children; returns the column, so more can be chained.</summary>
         public new Column Add(params UiComponent[] children)

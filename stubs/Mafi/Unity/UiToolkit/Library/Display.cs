@@ -29,6 +29,8 @@ namespace Mafi.Unity.UiToolkit.Library
         public Display Value(int value) => Value(new LocStrFormatted(value.ToString()));
         public Display Value(PartialQuantity value) => Value(new LocStrFormatted(value.ToString()));
 
+        public Display Value(PartialQuantity value, int maxDecimals) => Value(new LocStrFormatted(value.Value.ToDouble().ToString("0." + new string('#', maxDecimals), System.Globalization.CultureInfo.InvariantCulture)));
+
         /// <summary>Keeps the value equal to the getter, observed on itself.</summary>
         public Display ObserveValue(System.Func<LocStrFormatted> value)
         {

@@ -55,7 +55,7 @@ namespace Mafi.Unity.UiToolkit.Library
         }
 
         /// <summary>Selects the option equal to the value (none if no option is); fires the callback if asked.</summary>
-        public Dropdown<T> SetValue(T value, bool notify)
+        public Dropdown<T> SetValue(T value, bool notify = true)
         {
             m_selected = m_options.IndexOf(value);
             if (notify && m_selected >= 0)

@@ -40,6 +40,8 @@ namespace Mafi.Unity.UiToolkit.Library
             return this;
         }
 
+        public Icon Value(Option<IProtoWithIcon> proto) => Value(proto.ValueOrNull as Proto);
+
         public Icon Small() => this;
         public Icon Medium() => this;
         public Icon Large() => this;

@@ -8,6 +8,8 @@ namespace Mafi.Unity.UiToolkit.Library
     {
         public Row(Px? gap = null) { }
 
+        public Row(Outer? outer, Inner? inner, Px? gap) { }
+
         /// <summary>Applies a style to the row (nothing is rendered, so it only runs it).</summary>
         /// <summary>Adds the children; returns the row, so more can be chained.</summary>
         public new Row Add(params UiComponent[] children)

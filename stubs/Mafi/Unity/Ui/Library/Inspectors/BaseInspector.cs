@@ -50,15 +50,22 @@ namespace Mafi.Unity.Ui.Library.Inspectors
 
         protected virtual void OnDeactivated() { }
 
-        protected Column AddPanel(params UiComponent[] children) => AddPanel(_ => { }, children);
+        protected Panel AddPanel(params UiComponent[] children) => (Panel)AddPanel(_ => { }, children);
 
         /// <summary>The size of the inspector's window (nothing is drawn, so it keeps nothing).</summary>
         protected void WindowSize(Px width, Px height) { }
 
+        /// <summary>Puts the status at the top of the inspector, above its panels.</summary>
+        protected void EmbedStatusToTheTop()
+        {
+            Remove(Status);
+            Insert(0, Status);
+        }
+
         /// <summary>A panel of the children, styled by the action.</summary>
         protected Column AddPanel(Action<Column> style, params UiComponent[] children)
         {
-            Column panel = new Column().Add(style);
+            Column panel = new Panel().Add(style);
             panel.Add(children);
             Add(panel);
             return panel;

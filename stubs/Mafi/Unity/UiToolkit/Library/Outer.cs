@@ -1,0 +1,9 @@
+// Stand-in for the engine's UI toolkit (not its code): the outer look of a row or column.
+namespace Mafi.Unity.UiToolkit.Library
+{
+    public enum Outer
+    {
+        None,
+        EdgeShadowTop,
+    }
+}
