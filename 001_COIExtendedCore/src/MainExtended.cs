@@ -1,19 +1,16 @@
 using System;
 using Mafi.Core.Mods;
 using Mafi.Unity;
-using Mafi.Unity.Input;
 using Mafi.Unity.MainMenu;
 using Mafi.Unity.MainMenu.NewGame;
 using Mafi;
 using Mafi.Unity.UiToolkit.Library;
 using Mafi.Localization;
 using Mafi.Core.Game;
-using Mafi.UnityCore;
 using System.Collections.Generic;
 using COIExtended.Core.UserInterface.World;
 using Mafi.Serialization;
 using Mafi.Core;
-using Mafi.Core.Mods.Config;
 using COIExtended.Core.UserSettings;
 
 namespace COIExtended.Core

@@ -13,6 +13,7 @@ namespace Mafi.Unity
         public ImmutableArray<LoadedModData> AvailableThirdPartyMods { get; }
         public AssetsDb AssetsDb { get; } = new AssetsDb();
         public Option<MapEditor.MapEditor> CurrentMapEditor { get; private set; }
+        public Option<IGameScene> CurrentScene { get; private set; }
 
         public Main(ImmutableArray<LoadedModData> loadedMods, ImmutableArray<LoadedModData> availableThirdPartyMods)
         {
