@@ -67,6 +67,10 @@ namespace GameHost
         /// <summary>Starts a game with the parts named (the default set when none is).</summary>
         public static Game Start(params string[] parts)
         {
+            // Like a fresh process of the game: no patch of an earlier game stays, nor Core's record of
+            // the categories it applied. A game loaded or begun within this one keeps its patches, as in the game.
+            new HarmonyLib.Harmony("GameHost").UnpatchAll();
+            Type.GetType(Parts["Core"])?.GetProperty("HarmonyManager")?.SetValue(null, null);
             var game = new Game();
             game.StartOutput = game.capture(() => game.start(parts.Length == 0 ? DefaultParts : parts, parts.Length == 0));
             return game;
@@ -78,9 +82,6 @@ namespace GameHost
             m_parts = parts;
             m_isDefaultSet = isDefaultSet;
             bool loaded = save != null;
-            // Like a fresh process of the game: no patch of an earlier game stays.
-            new HarmonyLib.Harmony("GameHost").UnpatchAll();
-
             // 1. The stand-in game and the base game's protos.
             var registrator = new ProtoRegistrator(ProtosDb);
             Resolver.RegisterInstance(ProtosDb);
