@@ -94,9 +94,12 @@ namespace GameHost
                 mod.RegisterPrototypes(registrator);
             }
 
-            // The mods' configs, from the save, handed to their constructors.
+            // The mods' configs, from the save and loaded whole (their after-load steps too), handed to their constructors.
             if (loaded)
+            {
                 readSaved(save);
+                save.FinishLoading();
+            }
 
             // 2. The mods' entry classes, through the resolver.
             foreach (string part in parts)
@@ -107,6 +110,9 @@ namespace GameHost
                     Console.WriteLine(Parts.ContainsKey(part) ? $"Part {part} is not built yet{(isDefaultSet ? "; skipped" : "")}." : $"Unknown part {part}; parts: {string.Join(", ", Parts.Keys)}.");
                     continue;
                 }
+                // Its patches went with UnpatchAll above, so what its entry class kept of them goes too.
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsInitOnly && !f.IsLiteral && !f.FieldType.IsValueType))
+                    field.SetValue(null, null);
                 var mod = (IMod)Resolver.Instantiate(type);
                 Resolver.RegisterInstance(mod);
                 Mods.Add(mod);

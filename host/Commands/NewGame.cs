@@ -1,7 +1,11 @@
-// The host's new game: the seed is typed where the new-game window asks for one, then the world map
-// comes from the registered IWorldMapGenerator.
+// The host's new game: the seed is typed where the new-game window asks for one, the game starts anew
+// (the mods registered again), then the world map comes from the registered IWorldMapGenerator.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Mafi;
+using Mafi.Core.Mods;
+using Mafi.Core.Prototypes;
 using Mafi.Core;
 using Mafi.Unity.UiToolkit.Component;
 using Mafi.Core.World;
@@ -19,6 +23,11 @@ namespace GameHost
                 Console.WriteLine(enterSeedInNewGameWindow(seed)
                     ? $"Seed {seed} typed in the new game window's seed field."
                     : "The new game window has no seed field; the seed seeds the game's random sources only.");
+            // As the game does, the new game starts anew: its mods registered again, with the settings chosen before it.
+            Resolver = new DependencyResolver();
+            ProtosDb = new ProtosDb();
+            Mods = new List<IMod>();
+            start(m_parts, m_isDefaultSet);
             Resolver.RegisterInstance(new RandomProvider(RandomProvider.StableHash(seed)));
             object registered = Resolver.AllInstances.FirstOrDefault(i => i is IWorldMapGenerator);
             if (registered == null)

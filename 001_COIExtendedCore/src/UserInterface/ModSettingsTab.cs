@@ -28,8 +28,8 @@ namespace COIExtended.Core.UserInterface
         private static readonly Px SECTION_GAP = 4.pt();
 
         /// <summary>
-        /// When lobbyMode is true, the page shows the current settings and locks options whose
-        /// ChangeDuringGame is false. It also disables the map editor button.
+        /// When lobbyMode is true, the page locks options whose ChangeDuringGame is false. It also
+        /// disables the map editor button.
         /// </summary>
         public ModSettingsTab(bool lobbyMode)
         {
@@ -154,14 +154,8 @@ namespace COIExtended.Core.UserInterface
 
         private void update()
         {
-            // Before a game is loaded the page shows defaults; after loading it shows the live
-            // current values.
-            Dict<string, IModSetting> dict = m_settingsDb.DefaultSettings;
-
-            if (m_gameWasLoaded)
-            {
-                dict = m_settingsDb.CurrentSettings;
-            }
+            // The page shows the current values, which its controls edit.
+            Dict<string, IModSetting> dict = m_settingsDb.CurrentSettings;
 
             // Only ModProperty entries are shown, and other IModSetting types are dropped here.
             // Categories are sorted by key so the layout is stable.
@@ -329,14 +323,14 @@ namespace COIExtended.Core.UserInterface
                         // are accepted and 11 is reverted.
                         if (intSetting.HasRange && (result < intSetting.MinValue || result > intSetting.MaxValue))
                         {
-                            // The revert shows the value held by intSetting, which was captured
-                            // when the control was built.
+                            // The revert shows the value last accepted.
                             input.Text(intSetting.Value.ToString());
                             Log.Warning($"[ModSettingsTab] Value {result} for setting '{intSetting.Name}' is out of range [{intSetting.MinValue}, {intSetting.MaxValue}].");
                         }
                         else
                         {
-                            var updatedProperty = new ModProperty(intSetting.SetValue(result), modProperty.SettingsCategory, modProperty.ChangeDuringGame);
+                            intSetting = intSetting.SetValue(result);
+                            var updatedProperty = new ModProperty(intSetting, modProperty.SettingsCategory, modProperty.ChangeDuringGame);
                             m_settingsDb.UpdateSetting(updatedProperty);
                             Log.Info($"[ModSettingsTab] Updated int setting '{intSetting.Name}' to {result}.");
                         }
@@ -387,7 +381,8 @@ namespace COIExtended.Core.UserInterface
                         }
                         else
                         {
-                            var updatedProperty = new ModProperty(floatSetting.SetValue(result), modProperty.SettingsCategory, modProperty.ChangeDuringGame);
+                            floatSetting = floatSetting.SetValue(result);
+                            var updatedProperty = new ModProperty(floatSetting, modProperty.SettingsCategory, modProperty.ChangeDuringGame);
                             m_settingsDb.UpdateSetting(updatedProperty);
                             Log.Info($"[ModSettingsTab] Updated float setting '{floatSetting.Name}' to {result}.");
                         }

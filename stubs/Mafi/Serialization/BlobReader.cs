@@ -68,13 +68,15 @@ namespace Mafi.Serialization
 
         public void RegisterResolvedMember(object obj, string fieldName, Type type, bool throwIfNotFound) => m_resolvedMembers.Add((obj, fieldName, type));
 
-        /// <summary>Sets the members to resolve, then runs the after-load methods by priority.</summary>
+        /// <summary>Sets the members to resolve, then runs the after-load methods by priority (those read since the last call).</summary>
         public void FinishLoading()
         {
             foreach (var (obj, field, type) in m_resolvedMembers)
                 SetField(obj, field, m_resolver.Resolve(type));
             foreach (var (obj, method, _) in m_initAfterLoad.OrderBy(i => i.Priority))
                 findMethod(obj.GetType(), method).Invoke(obj, null);
+            m_resolvedMembers.Clear();
+            m_initAfterLoad.Clear();
         }
 
         /// <summary>Sets a field (or the backing field of a property) of the object or of its bases, read-only ones too.</summary>

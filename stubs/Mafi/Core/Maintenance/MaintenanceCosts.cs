@@ -5,6 +5,10 @@ namespace Mafi.Core.Maintenance
 {
     public readonly struct MaintenanceCosts
     {
+        /// <summary>No maintenance: a phantom product, none of it.</summary>
+        public static readonly MaintenanceCosts None = new MaintenanceCosts(
+            new ProductProto(new ProductProto.ID("PhantomProduct"), new Mafi.Core.Prototypes.Proto.Str("PhantomProduct"), isPhantom: true), default, default, default, default);
+
         public readonly ProductProto Product;
         public readonly PartialQuantity MaintenancePerMonth;
         public readonly PartialQuantity MaxMaintenancePerMonth;
@@ -23,6 +27,6 @@ namespace Mafi.Core.Maintenance
         public MaintenanceCosts(ProductProto product, Quantity maintenancePerMonth, Duration extraBufferDuration, Percent initialMaintenanceBoost)
             : this(product, new PartialQuantity(maintenancePerMonth.Value), new PartialQuantity(maintenancePerMonth.Value), extraBufferDuration, initialMaintenanceBoost) { }
 
-        public override string ToString() => $"{MaintenancePerMonth} {Product?.Id} a month (max {MaxMaintenancePerMonth})";
+        public override string ToString() => $"{MaintenancePerMonth} {(Product?.IsPhantom == true ? null : Product?.Id)} a month (max {MaxMaintenancePerMonth})";
     }
 }

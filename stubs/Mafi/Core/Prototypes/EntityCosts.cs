@@ -7,7 +7,7 @@ namespace Mafi.Core.Prototypes
 {
     public class EntityCosts
     {
-        public static readonly EntityCosts None = new EntityCosts(new AssetValue(ImmutableArray<ProductQuantity>.Empty), 0, 0, default);
+        public static readonly EntityCosts None = new EntityCosts(new AssetValue(ImmutableArray<ProductQuantity>.Empty), 0, 0, MaintenanceCosts.None);
 
         public readonly AssetValue BaseConstructionCost;
         public readonly int DefaultPriority;

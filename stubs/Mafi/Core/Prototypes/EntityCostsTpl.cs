@@ -29,7 +29,7 @@ namespace Mafi.Core.Prototypes
         {
             ProtosDb db = registrator.PrototypesDb;
             var products = Products.Select(p => new ProductQuantity(db.GetOrThrow<ProductProto>(p.Key), new Quantity(p.Value))).ToImmutableArray();
-            MaintenanceCosts maintenance = Maintenance.IsNone ? default : new MaintenanceCosts(db.GetOrThrow<ProductProto>(Maintenance.Value.Product),
+            MaintenanceCosts maintenance = Maintenance.IsNone ? MaintenanceCosts.None : new MaintenanceCosts(db.GetOrThrow<ProductProto>(Maintenance.Value.Product),
                 new PartialQuantity(Maintenance.Value.PerMonth), new PartialQuantity(Maintenance.Value.PerMonth), Maintenance.Value.ExtraBufferDuration, Maintenance.Value.InitialBoost);
             return new EntityCosts(new AssetValue(products), Priority, Workers, maintenance);
         }
