@@ -197,6 +197,7 @@ namespace GameHost
                     Exception inner = e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e;
                     // Like the game's console, a command that fails is logged as an error.
                     Log.Error($"{inner.GetType().Name}: {inner.Message}");
+                    if (Environment.GetEnvironmentVariable("HOST_TRACE") != null) Console.WriteLine(inner.StackTrace);
                 }
             });
         }

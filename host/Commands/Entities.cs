@@ -1,5 +1,6 @@
 // The host's entity commands: build an entity of a proto as the game does when its construction ends, and list them.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Mafi;
@@ -37,6 +38,20 @@ namespace GameHost
             Console.WriteLine($"Built {entity} of {proto.Id}.");
         }
 
+        [HostCommand("destroy", "destroy <entityId>", "an entity deconstructed: taken off the map and destroyed")]
+        private void destroy(string[] args, string rest)
+        {
+            IEntity entity = EntitiesManager.Entities.FirstOrDefault(e => e.Id.Value.ToString() == rest.TrimStart('#'));
+            if (entity == null)
+            {
+                Console.WriteLine($"No entity #{rest}.");
+                return;
+            }
+            EntitiesManager.Remove(entity);
+            ((Entity)entity).Destroy();
+            Console.WriteLine($"Destroyed {entity}.");
+        }
+
         [HostCommand("entities", "entities", "entities with id, proto and state")]
         private void printEntities(string[] args, string rest)
         {
@@ -44,10 +59,20 @@ namespace GameHost
             foreach (IEntity entity in entities)
             {
                 Console.WriteLine($"#{entity.Id} {entity.GetType().Name} of {entity.Prototype.Id}");
-                foreach (var (name, value) in members(entity, typeof(LayoutEntity)))
+                foreach (var (name, value) in members(entity, typeof(LayoutEntity)).Concat(interfaceMembers(entity)))
                     Console.WriteLine($"    {name}: {value}");
             }
             Console.WriteLine($"{entities.Length} entities.");
+        }
+
+        /// <summary>What the entity gives through the game's interfaces it implements explicitly (a machine's
+        /// computing, maintenance and workers), by the property's short name.</summary>
+        private static IEnumerable<(string Name, string Value)> interfaceMembers(IEntity entity)
+        {
+            for (Type type = entity.GetType(); type != null && type != typeof(LayoutEntity); type = type.BaseType)
+                foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (property.Name.Contains('.') && property.GetIndexParameters().Length == 0 && property.GetMethod != null)
+                        yield return (property.Name.Substring(property.Name.LastIndexOf('.') + 1), Format(property.GetValue(entity)));
         }
 
         /// <summary>The entity class the game builds for a proto: a non-abstract entity class of the stand-in or a

@@ -1,10 +1,13 @@
 // The host's UI commands: open an entity's inspector, show what is open as a tree, press and set its controls.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Mafi.Core.Entities;
 using Mafi.Unity.Ui;
 using Mafi.Unity.UiToolkit.Component;
+using UnityEngine;
+using UnityEngine.UIElements;
 
 namespace GameHost
 {
@@ -71,7 +74,7 @@ namespace GameHost
             {
                 string label = string.Join(" ", args.Take(words));
                 int at = components.FindIndex(c => matches(c, label));
-                UiComponent found = at < 0 ? null : components.Skip(at).FirstOrDefault(c => c.IsSettable);
+                UiComponent found = at < 0 ? null : components.Skip(at).FirstOrDefault(c => c.IsSettable || sliderTrack(c) != null);
                 if (found == null)
                     continue;
                 if (!found.IsEnabled)
@@ -79,12 +82,31 @@ namespace GameHost
                     Console.WriteLine($"{describe(found)} is disabled.");
                     return;
                 }
-                found.SetFromText(string.Join(" ", args.Skip(words)));
+                if (found.IsSettable)
+                    found.SetFromText(string.Join(" ", args.Skip(words)));
+                else
+                    drag(found, float.Parse(args[words], CultureInfo.InvariantCulture));
                 OpenUi.SyncAll();
                 Console.WriteLine($"Set {describe(found)}.");
                 return;
             }
             Console.WriteLine($"No field after '{rest}' is shown.");
+        }
+
+        /// <summary>A slider that the mods draw themselves (a Min, a Max and a track that takes the pointer): its track, else null.</summary>
+        private static UiComponent sliderTrack(UiComponent c)
+            => c.GetType().GetProperty("Min") != null && c.GetType().GetProperty("Max") != null
+                ? walk(c, onlyShown: false).Skip(1).FirstOrDefault(t => t.RootElement.HasCallbacks<PointerDownEvent>()) : null;
+
+        /// <summary>The player presses the slider's track where the value lies, then lets go.</summary>
+        private static void drag(UiComponent slider, float value)
+        {
+            float min = Convert.ToSingle(slider.GetType().GetProperty("Min").GetValue(slider));
+            float max = Convert.ToSingle(slider.GetType().GetProperty("Max").GetValue(slider));
+            VisualElement track = sliderTrack(slider).RootElement;
+            var at = new Vector2((value - min) / (max - min) * track.worldBound.width, 0);
+            track.SendEvent(new PointerDownEvent { button = (int)MouseButton.LeftMouse, position = at });
+            track.SendEvent(new PointerUpEvent { button = (int)MouseButton.LeftMouse, position = at });
         }
 
         /// <summary>The open UI's components that the player sees, in the order shown, with the floaters of those shown.</summary>
@@ -104,8 +126,8 @@ namespace GameHost
             foreach (UiComponent child in component.ChildComponents)
                 foreach (UiComponent c in walk(child, onlyShown))
                     yield return c;
-            if (component.Floater != null)
-                foreach (UiComponent c in walk(component.Floater(), onlyShown))
+            if (component.Floater?.Invoke() is UiComponent floater)
+                foreach (UiComponent c in walk(floater, onlyShown))
                     yield return c;
         }
 
@@ -120,8 +142,8 @@ namespace GameHost
             Console.WriteLine(new string(' ', depth * 2) + prefix + describe(component));
             foreach (UiComponent child in component.ChildComponents)
                 printTree(child, depth + 1);
-            if (component.Floater != null)
-                printTree(component.Floater(), depth + 1, "floater: ");
+            if (component.Floater?.Invoke() is UiComponent floater)
+                printTree(floater, depth + 1, "floater: ");
         }
 
         private static string describe(UiComponent c)

@@ -13,6 +13,9 @@ namespace COIExtended.Core.Factory.Overclocking
         public OverclockCommandsProcessor(EntitiesManager entitiesManager)
         {
             m_entitiesManager = entitiesManager;
+            // Built once a game: rates are kept by entity id, and the ids of an earlier game's machines
+            // are given again, so that game's rates are forgotten.
+            OverclockManager.OverclockDict.Clear();
         }
 
         public void Invoke(OverclockSetOverclockSpeedCmd cmd)

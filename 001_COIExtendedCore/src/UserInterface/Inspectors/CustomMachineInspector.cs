@@ -240,10 +240,12 @@ internal class CustomMachineInspector : BaseInspector<Machine>
             .OnValueChanged(delegate (string newValue) {
             }, false).OnEditEnd(delegate (string newValue) {
                 float num2;
-                // Input is accepted only within the min and max overclock rates as rounded whole
-                // percents; anything unparsable or outside that range is ignored without sending a
-                // command.
-                if (InputParser.TryParseFloat(newValue, OverclockManager.MIN_OVERCLOCK_RATE.ToIntPercentRounded(), OverclockManager.MAX_OVERCLOCK_RATE.ToIntPercentRounded(), out num2)) {
+                // Text that is not a number is ignored without sending a command; a number is
+                // clamped to the min and max overclock rates as rounded whole percents. The parser
+                // gets no maximum, as it reads a value above its maximum as typed in hundredths
+                // ("350" would become 3.5, then the minimum).
+                if (InputParser.TryParseFloat(newValue, OverclockManager.MIN_OVERCLOCK_RATE.ToIntPercentRounded(), float.MaxValue, out num2)) {
+                    num2 = Math.Min(num2, OverclockManager.MAX_OVERCLOCK_RATE.ToIntPercentRounded());
                     Percent speedFactor = OverclockManager.GetOverclockRate(this.Entity);
                     Percent val = num2.Percent();
                     // Skips the command when the parsed rate equals the current one, so confirming

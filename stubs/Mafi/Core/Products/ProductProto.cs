@@ -4,8 +4,8 @@ using Mafi.Core.Prototypes;
 
 namespace Mafi.Core.Products
 {
-    /// <summary>A prototype of a product.</summary>
-    public class ProductProto : Proto, IProtoWithIcon
+    /// <summary>A prototype of a product; products sort by id (the machine inspector orders maintenance buffers by product).</summary>
+    public class ProductProto : Proto, IProtoWithIcon, IComparable<ProductProto>
     {
         public new readonly struct ID : IEquatable<ID>
         {
@@ -26,6 +26,8 @@ namespace Mafi.Core.Products
         }
 
         public new ID Id => new ID(base.Id.Value);
+
+        public int CompareTo(ProductProto other) => string.CompareOrdinal(Id.Value, other?.Id.Value);
 
         /// <summary>The kind of product (countable, loose, fluid, ...): its proto's class.</summary>
         public ProductType Type => new ProductType(GetType());

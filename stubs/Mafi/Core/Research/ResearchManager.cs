@@ -21,6 +21,13 @@ namespace Mafi.Core.Research
 
         public IEnumerable<ResearchNode> ResearchedNodes => m_researchedNodes;
 
+        /// <summary>The node's research is done (the host finishes it for the player).</summary>
+        public void MarkResearched(ResearchNode node)
+        {
+            if (!m_researchedNodes.Contains(node))
+                m_researchedNodes.Add(node);
+        }
+
         public ImmutableArray<ResearchNode> AllNodes => m_allNodes ??= createNodes();
 
         private ImmutableArray<ResearchNode> createNodes()

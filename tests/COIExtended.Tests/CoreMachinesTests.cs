@@ -1,0 +1,122 @@
+using System.Linq;
+using COIExtended.Core.Factory.Overclocking;
+using GameHost;
+using Mafi;
+using Mafi.Core.Entities;
+using Mafi.Core.Factory.ComputingPower;
+using Mafi.Core.Factory.Machines;
+using Mafi.Core.Maintenance;
+using Mafi.Core.Population;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace COIExtended.Tests
+{
+    public class CoreMachinesTests
+    {
+        /// <summary>Core with the Overclocking technology researched and a cannery (#1: 100 kW, 4 workers, 2 maintenance a month) inspected.</summary>
+        private static Game startWithInspectedCannery(bool researched = true)
+        {
+            Game game = Game.Start("Core");
+            if (researched)
+                game.Run("research Research_Overclocking");
+            game.Run("build Cannery");
+            game.Run("inspect 1");
+            return game;
+        }
+
+        private static Machine machine(Game game, int id) => game.EntitiesManager.GetEntity<Machine>(new EntityId(id)).Value;
+
+        [Fact]
+        public void OverclockPanelSetsTheRateThatTheMachineFollows()
+        {
+            Game game = startWithInspectedCannery();
+
+            Assert.Contains("set to 200%", game.Run("set Current Overclock 200"));
+            string entities = game.Run("entities");
+            Assert.Contains("SpeedFactor: 200%", entities);
+            Assert.Contains("PowerRequired: 400 kW", entities);
+            Assert.Contains("MaintenanceCosts: 4 Product_Maintenance1 a month (max 4)", entities);
+            Assert.Contains("WorkersNeeded: 8", entities);
+
+            game.Run("set Overclocking Settings 50");
+            Assert.Equal(50.Percent(), machine(game, 1).SpeedFactor);
+            game.Run("destroy 1");
+            Assert.False(OverclockManager.OverclockDict.ContainsKey(new EntityId(1)));
+        }
+
+        [Fact]
+        public void TypedRatesAreReadAsPercentsClampedAndTextIsRefused()
+        {
+            Game game = startWithInspectedCannery();
+
+            game.Run("set Current Overclock 350");
+            Assert.Equal(300.Percent(), machine(game, 1).SpeedFactor);
+            game.Run("set Current Overclock 5%");
+            Assert.Equal(10.Percent(), machine(game, 1).SpeedFactor);
+            game.Run("set Current Overclock abc");
+            Assert.Equal(10.Percent(), machine(game, 1).SpeedFactor);
+        }
+
+        [Fact]
+        public void OverclockPanelIsHiddenWithoutTheTechnology()
+        {
+            Game game = startWithInspectedCannery(researched: false);
+
+            Assert.Contains("PanelWithHeader \"Overclocking Settings\" [hidden]", game.Run("ui"));
+            Assert.StartsWith("No field", game.Run("set Current Overclock 200"));
+        }
+
+        [Fact]
+        public void CopyingAMachinesSettingsCarriesItsRate()
+        {
+            Game game = startWithInspectedCannery();
+            game.Run("build Cannery");
+            game.Run("set Current Overclock 250");
+
+            Assert.Contains("COIExtended.OverclockRate", game.Run("copy 1 2"));
+            Assert.Equal(250.Percent(), machine(game, 2).SpeedFactor);
+        }
+
+        [Fact]
+        public void RatesOutsideTheBoundsAreRefusedAndAHundredPercentForgetsTheMachine()
+        {
+            Game game = startWithInspectedCannery();
+            Machine cannery = machine(game, 1);
+
+            Assert.False(OverclockManager.TrySetOverclockRate(cannery, 9.Percent(), out _));
+            Assert.False(OverclockManager.TrySetOverclockRate(cannery, 301.Percent(), out _));
+            Assert.Empty(OverclockManager.OverclockDict);
+            Assert.True(OverclockManager.TrySetOverclockRate(cannery, 300.Percent(), out _));
+            Assert.True(OverclockManager.TrySetOverclockRate(cannery, 100.Percent(), out _));
+            Assert.Empty(OverclockManager.OverclockDict);
+        }
+
+        [Fact]
+        public void PatchedGettersScalePowerBySquareAndKeepOneWorker()
+        {
+            Game game = startWithInspectedCannery();
+            Machine cannery = machine(game, 1);
+
+            OverclockManager.TrySetOverclockRate(cannery, 10.Percent(), out _);
+            Assert.Equal(1.Kw(), cannery.PowerRequired);
+            Assert.Equal(1, ((IEntityWithWorkers)cannery).WorkersNeeded);
+            Assert.Equal(Computing.Zero, ((IComputingConsumingEntity)cannery).ComputingRequired);
+            OverclockManager.TrySetOverclockRate(cannery, 150.Percent(), out _);
+            Assert.Equal(225.Kw(), cannery.PowerRequired);
+            Assert.Equal(6, ((IEntityWithWorkers)cannery).WorkersNeeded);
+            Assert.Equal(3, ((IMaintainedEntity)cannery).MaintenanceCosts.MaintenancePerMonth.Value.ToIntRounded());
+        }
+
+        [Fact]
+        public void ANewGameForgetsTheRatesOfTheLastOne()
+        {
+            Game game = startWithInspectedCannery();
+            game.Run("set Current Overclock 200");
+
+            Game next = Game.Start("Core");
+            next.Run("build Cannery");
+            Assert.Equal(Percent.Hundred, machine(next, 1).SpeedFactor);
+        }
+    }
+}
