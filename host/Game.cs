@@ -110,9 +110,6 @@ namespace GameHost
                     Console.WriteLine(Parts.ContainsKey(part) ? $"Part {part} is not built yet{(isDefaultSet ? "; skipped" : "")}." : $"Unknown part {part}; parts: {string.Join(", ", Parts.Keys)}.");
                     continue;
                 }
-                // Its patches went with UnpatchAll above, so what its entry class kept of them goes too.
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsInitOnly && !f.IsLiteral && !f.FieldType.IsValueType))
-                    field.SetValue(null, null);
                 var mod = (IMod)Resolver.Instantiate(type);
                 Resolver.RegisterInstance(mod);
                 Mods.Add(mod);
