@@ -18,7 +18,7 @@ namespace GameHost
         {
             object[] configs = Mods.Where(m => m.ModConfig.HasValue).Select(m => (object)m.ModConfig.Value).ToArray();
             object[] state = Resolver.AllInstances.Distinct().Where(i => !(i is IMod) && !configs.Contains(i) && isSavedWithGame(i.GetType())).ToArray();
-            var resolved = new HashSet<object>(Resolver.AllInstances.Except(state), ReferenceEqualityComparer.Instance);
+            var resolved = new HashSet<object>(Resolver.AllInstances.Except(state).Except(configs), ReferenceEqualityComparer.Instance);
             using (FileStream stream = File.Create(file))
             {
                 var writer = new BlobWriter(stream, resolved.Contains);

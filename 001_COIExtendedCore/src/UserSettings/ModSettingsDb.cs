@@ -760,6 +760,8 @@ public sealed class ModSettingsDb {
 			m_modSettings.TryAdd(setting.Name, setting);
 		}
 
+		// The game's state read after the config gates on this save's version.
+		Instance = this;
 		// Register initialization after load logic
 		reader.RegisterInitAfterLoad(this, "onSavedGameLoad", InitPriority.LastPriority);
 	}
