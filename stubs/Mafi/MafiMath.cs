@@ -9,8 +9,9 @@ namespace Mafi
         public static int Max(int a, int b) => Math.Max(a, b);
         public static float Min(float a, float b) => Math.Min(a, b);
         public static float Max(float a, float b) => Math.Max(a, b);
-        public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
-        public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+        /// <summary>The value within min and max; min wins when they cross.</summary>
+        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Sign(long value) => Math.Sign(value);
         public static int Abs(int value) => Math.Abs(value);
         public static int Squared(int value) => value * value;

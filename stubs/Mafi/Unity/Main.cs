@@ -7,6 +7,7 @@ using Mafi.Unity.MapEditor;
 
 namespace Mafi.Unity
 {
+    [GlobalDependency(RegistrationMode.AsEverything)]
     public class Main : IMain
     {
         public ImmutableArray<LoadedModData> LoadedMods { get; }
@@ -15,10 +16,12 @@ namespace Mafi.Unity
         public Option<MapEditor.MapEditor> CurrentMapEditor { get; private set; }
         public Option<IGameScene> CurrentScene { get; private set; }
 
-        public Main(ImmutableArray<LoadedModData> loadedMods, ImmutableArray<LoadedModData> availableThirdPartyMods)
+        /// <summary>The game's main program, with the mods it loaded (a manifest of each one's name).</summary>
+        public Main(AllImplementationsOf<IMod> loadedMods)
         {
-            LoadedMods = loadedMods;
-            AvailableThirdPartyMods = availableThirdPartyMods;
+            LoadedMods = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(loadedMods.Implementations,
+                m => new LoadedModData(new ModManifest(m.Name, m.Name), m.GetType()))).ToImmutableArray();
+            AvailableThirdPartyMods = LoadedMods;
         }
 
         public void StartMapEditor(ImmutableArray<IConfig> configs, ImmutableArray<LoadedModData> mods)

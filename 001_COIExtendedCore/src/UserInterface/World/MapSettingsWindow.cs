@@ -44,6 +44,9 @@ namespace COIExtended.Core.UserInterface.World
 
         public MapSettingsWindow()
         {
+            // The panel edits the config the map generator reads.
+            mapGenerator = MapGeneratorConfig.Instance;
+            resetActions = new List<Action>();
             this.AlignItemsStretch().Padding(1.pt());
 
             UiComponent locationSlider;

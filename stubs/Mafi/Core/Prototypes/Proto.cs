@@ -4,7 +4,7 @@ using Mafi.Localization;
 
 namespace Mafi.Core.Prototypes
 {
-    public class Proto : IProto
+    public class Proto : IProto, IComparable<Proto>
     {
         public readonly struct ID : IEquatable<ID>
         {
@@ -38,6 +38,9 @@ namespace Mafi.Core.Prototypes
         public bool IsUnlockedAndAvailable => !IsLocked;
 
         public ID Id { get; }
+
+        /// <summary>Protos sort by id.</summary>
+        public int CompareTo(Proto other) => string.CompareOrdinal(Id.Value, other?.Id.Value);
         public Str Strings { get; }
 
         /// <summary>Extra data of the proto, one of each type.</summary>
