@@ -70,19 +70,19 @@ public static class Tr {
     Loc.Str("SatelliteControlCenter__NetworkHealth", "Network Health", "health of the satellite network");
 
   public static readonly LocStr TotalPowerGeneration =
-    Loc.Str("SatelliteControlCenter__TotalPowerGeneration", "Total Power", "power capacity of the satellite network");
+    Loc.Str("SatelliteControlCenter__TotalPowerGeneration", "Total Power Capacity", "power capacity of the satellite network");
 
   public static readonly LocStr TotalComputingGeneration =
-    Loc.Str("SatelliteControlCenter__TotalComputingGeneration", "Total Computing", "computing capacity of the satellite network");
+    Loc.Str("SatelliteControlCenter__TotalComputingGeneration", "Total Computing Capacity", "computing capacity of the satellite network");
 
   public static readonly LocStr TotalPowerAllocated =
-    Loc.Str("SatelliteControlCenter__TotalPowerAllocated", "Power Allocated", "power allocated to receivers");
+    Loc.Str("SatelliteControlCenter__TotalPowerAllocated", "Total Power Allocated", "power allocated to receivers");
 
   public static readonly LocStr TotalComputingAllocated =
-    Loc.Str("SatelliteControlCenter__TotalComputingAllocated", "Computing Allocated", "computing allocated to receivers");
+    Loc.Str("SatelliteControlCenter__TotalComputingAllocated", "Total Computing Allocated", "computing allocated to receivers");
 
   public static readonly LocStr TotalReceivers =
-    Loc.Str("SatelliteControlCenter__TotalReceivers", "Receivers", "number of satellite receivers");
+    Loc.Str("SatelliteControlCenter__TotalReceivers", "Total Receivers", "number of satellite receivers");
 
   public static readonly LocStr ActiveReceivers =
     Loc.Str("SatelliteControlCenter__ActiveReceivers", "Active Receivers", "number of receivers aligned with the network");
@@ -97,7 +97,7 @@ public static class Tr {
     Loc.Str("SatelliteControlCenter__AutoDeploy", "Auto-Deploy", "button toggling automatic deployment");
 
   public static readonly LocStr AutoDeployTooltip =
-    Loc.Str("SatelliteControlCenter__AutoDeployTooltip", "Deploy stored satellites automatically until the target count is deployed", "tooltip of the auto-deploy button");
+    Loc.Str("SatelliteControlCenter__AutoDeployTooltip", "Automatically deploy satellites to reach target count", "tooltip of the auto-deploy button");
 
   public static readonly LocStr MaxComputing =
     Loc.Str("SatelliteControlCenter__MaxComputing", "Max Computing", "computing capacity of a satellite type");
@@ -130,13 +130,20 @@ public static class Tr {
     Loc.Str("SatelliteControlCenter__SatelliteInventory", "Satellite Inventory", "title of the satellite inventory panel");
 
   public static readonly LocStr SatelliteInventoryTooltip =
-    Loc.Str("SatelliteControlCenter__SatelliteInventoryTooltip", "Satellites stored in orbit and deployed in the network, by type", "tooltip of the satellite inventory panel");
+    Loc.Str("SatelliteControlCenter__SatelliteInventoryTooltip", "Manage satellite deployment from storage. Satellites arrive via rocket launches.", "tooltip of the satellite inventory panel");
 
   public static readonly LocStr NoSatellites =
-    Loc.Str("SatelliteControlCenter__NoSatellites", "No satellites in orbit", "shown when the network has no satellites");
+    Loc.Str("SatelliteControlCenter__NoSatellites", "No satellites in orbit or storage", "shown when the network has no satellites");
 
   public static readonly LocStr LaunchRocketsPrompt =
-    Loc.Str("SatelliteControlCenter__LaunchRocketsPrompt", "Launch rockets carrying satellites to start the network", "prompt shown when the network has no satellites");
+    Loc.Str("SatelliteControlCenter__LaunchRocketsPrompt", "Launch rockets with satellites to expand network", "prompt shown when the network has no satellites");
+
+  // Satellite receiver inspector
+  public static readonly LocStr ReceiverModeTitle =
+    Loc.Str("SatelliteReceiver__Mode", "Receiver Mode", "title of the satellite receiver's mode picker");
+
+  public static readonly LocStr ReceiverModeTooltip =
+    Loc.Str("SatelliteReceiver__ModeTooltip", "The satellite network this receiver aligns with, and what it receives from it", "tooltip of the satellite receiver's mode picker");
 
   /// <summary>
   /// These strings are cast to LocStrFormatted because the toolbar button takes formatted strings.

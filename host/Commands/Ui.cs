@@ -47,10 +47,17 @@ namespace GameHost
             printTree(OpenUi, 0);
         }
 
-        [HostCommand("click", "click <text>", "press the button or toggle with that text or tooltip")]
+        [HostCommand("click", "click [label] <text>", "press the button or toggle with that text or tooltip (the first one after that label)")]
         private void click(string[] args, string text)
         {
             UiComponent found = shown().FirstOrDefault(c => c.IsClickable && matches(c, text));
+            // "<label> <text>": the first one with that text at or after the component with that label.
+            for (int words = 1; found == null && words < args.Length; words++)
+            {
+                List<UiComponent> components = shown().ToList();
+                int at = components.FindIndex(c => matches(c, string.Join(" ", args.Take(words))));
+                found = at < 0 ? null : components.Skip(at).FirstOrDefault(c => c.IsClickable && matches(c, string.Join(" ", args.Skip(words))));
+            }
             if (found == null)
             {
                 Console.WriteLine($"No button or toggle '{text}' is shown.");
