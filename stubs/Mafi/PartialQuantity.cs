@@ -10,7 +10,12 @@ namespace Mafi
         public static readonly PartialQuantity Zero = default;
         public static readonly PartialQuantity MaxValue = new PartialQuantity(Fix32.MaxValue);
 
+        public static readonly PartialQuantity One = new PartialQuantity(Fix32.One);
+
         public PartialQuantity(Fix32 value) { Value = value; }
+
+        /// <summary>The whole units, rounded down.</summary>
+        public Quantity IntegerPart => new Quantity(Value.ToIntFloored());
 
         public bool IsPositive => Value.IsPositive;
         public bool IsNotPositive => Value.IsNotPositive;

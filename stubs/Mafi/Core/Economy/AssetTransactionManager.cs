@@ -15,5 +15,10 @@ namespace Mafi.Core.Economy
             if (pq.IsNotEmpty)
                 ClearedProducts.Add(pq);
         }
+
+        public void StoreProduct(ProductQuantity pq) => StoreClearedProduct(pq);
+
+        public void ClearAndDestroyBuffer(Mafi.Core.Products.ProductBuffer buffer)
+            => StoreClearedProduct(new ProductQuantity(buffer.Product, buffer.Clear()));
     }
 }

@@ -4,5 +4,7 @@ namespace Mafi.Core.Economy
     public interface IAssetTransactionManager
     {
         void StoreClearedProduct(ProductQuantity pq);
+        void StoreProduct(ProductQuantity pq);
+        void ClearAndDestroyBuffer(Mafi.Core.Products.ProductBuffer buffer);
     }
 }

@@ -22,6 +22,10 @@ namespace Mafi.Core.Entities
             Prototype = prototype;
         }
 
+        /// <summary>Whether the entity lacks the workers it needs.</summary>
+        public static bool IsMissingWorkers(Mafi.Core.Population.IEntityWithWorkers entity)
+            => Mafi.Core.Population.EntityWithWorkersExtensions.IsMissingWorkers(entity);
+
         public void Destroy()
         {
             IsDestroyed = true;

@@ -23,6 +23,12 @@ namespace Mafi.Core.Entities
         public T? Get<T>(string key, Func<BlobReader, T> deserializer) where T : struct
             => m_values.TryGetValue(key, out object v) ? (T?)v : null;
 
+        public void SetBool(string key, bool? value) => set(key, value);
+        public bool? GetBool(string key) => m_values.TryGetValue(key, out object v) ? (bool?)v : null;
+
+        public void SetString(string key, string value) => set(key, value);
+        public Option<string> GetString(string key) => m_values.TryGetValue(key, out object v) ? Option.Some((string)v) : Option<string>.None;
+
         private void set(string key, object value)
         {
             if (value == null)

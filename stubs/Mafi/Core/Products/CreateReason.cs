@@ -5,5 +5,6 @@ namespace Mafi.Core.Products
     {
         General,
         Production,
+        LocalProduction,
     }
 }

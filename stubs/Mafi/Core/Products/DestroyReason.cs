@@ -5,6 +5,7 @@ namespace Mafi.Core.Products
     {
         General,
         Consumed,
+        ConsumedInProduction,
         WasteRecycling,
         DumpedOnTerrain,
         UsedAsFuel,

@@ -41,6 +41,20 @@ namespace Mafi.Core.Products
             return quantity - stored;
         }
 
+        public Quantity StoreAsMuchAs(ProductQuantity pq) => StoreAsMuchAs(pq.Quantity);
+
+        public Quantity StoreAsMuchAsReturnStored(Quantity quantity) => quantity - StoreAsMuchAs(quantity);
+
+        public bool CanStore(Quantity quantity) => quantity <= UsableCapacity;
+
+        /// <summary>Empties the buffer; returns what it held.</summary>
+        public Quantity Clear()
+        {
+            Quantity held = Quantity;
+            Quantity = Quantity.Zero;
+            return held;
+        }
+
         public Quantity RemoveAsMuchAs(Quantity quantity)
         {
             Quantity removed = quantity.Min(Quantity);

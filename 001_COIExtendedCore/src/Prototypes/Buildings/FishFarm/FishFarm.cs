@@ -3,7 +3,6 @@ using Mafi;
 using Mafi.Collections;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core;
-using Mafi.Core.Buildings.FishFarm;
 using Mafi.Core.Economy;
 using Mafi.Core.Entities;
 using Mafi.Core.Entities.Animations;
@@ -13,7 +12,6 @@ using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Entities.Validators;
 using Mafi.Core.Factory;
 using Mafi.Core.Game;
-using Mafi.Core.IoC;
 using Mafi.Core.Notifications;
 using Mafi.Core.Population;
 using Mafi.Core.Ports;
@@ -448,6 +446,8 @@ namespace COIExtended.Core.Prototypes.Buildings.FishFarm {
 				m_fishTypeBBuffer = newFishBuffer;
 				m_vehicleBuffersRegistry.TryRegisterOutputBuffer(this, m_fishTypeBBuffer, priorityForOutputs);
 			}
+			m_autoLogisticsHelper.TryAddOutputBuffer(newFishBuffer);
+			OutputBuffers = ImmutableArray.Create<IProductBuffer>(m_fishTypeABuffer, m_fishTypeBBuffer);
 		}
 
 		public PartialQuantity FishTypeAActualCatchPerMonth => ApplyBaitMultiplier(CalculateScaledCatchRate(m_fishTypeABuffer.Product));

@@ -88,7 +88,7 @@ internal class FishFarmCommandsProcessor : ICommandProcessor<FishFarmToggleBaitC
         // Matches only against this farm's own bait options, by product id. The element type is
         // nullable, so no match gives null rather than a default struct.
         FishFarmProto.BaitOption? baitOption = fishFarm.BaitOptions
-            .FirstOrDefault(b => b.Product.Id == cmd.BaitProductId);
+            .Where(b => b.Product.Id == cmd.BaitProductId).Cast<FishFarmProto.BaitOption?>().FirstOrDefault();
 
         if (!baitOption.HasValue)
         {
@@ -97,6 +97,7 @@ internal class FishFarmCommandsProcessor : ICommandProcessor<FishFarmToggleBaitC
             return;
         }
 
+        fishFarm.SetNewBaitType(baitOption.Value.Product);
         Log.Info($"Set bait product for FishFarm '{cmd.FishFarmId}' to {cmd.BaitProductId}");
         cmd.SetResultSuccess();
     }

@@ -24,6 +24,12 @@ namespace Mafi.Core.Entities.Static
         public virtual bool CanBePaused => true;
         protected override bool IsEnabledNow => base.IsEnabledNow && IsConstructed;
         public bool IsNotEnabled => !IsEnabled;
+        /// <summary>Enabled, whether or not an upgrade is under way (the stand-in has none).</summary>
+        protected bool IsEnabledNowIgnoreUpgrade => IsEnabledNow;
+
+        /// <summary>Whether the player may start deconstructing it.</summary>
+        public virtual Mafi.Core.Entities.Validators.EntityValidationResult CanStartDeconstruction()
+            => Mafi.Core.Entities.Validators.EntityValidationResult.Success;
 
         public void StartConstructionIfNotStarted()
         {

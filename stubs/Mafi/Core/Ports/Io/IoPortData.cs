@@ -13,7 +13,15 @@ namespace Mafi.Core.Ports.Io
         public int PortIndex => Port.PortIndex;
         public ProductType AllowedProductType => Port.Template.Shape?.AllowedProductType ?? default;
         public Option<IEntityWithPorts> ConnectedTo => Port.ConnectedPort.HasValue ? Option.Some(Port.ConnectedPort.Value.OwnerEntity) : Option<IEntityWithPorts>.None;
-        public IoPortToken ConnectedPortToken => new IoPortToken(Port.ConnectedPort.ValueOrNull?.PortIndex ?? -1);
+        public char Name => Port.Name;
+        public IoPortToken ConnectedPortToken => new IoPortToken(Port.ConnectedPort.ValueOrNull?.PortIndex ?? -1, Port.ConnectedPort.ValueOrNull?.Name ?? default);
+
+        /// <summary>Sends what the connected owner takes; returns what it did not take.</summary>
+        public Quantity SendAsMuchAs(ProductQuantity pq)
+        {
+            SendAsMuchAs(ref pq);
+            return pq.Quantity;
+        }
 
         /// <summary>Sends what the connected owner takes; pq keeps what it did not take.</summary>
         public void SendAsMuchAs(ref ProductQuantity pq)

@@ -5,6 +5,13 @@ namespace Mafi.Core.Ports.Io
     {
         public readonly int PortIndex;
 
-        public IoPortToken(int portIndex) { PortIndex = portIndex; }
+        /// <summary>The name of the port that sends.</summary>
+        public readonly char Name;
+
+        public IoPortToken(int portIndex, char name = default)
+        {
+            PortIndex = portIndex;
+            Name = name;
+        }
     }
 }

@@ -7,7 +7,7 @@ using Mafi.Core.Prototypes;
 
 namespace Mafi.Core.Entities.Static.Layout
 {
-    public class LayoutEntityProto : EntityProto
+    public class LayoutEntityProto : EntityProto, IProtoWithUpgrade
     {
         public EntityLayout Layout { get; private set; }
         public Gfx Graphics { get; }
