@@ -19,26 +19,36 @@ namespace COIExtended.Tests
         private static string line(string output, string text) => output.Split('\n').First(l => l.Contains(text)).Trim();
 
         [Fact]
-        public void SettingsWindowShowsOneModSettingsTabWithTheCurrentValues()
+        public void NewGameWindowShowsTheThirtySettingsInTheModSettingsTabAndTheyUpdateTheDb()
         {
             Game game = Game.Start("Core");
 
-            game.Run("open SettingsWindow");
-            game.Run("open SettingsWindow");
-            game.Run("click Mod Settings");
+            game.Run("open NewGameWindow");
             string ui = game.Run("ui");
+            game.Run("click Mod Settings");
+            game.Run("set Allow All Product Storage on");
+            game.Run("set Shipyard Cargo Capacity Quantity 650");
+            game.Run("set Base Train Capacity Multiplier 3.5");
+            game.Run("set Vehicle Cargo Pickup Duration Fast");
 
-            Assert.Single(ui.Split('\n'), l => l.Contains("ButtonText \"Mod Settings\""));
-            Assert.StartsWith("TextField [Shipyard Cargo Capacity Quantity] = 400", line(ui, "Shipyard Cargo Capacity"));
-            Assert.EndsWith("[disabled]", line(ui, "Open Modded Map Editor"));
-            Assert.DoesNotContain("[disabled]", line(ui, "Base Train Capacity Multiplier"));
+            string[] tabs = ui.Split("      Column")[0].Split('\n').Where(l => l.StartsWith("        ButtonText")).Select(l => l.Split('"')[1]).ToArray();
+            Assert.Equal(new[] { "Map", "Mod Settings", "RWG Options", "Game settings" }, tabs);
+            string settingsTab = ui.Split("ModSettingsTab")[1].Split("MapSettingsWindow")[0];
+            Assert.Equal(30, settingsTab.Split('\n').Count(l => l.Contains("TextField [") || l.Contains("Toggle [") || l.Contains("Dropdown [")));
+            Assert.Equal(3, settingsTab.Split('\n').Count(l => l.Trim() == "Column" && l.Length - l.TrimStart().Length == 10));
+            Assert.Contains("Dropdown [Flat Conveyor Belt T1 Throughput] = 60 (default)", settingsTab);
+            ModSettingsDb db = ModSettingsDb.Instance;
+            Assert.True(db.GetInnerSettingValue<ModSettingBool>(Ids.Settings.AllowAllProductStorage).Value);
+            Assert.Equal(650, db.GetInnerSettingValue<ModSettingInt>(Ids.Settings.ShipyardCargoCapacityQuantity).Value);
+            Assert.Equal(3.5f, db.GetInnerSettingValue<ModSettingFloat>(Ids.Settings.BaseTrainCapacityMultiplier).Value);
+            Assert.Equal(1, db.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.VehicleCargoPickupDuration).Value);
         }
 
         [Fact]
         public void FieldsRefuseValuesOutOfRangeOrNotNumbersAndShowTheLastAccepted()
         {
             Game game = Game.Start("Core");
-            game.Run("open SettingsWindow");
+            game.Run("open NewGameWindow");
             game.Run("click Mod Settings");
 
             game.Run("set Base Train Capacity Multiplier 4");
@@ -49,6 +59,55 @@ namespace COIExtended.Tests
             Assert.Equal(4f, ModSettingsDb.Instance.GetInnerSettingValue<ModSettingFloat>(Ids.Settings.BaseTrainCapacityMultiplier).Value);
             Assert.Contains("TextField [Shipyard Cargo Capacity Quantity] = 400", notNumber);
             Assert.Equal(400, ModSettingsDb.Instance.GetInnerSettingValue<ModSettingInt>(Ids.Settings.ShipyardCargoCapacityQuantity).Value);
+        }
+
+        [Fact]
+        public void NewGameRegistersTheModsAnewWithTheSettingsChosenBeforeIt()
+        {
+            Game game = Game.Start("Core");
+            game.Run("open NewGameWindow");
+            game.Run("click Mod Settings");
+            foreach (string set in new[] { "Shipyard Cargo Capacity Quantity 500", "Vehicle Cargo Pickup Duration Slowest", "Ore Sorting Plant Base Capacity Tiny",
+                         "Base Train Capacity Multiplier 5", "Remove Storage Throughput Limit off", "Liquid Dump Recipe Multiplier 5x",
+                         "Food Market Capacity Multiplier 1x", "Flat Conveyor Belt T1 Throughput 600", "Transport Electricity Multiplier 0.5",
+                         "Transport Construction Multiplier 2", "Transport Maintenance Multiplier 3x" })
+                game.Run("set " + set);
+
+            string newGame = game.Run("newgame abc123");
+
+            Assert.Contains("New game (seed abc123), world map by NewMapGenerator", newGame);
+            Assert.Contains("CargoCapacity: 500", game.Run("protos ShipyardAdvanced"));
+            Assert.Contains("CargoPickupDuration: 80 ticks", game.Run("protos TruckT1"));
+            Assert.Contains("InputBufferCapacity: 100", game.Run("protos OreSortingPlant"));
+            Assert.Contains("Capacity: 300", game.Run("protos WagonT1Loose"));
+            Assert.Contains("TransferLimit: 20", game.Run("protos StorageLoose"));
+            Assert.Contains("WasteWaterDumping: 10 Product_WasteWater", game.Run("protos WasteDump"));
+            Assert.Contains("CapacityPerBuffer: 200", game.Run("protos SettlementFoodModule"));
+            string conveyors = game.Run("protos FlatConveyor");
+            Assert.Contains("ThroughputPerTick: 1\n    PortsShape: IoPortShape_FlatConveyor\n    ElectricityPer100Tiles: 10 kW", conveyors);
+            Assert.Contains("Costs: 56 Product_ConstructionParts4, 168 Product_Rubber; 0 workers, maintenance 6 Product_Maintenance1", conveyors);
+            game.Run("open NewGameWindow");
+            Assert.StartsWith("TextField [Shipyard Cargo Capacity Quantity] = 500", line(game.Run("ui"), "Shipyard Cargo Capacity"));
+        }
+
+        [Fact]
+        public void SettingsWindowShowsOneModSettingsTabWithTheCurrentValues()
+        {
+            Game game = Game.Start("Core");
+            game.Run("open NewGameWindow");
+            game.Run("click Mod Settings");
+            game.Run("set Shipyard Cargo Capacity Quantity 500");
+            game.Run("newgame");
+
+            game.Run("open SettingsWindow");
+            game.Run("open SettingsWindow");
+            game.Run("click Mod Settings");
+            string ui = game.Run("ui");
+
+            Assert.Single(ui.Split('\n'), l => l.Contains("ButtonText \"Mod Settings\""));
+            Assert.StartsWith("TextField [Shipyard Cargo Capacity Quantity] = 500", line(ui, "Shipyard Cargo Capacity"));
+            Assert.EndsWith("[disabled]", line(ui, "Open Modded Map Editor"));
+            Assert.DoesNotContain("[disabled]", line(ui, "Base Train Capacity Multiplier"));
         }
 
         [Fact]
