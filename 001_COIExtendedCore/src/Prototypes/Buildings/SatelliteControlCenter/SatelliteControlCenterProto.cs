@@ -1,3 +1,4 @@
+using System;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Prototypes;
 
@@ -12,4 +13,6 @@ public class SatelliteControlCenterProto : LayoutEntityProto
         : base(id, strings, layout, costs, graphics)
     {
     }
+
+    public override Type EntityType => typeof(SatelliteControlCenter);
 }

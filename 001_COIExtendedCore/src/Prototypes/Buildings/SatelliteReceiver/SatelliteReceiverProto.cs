@@ -1,3 +1,4 @@
+using System;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Prototypes;
@@ -19,4 +20,6 @@ public class SatelliteReceiverProto : LayoutEntityProto
         AvailableModes = availableModes;
         DefaultMode = defaultMode;
     }
+
+    public override Type EntityType => typeof(SatelliteReceiver);
 }
