@@ -111,6 +111,24 @@ namespace COIExtended.Tests
         }
 
         [Fact]
+        public void LoadingASaveBringsBackItsSettings()
+        {
+            Game game = Game.Start("Core");
+            game.Run("open SettingsWindow");
+            game.Run("click Mod Settings");
+            game.Run("set Shipyard Cargo Capacity Quantity 500");
+            string file = Path.GetTempFileName();
+            game.Run("save " + file);
+            game.Run("set Shipyard Cargo Capacity Quantity 600");
+
+            string loaded = game.Run("load " + file);
+
+            Assert.Contains("Loaded saved game from mod version 120", loaded);
+            Assert.Equal(500, ModSettingsDb.Instance.GetInnerSettingValue<ModSettingInt>(Ids.Settings.ShipyardCargoCapacityQuantity).Value);
+            Assert.Contains("CargoCapacity: 500", game.Run("protos ShipyardAdvanced"));
+        }
+
+        [Fact]
         public void IntAndFloatSettingsClampIntoTheirRange()
         {
             var count = new ModSettingInt("Count", "d", 50, 1, 10);
