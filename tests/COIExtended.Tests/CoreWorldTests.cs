@@ -1,0 +1,69 @@
+using System.Linq;
+using COIExtended.Core.RandomWorldGen;
+using COIExtended.Core.Space;
+using GameHost;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace COIExtended.Tests
+{
+    public class CoreWorldTests
+    {
+        private static string entitiesOf(string newGameOutput)
+            => newGameOutput.Substring(newGameOutput.IndexOf("Entities:"), newGameOutput.IndexOf("Loot and enemies:") - newGameOutput.IndexOf("Entities:"));
+
+        [Fact]
+        public void NewGameTwiceWithOneSeedGivesTheSameMap()
+        {
+            Game game = Game.Start("Core");
+
+            string first = game.Run("newgame abc123");
+            string second = game.Run("newgame abc123");
+
+            Assert.Contains("world map by NewMapGenerator: size 4250x4250, 200 locations", first);
+            Assert.Contains("IronMine (mine of Product_IronOre)", first);
+            Assert.Contains("Settlement8, picture SettlementGraphics8", first);
+            Assert.Equal(entitiesOf(first), entitiesOf(second));
+            Assert.NotEqual(entitiesOf(first), entitiesOf(game.Run("newgame xyz")));
+        }
+
+        [Fact]
+        public void PointLayoutFollowsTheSeedStringAndEndsWhenAnchorsAreFull()
+        {
+            string layout(string seed, int maxConnections)
+            {
+                MapGeneratorConfig config = MapGeneratorConfig.CreateDefault();
+                config.MapSeed = seed;
+                config.MaxPointConnections = maxConnections;
+                config.MinPointConnections = 1;
+                return string.Join(";", new ProceduralPointGenerator(config).BeginMapGeneration().Select(p => $"{p.Id}@{p.Location}"));
+            }
+
+            Assert.Equal(layout("abc123", 5), layout("abc123", 5));
+            Assert.NotEqual(layout("abc123", 5), layout("xyz", 5));
+            Assert.NotEmpty(layout("abc123", 1));
+        }
+
+        [Fact]
+        public void WorldMapCommandsSpawnLocationsAndReportUnknownEntities()
+        {
+            Game game = Game.Start("Core");
+            game.Run("newgame abc123");
+
+            Assert.Contains("MapAddLocationAtTier: SUCCESS: Location spawned at tier 4", game.Run("MapAddLocationAtTier IronMine 4"));
+            Assert.Contains("Entity proto 'Nope' not found!", game.Run("MapAddRandomLocation Nope"));
+            Assert.Contains("Cached Locations: 201", game.Run("MapCacheInfo"));
+        }
+
+        [Fact]
+        public void CoreConsoleCommandsFixVillagesAndAddDiscoveries()
+        {
+            Game game = Game.Start("Core");
+
+            Assert.Contains("No broken villages found", game.Run("FixBrokenVillages"));
+            game.Run("DEBUG_AddNewDiscovery");
+
+            Assert.Equal(1, game.Resolver.Resolve<SatellitesManager>().PendingDiscoveries);
+        }
+    }
+}
