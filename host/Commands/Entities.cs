@@ -71,8 +71,20 @@ namespace GameHost
         {
             for (Type type = entity.GetType(); type != null && type != typeof(LayoutEntity); type = type.BaseType)
                 foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (property.Name.Contains('.') && property.GetIndexParameters().Length == 0 && property.GetMethod != null)
-                        yield return (property.Name.Substring(property.Name.LastIndexOf('.') + 1), Format(property.GetValue(entity)));
+                {
+                    object value;
+                    try
+                    {
+                        if (!property.Name.Contains('.') || property.GetIndexParameters().Length > 0 || property.GetMethod == null)
+                            continue;
+                        value = property.GetValue(entity);
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
+                    yield return (property.Name.Substring(property.Name.LastIndexOf('.') + 1), Format(value));
+                }
         }
 
         /// <summary>The entity class the game builds for a proto: a non-abstract entity class of the stand-in or a

@@ -6,6 +6,7 @@ using System.Linq;
 using Mafi.Core.Entities;
 using Mafi.Unity.Ui;
 using Mafi.Unity.UiToolkit.Component;
+using Mafi.Unity.UiToolkit.Component.Manipulators;
 using UnityEngine;
 using UnityEngine.UIElements;
 
@@ -92,12 +93,29 @@ namespace GameHost
                 if (found.IsSettable)
                     found.SetFromText(string.Join(" ", args.Skip(words)));
                 else
-                    drag(found, float.Parse(args[words], CultureInfo.InvariantCulture));
+                    pressTrack(found, float.Parse(args[words], CultureInfo.InvariantCulture));
                 OpenUi.SyncAll();
                 Console.WriteLine($"Set {describe(found)}.");
                 return;
             }
             Console.WriteLine($"No field after '{rest}' is shown.");
+        }
+
+        [HostCommand("drag", "drag <text> <position>", "drag the row that shows that text by its handle to a position, 1 the first")]
+        private void drag(string[] args, string rest)
+        {
+            string text = string.Join(" ", args.SkipLast(1));
+            List<UiComponent> components = shown().ToList();
+            UiComponent row = components.FirstOrDefault(r => r.Manipulators.OfType<Reorderable>().Any() && walk(r, onlyShown: true).Any(c => matches(c, text)));
+            if (row == null || !int.TryParse(args.LastOrDefault(), out int position))
+            {
+                Console.WriteLine($"No row that can be dragged shows '{text}'.");
+                return;
+            }
+            List<UiComponent> rows = components.First(c => c.ChildComponents.Contains(row)).ChildComponents.Where(c => c.Manipulators.OfType<Reorderable>().Any()).ToList();
+            row.Manipulators.OfType<Reorderable>().First().Move(rows.IndexOf(row), position - 1);
+            OpenUi.SyncAll();
+            Console.WriteLine($"Dragged {describe(row)} from {rows.IndexOf(row) + 1} to {position}.");
         }
 
         /// <summary>A slider that the mods draw themselves (a Min, a Max and a track that takes the pointer): its track, else null.</summary>
@@ -106,7 +124,7 @@ namespace GameHost
                 ? walk(c, onlyShown: false).Skip(1).FirstOrDefault(t => t.RootElement.HasCallbacks<PointerDownEvent>()) : null;
 
         /// <summary>The player presses the slider's track where the value lies, then lets go.</summary>
-        private static void drag(UiComponent slider, float value)
+        private static void pressTrack(UiComponent slider, float value)
         {
             float min = Convert.ToSingle(slider.GetType().GetProperty("Min").GetValue(slider));
             float max = Convert.ToSingle(slider.GetType().GetProperty("Max").GetValue(slider));

@@ -79,6 +79,70 @@ namespace COIExtended.Tests
         }
 
         [Fact]
+        public void InspectorTogglesAndReordersRecipesBoostsAndClearsUnusedBuffers()
+        {
+            Game game = Game.Start("Core");
+            game.Run("build AssemblyRoboticT1");
+            game.Run("inspect 1");
+            Assert.Contains("StatusDisplay \"No recipe\"", game.Run("ui"));
+            game.Run("click Set recipes");
+            game.Run("click EmptyCanProductionT4Iron");
+            game.Run("click MechanicalPartsT2Assembly4");
+            Assert.Contains("from 2 to 1", game.Run("drag Mn steel ingot 1"));
+            Assert.Equal(new[] { "MechanicalPartsT2Assembly4", "EmptyCanProductionT4Iron" }, machine(game, 1).RecipesAssigned.Select(r => r.Id.Value));
+
+            game.Run("fill 1 5 Product_Iron");
+            game.Run("click EmptyCanProductionT4Iron");
+            Assert.Contains("ButtonIcon \"Trash128\"\n", game.Run("ui"));
+            game.Run("click Trash128");
+            Assert.Equal(Quantity.Zero, machine(game, 1).GetInputQuantityFor(machine(game, 1).Prototype.Recipes.First().AllInputs.First().Product));
+            game.Run("click Boost");
+            Assert.True(machine(game, 1).IsBoostRequested);
+
+            game.Run("build MaintenanceDepotT4");
+            game.Run("inspect 2");
+            Assert.Contains("PanelWithHeader \"Global maintenance demand\" (tooltip: Maintenance stored and needed across the settlement.)\n", game.Run("ui"));
+        }
+
+        [Fact]
+        public void MachineProtosBuiltAfterThePatchPauseLinearly()
+        {
+            Game game = Game.Start("Core");
+
+            Assert.Contains("AnimationParams: [Linear 150 ticks, pause at 93 ticks]", game.Run("protos LadleFurnace"));
+        }
+
+        [Fact]
+        public void ShipyardSendsItsCargoOutOfItsConnectedPortsOverTicks()
+        {
+            Game game = Game.Start("Core");
+            game.Run("build ShipyardAdvanced 0 0 0");
+            game.Run("build ShipyardAdvanced 7 0 0");
+            game.Run("fill 1 50 Product_Iron");
+            game.Run("fill 1 20 Product_Water");
+
+            game.Run("tick 3");
+            string entities = game.Run("entities");
+            Assert.Contains("Cargo: [47 Product_Iron, 17 Product_Water]", entities);
+            Assert.Contains("Cargo: [3 Product_Iron, 3 Product_Water]", entities);
+        }
+
+        [Fact]
+        public void FusionReactorTurnsUpToThreeUnitsOfWaterIntoSteamAStepAndAnotherReactorOne()
+        {
+            Game game = Game.Start("Core");
+            game.Run("build FusionReactor");
+            game.Run("build NuclearReactor");
+            game.Run("fill 1 100 Product_Water");
+            game.Run("fill 2 100 Product_Water");
+
+            game.Run("tick 10");
+            string entities = game.Run("entities");
+            Assert.Contains("SteamOut: 22/100 Product_SteamSp", entities);
+            Assert.Contains("SteamOut: 10/100 Product_SteamHi", entities);
+        }
+
+        [Fact]
         public void RatesOutsideTheBoundsAreRefusedAndAHundredPercentForgetsTheMachine()
         {
             Game game = startWithInspectedCannery();

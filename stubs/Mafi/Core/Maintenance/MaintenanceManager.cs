@@ -18,7 +18,7 @@ namespace Mafi.Core.Maintenance
         }
 
         public IEnumerable<IMaintenanceBufferReadonly> MaintenanceBuffers => m_buffers ??= m_protosDb.All<MachineProto>()
-            .Select(p => p.Costs?.Maintenance.Product).Where(p => p != null).Distinct()
+            .Select(p => p.Costs?.Maintenance.Product).Where(p => p != null && !p.IsPhantom).Distinct()
             .Select(p => new MaintenanceBuffer(p)).ToList();
     }
 }

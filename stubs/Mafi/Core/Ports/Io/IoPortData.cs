@@ -32,13 +32,14 @@ namespace Mafi.Core.Ports.Io
             pq = pq.WithNewQuantity(notTaken);
         }
 
-        /// <summary>Sends from the buffer what the connected owner takes; returns how much went.</summary>
+        /// <summary>Sends from the buffer what the connected owner takes, at most what the port carries a step; returns how much went.</summary>
         public Quantity SendAsMuchAsFromBuffer(IProductBuffer buffer)
         {
             if (ConnectedTo.IsNone || buffer.Quantity.IsNotPositive)
                 return Quantity.Zero;
-            Quantity notTaken = ConnectedTo.Value.ReceiveAsMuchAsFromPort(new ProductQuantity(buffer.Product, buffer.Quantity), ConnectedPortToken);
-            return buffer.RemoveAsMuchAs(buffer.Quantity - notTaken);
+            Quantity toSend = buffer.Quantity.Min(new Quantity(Port.GetMaxThroughputPerTick().Value.ToIntCeiled()));
+            Quantity notTaken = ConnectedTo.Value.ReceiveAsMuchAsFromPort(new ProductQuantity(buffer.Product, toSend), ConnectedPortToken);
+            return buffer.RemoveAsMuchAs(toSend - notTaken);
         }
     }
 }
