@@ -70,7 +70,7 @@ namespace COIExtended.Tests
             foreach (string set in new[] { "Shipyard Cargo Capacity Quantity 500", "Vehicle Cargo Pickup Duration Slowest", "Ore Sorting Plant Base Capacity Tiny",
                          "Base Train Capacity Multiplier 5", "Remove Storage Throughput Limit off", "Liquid Dump Recipe Multiplier 5x",
                          "Food Market Capacity Multiplier 1x", "Flat Conveyor Belt T1 Throughput 600", "Transport Electricity Multiplier 0.5",
-                         "Transport Construction Multiplier 2", "Transport Maintenance Multiplier 3x" })
+                         "Transport Construction Multiplier 2", "Transport Maintenance Multiplier 3x", "Allow All Product Storage on" })
                 game.Run("set " + set);
 
             string newGame = game.Run("newgame abc123");
@@ -81,6 +81,7 @@ namespace COIExtended.Tests
             Assert.Contains("InputBufferCapacity: 100", game.Run("protos OreSortingPlant"));
             Assert.Contains("Capacity: 300", game.Run("protos WagonT1Loose"));
             Assert.Contains("TransferLimit: 20", game.Run("protos StorageLoose"));
+            Assert.Contains("IsStorable: True", game.Run("protos Product_Maintenance1"));
             Assert.Contains("WasteWaterDumping: 10 Product_WasteWater", game.Run("protos WasteDump"));
             Assert.Contains("CapacityPerBuffer: 200", game.Run("protos SettlementFoodModule"));
             string conveyors = game.Run("protos FlatConveyor");

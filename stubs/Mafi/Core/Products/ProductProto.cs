@@ -33,7 +33,7 @@ namespace Mafi.Core.Products
         public ProductType Type => new ProductType(GetType());
         public Gfx Graphics { get; }
         public string IconPath => Graphics.IconPath;
-        public bool IsStorable { get; private set; } = true;
+        public bool IsStorable { get; private set; }
         public bool IsPhantom { get; }
 
         /// <summary>The loose product this one turns into when dumped on the terrain, if any.</summary>
@@ -42,6 +42,8 @@ namespace Mafi.Core.Products
         public ProductProto(ID id, Str strings, Gfx graphics = null, bool isPhantom = false) : base(id, strings)
         {
             IsPhantom = isPhantom;
+            // A product that exists only as a number is not kept in storages.
+            IsStorable = !(this is VirtualProductProto);
             Graphics = graphics ?? new Gfx(Option<string>.None, "");
         }
 
