@@ -135,8 +135,7 @@ namespace GameHost
                 register(new SimLoopEvents());
                 register(new Mafi.Core.Simulation.Calendar());
             }
-            foreach (Type type in builder.RegisteredTypes)
-                construct(type);
+            // A registered dependency is built when something asks for it (Core asks for its save repairs only when a game is loaded).
             // The game's own services that live from the load on (the stand-in's global dependencies), then the mods'.
             foreach (Type type in typeof(GlobalDependencyAttribute).Assembly.GetTypes().Concat(Mods.SelectMany(m => m.GetType().Assembly.GetTypes())).Where(isGlobal))
                 construct(type);

@@ -8,7 +8,7 @@ namespace Mafi.Core.World
     public class WorldMap
     {
         private readonly Lyst<WorldMapLocation> m_locations = new Lyst<WorldMapLocation>();
-        private readonly Set<WorldMapConnection> m_connections = new Set<WorldMapConnection>();
+        private readonly Lyst<WorldMapConnection> m_connections = new Lyst<WorldMapConnection>();
 
         public Vector2i Size { get; set; }
         public WorldMapLocation HomeLocation { get; private set; }
@@ -24,8 +24,13 @@ namespace Mafi.Core.World
             LocationsDict.Add(location.Id, location);
         }
 
+        /// <summary>Adds the route, unless the two locations are linked already.</summary>
         public void AddConnection(WorldMapLocation location1, WorldMapLocation location2)
-            => m_connections.Add(new WorldMapConnection(location1, location2));
+        {
+            var connection = new WorldMapConnection(location1, location2);
+            if (!m_connections.Contains(connection))
+                m_connections.Add(connection);
+        }
 
         public void SetHomeLocation(WorldMapLocation location) => HomeLocation = location;
 
