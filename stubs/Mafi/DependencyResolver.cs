@@ -34,6 +34,8 @@ namespace Mafi
                 return found;
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(NewInstanceOf<>))
                 return Activator.CreateInstance(type, Instantiate(type.GetGenericArguments()[0]));
+            if (type.IsArray)
+                return allOf(type.GetElementType());
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(AllImplementationsOf<>))
                 return Activator.CreateInstance(type, allOf(type.GetGenericArguments()[0]));
             object assignable = m_all.FirstOrDefault(type.IsInstanceOfType);

@@ -1,6 +1,7 @@
 // Stand-in for the game's machine entity (not the game's code): its prototype's needs, a speed, the
 // recipes assigned to it with a buffer for each of their products, a boost and its copyable
-// settings. It runs no recipes by itself. The getters stay out of line so that patches of them take
+// settings. It runs its first assigned recipe when it holds the inputs; outputs that a virtual buffer
+// provider serves go to that provider's buffer. The getters stay out of line so that patches of them take
 // effect.
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -18,7 +19,7 @@ using Mafi.Localization;
 
 namespace Mafi.Core.Factory.Machines
 {
-    public class Machine : LayoutEntity, IComputingConsumingEntity, IMaintainedEntity, IEntityWithWorkers, IEntityWithCloneableConfig, IRecipeExecutorForUi
+    public class Machine : LayoutEntity, IComputingConsumingEntity, IMaintainedEntity, IEntityWithWorkers, IEntityWithCloneableConfig, IRecipeExecutorForUi, IEntityWithSimUpdate
     {
         public enum State
         {
@@ -63,6 +64,39 @@ namespace Mafi.Core.Factory.Machines
             Mafi.Core.Entities.Animations.IAnimationStateFactory animationStateFactory)
             : this(id, prototype, transform, context)
         {
+            m_virtualBuffersMap = virtualBuffersMap;
+            // Trucks bring the inputs.
+            foreach (ProductBuffer buffer in m_inputBuffers.Values)
+                vehicleBuffersRegistry?.TryRegisterInputBuffer(this, buffer);
+        }
+
+        private readonly VirtualBuffersMap m_virtualBuffersMap;
+        /// <summary>Steps done on the recipe under way; zero when none is.</summary>
+        private int m_recipeStepsDone;
+
+        /// <summary>Runs the first assigned recipe: its inputs are taken when it starts, its outputs given when it ends.</summary>
+        public void SimUpdate()
+        {
+            if (!IsEnabled || RecipesAssigned.IsEmpty)
+                return;
+            RecipeProto recipe = RecipesAssigned.First();
+            if (m_recipeStepsDone == 0)
+            {
+                if (recipe.AllInputs.Any(i => GetInputQuantityFor(i.Product) < i.Quantity))
+                    return;
+                foreach (RecipeInput input in recipe.AllInputs)
+                    m_inputBuffers[input.Product].RemoveExactly(input.Quantity);
+            }
+            if (++m_recipeStepsDone < recipe.Duration.Ticks)
+                return;
+            m_recipeStepsDone = 0;
+            foreach (RecipeOutput output in recipe.AllOutputs)
+            {
+                if (m_virtualBuffersMap != null && m_virtualBuffersMap.Providers.TryGetValue(output.Product, out IVirtualBufferProvider provider))
+                    provider.GetBuffer(output.Product, Option.Some<IEntity>(this)).Value.StoreAsMuchAs(output.Quantity);
+                else
+                    m_outputBuffers[output.Product].StoreAsMuchAs(output.Quantity);
+            }
         }
 
         /// <summary>Whether the machine's virtual outputs go to limited buffers (a queue of ships, say).</summary>
