@@ -1,3 +1,4 @@
+using System.IO;
 using GameHost;
 using Xunit;
 using Assert = Xunit.Assert;
@@ -49,6 +50,62 @@ namespace COIExtended.Tests
             Assert.Contains("CurrentState: LowCatchRate", unbaited);
             Assert.Contains("BaitInputBuffer: 11/200 Product_Sardines", unbaited);
             Assert.Contains("FishTypeABuffer: 7/150 Product_Sardines", unbaited);
+        }
+
+        [Fact]
+        public void CargoShipDrydockReportsItsShipsToTheCargoDepots()
+        {
+            Game game = Game.Start();
+            game.Run("build CargoShipDrydock");
+            game.Run("fill 1 400");
+            Assert.DoesNotContain("Cargo ships", game.Run("tick 5999"));
+            string done = game.Run("tick 1");
+            Assert.Contains("Cargo ships found: 1.", done);
+            Assert.Contains("Cargo ships repaired: 1.", done);
+        }
+
+        [Fact]
+        public void ThroughputCounterCountsShowsPeriodsAndKeepsItsAngleThroughCopyAndSave()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "coreCounter.sav");
+            Game game = Game.Start();
+            game.Run("build UniversalProductsSource 0 0 0");
+            game.Run("build Counter_IoPortShape_FlatConveyor 1 0 0 3");
+            game.Run("build UniversalProductsSink 2 -2 0 2");
+            game.Run("build Counter_IoPortShape_FlatConveyor 10 10 0");
+            game.Run("tick 100");
+            game.Run("inspect 2");
+            Assert.Contains("Display \"540\"", game.Run("ui"));
+            game.Run("click Per Year");
+            Assert.Contains("Display \"6480\"", game.Run("ui"));
+            game.Run("click Rotate Display");
+            game.Run("copy 2 4");
+            game.Run("save " + file);
+            game.Run("load " + file);
+
+            string entities = game.Run("entities");
+            Assert.Contains("ItemsTransferredLastMonth: 540", entities);
+            Assert.Equal(2, entities.Split("DisplayAngle: 90°").Length - 1);
+        }
+
+        [Fact]
+        public void ThroughputCounterHoldsEachProductForItsDelayAndAveragesOverOneMonth()
+        {
+            Game game = Game.Start();
+            game.Run("build UniversalProductsSource 0 0 0");
+            game.Run("build Counter_IoPortShape_FlatConveyor 1 0 0 3");
+            game.Run("build UniversalProductsSink 2 -2 0 2");
+            game.Run("tick 10");
+            Assert.Contains("ProductsDestroyed: 0", game.Run("entities"));
+            game.Run("tick 1");
+            string first = game.Run("entities");
+            Assert.Contains("ProductsDestroyed: 1", first);
+            Assert.Contains("ItemsTransferredLastMonth: 54", first);
+            game.Run("tick 1189");
+            string twoMonths = game.Run("entities");
+            Assert.Contains("ProductsDestroyed: 1190", twoMonths);
+            Assert.Contains("ItemsTransferredLastMonth: 600", twoMonths);
+            Assert.Contains("TotalQuantityInBuffers: 10", twoMonths);
         }
     }
 }
