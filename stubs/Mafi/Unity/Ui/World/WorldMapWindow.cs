@@ -62,6 +62,9 @@ namespace Mafi.Unity.Ui.World
                     Add(new LocationPin(location));
             }
 
+            /// <summary>The zoom limits the view has, so the host can print them.</summary>
+            public override string DisplayValue => $"zoom {m_map.MinZoom:0.####} to {m_map.MaxZoom:0.####}";
+
             public LocationPin PinOf(WorldMapLocation location) => ChildComponents.OfType<LocationPin>().FirstOrDefault(p => p.Location == location);
         }
 
