@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using COIExtended.Core.Harmony.UserInterface;
 using COIExtended.Core.RandomWorldGen;
 using COIExtended.Core.World.VariableMineEntity;
 using GameHost;
@@ -71,6 +73,9 @@ namespace COIExtended.Tests
             WorldMapMine ironMine = game.EntitiesManager.Entities.OfType<WorldMapMine>().Single();
             typeof(WorldMapMine).GetProperty(nameof(WorldMapMine.QuantityAvailable)).SetValue(ironMine, (Mafi.Quantity?)Mafi.Quantity.Zero);
 
+            // The list window is kept in a static of the patch (the process's); one left open by an earlier game would be closed by the click.
+            FieldInfo listWindow = typeof(WorldMapViewPatch).GetField("s_entityListWindow", BindingFlags.NonPublic | BindingFlags.Static);
+            listWindow.SetValue(null, null);
             game.Run("open WorldMapWindow");
             game.Run("click Manage World Entities");
             string ui = game.Run("ui");
@@ -82,6 +87,7 @@ namespace COIExtended.Tests
             game.Run("click Villages");
             game.Run("click Show Depleted");
             Assert.Contains("Label \"0 / 2\"", game.Run("ui"));
+            listWindow.SetValue(null, null);
         }
 
         [Fact]
