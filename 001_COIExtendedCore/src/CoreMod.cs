@@ -106,6 +106,7 @@ namespace COIExtended.Core
             HarmonyManager.TryPatchCategory("MapEditorModPersistence");
             HarmonyManager.TryPatchCategory("LocationPinColorPatch");
             HarmonyManager.TryPatchCategory("LiftThroughputPatch");
+            HarmonyManager.TryPatchCategory("CompactResearchTreePatch");
 
             // Products are registered before the data classes below, which may look them up.
             registrator.RegisterAllProducts();

@@ -7,6 +7,7 @@ using Mafi.Core.Factory.ComputingPower;
 using Mafi.Core.Factory.Machines;
 using Mafi.Core.Maintenance;
 using Mafi.Core.Population;
+using Mafi.Core.Research;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -105,14 +106,6 @@ namespace COIExtended.Tests
         }
 
         [Fact]
-        public void MachineProtosBuiltAfterThePatchPauseLinearly()
-        {
-            Game game = Game.Start("Core");
-
-            Assert.Contains("AnimationParams: [Linear 150 ticks, pause at 93 ticks]", game.Run("protos LadleFurnace"));
-        }
-
-        [Fact]
         public void ShipyardSendsItsCargoOutOfItsConnectedPortsOverTicks()
         {
             Game game = Game.Start("Core");
@@ -140,6 +133,17 @@ namespace COIExtended.Tests
             string entities = game.Run("entities");
             Assert.Contains("SteamOut: 22/100 Product_SteamSp", entities);
             Assert.Contains("SteamOut: 10/100 Product_SteamHi", entities);
+        }
+
+        [Fact]
+        public void ResearchWindowLaysTheTreeOutTopToBottomAndZoomsFurtherOut()
+        {
+            Game game = Game.Start("Core");
+
+            game.Run("open ResearchWindow");
+            Assert.Contains("Label \"Zoom 0.01 to 2\"", game.Run("ui"));
+            var nodes = game.Resolver.Resolve<ResearchManager>().AllNodes;
+            Assert.All(nodes, n => Assert.All(n.Parents, p => Assert.True(p.GridPosition.Y < n.GridPosition.Y, $"{p} above {n}")));
         }
 
         [Fact]

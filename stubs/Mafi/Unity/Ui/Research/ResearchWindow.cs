@@ -1,5 +1,5 @@
 // Stand-in for the game's research window (not the game's code): the tree, one entry a node at its
-// grid position, in a pannable view.
+// grid position, in a pannable view whose zoom range it shows.
 using System.Linq;
 using Mafi.Core.Input;
 using Mafi.Core.Research;
@@ -22,6 +22,9 @@ namespace Mafi.Unity.Ui.Research
             : base(new LocStrFormatted("Research"))
         {
             m_researchManager = researchManager;
+            var zoom = new Label(LocStrFormatted.Empty);
+            Body.Add(zoom);
+            this.Observe(() => m_treeView.MinZoom).Do(min => zoom.Value(new LocStrFormatted($"Zoom {min:0.##} to {m_treeView.MaxZoom:0.##}")));
             foreach (ResearchNode node in researchManager.AllNodes.OrderBy(n => n.GridPosition.Y).ThenBy(n => n.GridPosition.X))
                 Body.Add(new Label(new LocStrFormatted($"{node.Proto.Id} at {node.GridPosition}")));
         }
