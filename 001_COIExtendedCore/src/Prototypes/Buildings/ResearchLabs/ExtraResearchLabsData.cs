@@ -4,6 +4,7 @@ using Mafi.Core.Buildings.ResearchLab;
 using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Factory.Machines;
 using Mafi.Core.Mods;
+using Mafi.Core.Population;
 using Mafi.Core.Products;
 using Mafi.Core.Prototypes;
 
@@ -37,7 +38,8 @@ namespace COIExtended.Core.Prototypes.Buildings.ResearchLabs
                 Costs.Buildings.ResearchLab6.MapToEntityCosts(registrator), 2.Mw(),
                 db.GetOrThrow<ProductProto>(Ids.Products.LabEquipment5).WithQuantity(8), 4,
                 new LayoutEntityProto.Gfx("Assets/Core/Buildings/ResearchLab6.prefab", "Assets/Core/Icons/ResearchLab6.png",
-                    registrator.GetCategoriesProtos(Mafi.Base.Ids.ToolbarCategories.Buildings))));
+                    registrator.GetCategoriesProtos(Mafi.Base.Ids.ToolbarCategories.Buildings)),
+                new UpointsCategoryProto(Ids.Buildings.ResearchLab6, "Assets/Core/Icons/ResearchLab6.png", null)));
         }
     }
 }

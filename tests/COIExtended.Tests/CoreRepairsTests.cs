@@ -1,0 +1,86 @@
+using System.IO;
+using COIExtended.Core.Space;
+using GameHost;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace COIExtended.Tests
+{
+    public class CoreRepairsTests
+    {
+        /// <summary>A game played before Core was installed: a base node researched, whose Core version unlocks more.</summary>
+        private static string saveMadeBeforeCore()
+        {
+            string file = Path.GetTempFileName();
+            Game old = Game.Start("ItemSink");
+            old.Run("research PipeTransportsT2");
+            old.Run("save " + file);
+            return file;
+        }
+
+        [Fact]
+        public void LoadingASaveMadeBeforeCoreUnlocksWhatItsResearchedNodesNowUnlock()
+        {
+            string file = saveMadeBeforeCore();
+            Game game = Game.Start("Core", "ItemSink");
+            Assert.Contains("SmokeStackLarge (MachineProto) \"SmokeStackLarge\" locked", game.Run("protos SmokeStackLarge"));
+
+            string load = game.Run("load " + file);
+
+            Assert.Contains("Unlocked proto 'PipeT2' from researched node 'PipeTransportsT2'", load);
+            Assert.Contains("Unlocked proto 'SmokeStackLarge' from researched node 'PipeTransportsT2'", load);
+            Assert.Contains("Successfully unlocked 2 new items", load);
+            Assert.Contains("SmokeStackLarge (MachineProto) \"SmokeStackLarge\" unlocked", game.Run("protos SmokeStackLarge"));
+        }
+
+        [Fact]
+        public void ASaveThatNeedsNoRepairIsLeftAsItWas()
+        {
+            string file = Path.GetTempFileName();
+            Game game = Game.Start("Core");
+            game.Run("newgame");
+            game.Run("research PipeTransportsT2");
+            int locations = game.Resolver.Resolve<Mafi.Core.World.WorldMapManager>().Map.Locations.Count;
+            game.Run("save " + file);
+
+            string load = game.Run("load " + file);
+
+            Assert.Contains("No new items needed unlocking from researched nodes.", load);
+            Assert.Contains("Custom mines already exist on map, skipping addition.", load);
+            Assert.Contains("No orphaned mine protos found. All clean.", load);
+            Assert.Equal(locations, game.Resolver.Resolve<Mafi.Core.World.WorldMapManager>().Map.Locations.Count);
+            Assert.Contains("\"PipeT2\" unlocked", game.Run("protos PipeT2"));
+        }
+
+        [Fact]
+        public void ANewGameRunsNoRepair()
+        {
+            Game game = Game.Start("Core");
+
+            Assert.DoesNotContain("[LoadedSaveManager]", game.StartOutput + game.Run("newgame"));
+        }
+
+        [Fact]
+        public void AddNewDiscoveryAddsOnePendingDiscoveryThatASaveKeeps()
+        {
+            string file = Path.GetTempFileName();
+            Game game = Game.Start("Core");
+
+            Assert.Contains("DEBUG_AddNewDiscovery: Added new discovery!", game.Run("DEBUG_AddNewDiscovery"));
+            Assert.Equal(1, game.Resolver.Resolve<SatellitesManager>().PendingDiscoveries);
+            game.Run("save " + file);
+            Assert.Contains("Pending discoveries: 1", game.Run("load " + file));
+        }
+
+        [Fact]
+        public void PrintCategoryOfLabsPrintsEachLabsUnityCategory()
+        {
+            Game game = Game.Start("Core");
+
+            string printed = game.Run("PrintCategoryOfLabs");
+
+            Assert.Contains("Lab protos category UpointsCategory_ResearchLab6", printed);
+            Assert.Contains("PrintCategoryOfLabs: Printed all research lab categories to log.", printed);
+        }
+    }
+}
