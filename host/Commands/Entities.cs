@@ -7,13 +7,14 @@ using Mafi;
 using Mafi.Core.Entities;
 using Mafi.Core.Entities.Static;
 using Mafi.Core.Entities.Static.Layout;
+using Mafi.Core.Factory.Transports;
 using Mafi.Core.Prototypes;
 
 namespace GameHost
 {
     public sealed partial class Game
     {
-        [HostCommand("build", "build <protoId> [x y z [turns]]", "an entity of that proto, as the game makes it when construction ends, at a tile, turned by quarter turns")]
+        [HostCommand("build", "build <protoId> [x y z [turns | x2 y2 z2]]", "an entity of that proto, as the game makes it when construction ends, at a tile, turned by quarter turns; a conveyor from a tile to another")]
         private void build(string[] args, string rest)
         {
             string id = args.Length > 0 ? args[0] : rest;
@@ -32,9 +33,16 @@ namespace GameHost
                 Console.WriteLine($"No entity class takes a {proto.GetType().Name}.");
                 return;
             }
-            var entity = (Entity)Resolver.Instantiate(entityType, EntitiesManager.GetNextId(), proto, transform);
+            // A conveyor runs straight from the tile given to the one after it; its ends connect.
+            object[] given = proto is TransportProto && numbers.Length >= 6
+                ? new object[] { new TransportTrajectory(transform.Position, new Tile3i(numbers[3], numbers[4], numbers[5])) }
+                : new object[0];
+            var entity = (Entity)Resolver.Instantiate(entityType, given.Prepend(transform).Prepend(proto).Prepend(EntitiesManager.GetNextId()).ToArray());
             (entity as StaticEntity)?.FinishConstruction();
             EntitiesManager.Add(entity);
+            if (entity is Transport transport)
+                foreach (var port in transport.Ports)
+                    Resolver.Resolve<Mafi.Core.Ports.IoPortsManager>().AddPortAndTryConnect(port);
             Console.WriteLine($"Built {entity} of {proto.Id}.");
         }
 

@@ -25,6 +25,8 @@ namespace GameHost
             int commandsBefore = scheduler.ScheduledCommands.Count;
             var activeBefore = inputMgr.ActiveControllers.ToList();
 
+            if (tiles.Length > 0)
+                Resolver.Resolve<CursorPickingManager>().HoveredEntity = entityAt(tiles.Last());
             object handler = inputMgr.PressKeys(keys, tiles.LastOrDefault(), tiles.Length > 1 ? tiles[0] : null);
 
             if (handler == null)
@@ -34,8 +36,28 @@ namespace GameHost
             else
                 Console.WriteLine($"{args[0]}: handled by {typeName(handler)}.");
             foreach (object command in scheduler.ScheduledCommands.Skip(commandsBefore))
-                Console.WriteLine($"  scheduled {command}");
+                Console.WriteLine($"  scheduled {command}");            printFrame();
         }
+
+        /// <summary>One frame drawn after the keys: what the mods asked to draw and the highlights they keep.</summary>
+        private void printFrame()
+        {
+            Graphics.DrawCalls.Clear();
+            Resolver.Resolve<Mafi.Core.GameLoop.GameLoopEvents>().RenderUpdate.Invoke(new Mafi.Core.GameTime(false));
+            foreach (Graphics.DrawCall call in Graphics.DrawCalls)
+                Console.WriteLine($"  drew {call.Count} x {call.Mesh?.name} with {call.Material?.name}"
+                    + (call.Material?.GetBuffer("_ColorBuffer") is ComputeBuffer colors
+                        ? $", colours {string.Join(", ", colors.Data.Take(call.Count).Distinct())}" : ", no colour per instance"));
+            foreach (var group in Resolver.Resolve<Mafi.Unity.Entities.EntitiesRenderingManager>().Highlights.Values.GroupBy(h => h.Color))
+                Console.WriteLine($"  highlighted in {group.Key}: {string.Join(", ", group.Select(h => h.Entity))}");
+        }
+
+        /// <summary>The entity under the cursor at the tile: a conveyor passing over it, else a building standing on it.</summary>
+        private Mafi.Core.Entities.IEntity entityAt(Tile2i tile)
+            => EntitiesManager.Entities.OfType<Mafi.Core.Factory.Transports.Transport>().FirstOrDefault(t => t.Trajectory.Waypoints.Any(w =>
+                    w.Position.X.ToIntRounded() == tile.X && w.Position.Y.ToIntRounded() == tile.Y))
+               ?? (Mafi.Core.Entities.IEntity)EntitiesManager.Entities.OfType<Mafi.Core.Entities.Static.StaticEntity>().FirstOrDefault(e =>
+                    e.Transform.Position.X == tile.X && e.Transform.Position.Y == tile.Y);
 
         private static KeyCode parseKey(string name)
         {

@@ -107,5 +107,21 @@ namespace COIExtended.Tests
             Assert.Contains("ItemsTransferredLastMonth: 600", twoMonths);
             Assert.Contains("TotalQuantityInBuffers: 10", twoMonths);
         }
+
+        [Fact]
+        public void FlowOverviewDrawsArrowsAndHighlightsTheClickedNetwork()
+        {
+            Game game = Game.Start();
+            game.Run("build FlatConveyor 0 0 0 20 0 0");
+            game.Run("build FlatConveyor 21 0 0 40 0 0");
+            game.Run("build FlatConveyor 0 10 0 30 10 0");
+            Assert.Contains("drew 23 x", game.Run("key Ctrl+T"));
+
+            string selected = game.Run("key Mouse0 5,0");
+            Assert.Contains("drew 13 x", selected);
+            Assert.Contains("highlighted in #64B4FFB4: FlatConveyor #1, FlatConveyor #2", selected);
+            Assert.Contains("drew 23 x", game.Run("key Mouse1 5,0"));
+            Assert.Contains("FlowViewController deactivated", game.Run("key Mouse1 5,0"));
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace COIExtended.Core.Overviews.FlowVisualizer
     /// network's conveyors when one is set. Arrow data is rebuilt only on activation or selection
     /// change, never per frame.
     /// </summary>
-    [GlobalDependency(RegistrationMode.AsAllInterfaces)]
+    [GlobalDependency(RegistrationMode.AsEverything)]
     public sealed class TransportFlowRenderer : IDisposable
     {
         private readonly TransportsManager m_transportsManager;
