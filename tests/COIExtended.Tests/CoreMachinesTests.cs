@@ -147,6 +147,24 @@ namespace COIExtended.Tests
         }
 
         [Fact]
+        public void ModdedMapEditorStartsWithCoreAndKeepsItWhenAMapIsLoadedOrResized()
+        {
+            Game startEditor()
+            {
+                Game game = Game.Start("Core");
+                game.Run("open NewGameWindow");
+                game.Run("click Mod Settings");
+                game.Run("click Open Modded Map Editor");
+                return game;
+            }
+
+            Game game = startEditor();
+            Assert.Contains("mods [Core, Base, Unity, COIExtended-Core]", game.Run("mapeditor"));
+            Assert.Contains("map editor of Maps/Islands.map (1024x1024), mods [COIExtended-Core]", game.Run("mapeditor load Islands"));
+            Assert.Contains("(2048x1536), mods [COIExtended-Core]", startEditor().Run("mapeditor resize 2048 1536"));
+        }
+
+        [Fact]
         public void RatesOutsideTheBoundsAreRefusedAndAHundredPercentForgetsTheMachine()
         {
             Game game = startWithInspectedCannery();

@@ -1,4 +1,5 @@
-// Stand-in for the game's New Game window (not the game's code): its tabs, the game's own two.
+// Stand-in for the game's New Game window (not the game's code): its tabs, the game's own two, and the
+// game's main program, which the main menu hands it.
 using System;
 using Mafi.Localization;
 using Mafi.Unity.UiToolkit.Component;
@@ -13,6 +14,7 @@ namespace Mafi.Unity.MainMenu.NewGame
         private readonly TabContainer m_tabContainer = new TabContainer();
         private readonly NewGameConfigForUi m_config;
         private readonly Action m_onBack;
+        private readonly IMain m_main;
 
         public NewGameWindow(NewGameConfigForUi config, Action onBack = null) : base(new LocStrFormatted("New Game"))
         {
@@ -21,6 +23,11 @@ namespace Mafi.Unity.MainMenu.NewGame
             m_tabContainer.AddTab(new LocStrFormatted("Map"), new Column());
             m_tabContainer.AddTab(new LocStrFormatted("Game settings"), new Column());
             Body.Add(m_tabContainer);
+        }
+
+        public NewGameWindow(NewGameConfigForUi config, IMain main, Action onBack = null) : this(config, onBack)
+        {
+            m_main = main;
         }
     }
 }
