@@ -5,7 +5,7 @@ namespace Mafi.Core.Ports.Io
     {
         public readonly int PortIndex;
 
-        /// <summary>The name of the port that sends.</summary>
+        /// <summary>The name of the port that PortIndex is.</summary>
         public readonly char Name;
 
         public IoPortToken(int portIndex, char name = default)
