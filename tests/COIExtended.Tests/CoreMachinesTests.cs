@@ -121,6 +121,21 @@ namespace COIExtended.Tests
         }
 
         [Fact]
+        public void LiftDelayBufferAndAnimationFollowWhatIsConnected()
+        {
+            Game game = Game.Start("Core");
+            game.Run("build LiftFlat 20 0 0");
+            game.Run("build ShipyardAdvanced 0 0 0");
+            game.Run("build LiftFlat 7 3 0");
+
+            string[] lifts = game.Run("entities").Split("#").Where(e => e.Contains("Lift of")).ToArray();
+            // Nothing connected: no throughput, the base delay of 10 + 5 a tile over 3 tiles, and no buffer.
+            Assert.Contains("MaxBufferSize: 0\n    AnimationSpeed: 100%\n    Delay: 25 ticks", lifts[0]);
+            // One a step from the shipyard: three times as fast, a third of the delay, a buffer of one delay's flow.
+            Assert.Contains("MaxBufferSize: 8\n    AnimationSpeed: 300%\n    Delay: 8 ticks", lifts[1]);
+        }
+
+        [Fact]
         public void FusionReactorTurnsUpToThreeUnitsOfWaterIntoSteamAStepAndAnotherReactorOne()
         {
             Game game = Game.Start("Core");

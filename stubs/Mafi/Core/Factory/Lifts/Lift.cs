@@ -1,14 +1,15 @@
-// Stand-in for the game's lift (not the game's code): it takes products in at one port and gives them
-// out at the other after a delay that grows with its height; its buffer holds one delay's worth of
-// one product a step.
+// Stand-in for the game's lift (not the game's code): placed on the map, it takes products in at one
+// port and gives them out at the other after a delay that grows with its height; its buffer holds one
+// delay's worth of one product a step.
 using System.Runtime.CompilerServices;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.Entities;
+using Mafi.Core.Entities.Static.Layout;
 using Mafi.Core.Ports.Io;
 
 namespace Mafi.Core.Factory.Lifts
 {
-    public class Lift : Entity, IEntityWithPorts
+    public class Lift : LayoutEntity, IEntityWithPorts
     {
         public static readonly Duration DELAY_BASE = 10.Ticks();
         public static readonly Duration DELAY_PER_HEIGHT = 5.Ticks();
@@ -23,10 +24,10 @@ namespace Mafi.Core.Factory.Lifts
         public Percent AnimationSpeed => m_animationSpeed;
         public Duration Delay => m_delay;
 
-        public Lift(EntityId id, LiftProto proto, IoPortIdFactory portIdFactory) : base(id, proto)
+        public Lift(EntityId id, LiftProto proto, TileTransform transform, EntityContext context) : base(id, proto, transform, context)
         {
             m_proto = proto;
-            Ports = proto.Ports.Map((template, i) => new IoPort(portIdFactory.GetNextId(), this, template, i));
+            Ports = proto.Ports.Map((template, i) => IoPort.CreateFor(context.PortIdFactory.GetNextId(), this, proto.Layout, transform, template, i));
             recomputeBufferSizeAndDelay();
         }
 
