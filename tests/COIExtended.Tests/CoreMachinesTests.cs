@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using COIExtended.Core.Factory.Overclocking;
 using GameHost;
@@ -210,10 +211,14 @@ namespace COIExtended.Tests
         }
 
         [Fact]
-        public void ANewGameForgetsTheRatesOfTheLastOne()
+        public void RatesAreSavedWithTheGameAndANewGameForgetsThem()
         {
             Game game = startWithInspectedCannery();
             game.Run("set Current Overclock 200");
+            string file = Path.GetTempFileName();
+            game.Run("save " + file);
+            game.Run("load " + file);
+            Assert.Equal(200.Percent(), machine(game, 1).SpeedFactor);
 
             Game next = Game.Start("Core");
             next.Run("build Cannery");
