@@ -29,7 +29,8 @@ namespace GameHost
             Mods = new List<IMod>();
             start(m_parts, m_isDefaultSet);
             Resolver.RegisterInstance(new RandomProvider(RandomProvider.StableHash(seed)));
-            object registered = Resolver.AllInstances.FirstOrDefault(i => i is IWorldMapGenerator);
+            // A mod's generator (registered after the game's own) replaces the game's.
+            object registered = Resolver.AllInstances.LastOrDefault(i => i is IWorldMapGenerator);
             if (registered == null)
             {
                 Console.WriteLine("No world map generator is registered.");

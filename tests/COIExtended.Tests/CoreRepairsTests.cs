@@ -1,6 +1,9 @@
 using System.IO;
+using System.Linq;
 using COIExtended.Core.Space;
 using GameHost;
+using Mafi.Core.Terrain;
+using Mafi.Core.World;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -31,6 +34,35 @@ namespace COIExtended.Tests
             Assert.Contains("Unlocked proto 'SmokeStackLarge' from researched node 'PipeTransportsT2'", load);
             Assert.Contains("Successfully unlocked 2 new items", load);
             Assert.Contains("SmokeStackLarge (MachineProto) \"SmokeStackLarge\" unlocked", game.Run("protos SmokeStackLarge"));
+        }
+
+        [Fact]
+        public void LoadingAGameBegunWithoutCorePlacesTheCustomMinesInTheirTiersAndAddsFuelGasWhereTheOilIs()
+        {
+            string file = Path.GetTempFileName();
+            Game old = Game.Start("ItemSink");
+            old.Run("newgame");
+            old.Run("save " + file);
+            Game game = Game.Start("Core");
+
+            string load = game.Run("load " + file);
+
+            // The game's map: home and five locations 100 apart in a row; 90% of 500 gives tiers from 90, 180, 270 and 360.
+            WorldMap map = game.Resolver.Resolve<WorldMapManager>().Map;
+            string linkedTo(string mine)
+            {
+                WorldMapLocation added = map.Locations.Single(l => l.EntityProto.ValueOrNull?.Id.Value == mine);
+                WorldMapLocation anchor = map.NeighborsOf(added).Single();
+                Assert.InRange((added.Position - anchor.Position).Length.ToIntRounded(), 99, 300);
+                return anchor.Name;
+            }
+            Assert.Equal("Location 1", linkedTo("CopperMine"));
+            Assert.Equal("Location 1", linkedTo("IronMine"));
+            Assert.Equal("Location 2", linkedTo("GoldMine"));
+            Assert.Equal("Location 3", linkedTo("TitaniumMine"));
+            Assert.Equal(10, map.Locations.Count);
+            Assert.Contains("Created fuel gas resource at position (100, 100)", load);
+            Assert.Equal(2, game.Resolver.Resolve<VirtualResourceManager>().AllResources.Length);
         }
 
         [Fact]
