@@ -37,16 +37,19 @@ namespace COIExtended.Tests
         }
 
         [Fact]
-        public void LoadingAGameBegunWithoutCorePlacesTheCustomMinesInTheirTiersAndAddsFuelGasWhereTheOilIs()
+        public void LoadingAGameBegunWithoutCoreFeedsItsSettlementCoresFoodPlacesTheCustomMinesInTheirTiersAndAddsFuelGasWhereTheOilIs()
         {
             string file = Path.GetTempFileName();
             Game old = Game.Start("ItemSink");
             old.Run("newgame");
+            old.Run("build SettlementFoodModule 0 0 0");
             old.Run("save " + file);
             Game game = Game.Start("Core");
 
             string load = game.Run("load " + file);
 
+            Assert.Contains("Creating new category 'Protein' with 1 foods", load);
+            Assert.Contains("Settlement: 1 foods: Protein: CannedFish", game.Run("entities"));
             // The game's map: home and five locations 100 apart in a row; 90% of 500 gives tiers from 90, 180, 270 and 360.
             WorldMap map = game.Resolver.Resolve<WorldMapManager>().Map;
             string linkedTo(string mine)
