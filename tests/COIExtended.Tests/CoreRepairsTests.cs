@@ -96,6 +96,19 @@ namespace COIExtended.Tests
         }
 
         [Fact]
+        public void FixBrokenVillagesLowersTheTradesAnExploredVillageCannotReachToItsMaximum()
+        {
+            Game game = Game.Start("Core");
+            string map = game.Run("newgame abc123");
+            game.Run("explore " + System.Text.RegularExpressions.Regex.Match(map, @"#(\d+) [^\n]*: Settlement1,").Groups[1].Value);
+
+            Assert.Contains("Fixed 1 serialized quick trade(s) across 1 village(s).", game.Run("FixBrokenVillages"));
+            var trades = game.EntitiesManager.Entities.OfType<Mafi.Core.World.Entities.WorldMapVillage>().Single().QuickTrades;
+            Assert.Equal(new[] { 2, 3 }, trades.Select(t => t.Prototype.MinReputationRequired).ToArray());
+            Assert.Contains("No broken villages found.", game.Run("FixBrokenVillages"));
+        }
+
+        [Fact]
         public void AddNewDiscoveryAddsOnePendingDiscoveryThatASaveKeeps()
         {
             string file = Path.GetTempFileName();
