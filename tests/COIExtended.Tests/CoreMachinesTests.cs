@@ -125,15 +125,19 @@ namespace COIExtended.Tests
         public void LiftDelayBufferAndAnimationFollowWhatIsConnected()
         {
             Game game = Game.Start("Core");
+            game.Run("build LiftFlat 0 0 0");
+            game.Run("build FlatConveyor 5 0 0 9 0 0");
+            game.Run("build LiftFlat 10 0 0");
+            game.Run("build FlatConveyorT4 15 0 0 19 0 0");
             game.Run("build LiftFlat 20 0 0");
-            game.Run("build ShipyardAdvanced 0 0 0");
-            game.Run("build LiftFlat 7 3 0");
 
             string[] lifts = game.Run("entities").Split("#").Where(e => e.Contains("Lift of")).ToArray();
-            // Nothing connected: no throughput, the base delay of 10 + 5 a tile over 3 tiles, and no buffer.
+            // Nothing connected: no flow, the base delay of 10 + 5 a tile over 3 tiles, and no buffer.
             Assert.Contains("MaxBufferSize: 0\n    AnimationSpeed: 100%\n    Delay: 25 ticks", lifts[0]);
-            // One a step from the shipyard: three times as fast, a third of the delay, a buffer of one delay's flow.
-            Assert.Contains("MaxBufferSize: 8\n    AnimationSpeed: 300%\n    Delay: 8 ticks", lifts[1]);
+            // 0.1 a step: the base speed and delay, a buffer of a unit a step of delay.
+            Assert.Contains("MaxBufferSize: 25\n    AnimationSpeed: 100%\n    Delay: 25 ticks", lifts[1]);
+            // 1.5 a step: four times as fast, a quarter of the delay, two units a step of it.
+            Assert.Contains("MaxBufferSize: 12\n    AnimationSpeed: 400%\n    Delay: 6 ticks", lifts[2]);
         }
 
         [Fact]

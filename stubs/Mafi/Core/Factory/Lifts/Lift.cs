@@ -28,6 +28,9 @@ namespace Mafi.Core.Factory.Lifts
         {
             m_proto = proto;
             Ports = proto.Ports.Map((template, i) => IoPort.CreateFor(context.PortIdFactory.GetNextId(), this, proto.Layout, transform, template, i));
+            // A lift carries what is brought to it: its ports leave the limit to what they connect to.
+            foreach (IoPort port in Ports)
+                port.MaxThroughputPerTick = PartialQuantity.MaxValue;
             recomputeBufferSizeAndDelay();
         }
 

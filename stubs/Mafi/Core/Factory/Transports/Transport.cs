@@ -20,10 +20,11 @@ namespace Mafi.Core.Factory.Transports
         {
             Trajectory = trajectory;
             Ports = ImmutableArray.Create(
-                // In at its start, facing back; out past its end, facing on: the next conveyor's start.
-                new IoPort(portIdFactory.GetNextId(), this, new IoPortTemplate(new PortSpec('A', IoPortType.Input, null, false), default, default), 0,
+                // In at its start, facing back; out past its end, facing on: the next conveyor's start, or the port of
+                // an entity there; of its proto's port shape.
+                new IoPort(portIdFactory.GetNextId(), this, new IoPortTemplate(new PortSpec('A', IoPortType.Input, proto.PortsShape, false), default, default), 0,
                     trajectory.Start, trajectory.Direction.Inverse),
-                new IoPort(portIdFactory.GetNextId(), this, new IoPortTemplate(new PortSpec('B', IoPortType.Output, null, false), default, default), 1,
+                new IoPort(portIdFactory.GetNextId(), this, new IoPortTemplate(new PortSpec('B', IoPortType.Output, proto.PortsShape, false), default, default), 1,
                     new Tile3i(trajectory.End.X + trajectory.Direction.Vector.X, trajectory.End.Y + trajectory.Direction.Vector.Y, trajectory.End.Z), trajectory.Direction));
             foreach (IoPort port in Ports)
                 port.MaxThroughputPerTick = proto.ThroughputPerTick;
