@@ -36,7 +36,8 @@ namespace GameHost
             else
                 Console.WriteLine($"{args[0]}: handled by {typeName(handler)}.");
             foreach (object command in scheduler.ScheduledCommands.Skip(commandsBefore))
-                Console.WriteLine($"  scheduled {command}");            printFrame();
+                Console.WriteLine($"  scheduled {command}");
+            printFrame();
         }
 
         /// <summary>One frame drawn after the keys: what the mods asked to draw and the highlights they keep.</summary>

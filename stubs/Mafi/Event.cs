@@ -12,8 +12,6 @@ namespace Mafi
         [DoNotSaveCreateNewOnLoad("new List<TAction>()")]
         private readonly List<TAction> m_nonSaveable = new List<TAction>();
 
-        public int HandlersCount => m_handlers.Count + m_nonSaveable.Count;
-
         public void Add(object owner, TAction handler) => m_handlers.Add(handler);
         public void AddNonSaveable(object owner, TAction handler) => m_nonSaveable.Add(handler);
 

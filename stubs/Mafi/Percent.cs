@@ -12,7 +12,6 @@ namespace Mafi
 
         public static readonly Percent Zero = default;
         public static readonly Percent Hundred = new Percent(SCALE);
-        public static readonly Percent Fifty = new Percent(SCALE / 2);
         public static readonly Percent Ninety = new Percent(SCALE * 9 / 10);
         public static readonly Percent MaxValue = new Percent(int.MaxValue);
 

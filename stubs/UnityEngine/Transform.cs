@@ -11,7 +11,6 @@ namespace UnityEngine
         public Transform parent { get; private set; }
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
-        public int childCount => m_children.Count;
 
         public void SetParent(Transform newParent)
         {

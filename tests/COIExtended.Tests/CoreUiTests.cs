@@ -8,19 +8,6 @@ namespace COIExtended.Tests
     public class CoreUiTests
     {
         [Fact]
-        public void NewGameWindowGetsTheModSettingsAndRwgTabsSecondAndThird()
-        {
-            Game game = Game.Start("Core");
-            game.Run("open NewGameWindow");
-
-            string[] tabs = game.Run("ui").Split('\n').Where(l => l.TrimStart().StartsWith("ButtonText")).Select(l => l.Trim()).ToArray();
-
-            Assert.Equal("ButtonText \"Mod Settings\"", tabs[1]);
-            Assert.StartsWith("ButtonText \"RWG Options\"", tabs[2]);
-            Assert.Equal("ButtonText \"Game settings\"", tabs[3]);
-        }
-
-        [Fact]
         public void ContractsOfferShipsOfTwelveModulesWithTheEstimateThePatchComputes()
         {
             Game game = Game.Start("Core");

@@ -50,11 +50,14 @@ namespace COIExtended.Tests
         }
 
         [Fact]
-        public void WorldMapCommandsListSpawnInRangeAndInvalidateTheCache()
+        public void WorldMapCommandsListSpawnAtTierOrInRangeAndInvalidateTheCache()
         {
             Game game = Game.Start("Core");
             game.Run("newgame abc123");
 
+            Assert.Contains("MapAddLocationAtTier: SUCCESS: Location spawned at tier 4", game.Run("MapAddLocationAtTier IronMine 4"));
+            Assert.Contains("Entity proto 'Nope' not found!", game.Run("MapAddRandomLocation Nope"));
+            Assert.Contains("Cached Locations: 201", game.Run("MapCacheInfo"));
             Assert.Contains("  - VariableMine", game.Run("MapListAvailableEntities"));
             Assert.Matches(@"MapAddLocationInRange: SUCCESS: Location spawned at distance (\d+)", game.Run("MapAddLocationInRange CoalMine 100 500"));
             Assert.Contains("Completed: 3 succeeded, 0 failed", game.Run("MapSpawnMultipleLocations RockMine 3 1 4"));

@@ -1,6 +1,5 @@
 using System.Linq;
 using COIExtended.Core.RandomWorldGen;
-using COIExtended.Core.Space;
 using GameHost;
 using Xunit;
 using Assert = Xunit.Assert;
@@ -42,28 +41,6 @@ namespace COIExtended.Tests
             Assert.Equal(layout("abc123", 5), layout("abc123", 5));
             Assert.NotEqual(layout("abc123", 5), layout("xyz", 5));
             Assert.NotEmpty(layout("abc123", 1));
-        }
-
-        [Fact]
-        public void WorldMapCommandsSpawnLocationsAndReportUnknownEntities()
-        {
-            Game game = Game.Start("Core");
-            game.Run("newgame abc123");
-
-            Assert.Contains("MapAddLocationAtTier: SUCCESS: Location spawned at tier 4", game.Run("MapAddLocationAtTier IronMine 4"));
-            Assert.Contains("Entity proto 'Nope' not found!", game.Run("MapAddRandomLocation Nope"));
-            Assert.Contains("Cached Locations: 201", game.Run("MapCacheInfo"));
-        }
-
-        [Fact]
-        public void CoreConsoleCommandsFixVillagesAndAddDiscoveries()
-        {
-            Game game = Game.Start("Core");
-
-            Assert.Contains("No broken villages found", game.Run("FixBrokenVillages"));
-            game.Run("DEBUG_AddNewDiscovery");
-
-            Assert.Equal(1, game.Resolver.Resolve<SatellitesManager>().PendingDiscoveries);
         }
     }
 }

@@ -32,7 +32,6 @@ namespace Mafi.Serialization
         }
 
         public int ReadInt() => m_in.ReadInt32();
-        public long ReadLong() => m_in.ReadInt64();
         public bool ReadBool() => m_in.ReadBoolean();
         public float ReadFloat() => m_in.ReadSingle();
         public string ReadString() => m_in.ReadBoolean() ? m_in.ReadString() : null;

@@ -31,7 +31,6 @@ namespace Mafi.Serialization
         }
 
         public void WriteInt(int value) => m_out.Write(value);
-        public void WriteLong(long value) => m_out.Write(value);
         public void WriteBool(bool value) => m_out.Write(value);
         public void WriteFloat(float value) => m_out.Write(value);
 

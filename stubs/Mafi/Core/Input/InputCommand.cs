@@ -4,7 +4,6 @@ namespace Mafi.Core.Input
     public abstract class InputCommand
     {
         public bool IsProcessed { get; private set; }
-        public bool HasError => ErrorMessage != null;
         public string ErrorMessage { get; private set; }
 
         public void SetResultSuccess()

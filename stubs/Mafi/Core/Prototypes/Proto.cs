@@ -34,7 +34,6 @@ namespace Mafi.Core.Prototypes
 
         /// <summary>Whether the player has not unlocked it yet; UnlockedProtosDb keeps it up to date.</summary>
         public bool IsLocked { get; internal set; } = true;
-        public bool IsNotLocked => !IsLocked;
         public bool IsUnlockedAndAvailable => !IsLocked;
 
         public ID Id { get; }

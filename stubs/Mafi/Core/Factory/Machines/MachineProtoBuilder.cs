@@ -114,12 +114,6 @@ namespace Mafi.Core.Factory.Machines
                 return self;
             }
 
-            public TState SetComputingConsumption(Computing computing)
-            {
-                Computing = computing;
-                return self;
-            }
-
             public TState SetCategories(params Proto.ID[] categories)
             {
                 Categories = ImmutableArray.Create(categories);
@@ -162,12 +156,6 @@ namespace Mafi.Core.Factory.Machines
             public TState SetProtoToCopyAnimationsFrom(MachineProto.ID machineId)
             {
                 AnimationParams = new Lyst<AnimationParams>(Builder.ProtosDb.GetOrThrow<MachineProto>(machineId).AnimationParams);
-                return self;
-            }
-
-            public TState SetBuffersMultiplier(Percent multiplier)
-            {
-                BuffersMultiplier = multiplier;
                 return self;
             }
 

@@ -12,7 +12,6 @@ namespace Mafi.Core.Factory.Transports
         public TransportTrajectory Trajectory { get; }
         public ImmutableArray<IoPort> Ports { get; }
         public IoPort StartInputPort => Ports[0];
-        public IoPort EndOutputPort => Ports[1];
         public TransportedProductMutable? FirstProduct { get; set; }
         public bool IsConstructed { get; set; } = true;
 

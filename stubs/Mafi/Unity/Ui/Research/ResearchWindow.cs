@@ -15,8 +15,6 @@ namespace Mafi.Unity.Ui.Research
         private readonly PanAndZoom m_treeView = new PanAndZoom();
         private readonly ResearchManager m_researchManager;
 
-        public PanAndZoom TreeView => m_treeView;
-
         public ResearchWindow(ResearchManager researchManager, IInputScheduler inputScheduler, NewInstanceOf<ResearchDetailUi> detailUi,
             ShortcutsManager shortcutsManager)
             : base(new LocStrFormatted("Research"))
