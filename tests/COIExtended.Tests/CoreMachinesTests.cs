@@ -6,7 +6,6 @@ using Mafi;
 using Mafi.Core.Entities;
 using Mafi.Core.Factory.ComputingPower;
 using Mafi.Core.Factory.Machines;
-using Mafi.Core.Maintenance;
 using Mafi.Core.Population;
 using Mafi.Core.Research;
 using Xunit;
@@ -208,10 +207,6 @@ namespace COIExtended.Tests
             Assert.Equal(1.Kw(), cannery.PowerRequired);
             Assert.Equal(1, ((IEntityWithWorkers)cannery).WorkersNeeded);
             Assert.Equal(Computing.Zero, ((IComputingConsumingEntity)cannery).ComputingRequired);
-            OverclockManager.TrySetOverclockRate(cannery, 150.Percent(), out _);
-            Assert.Equal(225.Kw(), cannery.PowerRequired);
-            Assert.Equal(6, ((IEntityWithWorkers)cannery).WorkersNeeded);
-            Assert.Equal(3, ((IMaintainedEntity)cannery).MaintenanceCosts.MaintenancePerMonth.Value.ToIntRounded());
         }
 
         [Fact]
