@@ -1,7 +1,6 @@
 // Stand-in for the game's world map window (not the game's code): a toolbar and the map view, which
 // holds a pin for each location. Nothing is drawn: a pin keeps the colour it was given, so the host
 // can print it.
-using System.Linq;
 using Mafi.Core.Fleet;
 using Mafi.Core.World;
 using Mafi.Localization;
@@ -64,8 +63,6 @@ namespace Mafi.Unity.Ui.World
 
             /// <summary>The zoom limits the view has, so the host can print them.</summary>
             public override string DisplayValue => $"zoom {m_map.MinZoom:0.####} to {m_map.MaxZoom:0.####}";
-
-            public LocationPin PinOf(WorldMapLocation location) => ChildComponents.OfType<LocationPin>().FirstOrDefault(p => p.Location == location);
         }
 
         private static Px MAP_CONTENT_PADDING = new Px(250);
