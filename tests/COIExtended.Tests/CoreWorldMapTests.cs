@@ -137,15 +137,13 @@ namespace COIExtended.Tests
         }
 
         [Fact]
-        public void WideLayoutGrowsBackbonesAndLinksSectorsOnlyWhenAllowed()
+        public void DefaultLayoutGrowsBackbonesAndLinksSectorsOnlyWhenAllowed()
         {
             PointNode[] layout(bool canConnect)
             {
                 MapGeneratorConfig config = MapGeneratorConfig.CreateDefault();
                 config.MapSeed = "abc123";
                 config.CanSectorsConnect = canConnect;
-                // A map wide enough for its locations, the backbone stage's condition.
-                config.MapGridSizeX = 6000;
                 return new ProceduralPointGenerator(config).BeginMapGeneration().ToArray();
             }
             int crossSectorLinks(PointNode[] nodes)
@@ -155,7 +153,7 @@ namespace COIExtended.Tests
             }
 
             PointNode[] linked = layout(true);
-            // The backbone stage runs: paths several steps deep.
+            // The backbone stage runs with the default settings: paths several steps deep.
             Assert.Contains(linked, n => n.DepthLevel > 2);
             // Every node but Home belongs to one of the 4 sectors grown from Home's links.
             Assert.All(linked.Where(n => n.Id != 0), n => Assert.InRange(n.SectorId, 1, 4));

@@ -1098,11 +1098,6 @@ namespace COIExtended.Core.RandomWorldGen
         /// </summary>
         private List<PointNode> GenerateBackbone(List<PointNode> seedNodes)
         {
-            // Without HasEnoughLocations, the backbone stage leaves the nodes unchanged.
-            if (!m_Config.HasEnoughLocations)
-            {
-                return seedNodes;
-            }
             if (!m_PointsById.TryGetValue(0, out PointNode homeNode))
             {
                 Log.Error("Home node with ID 0 not found; cannot generate backbone nodes");
@@ -1131,8 +1126,9 @@ namespace COIExtended.Core.RandomWorldGen
                 sectorPaths[sectorId].Add(new System.Drawing.Point(node.Location.X, node.Location.Y));
             }
 
-            // Limit backbone size to half the target point count plus one node per sector
-            int maxBackboneNodes = (int)(m_Config.MapPointCount * 0.5f) + m_Config.NumOfSectors;
+            // Limit backbone size to half the target point count plus one node per sector, and to
+            // the number of locations the map can hold
+            int maxBackboneNodes = Math.Min((int)(m_Config.MapPointCount * 0.5f) + m_Config.NumOfSectors, MapGeneratorConfig.EstimateLocationCount(m_Config));
             bool madeProgress = true;
             while (madeProgress && nodes.Count < maxBackboneNodes)
             {
