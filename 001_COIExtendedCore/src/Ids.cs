@@ -226,9 +226,6 @@ namespace COIExtended.Core
             public static readonly MachineProto.ID Cannery = new MachineProto.ID("Cannery");
             public static readonly MachineProto.ID CargoShipDrydock = new MachineProto.ID("CargoShipDrydock");
             public static readonly MachineProto.ID DistillationT2 = new MachineProto.ID("DistillationT2");
-            public static readonly MachineProto.ID DistillationTowerS1T2 = new MachineProto.ID("DistillationTowerS1T2");
-            public static readonly MachineProto.ID DistillationTowerS2T2 = new MachineProto.ID("DistillationTowerS2T2");
-            public static readonly MachineProto.ID DistillationTowerS3T2 = new MachineProto.ID("DistillationTowerS3T2");
             public static readonly MachineProto.ID ElectrodeCoater = new MachineProto.ID("ElectrodeCoater");
             public static readonly MachineProto.ID ElectrodeSeparator = new MachineProto.ID("ElectrodeSeparator");
             public static readonly MachineProto.ID FrackingWell = new MachineProto.ID("FrackingWell");

@@ -1,4 +1,5 @@
 using System;
+using Mafi.Core.Game;
 using Mafi.Core.Mods;
 using Mafi.Core.Research;
 using Mafi.Serialization;

@@ -12,13 +12,6 @@ namespace UnityEngine
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public void SetParent(Transform newParent)
-        {
-            parent?.m_children.Remove(this);
-            parent = newParent;
-            newParent?.m_children.Add(this);
-        }
-
         /// <summary>The descendant at a path of names separated by '/', or null.</summary>
         public Transform Find(string path)
         {

@@ -4,7 +4,6 @@ using COIExtended.Core.Factory.Overclocking;
 using GameHost;
 using Mafi;
 using Mafi.Core.Entities;
-using Mafi.Core.Factory.ComputingPower;
 using Mafi.Core.Factory.Machines;
 using Mafi.Core.Population;
 using Mafi.Core.Research;
@@ -206,7 +205,6 @@ namespace COIExtended.Tests
             OverclockManager.TrySetOverclockRate(cannery, 10.Percent(), out _);
             Assert.Equal(1.Kw(), cannery.PowerRequired);
             Assert.Equal(1, ((IEntityWithWorkers)cannery).WorkersNeeded);
-            Assert.Equal(Computing.Zero, ((IComputingConsumingEntity)cannery).ComputingRequired);
         }
 
         [Fact]

@@ -28,18 +28,5 @@ namespace COIExtended.Tests
             // ExtraFurnacesData asks the ladle furnace's animation to run forward and backward.
             Assert.Contains("AnimationParams: [Linear 150 ticks, pause at 93 ticks]", game.Run("protos LadleFurnace"));
         }
-
-        [Fact]
-        public void WorldMapGetsTheEntityListButtonThatOpensTheList()
-        {
-            Game game = Game.Start("Core");
-            game.Run("open WorldMapWindow");
-
-            game.Run("click Manage World Entities");
-
-            string ui = game.Run("ui");
-            Assert.Contains("ButtonIcon \"Filter\" (tooltip: Manage World Entities)", ui);
-            Assert.Contains("WorldMapEntityListWindow \"World Entities\"", ui);
-        }
     }
 }

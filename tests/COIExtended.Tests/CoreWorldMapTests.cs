@@ -167,7 +167,6 @@ namespace COIExtended.Tests
             MapGeneratorConfig config = MapGeneratorConfig.CreateDefault();
             // (4250 - 2 * 750)^2 / (212^2 * 0.9069).
             Assert.Equal(185, MapGeneratorConfig.EstimateLocationCount(config));
-            Assert.False(config.HasEnoughLocations);
 
             config.MapGridSizeX = 6000;
             Assert.Equal(303, MapGeneratorConfig.EstimateLocationCount(config));

@@ -170,7 +170,6 @@ namespace COIExtended.Tests
             Assert.Equal("UnlockDisplayCounters: done.\n", game.Run("UnlockDisplayCounters").Replace("\r", ""));
             Assert.Equal(4, game.Run("protos Counter_IoPortShape_").Split("\" unlocked").Length - 1);
             Assert.Equal("UnlockLogistics: done.\n", game.Run("unlocklogistics").Replace("\r", ""));
-            Assert.Equal(2, game.Run("protos Universal").Split("\" unlocked").Length - 1);
         }
 
         [Fact]

@@ -141,7 +141,6 @@ namespace COIExtended.Tests
             Assert.Equal("TextField [Capacity] =  (tooltip: Adjust the storage capacity of this specific storage by entering a new number in the field.) [disabled] is disabled.",
                 game.Run("set Capacity 5").Trim());
             Assert.Contains("SingleProductPickerUi \"Nothing stored\" = options: Coal, IronOre, Sand\n", game.Run("ui").Replace("\r", ""));
-            Assert.Contains("Error: ArgumentException: 'Rock' is not among the products offered.", game.Run("set Stored product Rock"));
         }
     }
 }

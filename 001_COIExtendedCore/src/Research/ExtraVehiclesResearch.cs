@@ -8,6 +8,7 @@ using Mafi.Core.Entities.Static;
 using Mafi.Core.Mods;
 using Mafi.Core.Prototypes;
 using Mafi.Core.Research;
+using Mafi.Core.UnlockingTree;
 using Mafi.Core.Vehicles;
 using COIExtended.Base;
 using Mafi.Core.Products;

@@ -973,7 +973,7 @@ namespace COIExtended.Core.Space {
 			}
 
 			Log.Info($"SatellitesManager: Deserialized - Deployed: {TotalSatellitesDeployed}, Stored: {TotalSatellitesStored}, Network health: {m_totalNetworkHealth:F2}, Receivers: {m_receiverAllocations.Count}, Pending discoveries: {m_pendingDiscoveries}");
-			// Receiver lists and allocations are rebuilt from entities once the load finishes.
+			// Receiver lists are rebuilt from entities once the load finishes; the loaded allocations of receivers still there are kept.
 			reader.RegisterInitAfterLoad(this, "initAfterLoad", InitPriority.Normal);
 			reader.RegisterResolvedMember(this, "m_randomProvider", typeof(RandomProvider), true);
 		}

@@ -5,6 +5,7 @@ using Mafi.Core;
 using Mafi.Core.Buildings.OreSorting;
 using Mafi.Core.Buildings.Shipyard;
 using Mafi.Core.Factory.MechanicalPower;
+using Mafi.Core.Game;
 using Mafi.Core.Mods;
 using Mafi.Core.Population;
 using Mafi.Core.Prototypes;

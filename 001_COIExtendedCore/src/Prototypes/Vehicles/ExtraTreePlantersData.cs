@@ -12,6 +12,7 @@ using System;
 using Mafi.Collections.ImmutableCollections;
 using Mafi.Core.PathFinding;
 using Mafi.Core.Roads;
+using Mafi.Core.Game;
 
 namespace COIExtended.Core.Prototypes.Vehicles {
     public class ExtraTreePlantersData : IModData {

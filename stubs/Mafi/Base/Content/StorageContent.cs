@@ -1,5 +1,5 @@
 // Stand-in for the base game's content (not the game's code): two base storages, with the products they
-// store, and the custom routes technology. Rock is loose but the loose storage does not take it.
+// store, and the custom routes technology.
 using Mafi.Core;
 using Mafi.Core.Buildings.Storages;
 using Mafi.Core.Entities.Static.Layout;

@@ -28,8 +28,7 @@ namespace Mafi.Base.Content
         /// <summary>What each hull and part adds to a ship's battle score.</summary>
         private static readonly Dictionary<string, int> s_battleScores = new Dictionary<string, int>
         {
-            ["Scout"] = 40, ["Patrol"] = 50, ["Cruiser"] = 100, ["Battleship"] = 200,
-            ["Gun0"] = 30, ["Gun1"] = 47, ["Gun2"] = 156, ["Gun3"] = 326, ["ArmorT1"] = 262, ["ArmorT2"] = 788,
+            ["Scout"] = 40, ["Cruiser"] = 100, ["Battleship"] = 200, ["Gun0"] = 30,
         };
 
         public void RegisterData(ProtoRegistrator registrator)

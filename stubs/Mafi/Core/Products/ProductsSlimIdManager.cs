@@ -7,17 +7,6 @@ namespace Mafi.Core.Products
     {
         private readonly List<ProductProto> m_products = new List<ProductProto> { null };
 
-        public ProductSlimId GetSlimId(ProductProto product)
-        {
-            int index = m_products.IndexOf(product);
-            if (index < 0)
-            {
-                index = m_products.Count;
-                m_products.Add(product);
-            }
-            return new ProductSlimId(index);
-        }
-
         public ProductProto GetProduct(ProductSlimId id) => m_products[id.Value];
     }
 }

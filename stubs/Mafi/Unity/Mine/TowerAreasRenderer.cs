@@ -9,7 +9,6 @@ namespace Mafi.Unity.Mine
     {
         public Option<IAreaManagingTower> HighlightedTower { get; private set; }
         public Option<IAreaManagingTower> TowerUnderEdit { get; private set; }
-        public bool AreAreasDrawn => m_activator.IsActive;
 
         private readonly Activator m_activator = new Activator();
 

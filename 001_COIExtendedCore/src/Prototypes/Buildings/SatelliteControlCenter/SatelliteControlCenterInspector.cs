@@ -683,5 +683,81 @@ namespace COIExtended.Core.Prototypes.Buildings.SatelliteControlCenter
 
 
         #endregion
+
+        /// <summary>
+        /// These are local display strings built with AsLoc. Some, such as Title, TitleTooltip and
+        /// Deploy, are not referenced by the panel built above.
+        /// </summary>
+        private static class Tr
+        {
+            // Inspector title
+            public static readonly LocStrFormatted Title =
+                "Satellite Control Center".AsLoc();
+
+            public static readonly LocStrFormatted TitleTooltip =
+                "Central command for satellite network management and statistics".AsLoc();
+
+            // Panel headers
+            public static readonly LocStrFormatted NetworkOverview =
+                "Network Overview".AsLoc();
+            public static readonly LocStrFormatted SatelliteInventory =
+                "Satellite Inventory".AsLoc();
+            public static readonly LocStrFormatted SatelliteInventoryTooltip =
+                "Manage satellite deployment from storage. Satellites arrive via rocket launches.".AsLoc();
+
+            // Network metrics
+            public static readonly LocStrFormatted TotalSatellites =
+                "Total Satellites".AsLoc();
+            public static readonly LocStrFormatted NetworkHealth =
+                "Network Health".AsLoc();
+            public static readonly LocStrFormatted TotalPowerGeneration =
+                "Total Power Capacity".AsLoc();
+            public static readonly LocStrFormatted TotalComputingGeneration =
+                "Total Computing Capacity".AsLoc();
+            public static readonly LocStrFormatted TotalPowerAllocated =
+                "Total Power Allocated".AsLoc();
+            public static readonly LocStrFormatted TotalComputingAllocated =
+                "Total Computing Allocated".AsLoc();
+            public static readonly LocStrFormatted TotalReceivers =
+                "Total Receivers".AsLoc();
+            public static readonly LocStrFormatted ActiveReceivers =
+                "Active Receivers".AsLoc();
+
+            // Satellite inventory labels
+            public static readonly LocStrFormatted Stored =
+                "Stored".AsLoc();
+            public static readonly LocStrFormatted Deployed =
+                "Deployed".AsLoc();
+            public static readonly LocStrFormatted Target =
+                "Target".AsLoc();
+            public static readonly LocStrFormatted MaxPower =
+                "Max Power".AsLoc();
+            public static readonly LocStrFormatted MaxComputing =
+                "Max Computing".AsLoc();
+            public static readonly LocStrFormatted Allocated =
+                "Allocated".AsLoc();
+            public static readonly LocStrFormatted Receivers =
+                "Receivers".AsLoc();
+
+            // Action buttons
+            public static readonly LocStrFormatted Deploy =
+                "Deploy".AsLoc();
+            public static readonly LocStrFormatted DeployAll =
+                "Deploy All".AsLoc();
+            public static readonly LocStrFormatted AutoDeploy =
+                "Auto-Deploy".AsLoc();
+            public static readonly LocStrFormatted AutoDeployTooltip =
+                "Automatically deploy satellites to reach target count".AsLoc();
+            public static readonly LocStrFormatted FailureRate =
+                "Failure Rate".AsLoc();
+            public static readonly LocStrFormatted HealthImpact =
+                "Health Impact".AsLoc();
+
+            // Empty states
+            public static readonly LocStrFormatted NoSatellites =
+                "No satellites in orbit or storage".AsLoc();
+            public static readonly LocStrFormatted LaunchRocketsPrompt =
+                "Launch rockets with satellites to expand network".AsLoc();
+        }
     }
 }

@@ -4,7 +4,5 @@ namespace Mafi.Core.Factory.MechanicalPower
     public class ShaftManager
     {
         private static MechPower MAX_SHAFT_THROUGHPUT = MechPower.FromKw(144000);
-
-        public static MechPower MaxShaftThroughput => MAX_SHAFT_THROUGHPUT;
     }
 }

@@ -10,7 +10,6 @@ namespace Mafi.Unity.Ui.Library
 
         public float MinZoom => m_minZoom;
         public float MaxZoom => m_maxZoom;
-        public float CurrentZoom => m_currentZoom;
         public float ZoomScrollSpeed => m_zoomScrollSpeed;
 
         public void SetZoom(float zoom) => m_currentZoom = System.Math.Clamp(zoom, m_minZoom, m_maxZoom);

@@ -32,15 +32,12 @@ namespace Mafi.Unity.UiToolkit.Component
         public static T PaddingTopBottom<T>(this T c, Px padding) where T : UiComponent => c;
         public static T PaddingLeftRight<T>(this T c, Px padding) where T : UiComponent => c;
         public static T MarginRight<T>(this T c, Px margin) where T : UiComponent => c;
-        public static T MarginBottom<T>(this T c, Px margin) where T : UiComponent => c;
         public static T AlignItemsCenter<T>(this T c) where T : UiComponent => c;
         public static T AlignItemsEnd<T>(this T c) where T : UiComponent => c;
         public static T AlignSelfEnd<T>(this T c) where T : UiComponent => c;
-        public static T AlignSelfStart<T>(this T c) where T : UiComponent => c;
         public static T JustifyItemsSpaceBetween<T>(this T c) where T : UiComponent => c;
         public static T JustifyItemsSpaceAround<T>(this T c) where T : UiComponent => c;
         public static T MaxHeight<T>(this T c, Px height) where T : UiComponent => c;
-        public static T JustifyItemsStart<T>(this T c) where T : UiComponent => c;
         public static T FlexShrink<T>(this T c, float shrink = 1) where T : UiComponent => c;
         public static T Wrap<T>(this T c, bool wrap) where T : UiComponent => c;
         public static T RelativePosition<T>(this T c) where T : UiComponent => c;
