@@ -68,7 +68,9 @@ namespace COIExtended.Tests
             Assert.Contains("LooseMaterialConveyorT4 (TransportProto) \"Loose conveyor IV\"", conveyors);
             Assert.Equal(2, conveyors.Split("Costs: 56 Product_ConstructionParts4, 84 Product_Rubber; 0 workers, maintenance 2 Product_Maintenance1").Length - 1);
             Assert.Contains("ElectricityPer100Tiles: 50 kW", conveyors);
+            Assert.Equal(2, conveyors.Split("ThroughputPerTick: 1.5").Length - 1);
             Assert.Contains("Costs: 28 Product_ConstructionParts2;", channel);
+            Assert.Contains("ThroughputPerTick: 1\n", channel.Replace("\r", ""));
             Assert.Contains("4 protos.", game.Run("protos Counter_IoPortShape_"));
         }
 

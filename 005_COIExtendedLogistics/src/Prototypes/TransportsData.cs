@@ -11,7 +11,8 @@ namespace COIExtended.Logistics.Prototypes
 {
     /// <summary>
     /// Registers the new transport tiers (flat and loose conveyors IV, molten metal channel II) with
-    /// the costs of Logistics.Costs.Transports, and one throughput counter for each port shape.
+    /// the costs of Logistics.Costs.Transports and a throughput in products a minute (600 ticks),
+    /// and one throughput counter for each port shape.
     /// Runs before TrainResearchData, whose node unlocks the new transports.
     /// </summary>
     public class TransportsData : IModData
@@ -19,11 +20,11 @@ namespace COIExtended.Logistics.Prototypes
         public void RegisterData(ProtoRegistrator registrator)
         {
             addTransport(registrator, Ids.Transports.FlatConveyorT4, "Flat conveyor IV", Mafi.Base.Ids.IoPortShapes.FlatConveyor,
-                TransportCosts.FlatConveyorT4, TransportCosts.ConveyorT4ElectricityPer100);
+                TransportCosts.FlatConveyorT4, TransportCosts.ConveyorT4ElectricityPer100, 900);
             addTransport(registrator, Ids.Transports.LooseMaterialConveyorT4, "Loose conveyor IV", Mafi.Base.Ids.IoPortShapes.LooseMaterialConveyor,
-                TransportCosts.LooseConveyorT4, TransportCosts.ConveyorT4ElectricityPer100);
+                TransportCosts.LooseConveyorT4, TransportCosts.ConveyorT4ElectricityPer100, 900);
             addTransport(registrator, Ids.Transports.MoltenMetalChannelT2, "Molten metal channel II", Mafi.Base.Ids.IoPortShapes.MoltenMetalChannel,
-                TransportCosts.MoltenMetalChannelT2, Electricity.Zero);
+                TransportCosts.MoltenMetalChannelT2, Electricity.Zero, 600);
 
             foreach (IoPortShapeProto.ID shapeId in new[] { Mafi.Base.Ids.IoPortShapes.FlatConveyor, Mafi.Base.Ids.IoPortShapes.LooseMaterialConveyor,
                          Mafi.Base.Ids.IoPortShapes.Pipe, Mafi.Base.Ids.IoPortShapes.MoltenMetalChannel })
@@ -33,10 +34,11 @@ namespace COIExtended.Logistics.Prototypes
         }
 
         private static void addTransport(ProtoRegistrator registrator, StaticEntityProto.ID id, string name, IoPortShapeProto.ID shapeId,
-            EntityCostsTpl costs, Electricity electricityPer100)
+            EntityCostsTpl costs, Electricity electricityPer100, int throughputPerMinute)
         {
             IoPortShapeProto shape = registrator.PrototypesDb.GetOrThrow<IoPortShapeProto>(shapeId);
-            registrator.PrototypesDb.Add(new TransportProto(id, Proto.CreateStr(id, name), shape, costs.MapToEntityCosts(registrator), electricityPer100));
+            registrator.PrototypesDb.Add(new TransportProto(id, Proto.CreateStr(id, name), shape, costs.MapToEntityCosts(registrator), electricityPer100,
+                new PartialQuantity(Fix32.FromFraction(throughputPerMinute, 600))));
         }
 
         /// <summary>
