@@ -76,6 +76,8 @@ namespace COIExtended.Tests
             game.Run("tick 100");
             game.Run("inspect 2");
             Assert.Contains("Display \"540\"", game.Run("ui"));
+            game.Run("click Per Tick");
+            Assert.Contains("Display \"0.9\"", game.Run("ui"));
             game.Run("click Per Year");
             Assert.Contains("Display \"6480\"", game.Run("ui"));
             game.Run("click Rotate Display");

@@ -98,7 +98,7 @@ public class ThroughputDisplayInspector
        {
            case TimePeriod.PerTick:
                // Display value per tick
-               m_displayInfo.SetValue($"{Entity.ItemsTransferredLastMonth / 600}".AsLoc());
+               m_displayInfo.SetValue($"{Entity.ItemsTransferredLastMonth.Value / 600f:0.###}".AsLoc());
                break;
            case TimePeriod.PerMonth:
                // Display value per month (original value)
