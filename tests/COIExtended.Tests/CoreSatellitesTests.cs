@@ -143,6 +143,13 @@ namespace COIExtended.Tests
             // Two lost at 5 % each and half the monthly wear (relays above the optimal ratio), then the regeneration's cap of 10 %.
             Assert.Contains("Relay health regen: +0.1000", month);
             Assert.Equal(1f - 0.1f - 0.02f / 365f * 30f * 0.5f + 0.1f, manager(game).NetworkHealth, 4);
+
+            // 20 satellites lose none, only health, and an aligned receiver gets what is left.
+            game = startWithNetwork("Product_SolarSatellite 20");
+            game.Run("build SatelliteReceiver");
+            tickUntilAligned(game);
+            game.Run(MONTH);
+            Assert.Equal(manager(game).GetAvailablePowerForType(SatelliteType.SolarPower), receiver(game, 2).CurrentReceiving);
         }
 
         [Fact]

@@ -702,6 +702,7 @@ namespace COIExtended.Core.Space {
 				processMaintenance();
 				processRelayHealthRegen();
 				processCommSatelliteDiscovery();
+				recalculateAllAllocations();
 				m_daysSinceLastMaintenance = 0;
 			}
 		}
