@@ -180,6 +180,7 @@ namespace COIExtended.Tests
             Game game = startEditor();
             Assert.Contains("mods [Core, Base, Unity, COIExtended-Core]", game.Run("mapeditor"));
             Assert.Contains("map editor of Maps/Islands.map (1024x1024), mods [COIExtended-Core]", game.Run("mapeditor load Islands"));
+            Assert.Contains("(1536x768), mods [COIExtended-Core]", game.Run("mapeditor resize 1536 768"));
             Assert.Contains("(2048x1536), mods [COIExtended-Core]", startEditor().Run("mapeditor resize 2048 1536"));
         }
 

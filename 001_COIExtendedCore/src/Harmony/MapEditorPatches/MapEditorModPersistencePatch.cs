@@ -29,6 +29,8 @@ namespace COIExtended.Core.Harmony.MapEditorPatches
         private static ImmutableArray<LoadedModData>? s_modsToInject;
         public static bool IsModdedMapEditorActive { get; set; } = false;
         private static bool s_assetsLoaded = false;
+        /// <summary>Set by a prefix before it reloads the editor; the Dispose of the editor it replaces clears it.</summary>
+        private static bool s_reloadingEditor = false;
 
         /// <summary>
         /// Does nothing unless IsModdedMapEditorActive is set first, so callers must set the flag
@@ -178,6 +180,7 @@ namespace COIExtended.Core.Harmony.MapEditorPatches
                 Log.Info($"[MapEditorModPersistence] Loading map '{mapPath}' with COIExtended.Core");
                 // Reloads the editor with this mod's data, then returns false so the original
                 // load, which would drop the mod, is skipped.
+                s_reloadingEditor = true;
                 app.LoadMapEditor(mapPath, s_modsToInject.Value);
                 return false;
             }
@@ -341,6 +344,7 @@ namespace COIExtended.Core.Harmony.MapEditorPatches
                 };
 
                 Log.Info("[MapEditorModPersistence] Resizing map and restarting editor with COIExtended.Core");
+                s_reloadingEditor = true;
                 app.LoadMapEditor(mapEditorConfig, map, previewData, additionalData, s_modsToInject.Value);
                 return false;
             }
@@ -354,13 +358,15 @@ namespace COIExtended.Core.Harmony.MapEditorPatches
 
         /// <summary>
         /// Clears the state when the editor closes, so a later session that is not modded does not
-        /// inject this mod.
+        /// inject this mod. The editor a prefix's reload replaces keeps it.
         /// </summary>
         [HarmonyPostfix]
         [HarmonyPatch(typeof(Mafi.Unity.MapEditor.MapEditor), "Dispose")]
         public static void ResetTrackingOnDispose()
         {
-            if (IsModdedMapEditorActive)
+            if (s_reloadingEditor)
+                s_reloadingEditor = false;
+            else if (IsModdedMapEditorActive)
             {
                 Log.Info("[MapEditorModPersistence] Map Editor closed - resetting mod tracking");
                 IsModdedMapEditorActive = false;
