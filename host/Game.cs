@@ -77,7 +77,8 @@ namespace GameHost
         }
 
         /// <param name="save">A saved game to load (its mods' configs, then the game's state), or null for a new game.</param>
-        private void start(string[] parts, bool isDefaultSet, BlobReader save = null)
+        /// <param name="seed">A new game's seed, which seeds the game's random sources; null to leave them as they are.</param>
+        private void start(string[] parts, bool isDefaultSet, BlobReader save = null, string seed = null)
         {
             m_parts = parts;
             m_isDefaultSet = isDefaultSet;
@@ -144,6 +145,9 @@ namespace GameHost
                 mod.EarlyInit(Resolver);
             foreach (IMod mod in Mods)
                 mod.Initialize(Resolver, loaded);
+            // A new game begins with its world map; a loaded one has its own.
+            if (!loaded)
+                beginWorldMap(seed);
             findCommands();
         }
 

@@ -27,20 +27,32 @@ namespace GameHost
             Resolver = new DependencyResolver();
             ProtosDb = new ProtosDb();
             Mods = new List<IMod>();
-            start(m_parts, m_isDefaultSet);
-            Resolver.RegisterInstance(new RandomProvider(RandomProvider.StableHash(seed)));
-            // A mod's generator (registered after the game's own) replaces the game's.
-            object registered = Resolver.AllInstances.LastOrDefault(i => i is IWorldMapGenerator);
-            if (registered == null)
+            start(m_parts, m_isDefaultSet, seed: seed);
+            if (m_worldMapGenerator == null)
             {
                 Console.WriteLine("No world map generator is registered.");
                 return;
             }
+            printWorldMap(Resolver.Resolve<WorldMapManager>().Map, seed, m_worldMapGenerator);
+        }
+
+        /// <summary>The generator of the world map the game began with (its type name), or null if none is registered.</summary>
+        private string m_worldMapGenerator;
+
+        /// <summary>A new game's world map, from the registered IWorldMapGenerator; the seed, when given, seeds the game's
+        /// random sources first.</summary>
+        private void beginWorldMap(string seed)
+        {
+            if (seed != null)
+                Resolver.RegisterInstance(new RandomProvider(RandomProvider.StableHash(seed)));
+            // A mod's generator (registered after the game's own) replaces the game's.
+            object registered = Resolver.AllInstances.LastOrDefault(i => i is IWorldMapGenerator);
+            m_worldMapGenerator = registered?.GetType().Name;
+            if (registered == null)
+                return;
             // A new game gets a generator of its own, built after its seed is known.
             var generator = (IWorldMapGenerator)Resolver.Instantiate(registered.GetType());
-            WorldMap map = generator.CreateWorldMap();
-            Resolver.Resolve<WorldMapManager>().Map = map;
-            printWorldMap(map, seed, generator.GetType().Name);
+            Resolver.Resolve<WorldMapManager>().Map = generator.CreateWorldMap();
         }
 
         /// <summary>As the player does: opens the new game window and types the seed in its seed field, if it has one.</summary>

@@ -72,8 +72,9 @@ namespace COIExtended.Tests
         public void ASaveThatNeedsNoRepairIsLeftAsItWas()
         {
             string file = Path.GetTempFileName();
-            Game game = Game.Start("Core");
-            game.Run("newgame");
+            // The start's game, which begins with its world map as a new game does.
+            Game game = Game.Start();
+            game.Run("build StorageLoose 5 5 0");
             game.Run("research PipeTransportsT2");
             int locations = game.Resolver.Resolve<Mafi.Core.World.WorldMapManager>().Map.Locations.Count;
             game.Run("save " + file);
@@ -83,6 +84,8 @@ namespace COIExtended.Tests
             Assert.Contains("No new items needed unlocking from researched nodes.", load);
             Assert.Contains("Custom mines already exist on map, skipping addition.", load);
             Assert.Contains("No orphaned mine protos found. All clean.", load);
+            Assert.DoesNotContain("Error", load);
+            Assert.Contains("#1 Storage of StorageLoose", game.Run("entities"));
             Assert.Equal(locations, game.Resolver.Resolve<Mafi.Core.World.WorldMapManager>().Map.Locations.Count);
             Assert.Contains("\"PipeT2\" unlocked", game.Run("protos PipeT2"));
         }
