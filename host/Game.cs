@@ -137,8 +137,9 @@ namespace GameHost
                 register(new Mafi.Core.Simulation.Calendar());
             }
             // A registered dependency is built when something asks for it (Core asks for its save repairs only when a game is loaded).
-            // The game's own services that live from the load on (the stand-in's global dependencies), then the mods'.
-            foreach (Type type in typeof(GlobalDependencyAttribute).Assembly.GetTypes().Concat(Mods.SelectMany(m => m.GetType().Assembly.GetTypes())).Where(isGlobal))
+            // The game's own services that live from the load on (the stand-in's global dependencies), then the mods'; the UI side's come later.
+            Type[] globals = typeof(GlobalDependencyAttribute).Assembly.GetTypes().Concat(Mods.SelectMany(m => m.GetType().Assembly.GetTypes())).Where(isGlobal).ToArray();
+            foreach (Type type in globals.Where(t => !isUiSide(t)))
                 construct(type);
             save?.FinishLoading();
             foreach (IMod mod in Mods)
@@ -148,7 +149,20 @@ namespace GameHost
             // A new game begins with its world map; a loaded one has its own.
             if (!loaded)
                 beginWorldMap(seed);
+            // The UI side comes after, as in the game: the Unity-side services and what the mods build on them (inspectors, windows).
+            foreach (Type type in globals.Where(isUiSide))
+                construct(type);
             findCommands();
+        }
+
+        /// <summary>A Unity-side type, or one that derives from, implements or takes one.</summary>
+        private static bool isUiSide(Type type)
+        {
+            static bool isUnity(Type t) => (t.Namespace ?? "").StartsWith("Mafi.Unity") || (t.Namespace ?? "").StartsWith("UnityEngine");
+            for (Type t = type; t != null; t = t.BaseType)
+                if (isUnity(t))
+                    return true;
+            return type.GetInterfaces().Any(isUnity) || type.GetConstructors().SelectMany(c => c.GetParameters()).Any(p => isUnity(p.ParameterType));
         }
 
         private static bool isGlobal(Type type)

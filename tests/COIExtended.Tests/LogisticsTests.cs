@@ -5,12 +5,6 @@ using COIExtended.Logistics.HarmonyPatches;
 using GameHost;
 using HarmonyLib;
 using Mafi;
-using Mafi.Core.Mods;
-using Mafi.Unity;
-using Mafi.Unity.Audio;
-using Mafi.Unity.InputControl;
-using Mafi.Unity.Ui;
-using Mafi.Unity.UiStatic.Cursors;
 using Xunit;
 using Assert = Xunit.Assert;
 
@@ -29,14 +23,12 @@ namespace COIExtended.Tests
         }
 
         [Fact]
-        public void EntrySilencesLoggedErrorsAndPatchesTheInspectorsManager()
+        public void EntrySilencesLoggedErrorsAndTheInspectorsManagerIsHandedTheModsWithoutLogistics()
         {
             Game game = Game.Start("Logistics", "ItemSink");
 
             Assert.Equal("", game.Run("tick x"));
-            var ctor = AccessTools.Constructor(typeof(InspectorsManager), new[] { typeof(AllImplementationsOf<IMod>), typeof(AudioDb),
-                typeof(CursorPickingManager), typeof(DependencyResolver), typeof(CursorManager), typeof(IUnityInputMgr) });
-            Assert.Contains(Harmony.GetPatchInfo(ctor).Prefixes, p => p.owner == "COIExtended.Logistics");
+            Assert.Contains("InspectorsManager: inspectors taken from Core, Base, Unity, COIExtended-ItemSink.", game.StartOutput);
         }
 
         [Fact]
