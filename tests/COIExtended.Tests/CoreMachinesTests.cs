@@ -7,6 +7,8 @@ using Mafi.Core.Entities;
 using Mafi.Core.Factory.ComputingPower;
 using Mafi.Core.Factory.Machines;
 using Mafi.Core.Population;
+using Mafi.Core.Products;
+using Mafi.Core.Prototypes;
 using Mafi.Core.Research;
 using Xunit;
 using Assert = Xunit.Assert;
@@ -39,6 +41,25 @@ namespace COIExtended.Tests
             Assert.Contains("PowerRequired: 400 kW", entities);
             Assert.Contains("MaintenanceCosts: 4 Product_Maintenance1 a month (max 4)", entities);
             Assert.Contains("WorkersNeeded: 8", entities);
+
+            // It works at that rate: the 150-step recipe ends in 75 steps, where a cannery at 100 % takes all 150.
+            game.Run("build Cannery");
+            foreach (int id in new[] { 2, 1 })
+            {
+                game.Run("inspect " + id);
+                game.Run("click Set recipes");
+                game.Run("click RawFishFromCod");
+                game.Run($"fill {id} 10 Product_Cod");
+            }
+            var rawFish = game.ProtosDb.GetOrThrow<ProductProto>(new Proto.ID("Product_RawFish"));
+            game.Run("tick 74");
+            Assert.Equal(Quantity.Zero, machine(game, 1).GetOutputQuantityFor(rawFish));
+            game.Run("tick 1");
+            Assert.Equal(new Quantity(13), machine(game, 1).GetOutputQuantityFor(rawFish));
+            game.Run("tick 74");
+            Assert.Equal(Quantity.Zero, machine(game, 2).GetOutputQuantityFor(rawFish));
+            game.Run("tick 1");
+            Assert.Equal(new Quantity(13), machine(game, 2).GetOutputQuantityFor(rawFish));
 
             game.Run("set Overclocking Settings 50");
             Assert.Equal(50.Percent(), machine(game, 1).SpeedFactor);

@@ -1,8 +1,8 @@
 // Stand-in for the game's machine entity (not the game's code): its prototype's needs, a speed, the
 // recipes assigned to it with a buffer for each of their products, a boost and its copyable
-// settings. It runs its first assigned recipe when it holds the inputs; outputs that a virtual buffer
-// provider serves go to that provider's buffer. The getters stay out of line so that patches of them take
-// effect.
+// settings. It runs its first assigned recipe, at its speed factor, when it holds the inputs;
+// outputs that a virtual buffer provider serves go to that provider's buffer. The getters stay out
+// of line so that patches of them take effect.
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Mafi.Collections;
@@ -71,8 +71,8 @@ namespace Mafi.Core.Factory.Machines
         }
 
         private readonly VirtualBuffersMap m_virtualBuffersMap;
-        /// <summary>Steps done on the recipe under way; zero when none is.</summary>
-        private int m_recipeStepsDone;
+        /// <summary>Progress on the recipe under way, a step at the machine's speed adding its SpeedFactor; zero when none is.</summary>
+        private Percent m_recipeProgress;
 
         /// <summary>Runs the first assigned recipe: its inputs are taken when it starts, its outputs given when it ends.</summary>
         public void SimUpdate()
@@ -80,16 +80,17 @@ namespace Mafi.Core.Factory.Machines
             if (!IsEnabled || RecipesAssigned.IsEmpty)
                 return;
             RecipeProto recipe = RecipesAssigned.First();
-            if (m_recipeStepsDone == 0)
+            if (m_recipeProgress.IsZero)
             {
                 if (recipe.AllInputs.Any(i => GetInputQuantityFor(i.Product) < i.Quantity))
                     return;
                 foreach (RecipeInput input in recipe.AllInputs)
                     m_inputBuffers[input.Product].RemoveExactly(input.Quantity);
             }
-            if (++m_recipeStepsDone < recipe.Duration.Ticks)
+            m_recipeProgress += SpeedFactor;
+            if (m_recipeProgress < Percent.Hundred * recipe.Duration.Ticks)
                 return;
-            m_recipeStepsDone = 0;
+            m_recipeProgress = Percent.Zero;
             foreach (RecipeOutput output in recipe.AllOutputs)
             {
                 if (m_virtualBuffersMap != null && m_virtualBuffersMap.Providers.TryGetValue(output.Product, out IVirtualBufferProvider provider))
