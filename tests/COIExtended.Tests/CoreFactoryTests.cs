@@ -115,11 +115,16 @@ namespace COIExtended.Tests
             game.Run("build FlatConveyor 0 0 0 20 0 0");
             game.Run("build FlatConveyor 21 0 0 40 0 0");
             game.Run("build FlatConveyor 0 10 0 30 10 0");
+            // A lift after the second conveyor and a counter before the first.
+            game.Run("build LiftFlat 41 0 0");
+            game.Run("build Counter_IoPortShape_FlatConveyor -2 0 0");
             Assert.Contains("drew 23 x", game.Run("key Ctrl+T"));
 
             string selected = game.Run("key Mouse0 5,0");
             Assert.Contains("drew 13 x", selected);
             Assert.Contains("highlighted in #64B4FFB4: FlatConveyor #1, FlatConveyor #2", selected);
+            Assert.Contains("highlighted in #FFC864B4: LiftFlat #4", selected);
+            Assert.Contains("highlighted in #64FF96C8: Counter_IoPortShape_FlatConveyor #5", selected);
             Assert.Contains("drew 23 x", game.Run("key Mouse1 5,0"));
             Assert.Contains("FlowViewController deactivated", game.Run("key Mouse1 5,0"));
         }

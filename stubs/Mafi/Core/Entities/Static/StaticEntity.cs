@@ -1,10 +1,10 @@
-// Stand-in for the game's static entities (not the game's code): an entity placed on the map, with
-// its construction state. It is enabled once constructed.
+// Stand-in for the game's static entities (not the game's code): an entity placed on the map (drawn
+// there, so a rendered entity), with its construction state. It is enabled once constructed.
 using Mafi.Core.Ports.Io;
 
 namespace Mafi.Core.Entities.Static
 {
-    public abstract class StaticEntity : Entity, IStaticEntity
+    public abstract class StaticEntity : Entity, IStaticEntity, IRenderedEntity
     {
         public TileTransform Transform { get; }
         public EntityContext Context { get; }
