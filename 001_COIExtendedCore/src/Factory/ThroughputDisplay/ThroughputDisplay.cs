@@ -295,8 +295,9 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
 
         internal void PushProductsToBuffer(ProductQuantity pq)
         {
-            // Adds to the queue without raising m_quantityInOutputBuffer, so items pushed here are
-            // not counted in that total.
+            // Adds to the queue and raises m_quantityInOutputBuffer, so items pushed here are
+            // counted in that total.
+            m_quantityInOutputBuffer += pq.Quantity;
             m_outputBuffer.Enqueue(new ZipBuffProduct(pq, m_simLoopEvents.CurrentStep));
         }
 
