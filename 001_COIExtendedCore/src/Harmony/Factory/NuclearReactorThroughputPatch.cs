@@ -86,7 +86,9 @@ namespace COIExtended.Core.Harmony.Factory
             }
 
             // Update power level
-            Mafi.Percent targetPower = reactor.CallAs<Mafi.Percent>("getTargetPowerAndSetState", newState);
+            object[] stateArgs = { newState };
+            Mafi.Percent targetPower = reactor.CallAs<Mafi.Percent>("getTargetPowerAndSetState", stateArgs);
+            newState = (NuclearReactor.State)stateArgs[0];
             reactor.SetPrivateProperty("CurrentState", newState);
 
             if (reactor.CurrentPowerLevel != targetPower)
