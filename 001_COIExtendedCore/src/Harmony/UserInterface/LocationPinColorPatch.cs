@@ -21,7 +21,7 @@ namespace COIExtended.Core.Harmony.UserInterface;
 public static class LocationPinColorPatch
 {
     // Gray colors for depleted mines (owned mines with quantity <= 0)
-    private static readonly ColorRgba DEPLETED_GRAY_COLOR = new ColorRgba(0x696969FF, 255);
+    private static readonly ColorRgba DEPLETED_GRAY_COLOR = new ColorRgba(0x696969FFu);
     /// <summary>
     /// The hover colour is lighter than the normal grey, so hovering is still visible on a depleted
     /// mine.
