@@ -43,6 +43,8 @@ namespace COIExtended.Tests
             Game old = Game.Start("ItemSink");
             old.Run("newgame");
             old.Run("build SettlementFoodModule 0 0 0");
+            // An island that no route reaches leaves the tiers as they were.
+            old.Resolver.Resolve<WorldMapManager>().Map.AddLocation(new WorldMapLocation("Island", new Mafi.Vector2i(900, 900)), false);
             old.Run("save " + file);
             Game game = Game.Start("Core");
 
@@ -63,7 +65,7 @@ namespace COIExtended.Tests
             Assert.Equal("Location 1", linkedTo("IronMine"));
             Assert.Equal("Location 2", linkedTo("GoldMine"));
             Assert.Equal("Location 3", linkedTo("TitaniumMine"));
-            Assert.Equal(10, map.Locations.Count);
+            Assert.Equal(11, map.Locations.Count);
             Assert.Contains("Created fuel gas resource at position (100, 100)", load);
             Assert.Equal(2, game.Resolver.Resolve<VirtualResourceManager>().AllResources.Length);
         }

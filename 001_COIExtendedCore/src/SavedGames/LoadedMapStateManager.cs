@@ -85,7 +85,7 @@ namespace COIExtended.Core.SavedGames {
             Dict<WorldMapLocId, int> distances = CalculateDistancesFromHome(map);
             // An empty map, or one where nothing is reachable, gives zero here; a map whose only
             // reachable location is home also gives zero, and the method stops.
-            int maxDistance = distances.Values.Any() ? distances.Values.Max() : 0;
+            int maxDistance = distances.Values.Where(d => d != int.MaxValue).DefaultIfEmpty(0).Max();
 
             if (maxDistance == 0) {
                 Log.Warning("[LoadedMapStateManager] Could not calculate distances, map may be invalid!");
