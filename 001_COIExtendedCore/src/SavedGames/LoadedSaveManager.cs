@@ -191,6 +191,7 @@ public class LoadedSaveManager
                         // ImmutableArray.Add returns a new array. It must be written back to the
                         // field, or the settlement never sees the new category.
                         ReflectionExtensions.SetPrivateField<ImmutableArray<Settlement.FoodCategoryData>>(settlement, "m_foodCategories", newCategories);
+                        foodCategories = newCategories;
                         
                         addedCategoryCount++;
                         
