@@ -150,10 +150,10 @@ namespace COIExtended.Core.UserInterface.Components
         /// </summary>
         public RangeSliderWithIncrements SetValues(int lowValue, int highValue, bool notify = false)
         {
-            // Low is limited by the requested high, and high by the requested low, not by the
-            // clamped values, so both checks use the caller's input.
-            int clampedLow = MafiMath.Clamp(lowValue, Min, highValue);
-            int clampedHigh = MafiMath.Clamp(highValue, lowValue, Max);
+            // Low is limited by the requested high, and high by the requested low, each first
+            // clamped into [Min, Max], so both values stay inside the range.
+            int clampedLow = MafiMath.Clamp(lowValue, Min, MafiMath.Clamp(highValue, Min, Max));
+            int clampedHigh = MafiMath.Clamp(highValue, MafiMath.Clamp(lowValue, Min, Max), Max);
 
             // Enforce minRange if enabled
             if (m_enforceMinRange && (clampedHigh - clampedLow) < m_minRange)
