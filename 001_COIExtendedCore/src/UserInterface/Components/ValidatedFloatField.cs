@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Mafi;
 using Mafi.Unity.UiToolkit.Library;
 using Mafi.Unity.UiToolkit.Component;
@@ -30,7 +31,7 @@ namespace COIExtended.Core.UserInterface.Components
 
             // Input
             m_input = new TextField()
-                .Text(setting.Value.ToString("F2"))
+                .Text(setting.Value.ToString("F2", CultureInfo.InvariantCulture))
                 .SelectAllOnFocus()
                 .ForFieldSetMaxWidth(150.px());
 
@@ -46,9 +47,8 @@ namespace COIExtended.Core.UserInterface.Components
 
         private void OnInputChanged(string value)
         {
-            // Parsing uses the current culture, so on locales with a comma decimal separator "1.5"
-            // may fail or read differently.
-            if (float.TryParse(value, out float newValue))
+            // Parsing uses the invariant culture, matching the '.' decimal separator accepted as input.
+            if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float newValue))
             {
                 // A change smaller than 0.001 counts as unchanged, so float rounding of the "F2"
                 // text does not flag the field.
@@ -70,6 +70,7 @@ namespace COIExtended.Core.UserInterface.Components
                 else
                 {
                     m_indicator.SetState(ValidationState.Valid);
+                    m_onValueChanged?.Invoke(newValue);
                 }
             }
             else
