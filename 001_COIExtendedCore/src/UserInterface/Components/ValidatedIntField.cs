@@ -64,12 +64,13 @@ namespace COIExtended.Core.UserInterface.Components
                 {
                     m_indicator.SetState(ValidationState.Modified);
                     // Called for each accepted change while typing; returning to the original
-                    // value does not call it.
+                    // value calls it as well.
                     m_onValueChanged?.Invoke(newValue);
                 }
                 else
                 {
                     m_indicator.SetState(ValidationState.Valid);
+                    m_onValueChanged?.Invoke(newValue);
                 }
             }
             else
