@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using COIExtended.Core.Harmony.MapEditorPatches;
@@ -371,7 +372,7 @@ namespace COIExtended.Core.UserInterface
             {
                 input.OnValueChanged(value =>
                 {
-                    if (float.TryParse(value, out float result))
+                    if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float result))
                     {
                         // The range is inclusive at both ends, as for integers.
                         if (floatSetting.HasRange && (result < floatSetting.MinValue || result > floatSetting.MaxValue))
