@@ -54,10 +54,13 @@ namespace COIExtended.Tests
         {
             Game game = Game.Start("Core");
             game.Run("newgame abc123");
+            // An island that no route reaches leaves the farthest distance as it was.
+            game.Resolver.Resolve<WorldMapManager>().Map.AddLocation(new WorldMapLocation("Island", new Mafi.Vector2i(100, 100)), false);
+            Assert.Contains("Max distance: 3124", game.Run("MapCacheInfo"));
 
             Assert.Contains("MapAddLocationAtTier: SUCCESS: Location spawned at tier 4", game.Run("MapAddLocationAtTier IronMine 4"));
             Assert.Contains("Entity proto 'Nope' not found!", game.Run("MapAddRandomLocation Nope"));
-            Assert.Contains("Cached Locations: 201", game.Run("MapCacheInfo"));
+            Assert.Contains("Cached Locations: 202", game.Run("MapCacheInfo"));
             Assert.Contains("  - VariableMine", game.Run("MapListAvailableEntities"));
             Assert.Matches(@"MapAddLocationInRange: SUCCESS: Location spawned at distance (\d+)", game.Run("MapAddLocationInRange CoalMine 100 500"));
             Assert.Contains("Completed: 3 succeeded, 0 failed", game.Run("MapSpawnMultipleLocations RockMine 3 1 4"));

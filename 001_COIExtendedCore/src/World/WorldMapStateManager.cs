@@ -208,7 +208,7 @@ public class WorldMapStateManager {
     m_cachedDistances = calculateDistancesFromHome(map);
     
     // Calculate max distance
-    m_cachedMaxDistance = m_cachedDistances.Values.Any() ? m_cachedDistances.Values.Max() : 0;
+    m_cachedMaxDistance = m_cachedDistances.Values.Where(d => d != int.MaxValue).DefaultIfEmpty(0).Max();
     
     // Calculate tier levels (5 tiers: 0-4)
     if (m_cachedMaxDistance > 0) {
