@@ -112,6 +112,7 @@ namespace COIExtended.Tests
 
             Assert.Contains("(error: Valid numbers are 0-100.)", game.Run("set Import 150"));
             Assert.Contains("(error: Invalid number.)", game.Run("set Outputs ten"));
+            game.Run("set Outputs 150");
             Assert.Contains("(error: Number must be 0-2147483647)", game.Run("set Capacity -5"));
             string entities = game.Run("entities");
             Assert.Contains("ImportUntilPercent: 0%", entities);

@@ -622,6 +622,11 @@ namespace COIExtended.StoragePlus
         {
             if (int.TryParse(m_transportEntryField?.GetText(), out int asInt))
             {
+                if (asInt < 0 || asInt > 100)
+                {
+                    m_transportEntryField?.MarkAsError(true, "Valid numbers are 0-100.".AsLoc());
+                    return;
+                }
                 // The transport threshold is stored on the entity, not the buffer. The
                 // TransportFromPercent observer above picks up the change.
                 this.Entity.UniversalSetPrivateProperty("TransportFromPercent", asInt.Percent());
