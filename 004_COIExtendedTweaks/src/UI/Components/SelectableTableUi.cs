@@ -158,16 +158,22 @@ public class SelectableTableUi<T> : TableUi
             row.Add(c => c.Height((Px)44).FlexGrow(0.0f).Class(Cls.clickable));
             row.OnClick((Action)(() =>
             {
+                if (IsCtrlHeld() || IsShiftHeld())
+                    return;
                 Log.Info(
                     $"Row clicked: Index={rowIndex}, Type=Normal");
                 this.OnRowClick(rowIndex, false, false);
             }), false);
             row.OnClick((Action)(() => {
+                if (!IsCtrlHeld() || IsShiftHeld())
+                    return;
                 Log.Info(
                     $"Row clicked: Index={rowIndex}, Type=Ctrl");
                 this.OnRowClick(rowIndex, true, false);
             }), true);
             row.OnClick((Action)(() => {
+                if (!IsShiftHeld())
+                    return;
                 Log.Info(
                     $"Row clicked: Index={rowIndex}, Type=Shift");
                 this.OnRowClick(rowIndex, false, true);
@@ -241,6 +247,16 @@ public class SelectableTableUi<T> : TableUi
         }
         this.UpdateAllRowVisuals();
         this.m_onSelectionChanged?.Invoke(this.m_selectedIndices);
+    }
+
+    private static bool IsCtrlHeld()
+    {
+        return Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl);
+    }
+
+    private static bool IsShiftHeld()
+    {
+        return Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
     }
 
     private void UpdateAllRowVisuals()

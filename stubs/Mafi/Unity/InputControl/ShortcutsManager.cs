@@ -36,6 +36,8 @@ namespace Mafi.Unity.InputControl
         {
             m_heldKeys.Clear();
             m_heldKeys.UnionWith(keys);
+            Input.HeldKeys.Clear();
+            Input.HeldKeys.UnionWith(m_heldKeys);
         }
     }
 }
