@@ -52,7 +52,7 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
     /// One slot per port, indexed by PortIndex; a slot holds at most one ProductQuantity until it
     /// is moved to the output buffer.
     /// </summary>
-    private readonly ProductQuantity[] m_inputBuffer;
+    private ProductQuantity[] m_inputBuffer;
     private int m_lastUsedInputPortIndex;
     private int m_lastUsedOutputPortIndex;
 
@@ -152,6 +152,15 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
             Context.IoPortsManager.DisconnectAndRemove(port);
         }
         createPorts();
+        if (m_inputBuffer.Length < Ports.Length)
+        {
+            ProductQuantity[] newBuffer = new ProductQuantity[Ports.Length];
+            for (int i = 0; i < newBuffer.Length; i++)
+            {
+                newBuffer[i] = i < m_inputBuffer.Length ? m_inputBuffer[i] : ProductQuantity.None;
+            }
+            m_inputBuffer = newBuffer;
+        }
         foreach (IoPort item in Ports)
         {
             Context.IoPortsManager.AddPortAndTryConnect(item);
