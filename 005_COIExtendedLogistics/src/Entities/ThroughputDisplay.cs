@@ -300,11 +300,11 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
     }
 
     /// <summary>
-    /// Enqueues without updating m_quantityInOutputBuffer, so callers have to keep that counter in
-    /// step.
+    /// Enqueues and raises m_quantityInOutputBuffer, so pushed products are counted and released.
     /// </summary>
     internal void PushProductsToBuffer(ProductQuantity pq)
     {
+        m_quantityInOutputBuffer += pq.Quantity;
         m_outputBuffer.Enqueue(new ZipBuffProduct(pq, m_simLoopEvents.CurrentStep));
     }
 
