@@ -56,7 +56,7 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
         /// Indexed by port index, one slot per port; a slot holds at most one ProductQuantity, and
         /// a second one is refused until the slot is emptied.
         /// </summary>
-        private readonly ProductQuantity[] m_inputBuffer;
+        private ProductQuantity[] m_inputBuffer;
 
         private Quantity m_quantityInInputBuffer;
 
@@ -150,6 +150,13 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
             foreach (IoPort oldPort in Ports)
                 Context.IoPortsManager.DisconnectAndRemove(oldPort);
             createPorts();
+            if (m_inputBuffer.Length < Ports.Length)
+            {
+                ProductQuantity[] newBuffer = new ProductQuantity[Ports.Length];
+                for (int i = 0; i < newBuffer.Length; i++)
+                    newBuffer[i] = i < m_inputBuffer.Length ? m_inputBuffer[i] : ProductQuantity.None;
+                m_inputBuffer = newBuffer;
+            }
             foreach (IoPort newPort in Ports)
                 Context.IoPortsManager.AddPortAndTryConnect(newPort);
         }
