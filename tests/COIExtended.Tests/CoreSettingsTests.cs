@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using COIExtended.Core.UserSettings;
@@ -50,6 +51,9 @@ namespace COIExtended.Tests
             Game game = Game.Start("Core");
             game.Run("open NewGameWindow");
             game.Run("click Mod Settings");
+            // A player whose system writes decimals with a comma types them with the dot that the field takes.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 
             game.Run("set Base Train Capacity Multiplier 4");
             string tooHigh = game.Run("set Base Train Capacity Multiplier 20");
@@ -59,6 +63,9 @@ namespace COIExtended.Tests
             Assert.Equal(4f, ModSettingsDb.Instance.GetInnerSettingValue<ModSettingFloat>(Ids.Settings.BaseTrainCapacityMultiplier).Value);
             Assert.Contains("TextField [Shipyard Cargo Capacity Quantity] = 400", notNumber);
             Assert.Equal(400, ModSettingsDb.Instance.GetInnerSettingValue<ModSettingInt>(Ids.Settings.ShipyardCargoCapacityQuantity).Value);
+            game.Run("set Base Train Capacity Multiplier 2.5");
+            Assert.Equal(2.5f, ModSettingsDb.Instance.GetInnerSettingValue<ModSettingFloat>(Ids.Settings.BaseTrainCapacityMultiplier).Value);
+            CultureInfo.CurrentCulture = culture;
         }
 
         [Fact]

@@ -355,7 +355,7 @@ namespace COIExtended.Core.UserInterface
         {
             var input = new TextField()
                 .Label(floatSetting.Name.FromModSettingId().AsLoc())
-                .Text(floatSetting.Value.ToString("F2"))
+                .Text(floatSetting.Value.ToString("F2", CultureInfo.InvariantCulture))
                 .Tooltip(floatSetting.Description.AsLoc())
                 .LabelWidth(LABEL_WIDTH)
                 .SelectAllOnFocus()
@@ -377,7 +377,7 @@ namespace COIExtended.Core.UserInterface
                         // The range is inclusive at both ends, as for integers.
                         if (floatSetting.HasRange && (result < floatSetting.MinValue || result > floatSetting.MaxValue))
                         {
-                            input.Text(floatSetting.Value.ToString("F2"));
+                            input.Text(floatSetting.Value.ToString("F2", CultureInfo.InvariantCulture));
                             Log.Warning($"[ModSettingsTab] Value {result} for setting '{floatSetting.Name}' is out of range [{floatSetting.MinValue}, {floatSetting.MaxValue}].");
                         }
                         else
@@ -390,7 +390,7 @@ namespace COIExtended.Core.UserInterface
                     }
                     else
                     {
-                        input.Text(floatSetting.Value.ToString("F2"));
+                        input.Text(floatSetting.Value.ToString("F2", CultureInfo.InvariantCulture));
                         Log.Warning($"[ModSettingsTab] Invalid float input '{value}' for setting '{floatSetting.Name}'.");
                     }
                 });
