@@ -33,13 +33,10 @@ namespace Mafi
         /// <summary>From 0xRRGGBBAA.</summary>
         public ColorRgba(uint rgba) : this((int)(rgba >> 24) & 0xFF, (int)(rgba >> 16) & 0xFF, (int)(rgba >> 8) & 0xFF, (int)rgba & 0xFF) { }
 
-        /// <summary>From 0xRRGGBBAA with another alpha.</summary>
-        public ColorRgba(int rgba, int alpha) : this((rgba >> 24) & 0xFF, (rgba >> 16) & 0xFF, (rgba >> 8) & 0xFF, alpha) { }
-
-        /// <summary>From 0xRRGGBB, opaque.</summary>
         /// <summary>The same colour with another alpha.</summary>
         public ColorRgba SetA(int a) => new ColorRgba(R, G, B, a);
 
+        /// <summary>From 0xRRGGBB, opaque.</summary>
         public static explicit operator ColorRgba(int rgb) => new ColorRgba((rgb >> 16) & 0xFF, (rgb >> 8) & 0xFF, rgb & 0xFF);
 
         public bool IsEmpty => R == 0 && G == 0 && B == 0 && A == 0;

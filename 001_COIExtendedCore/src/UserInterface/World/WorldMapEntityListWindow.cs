@@ -230,7 +230,7 @@ public class WorldMapEntityListWindow : Window {
 
 		// Background by state: depleted first, otherwise inactive
 		if (data.IsDepleted) {
-			row.Background(new ColorRgba(0x69696930, 255));
+			row.Background(new ColorRgba(0x69696930u));
 		} else if (!data.IsActive) {
 			row.Background(new ColorRgba(0xFFFF0015u));
 		}
@@ -256,7 +256,7 @@ public class WorldMapEntityListWindow : Window {
 		// The status colour follows the same priority as the background: depleted first, then
 		// active. Inactive, non-depleted rows keep the default colour.
 		if (data.IsDepleted) statusLabel.Color(new ColorRgba(0xCD5C5CFFu));
-		else if (data.IsActive) statusLabel.Color(new ColorRgba(0x32CD32FF, 255)); // Lime green
+		else if (data.IsActive) statusLabel.Color(new ColorRgba(0x32CD32FFu)); // Lime green
 		row.Add(statusLabel);
 
 		// 5. Position column: width 80px
