@@ -750,7 +750,7 @@ public class NewMapGenerator : IWorldMapGenerator
     public int FindFarthestConnection()
     {
         // An empty cache gives 0, which makes every tier cut-off 0.
-        var dist = Distances.Any() ? Distances.Values.Max() : 0;
+        var dist = Distances.Values.Where(d => d != int.MaxValue).DefaultIfEmpty(0).Max();
         Log.Info($"[COIExtended]: Longest distance from home location is {dist}");
         return dist;
     }
