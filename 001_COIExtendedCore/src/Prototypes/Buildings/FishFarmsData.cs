@@ -127,18 +127,17 @@ namespace COIExtended.Core.Prototypes.Buildings
                 new FishFarmProto.BaitOption(meatTrimmings, 20.Percent()) // +20% efficiency
             );
 
-            // Worker upkeep rises by tier: 0.3 here, 0.35 at Tier II and 0.4 at Tier III.
-            PartialQuantity upkeepWorkers = 0.3.Quantity();
-            // Input storage is 1200 times the upkeep workers, rounded up and capped at 200. Here
+            // Bait per day rises by tier: 0.3 here, 0.35 at Tier II and 0.4 at Tier III.
+            PartialQuantity baitPerDay = 0.3.Quantity();
+            // Input storage is 1200 times the bait per day, rounded up and capped at 200. Here
             // 0.3 * 1200 = 360, which is capped to 200. Tiers II and III also land on 200 (420 and
-            // 480 before the cap), so any upkeep of at least 1/6 worker gives the same storage.
-            Quantity maxInputStorage = (upkeepWorkers * 1200).ToQuantityCeiled().Min(200.Quantity());
+            // 480 before the cap), so any bait per day of at least 1/6 gives the same storage.
+            Quantity maxInputStorage = (baitPerDay * 1200).ToQuantityCeiled().Min(200.Quantity());
             Quantity outputProductCapacity = 200.Quantity();
             Quantity outputIoCapacity = 200.Quantity();
 
-            // 'C' and 'D' are the layout characters passed as the output and input port relative
-            // tiles.
-            char[] dockCenter = new char[2] { 'C', 'D' };
+            // 'C' and 'D' are the layout characters of the unit and loose bait input ports.
+            char[] baitInputPorts = new char[2] { 'C', 'D' };
             ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams> animationParams = ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams>.Empty; // No animations
             // The hitbox is 6 tiles by 0 by 0.75.
             RelTile3f hitboxSize = new RelTile3f(6.ToFix32(), 0.ToFix32(), 0.75.ToFix32());
@@ -150,17 +149,17 @@ namespace COIExtended.Core.Prototypes.Buildings
                 strings: str,
                 layout: layout,
                 costs: costs,
-                bait: baitOptions,
-                upkeepWorkers: upkeepWorkers,
-                maximumInputStorage: maxInputStorage,
-                fish1: sardines, // Available in Tier I
-                fish2: anchovies, // Available in Tier I
+                baitOptions: baitOptions,
+                baitPerDay: baitPerDay,
+                baitBufferCapacity: maxInputStorage,
+                fishTypeA: sardines, // Available in Tier I
+                fishTypeB: anchovies, // Available in Tier I
                 outputProductCapacity: outputProductCapacity,
                 outputIoCapacity: outputIoCapacity,
-                outputPortRelTile: dockCenter[0],
-                inputPortRelTile: dockCenter[1],
-                outputPortTile: 'X', // Not used, no IO ports
-                inputPortTile: 'Y', // Not used, no IO ports
+                baitInputPortUnit: baitInputPorts[0],
+                baitInputPortLoose: baitInputPorts[1],
+                fishTypeAOutputPortName: 'X', // Not used, no IO ports
+                fishTypeBOutputPortName: 'Y', // Not used, no IO ports
                 animations: animationParams,
                 gfx: new LayoutEntityProto.Gfx("Assets/Agriculture/Buildings/FishingDock.prefab",
                     hitboxSize,
@@ -224,12 +223,12 @@ namespace COIExtended.Core.Prototypes.Buildings
                 new FishFarmProto.BaitOption(meatTrimmings, 15.Percent()) // +15% efficiency
             );
 
-            PartialQuantity upkeepWorkers = 0.35.Quantity();
-            Quantity maxInputStorage = (upkeepWorkers * 1200).ToQuantityCeiled().Min(200.Quantity());
+            PartialQuantity baitPerDay = 0.35.Quantity();
+            Quantity maxInputStorage = (baitPerDay * 1200).ToQuantityCeiled().Min(200.Quantity());
             Quantity outputProductCapacity = 200.Quantity();
             Quantity outputIoCapacity = 200.Quantity();
 
-            char[] dockCenter = new char[2] { 'C', 'D' };
+            char[] baitInputPorts = new char[2] { 'C', 'D' };
             ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams> animationParams = ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams>.Empty;
             RelTile3f hitboxSize = new RelTile3f(6.ToFix32(), 0.ToFix32(), 0.75.ToFix32());
             ImmutableArray<ToolbarEntryData>? toolbarCategories = registrator.GetCategoriesProtos(Mafi.Base.Ids.ToolbarCategories.MachinesFood);
@@ -239,17 +238,17 @@ namespace COIExtended.Core.Prototypes.Buildings
                 strings: str,
                 layout: layout,
                 costs: costs,
-                bait: baitOptions,
-                upkeepWorkers: upkeepWorkers,
-                maximumInputStorage: maxInputStorage,
-                fish1: mackerel, // Tier II fish
-                fish2: cod, // Tier II fish
+                baitOptions: baitOptions,
+                baitPerDay: baitPerDay,
+                baitBufferCapacity: maxInputStorage,
+                fishTypeA: mackerel, // Tier II fish
+                fishTypeB: cod, // Tier II fish
                 outputProductCapacity: outputProductCapacity,
                 outputIoCapacity: outputIoCapacity,
-                outputPortRelTile: dockCenter[0],
-                inputPortRelTile: dockCenter[1],
-                outputPortTile: 'A',
-                inputPortTile: 'B',
+                baitInputPortUnit: baitInputPorts[0],
+                baitInputPortLoose: baitInputPorts[1],
+                fishTypeAOutputPortName: 'A',
+                fishTypeBOutputPortName: 'B',
                 animations: animationParams,
                 gfx: new LayoutEntityProto.Gfx("Assets/Agriculture/Buildings/FishingDock2.prefab",
                     hitboxSize,
@@ -274,7 +273,7 @@ namespace COIExtended.Core.Prototypes.Buildings
 
         /// <summary>
         /// Tier III uses the same 16-row, four-port layout as Tier II. Only the fish, baits, costs,
-        /// workers and graphics differ.
+        /// bait per day and graphics differ.
         /// </summary>
         private static void registerFishingDockT3(ProtoRegistrator registrator, ProtosDb prototypesDb)
         {
@@ -315,13 +314,13 @@ namespace COIExtended.Core.Prototypes.Buildings
                 new FishFarmProto.BaitOption(meatTrimmings, 10.Percent()) // +10% efficiency
             );
 
-            PartialQuantity upkeepWorkers = 0.4.Quantity();
+            PartialQuantity baitPerDay = 0.4.Quantity();
             // 0.4 * 1200 = 480, which is capped to 200, the same storage as the lower tiers.
-            Quantity maxInputStorage = (upkeepWorkers * 1200).ToQuantityCeiled().Min(200.Quantity());
+            Quantity maxInputStorage = (baitPerDay * 1200).ToQuantityCeiled().Min(200.Quantity());
             Quantity outputProductCapacity = 200.Quantity();
             Quantity outputIoCapacity = 200.Quantity();
 
-            char[] dockCenter = new char[2] { 'C', 'D' };
+            char[] baitInputPorts = new char[2] { 'C', 'D' };
             ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams> animationParams = ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams>.Empty;
             RelTile3f hitboxSize = new RelTile3f(6.ToFix32(), 0.ToFix32(), 0.75.ToFix32());
             ImmutableArray<ToolbarEntryData>? toolbarCategories = registrator.GetCategoriesProtos(Mafi.Base.Ids.ToolbarCategories.MachinesFood);
@@ -331,17 +330,17 @@ namespace COIExtended.Core.Prototypes.Buildings
                 strings: str,
                 layout: layout,
                 costs: costs,
-                bait: baitOptions,
-                upkeepWorkers: upkeepWorkers,
-                maximumInputStorage: maxInputStorage,
-                fish1: tuna, // Tier III fish
-                fish2: swordfish, // Tier III fish
+                baitOptions: baitOptions,
+                baitPerDay: baitPerDay,
+                baitBufferCapacity: maxInputStorage,
+                fishTypeA: tuna, // Tier III fish
+                fishTypeB: swordfish, // Tier III fish
                 outputProductCapacity: outputProductCapacity,
                 outputIoCapacity: outputIoCapacity,
-                outputPortRelTile: dockCenter[0],
-                inputPortRelTile: dockCenter[1],
-                outputPortTile: 'A',
-                inputPortTile: 'B',
+                baitInputPortUnit: baitInputPorts[0],
+                baitInputPortLoose: baitInputPorts[1],
+                fishTypeAOutputPortName: 'A',
+                fishTypeBOutputPortName: 'B',
                 animations: animationParams,
                 gfx: new LayoutEntityProto.Gfx("Assets/Agriculture/Buildings/FishingDock3.prefab",
                     hitboxSize,

@@ -11,7 +11,6 @@ namespace COIExtended.Core.Prototypes.Buildings.FishFarm
     /// <summary>
     /// A fishing dock: it catches two kinds of fish, which leave through its two fish output ports,
     /// and optionally burns bait that arrives through its unit or loose input port to catch more.
-    /// The dock's worker upkeep is the bait it needs a day.
     /// </summary>
     public class FishFarmProto : StaticEntityProto
     {
@@ -54,24 +53,24 @@ namespace COIExtended.Core.Prototypes.Buildings.FishFarm
         public readonly ImmutableArray<AnimationParams> AnimationParams;
         public TierInfo TierData { get; } = new TierInfo();
 
-        public FishFarmProto(ID id, Str strings, EntityLayout layout, EntityCosts costs, ImmutableArray<BaitOption> bait,
-            PartialQuantity upkeepWorkers, Quantity maximumInputStorage, ProductProto fish1, ProductProto fish2,
-            Quantity outputProductCapacity, Quantity outputIoCapacity, char outputPortRelTile, char inputPortRelTile,
-            char outputPortTile, char inputPortTile, ImmutableArray<AnimationParams> animations, Gfx gfx)
+        public FishFarmProto(ID id, Str strings, EntityLayout layout, EntityCosts costs, ImmutableArray<BaitOption> baitOptions,
+            PartialQuantity baitPerDay, Quantity baitBufferCapacity, ProductProto fishTypeA, ProductProto fishTypeB,
+            Quantity outputProductCapacity, Quantity outputIoCapacity, char baitInputPortUnit, char baitInputPortLoose,
+            char fishTypeAOutputPortName, char fishTypeBOutputPortName, ImmutableArray<AnimationParams> animations, Gfx gfx)
             : base(id, strings, layout, gfx)
         {
             Costs = costs;
-            BaitOptions = bait;
-            BaitPerDay = upkeepWorkers;
-            BaitBufferCapacity = maximumInputStorage;
-            FishTypeA = fish1;
-            FishTypeB = fish2;
+            BaitOptions = baitOptions;
+            BaitPerDay = baitPerDay;
+            BaitBufferCapacity = baitBufferCapacity;
+            FishTypeA = fishTypeA;
+            FishTypeB = fishTypeB;
             OutputProductCapacity = outputProductCapacity;
             OutputIoCapacity = outputIoCapacity;
-            BaitInputPortUnit = outputPortRelTile;
-            BaitInputPortLoose = inputPortRelTile;
-            FishTypeAOutputPortName = outputPortTile;
-            FishTypeBOutputPortName = inputPortTile;
+            BaitInputPortUnit = baitInputPortUnit;
+            BaitInputPortLoose = baitInputPortLoose;
+            FishTypeAOutputPortName = fishTypeAOutputPortName;
+            FishTypeBOutputPortName = fishTypeBOutputPortName;
             AnimationParams = animations;
         }
 
