@@ -105,7 +105,7 @@ namespace COIExtended.Core.Prototypes.Buildings
             ProductProto anchovies = prototypesDb.GetOrThrow<ProductProto>(Ids.Products.Anchovies);
 
             Mafi.Core.Entities.Static.StaticEntityProto.ID buildingId = Ids.Buildings.FishingDock;
-            Proto.Str str = Proto.CreateStr(Ids.Buildings.FishingDock, "Fishing Dock", "A simple, wooden structure ideal for early-game island settlements, catching sardines and anchovies. It requires no inputs or outputs, relying on small boats and manual labor. Optional bait, like meat trimmings, boosts catch rates, enhancing early resource gathering.");
+            Proto.Str strings = Proto.CreateStr(Ids.Buildings.FishingDock, "Fishing Dock", "A simple, wooden structure ideal for early-game island settlements, catching sardines and anchovies. It requires no inputs or outputs, relying on small boats and manual labor. Optional bait, like meat trimmings, boosts catch rates, enhancing early resource gathering.");
 
             // A tile is accepted only if it has no constraint or has the ocean constraint. The
             // custom tokens then mark which tiles must be ocean. "~0!" is an ocean tile up to
@@ -146,7 +146,7 @@ namespace COIExtended.Core.Prototypes.Buildings
             // The second argument to Add is false for every dock tier.
             prototypesDb.Add(new FishFarmProto(
                 id: buildingId,
-                strings: str,
+                strings: strings,
                 layout: layout,
                 costs: costs,
                 baitOptions: baitOptions,
@@ -195,7 +195,7 @@ namespace COIExtended.Core.Prototypes.Buildings
             ProductProto cod = prototypesDb.GetOrThrow<ProductProto>(Ids.Products.Cod);
 
             Mafi.Core.Entities.Static.StaticEntityProto.ID buildingId = Ids.Buildings.FishingDockT2;
-            Proto.Str str = Proto.CreateStr(Ids.Buildings.FishingDockT2, "Fishing Dock II", "An upgraded, land-based facility that catches mackerel and cod while retaining access to lower-tier fish like sardines and anchovies. It introduces conveyor belt integration for efficient fish transport via input and output ports. Multiple bait options, including anchovies, sardines, or meat trimmings, significantly increase yields, supporting mid-game logistics.");
+            Proto.Str strings = Proto.CreateStr(Ids.Buildings.FishingDockT2, "Fishing Dock II", "An upgraded, land-based facility that catches mackerel and cod while retaining access to lower-tier fish like sardines and anchovies. It introduces conveyor belt integration for efficient fish transport via input and output ports. Multiple bait options, including anchovies, sardines, or meat trimmings, significantly increase yields, supporting mid-game logistics.");
 
             // The tile predicate and custom tokens are the same as in Tier I. Only the row strings
             // differ.
@@ -235,7 +235,7 @@ namespace COIExtended.Core.Prototypes.Buildings
 
             prototypesDb.Add(new FishFarmProto(
                 id: buildingId,
-                strings: str,
+                strings: strings,
                 layout: layout,
                 costs: costs,
                 baitOptions: baitOptions,
@@ -286,7 +286,7 @@ namespace COIExtended.Core.Prototypes.Buildings
             ProductProto swordfish = prototypesDb.GetOrThrow<ProductProto>(Ids.Products.Swordfish);
 
             Mafi.Core.Entities.Static.StaticEntityProto.ID buildingId = Ids.Buildings.FishingDockT3;
-            Proto.Str str = Proto.CreateStr(Ids.Buildings.FishingDockT3, "Fishing Dock III", "A high-tech facility that catches premium tuna and swordfish, alongside all lower-tier fish, with enhanced efficiency. Advanced automation and AI reduce worker requirements, streamlining processing. It supports multiple bait types for maximum catch rates and integrates seamlessly with conveyor systems for optimized late-game production.");
+            Proto.Str strings = Proto.CreateStr(Ids.Buildings.FishingDockT3, "Fishing Dock III", "A high-tech facility that catches premium tuna and swordfish, alongside all lower-tier fish, with enhanced efficiency. Advanced automation and AI reduce worker requirements, streamlining processing. It supports multiple bait types for maximum catch rates and integrates seamlessly with conveyor systems for optimized late-game production.");
 
             // This layout is the same as Tier II. Any change to one should be copied to the other
             // if the two are to stay equal.
@@ -327,7 +327,7 @@ namespace COIExtended.Core.Prototypes.Buildings
 
             prototypesDb.Add(new FishFarmProto(
                 id: buildingId,
-                strings: str,
+                strings: strings,
                 layout: layout,
                 costs: costs,
                 baitOptions: baitOptions,

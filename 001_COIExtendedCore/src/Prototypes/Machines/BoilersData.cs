@@ -37,7 +37,7 @@ internal class BoilersData : IModData
         {
             // The recipes below bind to the letters A, B, X and Y in this layout, so a letter
             // renamed here must be renamed in every recipe as well.
-            MachineProto highPrShmachine = registrator.MachineProtoBuilder
+            MachineProto highPressureBoiler = registrator.MachineProtoBuilder
                 .Start("High Pressure Boiler (gas)", Ids.Machines.HighPressureBoiler, "name of a machine")
                     .Description(
                         "The High Pressure Boiler burns heavy oil, medium oil, light oil, naphtha, ethanol, fuel gas, or synfuel (liquid or gas) with water to produce super steam. It generates high-pressure steam with minimal exhaust or carbon dioxide, powering advanced distillation and industrial processes.",
@@ -64,7 +64,7 @@ internal class BoilersData : IModData
 
             // The oil fuels and naphtha emit Exhaust on port Y. Ethanol, fuel gas and the synfuels
             // emit carbon dioxide on Y instead.
-            registrator.RecipeProtoBuilder.Start("Super Steam from Heavy Oil", Ids.Recipes.HPSteamGenerationHeavyOil, highPrShmachine)
+            registrator.RecipeProtoBuilder.Start("Super Steam from Heavy Oil", Ids.Recipes.HPSteamGenerationHeavyOil, highPressureBoiler)
                 .AddInput(WATER_IN  , Base.Ids.Products.Water        , "B")
                 .AddInput(12        , Base.Ids.Products.HeavyOil     , "A")
                 .SetDuration(DURATION)
@@ -72,7 +72,7 @@ internal class BoilersData : IModData
                 .AddOutput(15       , Base.Ids.Products.Exhaust      , "Y")
             .BuildAndAdd();
             
-            registrator.RecipeProtoBuilder.Start("Super Steam from Medium Oil", Ids.Recipes.HPSteamGenerationMediumOil, highPrShmachine)
+            registrator.RecipeProtoBuilder.Start("Super Steam from Medium Oil", Ids.Recipes.HPSteamGenerationMediumOil, highPressureBoiler)
                 .AddInput(WATER_IN  , Base.Ids.Products.Water        , "B")
                 .AddInput(14        , Base.Ids.Products.MediumOil    , "A")
                 .SetDuration(DURATION)
@@ -80,7 +80,7 @@ internal class BoilersData : IModData
                 .AddOutput(15       , Base.Ids.Products.Exhaust      , "Y")
             .BuildAndAdd();
             
-            registrator.RecipeProtoBuilder.Start("Super Steam from Light Oil", Ids.Recipes.HPSteamGenerationLightOil, highPrShmachine)
+            registrator.RecipeProtoBuilder.Start("Super Steam from Light Oil", Ids.Recipes.HPSteamGenerationLightOil, highPressureBoiler)
                 .AddInput(WATER_IN  , Base.Ids.Products.Water        , "B")
                 .AddInput(18        , Base.Ids.Products.LightOil     , "A")
                 .SetDuration(DURATION)
@@ -88,7 +88,7 @@ internal class BoilersData : IModData
                 .AddOutput(12       , Base.Ids.Products.Exhaust      , "Y")
             .BuildAndAdd();
 
-            registrator.RecipeProtoBuilder.Start("Super Steam from Naphtha", Ids.Recipes.HPSteamGenerationNaphtha, highPrShmachine)
+            registrator.RecipeProtoBuilder.Start("Super Steam from Naphtha", Ids.Recipes.HPSteamGenerationNaphtha, highPressureBoiler)
                 .AddInput(WATER_IN  , Base.Ids.Products.Water        , "B")
                 .AddInput(18        , Base.Ids.Products.Naphtha      , "A")
                 .SetDuration(DURATION)
@@ -96,7 +96,7 @@ internal class BoilersData : IModData
                 .AddOutput(12       , Base.Ids.Products.Exhaust      , "Y")
             .BuildAndAdd();
             
-            registrator.RecipeProtoBuilder.Start("Super Steam from Ethanol", Ids.Recipes.HPSteamGenerationEthanol, highPrShmachine)
+            registrator.RecipeProtoBuilder.Start("Super Steam from Ethanol", Ids.Recipes.HPSteamGenerationEthanol, highPressureBoiler)
                 .AddInput(WATER_IN  , Base.Ids.Products.Water        , "B")
                 .AddInput(18        , Base.Ids.Products.Ethanol      , "A")
                 .SetDuration(DURATION)
@@ -106,7 +106,7 @@ internal class BoilersData : IModData
 
             // Fuel gas needs the largest fuel amount, 24 per cycle. That is double the heavy oil
             // figure.
-            registrator.RecipeProtoBuilder.Start("Super Steam from Fuel Gas", Ids.Recipes.HPSteamGenerationFuelGas, highPrShmachine)
+            registrator.RecipeProtoBuilder.Start("Super Steam from Fuel Gas", Ids.Recipes.HPSteamGenerationFuelGas, highPressureBoiler)
                 .AddInput(WATER_IN  , Base.Ids.Products.Water        , "B")
                 .AddInput(24        , Base.Ids.Products.FuelGas      , "A")
                 .SetDuration(DURATION)
@@ -116,7 +116,7 @@ internal class BoilersData : IModData
             
             // Both synfuels use this mod's product ids rather than the base game's. They need far
             // less fuel, 3 liquid or 4 gas per cycle, and give only 2 carbon dioxide.
-            registrator.RecipeProtoBuilder.Start("Super Steam from Synfuel (Liquid)", Ids.Recipes.HPSteamGenerationSynfluidSuper, highPrShmachine)
+            registrator.RecipeProtoBuilder.Start("Super Steam from Synfuel (Liquid)", Ids.Recipes.HPSteamGenerationSynfluidSuper, highPressureBoiler)
                 .AddInput(WATER_IN  , Base.Ids.Products.Water        , "B")
                 .AddInput(3         , Ids.Products.SynfuelLiquid     , "A")
                 .SetDuration(DURATION)
@@ -124,7 +124,7 @@ internal class BoilersData : IModData
                 .AddOutput(2        , Base.Ids.Products.CarbonDioxide, "Y")
             .BuildAndAdd();
             
-            registrator.RecipeProtoBuilder.Start("Super Steam from Synfuel (Gas)", Ids.Recipes.HPSteamGenerationSyngasSuper, highPrShmachine)
+            registrator.RecipeProtoBuilder.Start("Super Steam from Synfuel (Gas)", Ids.Recipes.HPSteamGenerationSyngasSuper, highPressureBoiler)
                 .AddInput(WATER_IN  , Base.Ids.Products.Water        , "B")
                 .AddInput(4         , Ids.Products.SynfuelGas        , "A")
                 .SetDuration(DURATION)

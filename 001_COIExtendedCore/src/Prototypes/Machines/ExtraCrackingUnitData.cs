@@ -12,7 +12,7 @@ namespace COIExtended.Core.Prototypes.Machines
     {
         public void RegisterData(ProtoRegistrator registrator)
         {
-            MachineProto proto2
+            MachineProto crackerT2
                 = registrator.MachineProtoBuilder.Start("Cracking unit II", Ids.Machines.HydroCrackerT2, "name of a machine")
                     .Description("Cracking Unit II converts heavy oil, medium oil, naphtha, diesel, or fuel gas into lighter, more versatile fuels like diesel, naphtha, or light oil using hydrogen or steam. It processes inputs rapidly, producing valuable byproducts like fuel gas or water to balance resource demands.", "short description of a machine")
                     .SetCost(Costs.Machines.HydroCrackerT2)
@@ -38,7 +38,7 @@ namespace COIExtended.Core.Prototypes.Machines
             // port Y, the two outputs drawn on the layout. Inputs left unnamed rely on the builder
             // to assign a port from A or B.
             registrator.RecipeProtoBuilder
-                .Start("HeavyOil cracking II", Ids.Recipes.HeavyOilCrackingT2, proto2)
+                .Start("HeavyOil cracking II", Ids.Recipes.HeavyOilCrackingT2, crackerT2)
                 // Hydrogen
                 .AddInput(8, Mafi.Base.Ids.Products.HeavyOil)
                 .AddInput(3, Mafi.Base.Ids.Products.Hydrogen, "*")
@@ -48,7 +48,7 @@ namespace COIExtended.Core.Prototypes.Machines
                 .BuildAndAdd();
 
             registrator.RecipeProtoBuilder
-                .Start("HeavyOil cracking II", Ids.Recipes.HeavyOilCrackingToNaphthaT2, proto2)
+                .Start("HeavyOil cracking II", Ids.Recipes.HeavyOilCrackingToNaphthaT2, crackerT2)
                 .AddInput(8, Mafi.Base.Ids.Products.HeavyOil)
                 .AddInput(3, Mafi.Base.Ids.Products.Hydrogen)
                 .SetDuration(ExtraDistillationData.DURATION)
@@ -57,7 +57,7 @@ namespace COIExtended.Core.Prototypes.Machines
                 .BuildAndAdd();
 
             registrator.RecipeProtoBuilder
-                .Start("Naphtha reforming II", Ids.Recipes.NaphthaReformingT2, proto2)
+                .Start("Naphtha reforming II", Ids.Recipes.NaphthaReformingT2, crackerT2)
                 // Hydrogen
                 .AddInput(8, Mafi.Base.Ids.Products.Naphtha, "*")
                 .AddInput(3, Mafi.Base.Ids.Products.Hydrogen)
@@ -68,7 +68,7 @@ namespace COIExtended.Core.Prototypes.Machines
 
 
             registrator.RecipeProtoBuilder
-                .Start("Diesel reforming II", Ids.Recipes.DieselReformingT2, proto2)
+                .Start("Diesel reforming II", Ids.Recipes.DieselReformingT2, crackerT2)
                 // Steam
                 .AddInput(8, Mafi.Base.Ids.Products.Diesel, "*")
                 .AddInput(1, Mafi.Base.Ids.Products.SteamHi)
@@ -81,7 +81,7 @@ namespace COIExtended.Core.Prototypes.Machines
             // high-pressure steam recipe but still takes one unit of steam, so steam use per
             // second is halved.
             registrator.RecipeProtoBuilder
-                .Start("Diesel reforming II Sp", Ids.Recipes.DieselReformingT2Sp, proto2)
+                .Start("Diesel reforming II Sp", Ids.Recipes.DieselReformingT2Sp, crackerT2)
                 .AddInput(16, Mafi.Base.Ids.Products.Diesel, "*")
                 .AddInput(1, Mafi.Base.Ids.Products.SteamSp)
                 .SetDuration(ExtraDistillationData.DURATION * 2)
@@ -92,7 +92,7 @@ namespace COIExtended.Core.Prototypes.Machines
             // Half of thirty seconds gives 15 s, which is 1.5 times the shared base duration.
             // Changing DURATION does not move this recipe or its super-steam twin.
             registrator.RecipeProtoBuilder
-                .Start("Naphtha reforming II", Ids.Recipes.NaphthaReformingToGasT2, proto2)
+                .Start("Naphtha reforming II", Ids.Recipes.NaphthaReformingToGasT2, crackerT2)
                 .AddInput(12, Mafi.Base.Ids.Products.Naphtha, "*")
                 .AddInput(1, Mafi.Base.Ids.Products.SteamHi)
                 .SetDuration(30.Seconds() / 2)
@@ -103,7 +103,7 @@ namespace COIExtended.Core.Prototypes.Machines
             // Doubles the quantities of the recipe above at twice its time, so the rate is the
             // same and only steam use per unit of naphtha drops.
             registrator.RecipeProtoBuilder
-                .Start("Naphtha reforming II", Ids.Recipes.NaphthaReformingToGasT2Sp, proto2)
+                .Start("Naphtha reforming II", Ids.Recipes.NaphthaReformingToGasT2Sp, crackerT2)
                 .AddInput(24, Mafi.Base.Ids.Products.Naphtha, "*")
                 .AddInput(1, Mafi.Base.Ids.Products.SteamSp)
                 .SetDuration(30.Seconds())
@@ -113,7 +113,7 @@ namespace COIExtended.Core.Prototypes.Machines
 
 
             registrator.RecipeProtoBuilder
-                .Start("FuelGas reforming II", Ids.Recipes.FuelGasReformingT2, proto2)
+                .Start("FuelGas reforming II", Ids.Recipes.FuelGasReformingT2, crackerT2)
                 .AddInput(12, Mafi.Base.Ids.Products.FuelGas, "*")
                 .AddInput(6, Mafi.Base.Ids.Products.Oxygen)
                 .SetDuration(ExtraDistillationData.DURATION)
@@ -124,7 +124,7 @@ namespace COIExtended.Core.Prototypes.Machines
             // The same recipe as the tier-one version further down, at half the shared duration: 5
             // s against 10 s, so this tier runs it twice as fast.
             registrator.RecipeProtoBuilder
-                .Start("Heavy Oil to Medium Oil cracking II", Ids.Recipes.HeavyOilToMediumCrackingT2, proto2)
+                .Start("Heavy Oil to Medium Oil cracking II", Ids.Recipes.HeavyOilToMediumCrackingT2, crackerT2)
                 .AddInput(4, Mafi.Base.Ids.Products.HeavyOil)
                 .AddInput(2, Mafi.Base.Ids.Products.Hydrogen)
                 .SetDuration(ExtraDistillationData.DURATION / 2)
@@ -133,7 +133,7 @@ namespace COIExtended.Core.Prototypes.Machines
                 .BuildAndAdd();
 
             registrator.RecipeProtoBuilder
-                .Start("Medium Oil to Light Oil cracking II", Ids.Recipes.MediumOilToLightCrackingT2, proto2)
+                .Start("Medium Oil to Light Oil cracking II", Ids.Recipes.MediumOilToLightCrackingT2, crackerT2)
                 .AddInput(4, Mafi.Base.Ids.Products.MediumOil)
                 .AddInput(2, Mafi.Base.Ids.Products.Hydrogen)
                 .SetDuration(ExtraDistillationData.DURATION / 2)
@@ -143,10 +143,10 @@ namespace COIExtended.Core.Prototypes.Machines
 
             // Looked up rather than built here, so this throws if the base game has not registered
             // the first-tier cracker before this mod's data runs.
-            MachineProto proto1 = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.HydroCrackerT1);
+            MachineProto crackerT1 = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.HydroCrackerT1);
 
             registrator.RecipeProtoBuilder
-                .Start("Heavy Oil to Medium Oil cracking", Ids.Recipes.HeavyOilToMediumCracking, proto1)
+                .Start("Heavy Oil to Medium Oil cracking", Ids.Recipes.HeavyOilToMediumCracking, crackerT1)
                 .AddInput(4, Mafi.Base.Ids.Products.HeavyOil)
                 .AddInput(2, Mafi.Base.Ids.Products.Hydrogen)
                 .SetDuration(ExtraDistillationData.DURATION)
@@ -155,7 +155,7 @@ namespace COIExtended.Core.Prototypes.Machines
                 .BuildAndAdd();
 
             registrator.RecipeProtoBuilder
-                .Start("Medium Oil to Light Oil cracking", Ids.Recipes.MediumOilToLightCracking, proto1)
+                .Start("Medium Oil to Light Oil cracking", Ids.Recipes.MediumOilToLightCracking, crackerT1)
                 .AddInput(4, Mafi.Base.Ids.Products.MediumOil)
                 .AddInput(2, Mafi.Base.Ids.Products.Hydrogen)
                 .SetDuration(ExtraDistillationData.DURATION)
@@ -163,9 +163,9 @@ namespace COIExtended.Core.Prototypes.Machines
                 .AddOutput(1, Mafi.Base.Ids.Products.FuelGas, "Y")
                 .BuildAndAdd();
 
-            // Links the existing cracker to this one as its upgrade. It must run after proto2 has
-            // been built and added, and after proto1 has been looked up.
-            proto1.SetNextTier(proto2);
+            // Links the existing cracker to this one as its upgrade. It must run after crackerT2
+            // has been built and added, and after crackerT1 has been looked up.
+            crackerT1.SetNextTier(crackerT2);
 
 
             // SouWaterStripper

@@ -17,7 +17,7 @@ namespace COIExtended.Core.Prototypes.Machines
     {
         public void RegisterData(ProtoRegistrator registrator)
         {
-            MachineProto proto2 =
+            MachineProto distillationT2 =
                 registrator.MachineProtoBuilder
                     .Start("Distillation II", Ids.Machines.DistillationT2, "Distillation II")
                     .SetCost(Costs.Machines.DistillationT2)
@@ -35,14 +35,14 @@ namespace COIExtended.Core.Prototypes.Machines
 
             // GetOrThrow fails at registration if the base distillation column is missing. After
             // that call the new column is attached as its next tier.
-            MachineProto proto1 = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.DistillationColumn);
+            MachineProto distillationT1 = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.DistillationColumn);
 
-            proto1.SetNextTier(proto2);
+            distillationT1.SetNextTier(distillationT2);
 
             // Twelve oil and two hydrogen give eighteen output units spread over six ports. The
             // true argument on the light-oil output marks that port differently from the others.
             registrator.RecipeProtoBuilder
-                .Start("Fractional Distillation of oil", Ids.Recipes.FractionalDistillationII, proto2)
+                .Start("Fractional Distillation of oil", Ids.Recipes.FractionalDistillationII, distillationT2)
                 .AddInput(12, Mafi.Base.Ids.Products.Oil)
                 .AddInput(2, Mafi.Base.Ids.Products.Hydrogen)
                 .SetDuration(DURATION)

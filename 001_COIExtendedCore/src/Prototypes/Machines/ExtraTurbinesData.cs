@@ -81,7 +81,7 @@ internal class ExtraTurbinesData : IModData
         void addPrimaryTurbine()
         {
             var entityId = Ids.Machines.MultistageTurbine;
-            var prototype = Proto.CreateStr(
+            var strings = Proto.CreateStr(
                 entityId,
                 "Multistage turbine",
                 Loc.Str("Supercritical fusion turbine desc",
@@ -90,15 +90,15 @@ internal class ExtraTurbinesData : IModData
             // Value is read without a check, so registration throws if no layout parser is
             // available.
             var parser = registrator.LayoutParser.SomeOption();
-            Lyst<KeyValuePair<char, int>> lyst = new();
+            Lyst<KeyValuePair<char, int>> extraCustomTokens = new();
             // The token 'X' in the layout below resolves to height 3. The generator maps the same
             // character to 2, so the two maps must stay separate per building.
-            lyst.Add(Make.Kvp('X', 3));
+            extraCustomTokens.Add(Make.Kvp('X', 3));
 
             var turbine = protosDb.Add(
                 new MechPowerGeneratorFromProductProto(
                     entityId,
-                    prototype,
+                    strings,
                     parser.Value.ParseLayoutOrThrow(new (
                                 requirementsCheckOverride: null,
                                 customTokens: null,
@@ -109,7 +109,7 @@ internal class ExtraTurbinesData : IModData
                                 stackingHeightResolver: null,
                                 maxGenericLayoutSizeOverride: null,
                                 layoutBufferOverride: null,
-                                extraCustomTokens: lyst,
+                                extraCustomTokens: extraCustomTokens,
                                 optionalTile: false,
                                 layoutElevationOverride: null,
                                 resolverForSpecialTokensOverride: null),
@@ -157,22 +157,22 @@ internal class ExtraTurbinesData : IModData
         };
 
         var entityId = Ids.Machines.PowerGeneratorT3;
-        var prototype = Proto.CreateStr(
+        var strings = Proto.CreateStr(
             entityId,
             "Power generator (mega)",
             Loc.Str("Fusion generator T3 desc",
                 "High-capacity generator for fusion mechanical power, converting up to 1.11 GW mech to 1 GW electric with 90% efficiency.",
                 "Advanced generator for endgame power systems."));
         var parser = registrator.LayoutParser.SomeOption();
-        Lyst<KeyValuePair<char, int>> lyst = new();
+        Lyst<KeyValuePair<char, int>> extraCustomTokens = new();
         // This building's 'X' resolves to height 2. The turbine's map gives 3 for the same token,
         // so the two lists must not be shared.
-        lyst.Add(Make.Kvp('X', 2));
+        extraCustomTokens.Add(Make.Kvp('X', 2));
 
         var generator = protosDb.Add(
             new ElectricityGeneratorFromMechPowerProto(
                 entityId,
-                prototype,
+                strings,
                 parser.Value.ParseLayoutOrThrow(new (
                             requirementsCheckOverride: null,
                             customTokens: null,
@@ -183,7 +183,7 @@ internal class ExtraTurbinesData : IModData
                             stackingHeightResolver: null,
                             maxGenericLayoutSizeOverride: null,
                             layoutBufferOverride: null,
-                            extraCustomTokens: lyst,
+                            extraCustomTokens: extraCustomTokens,
                             optionalTile: false,
                             layoutElevationOverride: null,
                             resolverForSpecialTokensOverride: null),

@@ -37,7 +37,7 @@ internal partial class SynfuelData : IModData
         var electricity = registrator.PrototypesDb.GetOrThrow<ProductProto>(IdsCore.Products.Electricity);
         var synfuel = registrator.PrototypesDb.GetOrThrow<ProductProto>(Ids.Products.SynfuelLiquid);
 
-        Str synfuelGenerator = CreateStr(
+        Str strings = CreateStr(
             Ids.Machines.SynfuelGenerator,
             "Synfuel Generator",
             "The Synfuel Generator harnesses synfuel liquid to produce a robust 12 MW of electricity, outperforming traditional fuel-based generators. "
@@ -61,7 +61,7 @@ internal partial class SynfuelData : IModData
         // value, so the order must match the proto's constructor.
         registrator.PrototypesDb.Add(new ElectricityGeneratorFromProductProto(
             Ids.Machines.SynfuelGenerator,
-            synfuelGenerator,
+            strings,
             generatorLayout,
             cost,
             12.Mw(),

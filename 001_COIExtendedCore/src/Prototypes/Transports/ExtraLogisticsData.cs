@@ -215,7 +215,7 @@ internal class ExtraLogisticsData : IModData {
     var                              visualizedLayers        = LayoutEntityProto.VisualizedLayers.Empty;
     var protosDb               = p;
     var id                     = Mafi.Base.Ids.Transports.Stacker;
-    var str                    = Proto.CreateStr(Mafi.Base.Ids.Transports.Stacker,
+    var strings                = Proto.CreateStr(Mafi.Base.Ids.Transports.Stacker,
                                                  "Stacker",
                                                  "Dumps material from connected conveyor belts directly on the terrain.");
     // The third row holds the conveyor input "A~>" and the rising arm tokens, and the rows on
@@ -226,7 +226,7 @@ internal class ExtraLogisticsData : IModData {
     var tilesThick1                       = Mafi.ThicknessTilesIExtensions.TilesThick(1);
     var tilesThick2                       = Mafi.ThicknessTilesIExtensions.TilesThick(2);
     var proto                             = new StackerProto(id,
-                                      str,
+                                      strings,
                                       entityLayout,
                                       costs,
                                       electricityConsumption,

@@ -53,21 +53,21 @@ namespace COIExtended.Core.Prototypes.Vehicles
             ProtosDb prototypesDb = registrator.PrototypesDb;
             // Group that the three new large trucks belong to, so they show together in the
             // vehicle lists.
-            VehicleGroupProto proto1 = prototypesDb.Add<VehicleGroupProto>(new VehicleGroupProto(Ids.Vehicles.VehicleGroups.LargeTrucks, Proto.CreateStr(Ids.Vehicles.VehicleGroups.LargeTrucks, "Large trucks"), new VehicleGroupProto.Gfx("Assets/Vehicles/Legacy/LargeTruck.png"), false));
+            VehicleGroupProto largeTrucksGroup = prototypesDb.Add<VehicleGroupProto>(new VehicleGroupProto(Ids.Vehicles.VehicleGroups.LargeTrucks, Proto.CreateStr(Ids.Vehicles.VehicleGroups.LargeTrucks, "Large trucks"), new VehicleGroupProto.Gfx("Assets/Vehicles/Legacy/LargeTruck.png"), false));
             // The synfuel haul trucks join the existing T3 group so they appear alongside the
             // diesel and hydrogen versions.
             VehicleGroupProto vehicleGroup = prototypesDb.GetOrThrow<VehicleGroupProto>(Mafi.Base.Ids.VehicleGroups.TrucksT3);
-            TruckProto largeTruckD = createLargeTruckForDieselOrHydrogen(registrator.TruckProtoBuilder, Ids.Vehicles.LargeTruckD.Id, Mafi.Base.Ids.Products.Diesel, Costs.Vehicles.LargeTruckD, "Assets/Vehicles/Legacy/TruckBase.prefab", "Assets/Vehicles/Legacy/LargeTruck.png", proto1);
-            TruckProto largeTruckH = createLargeTruckForDieselOrHydrogen(registrator.TruckProtoBuilder, Ids.Vehicles.LargeTruckH.Id, Mafi.Base.Ids.Products.Hydrogen, Costs.Vehicles.LargeTruckH, "Assets/Vehicles/Legacy/LargeTruckH.prefab", "Assets/Vehicles/Legacy/LargeTruckH.png", proto1);
-            TruckProto largeTruckS = createLargeTruckForSynfuel(registrator.TruckProtoBuilder, Ids.Vehicles.LargeTruckS.Id, Ids.Products.SynfuelLiquid, Costs.Vehicles.LargeTruckS, "Assets/Vehicles/Legacy/LargeTruckS.prefab", "Assets/Vehicles/Legacy/LargeTruckS.png", proto1);
-            ImmutableArray<TruckProto> immutableArray3 = createTrucksT3Synfuel(registrator.TruckProtoBuilder, Ids.Vehicles.TruckT3FluidS.Id, Ids.Vehicles.TruckT3LooseS.Id, Ids.Products.SynfuelLiquid, Costs.Vehicles.TruckT3S, "Assets/Base/Vehicles/ModularTruckT3/TruckT3Base.prefab", "Assets/Base/Vehicles/ModularTruckT3/TruckT3Dump.prefab", "korba", vehicleGroup);
+            TruckProto largeTruckD = createLargeTruckForDieselOrHydrogen(registrator.TruckProtoBuilder, Ids.Vehicles.LargeTruckD.Id, Mafi.Base.Ids.Products.Diesel, Costs.Vehicles.LargeTruckD, "Assets/Vehicles/Legacy/TruckBase.prefab", "Assets/Vehicles/Legacy/LargeTruck.png", largeTrucksGroup);
+            TruckProto largeTruckH = createLargeTruckForDieselOrHydrogen(registrator.TruckProtoBuilder, Ids.Vehicles.LargeTruckH.Id, Mafi.Base.Ids.Products.Hydrogen, Costs.Vehicles.LargeTruckH, "Assets/Vehicles/Legacy/LargeTruckH.prefab", "Assets/Vehicles/Legacy/LargeTruckH.png", largeTrucksGroup);
+            TruckProto largeTruckS = createLargeTruckForSynfuel(registrator.TruckProtoBuilder, Ids.Vehicles.LargeTruckS.Id, Ids.Products.SynfuelLiquid, Costs.Vehicles.LargeTruckS, "Assets/Vehicles/Legacy/LargeTruckS.prefab", "Assets/Vehicles/Legacy/LargeTruckS.png", largeTrucksGroup);
+            ImmutableArray<TruckProto> synfuelTrucksT3 = createTrucksT3Synfuel(registrator.TruckProtoBuilder, Ids.Vehicles.TruckT3FluidS.Id, Ids.Vehicles.TruckT3LooseS.Id, Ids.Products.SynfuelLiquid, Costs.Vehicles.TruckT3S, "Assets/Base/Vehicles/ModularTruckT3/TruckT3Base.prefab", "Assets/Base/Vehicles/ModularTruckT3/TruckT3Dump.prefab", "korba", vehicleGroup);
             // All new vehicles become buildable only at the top vehicle depot; GetOrThrow stops
             // registration if that depot is missing.
             VehicleDepotProto vehicleDepotProto = registrator.PrototypesDb.GetOrThrow<VehicleDepotProto>(Mafi.Base.Ids.Buildings.VehiclesDepotT3);
             vehicleDepotProto.AddBuildableEntity((DynamicGroundEntityProto)largeTruckD);
             vehicleDepotProto.AddBuildableEntity((DynamicGroundEntityProto)largeTruckH);
             vehicleDepotProto.AddBuildableEntity((DynamicGroundEntityProto)largeTruckS);
-            foreach (DynamicGroundEntityProto groundEntityProto in immutableArray3)
+            foreach (DynamicGroundEntityProto groundEntityProto in synfuelTrucksT3)
                 vehicleDepotProto.AddBuildableEntity(groundEntityProto);
 
             // Runs after the new trucks are registered so that the base-game T3 trucks and
@@ -110,10 +110,10 @@ namespace COIExtended.Core.Prototypes.Vehicles
             // The variant is chosen from the id text alone, so any id containing "Fluid",
             // including the hydrogen one, gets the liquid or gas wording and every other id gets
             // the loose wording.
-            Mafi.Localization.LocStr1 str1 = truck.Id.Value.Contains("Fluid") ? fluidDescription : description;
+            Mafi.Localization.LocStr1 variantDescription = truck.Id.Value.Contains("Fluid") ? fluidDescription : description;
             // The capacity is baked into an already localized string here, so later changes to the
             // proto's capacity will not show in the description.
-            Mafi.Localization.LocStr locStr = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr($"{truck.Id}__desc_formatted", str1.Format(newCapacity.ToString()).Value);
+            Mafi.Localization.LocStr locStr = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr($"{truck.Id}__desc_formatted", variantDescription.Format(newCapacity.ToString()).Value);
             // The original name is kept and only the description is swapped.
             Mafi.Core.Prototypes.Proto.Str newStr = new Mafi.Core.Prototypes.Proto.Str(truck.Strings.Name, locStr);
             truck.SetPrivateProperty("Strings", newStr);
@@ -121,9 +121,9 @@ namespace COIExtended.Core.Prototypes.Vehicles
 
         private static void UpdateExcavatorDescription(ExcavatorProto excavator, int newCapacity)
         {
-            Mafi.Localization.LocStr1 locStr1 = Mafi.Localization.Loc.Str1($"{excavator.Id}__desc", "Extremely large excavator that can mine any terrain with ease. It has bucket capacity of {0}. It cannot go under transports due to its size, use ramps to cross them.", "vehicle description, for instance {0}=180");
+            Mafi.Localization.LocStr1 description = Mafi.Localization.Loc.Str1($"{excavator.Id}__desc", "Extremely large excavator that can mine any terrain with ease. It has bucket capacity of {0}. It cannot go under transports due to its size, use ramps to cross them.", "vehicle description, for instance {0}=180");
             // As with trucks, the number is fixed into the text once at registration.
-            Mafi.Localization.LocStr locStr = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr($"{excavator.Id}__desc_formatted", locStr1.Format(newCapacity.ToString()).Value);
+            Mafi.Localization.LocStr locStr = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr($"{excavator.Id}__desc_formatted", description.Format(newCapacity.ToString()).Value);
             Mafi.Core.Prototypes.Proto.Str newStr = new Mafi.Core.Prototypes.Proto.Str(excavator.Strings.Name, locStr);
             excavator.SetPrivateProperty("Strings", newStr);
         }
@@ -145,8 +145,8 @@ namespace COIExtended.Core.Prototypes.Vehicles
             string str1 = id.ToString();
             // The description is filled in with CAPACITY_T4, that is 540, matching SetCapacity
             // below.
-            Mafi.Localization.LocStr s1 = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(str1 + "_formatted", locStr.Format(ExtraTrucksData.CAPACITY_T4.ToString()).Value);
-            return setup.builder.Start(title, id).Description(s1).SetCosts(setup.costs).SetDurationToBuild(240.Seconds()).SetCapacity(ExtraTrucksData.CAPACITY_T4).SetCustomIconPath(iconPath).SetTransferDurationScale(ExtraTrucksData.DURATION_SCALE_T3).SetDumpingDistance(4.Tiles(), 9.Tiles()).SetSizeInMeters(12.0, 7.0, 6.0).SetWheelDiameter(3.8.Meters()).SetDrivingData(new DrivingData(0.9.Tiles(), 0.6.Tiles(), Percent.FromInt(50), 0.025.Tiles(), 0.12.Tiles(), 60.Degrees(), 25.Degrees(), 2.0.ToFix32(), 1.5.Tiles(), 1.5.Tiles(), Fix32.Zero, RelTile1f.Zero)).SetPathFindingParams(new VehiclePathFindingParams(5.Tiles(), (SteepnessPathability)8, (HeightClearancePathability)896, Percent.Hundred, (RoadLaneType)2, ThicknessTilesF.Zero)).SetDisruptionByDistance(new byte[3]
+            Mafi.Localization.LocStr description = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(str1 + "_formatted", locStr.Format(ExtraTrucksData.CAPACITY_T4.ToString()).Value);
+            return setup.builder.Start(title, id).Description(description).SetCosts(setup.costs).SetDurationToBuild(240.Seconds()).SetCapacity(ExtraTrucksData.CAPACITY_T4).SetCustomIconPath(iconPath).SetTransferDurationScale(ExtraTrucksData.DURATION_SCALE_T3).SetDumpingDistance(4.Tiles(), 9.Tiles()).SetSizeInMeters(12.0, 7.0, 6.0).SetWheelDiameter(3.8.Meters()).SetDrivingData(new DrivingData(0.9.Tiles(), 0.6.Tiles(), Percent.FromInt(50), 0.025.Tiles(), 0.12.Tiles(), 60.Degrees(), 25.Degrees(), 2.0.ToFix32(), 1.5.Tiles(), 1.5.Tiles(), Fix32.Zero, RelTile1f.Zero)).SetPathFindingParams(new VehiclePathFindingParams(5.Tiles(), (SteepnessPathability)8, (HeightClearancePathability)896, Percent.Hundred, (RoadLaneType)2, ThicknessTilesF.Zero)).SetDisruptionByDistance(new byte[3]
                  {
           (byte) 0,
           (byte) 32,
@@ -185,14 +185,14 @@ namespace COIExtended.Core.Prototypes.Vehicles
                  150f,
                  4f,
                  6f) : Option<VehicleExhaustParticlesSpec>.None };
-            Mafi.Localization.LocStr1 locStr1 = Mafi.Localization.Loc.Str1($"{looseVehicleId}__desc", "Large hauling truck with max capacity of {0}. This type can transport only loose products (coal for instance).", "vehicle description, for instance {0}=150");
+            Mafi.Localization.LocStr1 looseDescription = Mafi.Localization.Loc.Str1($"{looseVehicleId}__desc", "Large hauling truck with max capacity of {0}. This type can transport only loose products (coal for instance).", "vehicle description, for instance {0}=150");
             // The tank accepts only fluid products, in line with the fixed fluid product type set
             // on that truck.
             TankAttachmentProto tankAttachmentProto = new TankAttachmentProto(new ID(fluidVehicleId.ToString() + "_AttachmentTank"), (Predicate<ProductProto>)(x => x is Mafi.Core.Products.FluidProductProto), new TankAttachmentProto.Gfx("Assets/Base/Vehicles/ModularTruckT3/T3-tank.prefab", "icons", "T3-tank", new Mafi.ColorRgba(0.63f, 0.51f, 0.24f, 1f), Mafi.ColorRgba.DarkDarkGray), true);
-            TruckProto truckProto1 = createTruckT3(looseVehicleId, "Haul truck (dump)", locStr1, "Assets/Unity/Generated/Icons/Vehicle/TruckT3Loose.png", ref setup).SetFixedProductType(LooseProductProto.ProductType).AddAttachment((AttachmentProto)new DumpAttachmentProto(new ID(looseVehicleId.ToString() + "_AttachmentDump"), new DumpAttachmentProto.Gfx(dumpPrefabPath, pileRootName + "/PileSmooth", pileRootName + "/PileSmooth", LoosePileTextureParams.Default, "Main"))).BuildAndAdd();
-            Mafi.Localization.LocStr1 locStr2 = Mafi.Localization.Loc.Str1($"{fluidVehicleId}__desc", "Large hauling truck with max capacity of {0}. This type can transport only liquid or gas products.", "vehicle description, for instance {0}=150");
-            TruckProto truckProto2 = createTruckT3(fluidVehicleId, "Haul truck (tank)", locStr2, "Assets/Unity/Generated/Icons/Vehicle/TruckT3Fluid.png", ref setup).SetFixedProductType(Mafi.Core.Products.FluidProductProto.ProductType).AddAttachment((AttachmentProto)tankAttachmentProto).BuildAndAdd();
-            return ImmutableArray.Create<TruckProto>(truckProto1, truckProto2);
+            TruckProto dumpTruck = createTruckT3(looseVehicleId, "Haul truck (dump)", looseDescription, "Assets/Unity/Generated/Icons/Vehicle/TruckT3Loose.png", ref setup).SetFixedProductType(LooseProductProto.ProductType).AddAttachment((AttachmentProto)new DumpAttachmentProto(new ID(looseVehicleId.ToString() + "_AttachmentDump"), new DumpAttachmentProto.Gfx(dumpPrefabPath, pileRootName + "/PileSmooth", pileRootName + "/PileSmooth", LoosePileTextureParams.Default, "Main"))).BuildAndAdd();
+            Mafi.Localization.LocStr1 fluidDescription = Mafi.Localization.Loc.Str1($"{fluidVehicleId}__desc", "Large hauling truck with max capacity of {0}. This type can transport only liquid or gas products.", "vehicle description, for instance {0}=150");
+            TruckProto tankTruck = createTruckT3(fluidVehicleId, "Haul truck (tank)", fluidDescription, "Assets/Unity/Generated/Icons/Vehicle/TruckT3Fluid.png", ref setup).SetFixedProductType(Mafi.Core.Products.FluidProductProto.ProductType).AddAttachment((AttachmentProto)tankAttachmentProto).BuildAndAdd();
+            return ImmutableArray.Create<TruckProto>(dumpTruck, tankTruck);
         }
 
         /// <summary>

@@ -142,16 +142,16 @@ internal class LocationsData : IModData {
                 popsAdoptionEnabled ? 1 : -1,
                 startingReputation: startingReputation,
                 baseProductivity: 0.25.Upoints(),
-                befriendCostPerLevel: level1 => {
+                befriendCostPerLevel: level => {
                     // Levels 1 and below cost the same as level 1, so a level of zero or below
                     // never reaches the switch.
-                    if (level1 <= 1) {
+                    if (level <= 1) {
                         return new AssetValue(cp2.WithQuantity(80)).ScaledBy(befriendCostMult);
                     }
                     // The cost steps from 80 to 120 CP2, then switches to CP3: 100 at level 3 and
                     // 140 from level 4 on. With the 250% multiplier used below, level 1 costs 200
                     // CP2 and level 4 costs 350 CP3.
-                    switch (level1) {
+                    switch (level) {
                         case 2: return new AssetValue(cp2.WithQuantity(120)).ScaledBy(befriendCostMult);
                         case 3: return new AssetValue(cp3.WithQuantity(100)).ScaledBy(befriendCostMult);
                         default: return new AssetValue(cp3.WithQuantity(140)).ScaledBy(befriendCostMult);

@@ -262,26 +262,26 @@ namespace COIExtended.Core.Prototypes.Buildings.FishFarm {
 			while (enumerator.MoveNext()) {
 				var current = enumerator.Current;
 				if (current.Name == m_proto.FishTypeAOutputPortName) {
-					Quantity ready = m_fishTypeABuffer.Quantity;
-					if (ready.IsPositive) {
+					Quantity readyA = m_fishTypeABuffer.Quantity;
+					if (readyA.IsPositive) {
 						// SendAsMuchAs returns the quantity the port did not take. Subtracting it
 						// from the offered amount gives what was actually sent.
-						Quantity sent = ready - current.SendAsMuchAs(
-							m_fishTypeABuffer.Product.WithQuantity(ready)
+						Quantity sentA = readyA - current.SendAsMuchAs(
+							m_fishTypeABuffer.Product.WithQuantity(readyA)
 						);
-						if (sent.IsPositive) {
-							m_fishTypeABuffer.RemoveExactly(sent);
+						if (sentA.IsPositive) {
+							m_fishTypeABuffer.RemoveExactly(sentA);
 							m_autoLogisticsHelper.OnProductSentToPort(m_fishTypeABuffer);
 						}
 					}
 				} else if (current.Name == m_proto.FishTypeBOutputPortName) {
-					Quantity ready2 = m_fishTypeBBuffer.Quantity;
-					if (ready2.IsPositive) {
-						Quantity sent2 = ready2 - current.SendAsMuchAs(
-							m_fishTypeBBuffer.Product.WithQuantity(ready2)
+					Quantity readyB = m_fishTypeBBuffer.Quantity;
+					if (readyB.IsPositive) {
+						Quantity sentB = readyB - current.SendAsMuchAs(
+							m_fishTypeBBuffer.Product.WithQuantity(readyB)
 						);
-						if (sent2.IsPositive) {
-							m_fishTypeBBuffer.RemoveExactly(sent2);
+						if (sentB.IsPositive) {
+							m_fishTypeBBuffer.RemoveExactly(sentB);
 							m_autoLogisticsHelper.OnProductSentToPort(m_fishTypeBBuffer);
 						}
 					}

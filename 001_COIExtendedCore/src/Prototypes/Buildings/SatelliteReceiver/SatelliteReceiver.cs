@@ -464,16 +464,16 @@ public sealed class SatelliteReceiver : LayoutEntity, ISatelliteReceiverEntity, 
         writer.WriteGeneric(m_proto);
         // The mode is stored as its index in AvailableModes; -1 is written if the current mode is
         // not in that list, and loading then falls back to the default mode.
-        int value = -1;
+        int modeIndex = -1;
         for (int i = 0; i < Prototype.AvailableModes.Length; i++)
         {
             if (Prototype.AvailableModes[i] == m_currentMode)
             {
-                value = i;
+                modeIndex = i;
                 break;
             }
         }
-        writer.WriteInt(value);
+        writer.WriteInt(modeIndex);
         Electricity.Serialize(m_currentReceivingElectricity, writer);
         Computing.Serialize(m_currentReceivingComputing, writer);
         writer.WriteBool(m_isNetworkAligned);
@@ -506,19 +506,19 @@ public sealed class SatelliteReceiver : LayoutEntity, ISatelliteReceiverEntity, 
         // The prototype is read before the mode index because the index is resolved against this
         // prototype's AvailableModes.
         m_proto = reader.ReadGenericAs<SatelliteReceiverProto>();
-        int num = reader.ReadInt();
+        int modeIndex = reader.ReadInt();
         // An index out of range, including the -1 written for an unknown mode, falls back to
         // DefaultMode instead of failing the load.
-        if (num >= 0 && num < Prototype.AvailableModes.Length)
+        if (modeIndex >= 0 && modeIndex < Prototype.AvailableModes.Length)
         {
             // SetField writes the backing field directly, so the mode-change hook and
             // OnModeChanged do not fire during loading.
-            reader.SetField(this, "m_currentMode", Prototype.AvailableModes[num]);
+            reader.SetField(this, "m_currentMode", Prototype.AvailableModes[modeIndex]);
         }
         else
         {
             reader.SetField(this, "m_currentMode", Prototype.DefaultMode);
-            Log.Warning($"{"SatelliteReceiver"}: Invalid mode index {num}, using default mode");
+            Log.Warning($"{"SatelliteReceiver"}: Invalid mode index {modeIndex}, using default mode");
         }
         m_currentReceivingElectricity = Electricity.Deserialize(reader);
         m_currentReceivingComputing = loadedSaveVersion >= 118 ? Computing.Deserialize(reader) : Computing.Zero;
