@@ -22,15 +22,14 @@ namespace COIExtended.Core.Prototypes.Buildings {
     private void addFishByproductRecipes(ProtoRegistrator registrator) {
       // GetOrThrow fails registration at once if a base-game machine id is missing, rather than
       // adding recipes that have no machine.
-      MachineProto assemblerBasic = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.ChemicalPlant2);
+      MachineProto chemicalPlant2 = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.ChemicalPlant2);
       MachineProto mixerBasic = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.IndustrialMixer);
       MachineProto mixerAvanced = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.IndustrialMixerT2);
       MachineProto dump = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.WasteDump);
       MachineProto burner = registrator.PrototypesDb.GetOrThrow<MachineProto>(Mafi.Base.Ids.Machines.SolidBurner);
-      // Uses the ChemicalPlant2 machine even though the local variable is named for an assembler.
       // 6 fish oil and 2 biomass give 2 antibiotics every 60 s.
       RecipeProtoBuilder.State stateAntibioticsRecipe = registrator
-        .RecipeProtoBuilder.Start("Antibiotics from Fish Oil and Biomass", Ids.Recipes.AntibioticsFromFishOil, assemblerBasic)
+        .RecipeProtoBuilder.Start("Antibiotics from Fish Oil and Biomass", Ids.Recipes.AntibioticsFromFishOil, chemicalPlant2)
         .AddInput(6, Ids.Products.FishOil)
         .AddInput(2, Mafi.Base.Ids.Products.Biomass)
         .AddOutput(2, Mafi.Base.Ids.Products.Antibiotics)

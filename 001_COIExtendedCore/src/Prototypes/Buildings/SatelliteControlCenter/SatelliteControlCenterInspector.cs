@@ -304,7 +304,7 @@ namespace COIExtended.Core.Prototypes.Buildings.SatelliteControlCenter
                 // Supercomputer shows: Max Computing/Allocated/Receivers
                 // Other types show: Max Power/Allocated/Receivers
 
-                var collapsedHeaderContent = (
+                var typeMetricsRow = (
                     type == SatelliteType.Supercomputer ?
                         new Row(2.pt())
                             .JustifyItemsSpaceBetween()
@@ -446,7 +446,7 @@ namespace COIExtended.Core.Prototypes.Buildings.SatelliteControlCenter
                                 deployAllBtn,
                                 autoDeployBtn),
                         new HorizontalDivider(),
-                        collapsedHeaderContent,
+                        typeMetricsRow,
                         new Row(2.pt())
                             .JustifyItemsSpaceBetween()
                                 .Children(

@@ -32,13 +32,13 @@ public class VariableMineEntityProto : WorldMapMineProto
     /// A mine that can produce any of the given products; it starts on the first one. All other
     /// values are those of a plain world mine.
     /// </summary>
-    public VariableMineEntityProto(EntityProto.ID id, Str strings, ImmutableArray<ProductQuantity> product, Duration productionInterval,
+    public VariableMineEntityProto(EntityProto.ID id, Str strings, ImmutableArray<ProductQuantity> products, Duration productionInterval,
         Upoints baseProductivity, UpointsCategoryProto workersCategory, EntityCosts baseEntityCosts, Func<int, EntityCosts> upgradeCostsPerLevel,
         int tilesForFirstLevel, Quantity deposit, Gfx gfx)
-        : base(id, strings, product[0], productionInterval, baseProductivity, workersCategory, baseEntityCosts, upgradeCostsPerLevel,
+        : base(id, strings, products[0], productionInterval, baseProductivity, workersCategory, baseEntityCosts, upgradeCostsPerLevel,
             tilesForFirstLevel, deposit, gfx)
     {
-        AvailableProducts = product;
+        AvailableProducts = products;
     }
 
     public override Type EntityType => typeof(COIExtended.Core.World.VariableMineEntity.VariableMineEntity);
@@ -57,20 +57,20 @@ internal class VariableMineEntityData : IModData {
         var allLooseProducts = protosDb.All<LooseProductProto>();
         // The raw materials the variable mine offers. Every id must be registered before this
         // runs, or GetOrThrow fails.
-        var filteringProducts = ImmutableArray.Create(
+        var productIds = ImmutableArray.Create(
             Products.IronOre, Products.CopperOre, Products.GoldOre, Products.TitaniumOre, Products.UraniumOre,
             Products.Coal, Products.Limestone, Products.Sand, Products.Quartz, Products.Diamond, Products.Bauxite, Products.Sulfur, Products.Water, Products.CrudeOil, Ids.Products.NickelOre, Ids.Products.CobaltPowder, Ids.Products.ManganeseFlakes, Ids.Products.RawFish
         );
         // Each material gets the same quantity of 10 per production cycle. With the 60 s interval
         // that is about 0.17 per second of whichever product is produced.
-        var filteredProducts = ImmutableArray<ProductQuantity>.Empty;
-        foreach (var productToFilter in filteringProducts) {
-            var product = protosDb.GetOrThrow<ProductProto>(productToFilter);
-            filteredProducts = filteredProducts.Add(new ProductQuantity(product, 10.Quantity()));
+        var products = ImmutableArray<ProductQuantity>.Empty;
+        foreach (var productId in productIds) {
+            var product = protosDb.GetOrThrow<ProductProto>(productId);
+            products = products.Add(new ProductQuantity(product, 10.Quantity()));
         }
         // Only the first listed product, iron ore, is named in the description, even though the
         // mine offers all of them.
-        ProductProto representativeProduct = filteredProducts.IsNotEmpty ? filteredProducts[0].Product : protosDb.GetOrThrow<ProductProto>(Products.IronOre);
+        ProductProto representativeProduct = products.IsNotEmpty ? products[0].Product : protosDb.GetOrThrow<ProductProto>(Products.IronOre);
 
         // Variable mine
         var variableCat = protosDb.Add(new UpointsCategoryProto(Ids.World.Mines.VariableMine, "Assets/Core/Icons/VariableMine.png", woiStats));
@@ -83,7 +83,7 @@ internal class VariableMineEntityData : IModData {
                 "Variable mine",
                 LocalizationManager.CreateAlreadyLocalizedFormatted(Ids.World.Mines.VariableMine.Value, mineDescPattern.Format(representativeProduct.Strings.Name))
             ),
-            product: filteredProducts,
+            products: products,
             productionInterval: 60.Seconds(),
             baseProductivity: 0.3.Upoints(),
             workersCategory: variableCat,
