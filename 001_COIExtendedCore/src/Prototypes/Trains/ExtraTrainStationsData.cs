@@ -95,8 +95,8 @@ internal class ExtraTrainStationsData : IModData
             Duration refuelDelay = 3.Ticks();
             Electricity power = 50.Kw();
             ImmutableArray<AnimationParams> additionalAnimations =
-                ImmutableArray.Create<AnimationParams>((AnimationParams)new LoopAnimationParams(Percent.Hundred));
-            Option<string> gfxSuffix = (Option<string>)"sign";
+                ImmutableArray.Create<AnimationParams>(new LoopAnimationParams(Percent.Hundred));
+            Option<string> gfxSuffix = "sign";
 
             TrainStationFuelProto synFuelStationProto = db.Add(new TrainStationFuelProto(
                 id,

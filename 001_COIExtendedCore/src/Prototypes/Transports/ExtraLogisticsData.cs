@@ -236,17 +236,17 @@ internal class ExtraLogisticsData : IModData {
                                       Mafi.DurationExtensions.Ticks(1),
                                       new StackerProto.Gfx("Assets/Base/Transports/Stacker/Stacker.prefab",
                                                   new RelTile3f(-Mafi.FloatExtensions.ToFix32(10.5),
-                                                      (Fix32) 0,
-                                                      (Fix32) 0),
-                                                  (Option<string>) "Assets/Unity/Generated/Icons/LayoutEntity/Stacker.png",
+                                                      0,
+                                                      0),
+                                                  "Assets/Unity/Generated/Icons/LayoutEntity/Stacker.png",
                                                   particles.ToImmutableArray(),
                                                   ImmutableArray<EmissionParams>.Empty,
                                                   Option<string>.None,
                                                   ColorRgba.Empty, false,
                                                   false, visualizedLayers, toolbarCategoriesProtos),
                                       tilesThick2, (IEnumerable<Tag>) null);
-    var baseProto = (Proto) proto;
-    var protoParam                      = (IProtoParam) ToolbarIconSizeParam.LARGE;
+    var baseProto = proto;
+    var protoParam                      = ToolbarIconSizeParam.LARGE;
     // The large toolbar icon parameter is attached before the proto is added to the database.
     var       proto2  = baseProto.AddParam(protoParam);
     protosDb.Add<Proto>(proto2, false);

@@ -64,9 +64,9 @@ namespace COIExtended.Core.Prototypes.Vehicles
             // All new vehicles become buildable only at the top vehicle depot; GetOrThrow stops
             // registration if that depot is missing.
             VehicleDepotProto vehicleDepotProto = registrator.PrototypesDb.GetOrThrow<VehicleDepotProto>(Mafi.Base.Ids.Buildings.VehiclesDepotT3);
-            vehicleDepotProto.AddBuildableEntity((DynamicGroundEntityProto)largeTruckD);
-            vehicleDepotProto.AddBuildableEntity((DynamicGroundEntityProto)largeTruckH);
-            vehicleDepotProto.AddBuildableEntity((DynamicGroundEntityProto)largeTruckS);
+            vehicleDepotProto.AddBuildableEntity(largeTruckD);
+            vehicleDepotProto.AddBuildableEntity(largeTruckH);
+            vehicleDepotProto.AddBuildableEntity(largeTruckS);
             foreach (DynamicGroundEntityProto groundEntityProto in synfuelTrucksT3)
                 vehicleDepotProto.AddBuildableEntity(groundEntityProto);
 
@@ -148,9 +148,9 @@ namespace COIExtended.Core.Prototypes.Vehicles
             Mafi.Localization.LocStr description = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(str1 + "_formatted", locStr.Format(ExtraTrucksData.CAPACITY_T4.ToString()).Value);
             return setup.builder.Start(title, id).Description(description).SetCosts(setup.costs).SetDurationToBuild(240.Seconds()).SetCapacity(ExtraTrucksData.CAPACITY_T4).SetCustomIconPath(iconPath).SetTransferDurationScale(ExtraTrucksData.DURATION_SCALE_T3).SetDumpingDistance(4.Tiles(), 9.Tiles()).SetSizeInMeters(12.0, 7.0, 6.0).SetWheelDiameter(3.8.Meters()).SetDrivingData(new DrivingData(0.9.Tiles(), 0.6.Tiles(), Percent.FromInt(50), 0.025.Tiles(), 0.12.Tiles(), 60.Degrees(), 25.Degrees(), 2.0.ToFix32(), 1.5.Tiles(), 1.5.Tiles(), Fix32.Zero, RelTile1f.Zero)).SetPathFindingParams(new VehiclePathFindingParams(5.Tiles(), (SteepnessPathability)8, (HeightClearancePathability)896, Percent.Hundred, (RoadLaneType)2, ThicknessTilesF.Zero)).SetDisruptionByDistance(new byte[3]
                  {
-          (byte) 0,
-          (byte) 32,
-          (byte) 32
+          0,
+          32,
+          32
                  }).SetPrefabPath(setup.prefabPath).SetTerrainContactPointsOffsets(new RelTile2f(3.0.Meters(), 2.5.Meters()), new RelTile2f(3.0.Meters(), 2.5.Meters())).SetSteeringWheelsSubmodelPaths("wheel_front_left", "wheel_front_right").SetStaticWheelsSubmodelPaths("wheel_back").SetDumpedThicknessByDistanceMeters(new float[]
                  {
           1.5f,
@@ -176,7 +176,7 @@ namespace COIExtended.Core.Prototypes.Vehicles
         {
             // Exhaust particles are attached only for synfuel; for any other fuel the trucks get
             // no exhaust source.
-            TruckT3Setup setup = new TruckT3Setup() { fuelProductId = fuelProductId, builder = builder, costs = costs, prefabPath = prefabPath, vehicleGroup = vehicleGroup, exhaustParticleSpec = fuelProductId == Ids.Products.SynfuelLiquid ? (Option<VehicleExhaustParticlesSpec>)new VehicleExhaustParticlesSpec(new string[1]
+            TruckT3Setup setup = new TruckT3Setup() { fuelProductId = fuelProductId, builder = builder, costs = costs, prefabPath = prefabPath, vehicleGroup = vehicleGroup, exhaustParticleSpec = fuelProductId == Ids.Products.SynfuelLiquid ? new VehicleExhaustParticlesSpec(new string[1]
             {
         "Exhaust"
             },
@@ -188,10 +188,10 @@ namespace COIExtended.Core.Prototypes.Vehicles
             Mafi.Localization.LocStr1 looseDescription = Mafi.Localization.Loc.Str1($"{looseVehicleId}__desc", "Large hauling truck with max capacity of {0}. This type can transport only loose products (coal for instance).", "vehicle description, for instance {0}=150");
             // The tank accepts only fluid products, in line with the fixed fluid product type set
             // on that truck.
-            TankAttachmentProto tankAttachmentProto = new TankAttachmentProto(new ID(fluidVehicleId.ToString() + "_AttachmentTank"), (Predicate<ProductProto>)(x => x is Mafi.Core.Products.FluidProductProto), new TankAttachmentProto.Gfx("Assets/Base/Vehicles/ModularTruckT3/T3-tank.prefab", "icons", "T3-tank", new Mafi.ColorRgba(0.63f, 0.51f, 0.24f, 1f), Mafi.ColorRgba.DarkDarkGray), true);
-            TruckProto dumpTruck = createTruckT3(looseVehicleId, "Haul truck (dump)", looseDescription, "Assets/Unity/Generated/Icons/Vehicle/TruckT3Loose.png", ref setup).SetFixedProductType(LooseProductProto.ProductType).AddAttachment((AttachmentProto)new DumpAttachmentProto(new ID(looseVehicleId.ToString() + "_AttachmentDump"), new DumpAttachmentProto.Gfx(dumpPrefabPath, pileRootName + "/PileSmooth", pileRootName + "/PileSmooth", LoosePileTextureParams.Default, "Main"))).BuildAndAdd();
+            TankAttachmentProto tankAttachmentProto = new TankAttachmentProto(new ID(fluidVehicleId.ToString() + "_AttachmentTank"), x => x is Mafi.Core.Products.FluidProductProto, new TankAttachmentProto.Gfx("Assets/Base/Vehicles/ModularTruckT3/T3-tank.prefab", "icons", "T3-tank", new Mafi.ColorRgba(0.63f, 0.51f, 0.24f, 1f), Mafi.ColorRgba.DarkDarkGray), true);
+            TruckProto dumpTruck = createTruckT3(looseVehicleId, "Haul truck (dump)", looseDescription, "Assets/Unity/Generated/Icons/Vehicle/TruckT3Loose.png", ref setup).SetFixedProductType(LooseProductProto.ProductType).AddAttachment(new DumpAttachmentProto(new ID(looseVehicleId.ToString() + "_AttachmentDump"), new DumpAttachmentProto.Gfx(dumpPrefabPath, pileRootName + "/PileSmooth", pileRootName + "/PileSmooth", LoosePileTextureParams.Default, "Main"))).BuildAndAdd();
             Mafi.Localization.LocStr1 fluidDescription = Mafi.Localization.Loc.Str1($"{fluidVehicleId}__desc", "Large hauling truck with max capacity of {0}. This type can transport only liquid or gas products.", "vehicle description, for instance {0}=150");
-            TruckProto tankTruck = createTruckT3(fluidVehicleId, "Haul truck (tank)", fluidDescription, "Assets/Unity/Generated/Icons/Vehicle/TruckT3Fluid.png", ref setup).SetFixedProductType(Mafi.Core.Products.FluidProductProto.ProductType).AddAttachment((AttachmentProto)tankAttachmentProto).BuildAndAdd();
+            TruckProto tankTruck = createTruckT3(fluidVehicleId, "Haul truck (tank)", fluidDescription, "Assets/Unity/Generated/Icons/Vehicle/TruckT3Fluid.png", ref setup).SetFixedProductType(Mafi.Core.Products.FluidProductProto.ProductType).AddAttachment(tankAttachmentProto).BuildAndAdd();
             return ImmutableArray.Create<TruckProto>(dumpTruck, tankTruck);
         }
 
@@ -208,15 +208,15 @@ namespace COIExtended.Core.Prototypes.Vehicles
         {
             // Diesel emits polluted air at the full ratio.
             if (fuelProductId == Mafi.Base.Ids.Products.Diesel)
-                return (Func<FuelTankProtoBuilder, FuelTankProto>)(tb => tb.Start((Proto.ID)vehicleId).SetReserve(reserve).SetProduct((Proto.ID)fuelProductId, tankSize, baseDuration).SetWasteProduct((Proto.ID)Mafi.Base.Ids.Products.PollutedAir, ExtraTrucksData.DIESEL_POLLUTION_RATIO).BuildTank());
+                return tb => tb.Start(vehicleId).SetReserve(reserve).SetProduct(fuelProductId, tankSize, baseDuration).SetWasteProduct(Mafi.Base.Ids.Products.PollutedAir, ExtraTrucksData.DIESEL_POLLUTION_RATIO).BuildTank();
             // Hydrogen gets a tank 120% of the diesel size, so 36 becomes about 43, and no waste
             // product.
             if (fuelProductId == Mafi.Base.Ids.Products.Hydrogen)
-                return (Func<FuelTankProtoBuilder, FuelTankProto>)(tb => tb.Start((Proto.ID)vehicleId).SetReserve(reserve).SetProduct((Proto.ID)fuelProductId, tankSize.ScaledBy(ExtraTrucksData.HYDROGEN_DIESEL_ENERGY_RATIO), baseDuration).BuildTank());
+                return tb => tb.Start(vehicleId).SetReserve(reserve).SetProduct(fuelProductId, tankSize.ScaledBy(ExtraTrucksData.HYDROGEN_DIESEL_ENERGY_RATIO), baseDuration).BuildTank();
             // Synfuel burns 10% of its rate while idle and emits a third as much polluted air as
             // diesel.
             if (fuelProductId == Ids.Products.SynfuelLiquid)
-                return (Func<FuelTankProtoBuilder, FuelTankProto>)(tb => tb.Start((Proto.ID)vehicleId).SetReserve(reserve).SetIdleFuelConsumption(Percent.FromInt(10)).SetProduct((Proto.ID)fuelProductId, tankSize, baseDuration).SetWasteProduct((Proto.ID)Mafi.Base.Ids.Products.PollutedAir, ExtraTrucksData.SYNFUEL_POLLUTION_RATIO).BuildTank());
+                return tb => tb.Start(vehicleId).SetReserve(reserve).SetIdleFuelConsumption(Percent.FromInt(10)).SetProduct(fuelProductId, tankSize, baseDuration).SetWasteProduct(Mafi.Base.Ids.Products.PollutedAir, ExtraTrucksData.SYNFUEL_POLLUTION_RATIO).BuildTank();
             // Only diesel, hydrogen and liquid synfuel are supported; any other fuel fails
             // registration.
             throw new ProtoBuilderException($"Unknown fuel '{fuelProductId}'");

@@ -150,7 +150,7 @@ public sealed class SatelliteReceiver : LayoutEntity, ISatelliteReceiverEntity, 
     /// </summary>
     public int NetworkPriority => base.GeneralPriority;
 
-    MaintenanceCosts IMaintainedEntity.MaintenanceCosts => ((EntityProto)Prototype).Costs.Maintenance;
+    MaintenanceCosts IMaintainedEntity.MaintenanceCosts => Prototype.Costs.Maintenance;
 
     /// <summary>
     /// With no alignment, or with nothing received of either kind, the building counts as idle for
@@ -160,7 +160,7 @@ public sealed class SatelliteReceiver : LayoutEntity, ISatelliteReceiverEntity, 
 
     public IEntityMaintenanceProvider Maintenance { get; private set; }
 
-    int IEntityWithWorkers.WorkersNeeded => ((EntityProto)Prototype).Costs.Workers;
+    int IEntityWithWorkers.WorkersNeeded => Prototype.Costs.Workers;
 
     [DoNotSave(0, null)]
     bool IEntityWithWorkers.HasWorkersCached { get; set; }
@@ -269,7 +269,7 @@ public sealed class SatelliteReceiver : LayoutEntity, ISatelliteReceiverEntity, 
     public SatelliteReceiver(EntityId id, SatelliteReceiverProto proto, TileTransform transform, EntityContext context, 
         IEntityMaintenanceProvidersFactory maintenanceProvidersFactory, IElectricityGeneratorRegistratorFactory generatorRegistratorFactory,
         IComputingManager computingManager, SatellitesManager satellitesManager) 
-        : base(id, (LayoutEntityProto)proto, transform, context)
+        : base(id, proto, transform, context)
     {
         m_proto = proto;
         m_satellitesManager = satellitesManager;
