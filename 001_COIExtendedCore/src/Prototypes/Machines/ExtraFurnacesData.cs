@@ -31,7 +31,7 @@ class ExtraFurnacesData : IModData {
         
         // Boost is disabled and only the iron smelting category is unlocked by this machine; the
         // other smelting categories are listed so that building it does not unlock them.
-        var ft4 = registrator.MachineProtoBuilder
+        registrator.MachineProtoBuilder
                             .Start("Ladle furnace", Ids.Machines.LadleFurnace)
                             .Description("Advanced ladle furnace for secondary metallurgy, remelting recycled scrap and ingots with precise alloy additions to produce high-purity specialty metals like manganese steel and alnico magnets.\n\nUnlike the Arc Furnace's ore-based primary melting, it operates at lower energy costs with integrated stirring and casting for homogeneous alloys, unlocking durable battery casings and satellite components.")
                             .SetCost(Costs.Machines.LadleFurnace)

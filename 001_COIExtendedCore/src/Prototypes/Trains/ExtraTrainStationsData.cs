@@ -87,8 +87,6 @@ internal class ExtraTrainStationsData : IModData
             
             EntityCosts costs = TrainStationFuelDiesel.MapToEntityCosts(registrator); 
 
-            TrainTrackTrajectoryData trajectory = railFrontTrajectoryStraight;
-            
             // Fuel storage is added after the proto is registered, using AddFuel; ValueOrThrow
             // fails loading if the synfuel product is not registered yet.
             ProductQuantity fuelCapacity = 150.Of(Ids.Products.SynfuelLiquid,db).ValueOrThrow();
@@ -103,7 +101,7 @@ internal class ExtraTrainStationsData : IModData
                 strings,
                 layout,
                 costs,
-                trajectory,
+                railFrontTrajectoryStraight,
                 refuelDelay,
                 power,
                 additionalAnimations,

@@ -170,7 +170,6 @@ internal class ExtraLogisticsData : IModData {
     // RemoveOrThrow fails if it has already been removed.
     Proto protoToRemove = registrator.PrototypesDb.RemoveOrThrow(Mafi.Base.Ids.Transports.Stacker);
 
-    ProtosDb p = registrator.PrototypesDb;
     // Only layout tiles that have no surface proto match this predicate.
     Predicate<LayoutTile> predicate = x => x.TileSurfaceProto.IsNone;
     // Each custom token maps a layout cell to a height span below or above the given height; "10A"
@@ -213,7 +212,7 @@ internal class ExtraLogisticsData : IModData {
     };
     ImmutableArray<ToolbarEntryData> toolbarCategoriesProtos = registrator.GetCategoriesProtos(Mafi.Base.Ids.ToolbarCategories.Transports_Loose, IdsCore.ToolbarCategories.Terraforming);
     var                              visualizedLayers        = LayoutEntityProto.VisualizedLayers.Empty;
-    var protosDb               = p;
+    var protosDb               = registrator.PrototypesDb;
     var id                     = Mafi.Base.Ids.Transports.Stacker;
     var strings                = Proto.CreateStr(Mafi.Base.Ids.Transports.Stacker,
                                                  "Stacker",
@@ -245,10 +244,7 @@ internal class ExtraLogisticsData : IModData {
                                                   ColorRgba.Empty, false,
                                                   false, visualizedLayers, toolbarCategoriesProtos),
                                       tilesThick2, (IEnumerable<Tag>) null);
-    var baseProto = proto;
-    var protoParam                      = ToolbarIconSizeParam.LARGE;
     // The large toolbar icon parameter is attached before the proto is added to the database.
-    var       proto2  = baseProto.AddParam(protoParam);
-    protosDb.Add<Proto>(proto2, false);
+    protosDb.Add<Proto>(proto.AddParam(ToolbarIconSizeParam.LARGE), false);
   }
 }

@@ -142,10 +142,9 @@ namespace COIExtended.Core.Prototypes.Vehicles
             // 36 units of fuel for 25 minutes of base running, with 2 minutes kept in reserve.
             Func<FuelTankProtoBuilder, FuelTankProto> createTank =
                 ExtraTrucksData.createFuelTank(id, 2.Minutes(), setup.fuelProductId, new Quantity(36), 25.Minutes());
-            string str1 = id.ToString();
             // The description is filled in with CAPACITY_T4, that is 540, matching SetCapacity
             // below.
-            Mafi.Localization.LocStr description = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(str1 + "_formatted", locStr.Format(ExtraTrucksData.CAPACITY_T4.ToString()).Value);
+            Mafi.Localization.LocStr description = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(id.ToString() + "_formatted", locStr.Format(ExtraTrucksData.CAPACITY_T4.ToString()).Value);
             return setup.builder.Start(title, id).Description(description).SetCosts(setup.costs).SetDurationToBuild(240.Seconds()).SetCapacity(ExtraTrucksData.CAPACITY_T4).SetCustomIconPath(iconPath).SetTransferDurationScale(ExtraTrucksData.DURATION_SCALE_T3).SetDumpingDistance(4.Tiles(), 9.Tiles()).SetSizeInMeters(12.0, 7.0, 6.0).SetWheelDiameter(3.8.Meters()).SetDrivingData(new DrivingData(0.9.Tiles(), 0.6.Tiles(), Percent.FromInt(50), 0.025.Tiles(), 0.12.Tiles(), 60.Degrees(), 25.Degrees(), 2.0.ToFix32(), 1.5.Tiles(), 1.5.Tiles(), Fix32.Zero, RelTile1f.Zero)).SetPathFindingParams(new VehiclePathFindingParams(5.Tiles(), (SteepnessPathability)8, (HeightClearancePathability)896, Percent.Hundred, (RoadLaneType)2, ThicknessTilesF.Zero)).SetDisruptionByDistance(new byte[3]
                  {
           0,

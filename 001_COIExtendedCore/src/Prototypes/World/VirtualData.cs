@@ -20,8 +20,6 @@ public class VirtualData : IModData
         var strCargoShip = Proto.CreateStr(Ids.Products.CargoShipsQueue, "Cargo ship", "The amount of cargo ships that have been built but not deployed.");
         // It is kept out of the trading post and given infinite price, so it works only as a
         // counter and not as tradeable cargo.
-        VirtualProductProto productsCollector = new VirtualProductProto(Ids.Products.CargoShipsQueue, strCargoShip, gfxCargoShip, storeInTradingPost: false, hasInfinitePrice: true, null, null);
-                    
-        registrator.PrototypesDb.Add(productsCollector);
+        registrator.PrototypesDb.Add(new VirtualProductProto(Ids.Products.CargoShipsQueue, strCargoShip, gfxCargoShip, storeInTradingPost: false, hasInfinitePrice: true, null, null));
     }
 }

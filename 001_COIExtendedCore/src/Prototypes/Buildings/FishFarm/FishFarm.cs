@@ -215,8 +215,7 @@ namespace COIExtended.Core.Prototypes.Buildings.FishFarm {
 				// Bait is used only on days that produce a catch and only while some bait is held.
 				// It builds up fractionally, so 0.5 per day removes one unit every second day.
 				if (IsBaitEnabled && m_baitInputBuffer.Quantity.IsPositive) {
-					var baitToConsume = Prototype.BaitPerDay;
-						m_partialBaitConsumed += baitToConsume;
+					m_partialBaitConsumed += Prototype.BaitPerDay;
 					if (m_partialBaitConsumed >= PartialQuantity.One) {
 						// The buffer may hold less than the integer part. Only what was removed is
 						// subtracted, and the rest is still owed on later days.

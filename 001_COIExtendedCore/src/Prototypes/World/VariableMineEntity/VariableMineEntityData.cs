@@ -54,7 +54,6 @@ internal class VariableMineEntityData : IModData {
         var maintenanceT1 = protosDb.GetOrThrow<VirtualProductProto>(Products.MaintenanceT1);
         var mineDescPattern = Loc.Str1("WorldEntityGeneric__Desc", "This location produces {0} when assigned with workers.", "description of a world entity (generic), example use: This location provides Titanium when assigned workers.");
 
-        var allLooseProducts = protosDb.All<LooseProductProto>();
         // The raw materials the variable mine offers. Every id must be registered before this
         // runs, or GetOrThrow fails.
         var productIds = ImmutableArray.Create(
