@@ -105,7 +105,7 @@ namespace COIExtended.Core.Prototypes.Buildings
             ProductProto anchovies = prototypesDb.GetOrThrow<ProductProto>(Ids.Products.Anchovies);
 
             Mafi.Core.Entities.Static.StaticEntityProto.ID buildingId = Ids.Buildings.FishingDock;
-            Proto.Str str = Proto.CreateStr(Ids.Buildings.FishingDock, "Fishing Dock", "A simple, wooden structure ideal for early-game island settlements, catching sardines and anchovies. It requires no inputs or outputs, relying on small boats and manual labor. Optional bait, like meat trimmings, boosts catch rates, enhancing early resource gathering.");
+            Proto.Str strings = Proto.CreateStr(Ids.Buildings.FishingDock, "Fishing Dock", "A simple, wooden structure ideal for early-game island settlements, catching sardines and anchovies. It requires no inputs or outputs, relying on small boats and manual labor. Optional bait, like meat trimmings, boosts catch rates, enhancing early resource gathering.");
 
             // A tile is accepted only if it has no constraint or has the ocean constraint. The
             // custom tokens then mark which tiles must be ocean. "~0!" is an ocean tile up to
@@ -127,18 +127,17 @@ namespace COIExtended.Core.Prototypes.Buildings
                 new FishFarmProto.BaitOption(meatTrimmings, 20.Percent()) // +20% efficiency
             );
 
-            // Worker upkeep rises by tier: 0.3 here, 0.35 at Tier II and 0.4 at Tier III.
-            PartialQuantity upkeepWorkers = 0.3.Quantity();
-            // Input storage is 1200 times the upkeep workers, rounded up and capped at 200. Here
+            // Bait per day rises by tier: 0.3 here, 0.35 at Tier II and 0.4 at Tier III.
+            PartialQuantity baitPerDay = 0.3.Quantity();
+            // Input storage is 1200 times the bait per day, rounded up and capped at 200. Here
             // 0.3 * 1200 = 360, which is capped to 200. Tiers II and III also land on 200 (420 and
-            // 480 before the cap), so any upkeep of at least 1/6 worker gives the same storage.
-            Quantity maxInputStorage = (upkeepWorkers * 1200).ToQuantityCeiled().Min(200.Quantity());
+            // 480 before the cap), so any bait per day of at least 1/6 gives the same storage.
+            Quantity maxInputStorage = (baitPerDay * 1200).ToQuantityCeiled().Min(200.Quantity());
             Quantity outputProductCapacity = 200.Quantity();
             Quantity outputIoCapacity = 200.Quantity();
 
-            // 'C' and 'D' are the layout characters passed as the output and input port relative
-            // tiles.
-            char[] dockCenter = new char[2] { 'C', 'D' };
+            // 'C' and 'D' are the layout characters of the unit and loose bait input ports.
+            char[] baitInputPorts = new char[2] { 'C', 'D' };
             ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams> animationParams = ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams>.Empty; // No animations
             // The hitbox is 6 tiles by 0 by 0.75.
             RelTile3f hitboxSize = new RelTile3f(6.ToFix32(), 0.ToFix32(), 0.75.ToFix32());
@@ -147,20 +146,20 @@ namespace COIExtended.Core.Prototypes.Buildings
             // The second argument to Add is false for every dock tier.
             prototypesDb.Add(new FishFarmProto(
                 id: buildingId,
-                strings: str,
+                strings: strings,
                 layout: layout,
                 costs: costs,
-                bait: baitOptions,
-                upkeepWorkers: upkeepWorkers,
-                maximumInputStorage: maxInputStorage,
-                fish1: sardines, // Available in Tier I
-                fish2: anchovies, // Available in Tier I
+                baitOptions: baitOptions,
+                baitPerDay: baitPerDay,
+                baitBufferCapacity: maxInputStorage,
+                fishTypeA: sardines, // Available in Tier I
+                fishTypeB: anchovies, // Available in Tier I
                 outputProductCapacity: outputProductCapacity,
                 outputIoCapacity: outputIoCapacity,
-                outputPortRelTile: dockCenter[0],
-                inputPortRelTile: dockCenter[1],
-                outputPortTile: 'X', // Not used, no IO ports
-                inputPortTile: 'Y', // Not used, no IO ports
+                baitInputPortUnit: baitInputPorts[0],
+                baitInputPortLoose: baitInputPorts[1],
+                fishTypeAOutputPortName: 'X', // Not used, no IO ports
+                fishTypeBOutputPortName: 'Y', // Not used, no IO ports
                 animations: animationParams,
                 gfx: new LayoutEntityProto.Gfx("Assets/Agriculture/Buildings/FishingDock.prefab",
                     hitboxSize,
@@ -196,7 +195,7 @@ namespace COIExtended.Core.Prototypes.Buildings
             ProductProto cod = prototypesDb.GetOrThrow<ProductProto>(Ids.Products.Cod);
 
             Mafi.Core.Entities.Static.StaticEntityProto.ID buildingId = Ids.Buildings.FishingDockT2;
-            Proto.Str str = Proto.CreateStr(Ids.Buildings.FishingDockT2, "Fishing Dock II", "An upgraded, land-based facility that catches mackerel and cod while retaining access to lower-tier fish like sardines and anchovies. It introduces conveyor belt integration for efficient fish transport via input and output ports. Multiple bait options, including anchovies, sardines, or meat trimmings, significantly increase yields, supporting mid-game logistics.");
+            Proto.Str strings = Proto.CreateStr(Ids.Buildings.FishingDockT2, "Fishing Dock II", "An upgraded, land-based facility that catches mackerel and cod while retaining access to lower-tier fish like sardines and anchovies. It introduces conveyor belt integration for efficient fish transport via input and output ports. Multiple bait options, including anchovies, sardines, or meat trimmings, significantly increase yields, supporting mid-game logistics.");
 
             // The tile predicate and custom tokens are the same as in Tier I. Only the row strings
             // differ.
@@ -224,32 +223,32 @@ namespace COIExtended.Core.Prototypes.Buildings
                 new FishFarmProto.BaitOption(meatTrimmings, 15.Percent()) // +15% efficiency
             );
 
-            PartialQuantity upkeepWorkers = 0.35.Quantity();
-            Quantity maxInputStorage = (upkeepWorkers * 1200).ToQuantityCeiled().Min(200.Quantity());
+            PartialQuantity baitPerDay = 0.35.Quantity();
+            Quantity maxInputStorage = (baitPerDay * 1200).ToQuantityCeiled().Min(200.Quantity());
             Quantity outputProductCapacity = 200.Quantity();
             Quantity outputIoCapacity = 200.Quantity();
 
-            char[] dockCenter = new char[2] { 'C', 'D' };
+            char[] baitInputPorts = new char[2] { 'C', 'D' };
             ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams> animationParams = ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams>.Empty;
             RelTile3f hitboxSize = new RelTile3f(6.ToFix32(), 0.ToFix32(), 0.75.ToFix32());
             ImmutableArray<ToolbarEntryData>? toolbarCategories = registrator.GetCategoriesProtos(Mafi.Base.Ids.ToolbarCategories.MachinesFood);
 
             prototypesDb.Add(new FishFarmProto(
                 id: buildingId,
-                strings: str,
+                strings: strings,
                 layout: layout,
                 costs: costs,
-                bait: baitOptions,
-                upkeepWorkers: upkeepWorkers,
-                maximumInputStorage: maxInputStorage,
-                fish1: mackerel, // Tier II fish
-                fish2: cod, // Tier II fish
+                baitOptions: baitOptions,
+                baitPerDay: baitPerDay,
+                baitBufferCapacity: maxInputStorage,
+                fishTypeA: mackerel, // Tier II fish
+                fishTypeB: cod, // Tier II fish
                 outputProductCapacity: outputProductCapacity,
                 outputIoCapacity: outputIoCapacity,
-                outputPortRelTile: dockCenter[0],
-                inputPortRelTile: dockCenter[1],
-                outputPortTile: 'A',
-                inputPortTile: 'B',
+                baitInputPortUnit: baitInputPorts[0],
+                baitInputPortLoose: baitInputPorts[1],
+                fishTypeAOutputPortName: 'A',
+                fishTypeBOutputPortName: 'B',
                 animations: animationParams,
                 gfx: new LayoutEntityProto.Gfx("Assets/Agriculture/Buildings/FishingDock2.prefab",
                     hitboxSize,
@@ -274,7 +273,7 @@ namespace COIExtended.Core.Prototypes.Buildings
 
         /// <summary>
         /// Tier III uses the same 16-row, four-port layout as Tier II. Only the fish, baits, costs,
-        /// workers and graphics differ.
+        /// bait per day and graphics differ.
         /// </summary>
         private static void registerFishingDockT3(ProtoRegistrator registrator, ProtosDb prototypesDb)
         {
@@ -287,7 +286,7 @@ namespace COIExtended.Core.Prototypes.Buildings
             ProductProto swordfish = prototypesDb.GetOrThrow<ProductProto>(Ids.Products.Swordfish);
 
             Mafi.Core.Entities.Static.StaticEntityProto.ID buildingId = Ids.Buildings.FishingDockT3;
-            Proto.Str str = Proto.CreateStr(Ids.Buildings.FishingDockT3, "Fishing Dock III", "A high-tech facility that catches premium tuna and swordfish, alongside all lower-tier fish, with enhanced efficiency. Advanced automation and AI reduce worker requirements, streamlining processing. It supports multiple bait types for maximum catch rates and integrates seamlessly with conveyor systems for optimized late-game production.");
+            Proto.Str strings = Proto.CreateStr(Ids.Buildings.FishingDockT3, "Fishing Dock III", "A high-tech facility that catches premium tuna and swordfish, alongside all lower-tier fish, with enhanced efficiency. Advanced automation and AI reduce worker requirements, streamlining processing. It supports multiple bait types for maximum catch rates and integrates seamlessly with conveyor systems for optimized late-game production.");
 
             // This layout is the same as Tier II. Any change to one should be copied to the other
             // if the two are to stay equal.
@@ -315,33 +314,33 @@ namespace COIExtended.Core.Prototypes.Buildings
                 new FishFarmProto.BaitOption(meatTrimmings, 10.Percent()) // +10% efficiency
             );
 
-            PartialQuantity upkeepWorkers = 0.4.Quantity();
+            PartialQuantity baitPerDay = 0.4.Quantity();
             // 0.4 * 1200 = 480, which is capped to 200, the same storage as the lower tiers.
-            Quantity maxInputStorage = (upkeepWorkers * 1200).ToQuantityCeiled().Min(200.Quantity());
+            Quantity maxInputStorage = (baitPerDay * 1200).ToQuantityCeiled().Min(200.Quantity());
             Quantity outputProductCapacity = 200.Quantity();
             Quantity outputIoCapacity = 200.Quantity();
 
-            char[] dockCenter = new char[2] { 'C', 'D' };
+            char[] baitInputPorts = new char[2] { 'C', 'D' };
             ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams> animationParams = ImmutableArray<Mafi.Core.Entities.Animations.AnimationParams>.Empty;
             RelTile3f hitboxSize = new RelTile3f(6.ToFix32(), 0.ToFix32(), 0.75.ToFix32());
             ImmutableArray<ToolbarEntryData>? toolbarCategories = registrator.GetCategoriesProtos(Mafi.Base.Ids.ToolbarCategories.MachinesFood);
 
             prototypesDb.Add(new FishFarmProto(
                 id: buildingId,
-                strings: str,
+                strings: strings,
                 layout: layout,
                 costs: costs,
-                bait: baitOptions,
-                upkeepWorkers: upkeepWorkers,
-                maximumInputStorage: maxInputStorage,
-                fish1: tuna, // Tier III fish
-                fish2: swordfish, // Tier III fish
+                baitOptions: baitOptions,
+                baitPerDay: baitPerDay,
+                baitBufferCapacity: maxInputStorage,
+                fishTypeA: tuna, // Tier III fish
+                fishTypeB: swordfish, // Tier III fish
                 outputProductCapacity: outputProductCapacity,
                 outputIoCapacity: outputIoCapacity,
-                outputPortRelTile: dockCenter[0],
-                inputPortRelTile: dockCenter[1],
-                outputPortTile: 'A',
-                inputPortTile: 'B',
+                baitInputPortUnit: baitInputPorts[0],
+                baitInputPortLoose: baitInputPorts[1],
+                fishTypeAOutputPortName: 'A',
+                fishTypeBOutputPortName: 'B',
                 animations: animationParams,
                 gfx: new LayoutEntityProto.Gfx("Assets/Agriculture/Buildings/FishingDock3.prefab",
                     hitboxSize,

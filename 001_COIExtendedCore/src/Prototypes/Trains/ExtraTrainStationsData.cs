@@ -87,23 +87,21 @@ internal class ExtraTrainStationsData : IModData
             
             EntityCosts costs = TrainStationFuelDiesel.MapToEntityCosts(registrator); 
 
-            TrainTrackTrajectoryData trajectory = railFrontTrajectoryStraight;
-            
             // Fuel storage is added after the proto is registered, using AddFuel; ValueOrThrow
             // fails loading if the synfuel product is not registered yet.
             ProductQuantity fuelCapacity = 150.Of(Ids.Products.SynfuelLiquid,db).ValueOrThrow();
             Duration refuelDelay = 3.Ticks();
             Electricity power = 50.Kw();
             ImmutableArray<AnimationParams> additionalAnimations =
-                ImmutableArray.Create<AnimationParams>((AnimationParams)new LoopAnimationParams(Percent.Hundred));
-            Option<string> gfxSuffix = (Option<string>)"sign";
+                ImmutableArray.Create<AnimationParams>(new LoopAnimationParams(Percent.Hundred));
+            Option<string> gfxSuffix = "sign";
 
             TrainStationFuelProto synFuelStationProto = db.Add(new TrainStationFuelProto(
                 id,
                 strings,
                 layout,
                 costs,
-                trajectory,
+                railFrontTrajectoryStraight,
                 refuelDelay,
                 power,
                 additionalAnimations,

@@ -170,7 +170,6 @@ internal class ExtraLogisticsData : IModData {
     // RemoveOrThrow fails if it has already been removed.
     Proto protoToRemove = registrator.PrototypesDb.RemoveOrThrow(Mafi.Base.Ids.Transports.Stacker);
 
-    ProtosDb p = registrator.PrototypesDb;
     // Only layout tiles that have no surface proto match this predicate.
     Predicate<LayoutTile> predicate = x => x.TileSurfaceProto.IsNone;
     // Each custom token maps a layout cell to a height span below or above the given height; "10A"
@@ -213,9 +212,9 @@ internal class ExtraLogisticsData : IModData {
     };
     ImmutableArray<ToolbarEntryData> toolbarCategoriesProtos = registrator.GetCategoriesProtos(Mafi.Base.Ids.ToolbarCategories.Transports_Loose, IdsCore.ToolbarCategories.Terraforming);
     var                              visualizedLayers        = LayoutEntityProto.VisualizedLayers.Empty;
-    var protosDb               = p;
+    var protosDb               = registrator.PrototypesDb;
     var id                     = Mafi.Base.Ids.Transports.Stacker;
-    var str                    = Proto.CreateStr(Mafi.Base.Ids.Transports.Stacker,
+    var strings                = Proto.CreateStr(Mafi.Base.Ids.Transports.Stacker,
                                                  "Stacker",
                                                  "Dumps material from connected conveyor belts directly on the terrain.");
     // The third row holds the conveyor input "A~>" and the rising arm tokens, and the rows on
@@ -226,7 +225,7 @@ internal class ExtraLogisticsData : IModData {
     var tilesThick1                       = Mafi.ThicknessTilesIExtensions.TilesThick(1);
     var tilesThick2                       = Mafi.ThicknessTilesIExtensions.TilesThick(2);
     var proto                             = new StackerProto(id,
-                                      str,
+                                      strings,
                                       entityLayout,
                                       costs,
                                       electricityConsumption,
@@ -236,19 +235,16 @@ internal class ExtraLogisticsData : IModData {
                                       Mafi.DurationExtensions.Ticks(1),
                                       new StackerProto.Gfx("Assets/Base/Transports/Stacker/Stacker.prefab",
                                                   new RelTile3f(-Mafi.FloatExtensions.ToFix32(10.5),
-                                                      (Fix32) 0,
-                                                      (Fix32) 0),
-                                                  (Option<string>) "Assets/Unity/Generated/Icons/LayoutEntity/Stacker.png",
+                                                      0,
+                                                      0),
+                                                  "Assets/Unity/Generated/Icons/LayoutEntity/Stacker.png",
                                                   particles.ToImmutableArray(),
                                                   ImmutableArray<EmissionParams>.Empty,
                                                   Option<string>.None,
                                                   ColorRgba.Empty, false,
                                                   false, visualizedLayers, toolbarCategoriesProtos),
                                       tilesThick2, (IEnumerable<Tag>) null);
-    var baseProto = (Proto) proto;
-    var protoParam                      = (IProtoParam) ToolbarIconSizeParam.LARGE;
     // The large toolbar icon parameter is attached before the proto is added to the database.
-    var       proto2  = baseProto.AddParam(protoParam);
-    protosDb.Add<Proto>(proto2, false);
+    protosDb.Add<Proto>(proto.AddParam(ToolbarIconSizeParam.LARGE), false);
   }
 }
