@@ -115,11 +115,11 @@ namespace COIExtended.Core.RandomWorldGen
             }
             // A null MapSeed gets a fresh 12-character random seed. The seed is logged so the
             // layout can be reproduced later.
-            string m_Seed = m_Config.MapSeed ?? GetRandomSeed(12);
-            Log.Info($"[COIExtended] Map Generation started with seed: {m_Seed}");
+            string seed = m_Config.MapSeed ?? GetRandomSeed(12);
+            Log.Info($"[COIExtended] Map Generation started with seed: {seed}");
             // The string seed is reduced to an int through a stable (FNV-1a) hash, the same in every
             // process. Only that int seeds the generator.
-            m_Random = new System.Random(m_Seed.Aggregate(unchecked((int)2166136261), (h, c) => unchecked((h ^ c) * 16777619)));
+            m_Random = new System.Random(seed.Aggregate(unchecked((int)2166136261), (h, c) => unchecked((h ^ c) * 16777619)));
             // The grid must exist before SetupStaticLocations adds nodes into it.
             InitializeGrid();
             m_PointsById = new Dictionary<int, PointNode>();
@@ -276,20 +276,20 @@ namespace COIExtended.Core.RandomWorldGen
             // This evaluates to 1, both for MinPointDistance divided by itself and for the zero
             // fallback. The scan therefore always covers a neighbourhood of one cell in each
             // direction.
-            int cellSizeInt = m_Config.MinPointDistance != 0 ? MafiMath.RoundDiv(m_Config.MinPointDistance, m_Config.MinPointDistance) : 1;
+            int cellRadius = m_Config.MinPointDistance != 0 ? MafiMath.RoundDiv(m_Config.MinPointDistance, m_Config.MinPointDistance) : 1;
             var nearbyNodeIds = new HashSet<int>();
             int gridWidth = m_Grid.GetLength(0);
             int gridHeight = m_Grid.GetLength(1);
 
             // Collect nearby node IDs from new point’s cells
-            for (int dx = -cellSizeInt; dx <= cellSizeInt; dx++)
+            for (int dx = -cellRadius; dx <= cellRadius; dx++)
             {
                 int checkCellX = cellX + dx;
                 if (checkCellX < 0) continue;
                 // The offsets only increase from here, so once a cell index passes the grid edge,
                 // no later one can be inside.
                 if (checkCellX >= gridWidth) break;
-                for (int dy = -cellSizeInt; dy <= cellSizeInt; dy++)
+                for (int dy = -cellRadius; dy <= cellRadius; dy++)
                 {
                     int checkCellY = cellY + dy;
                     if (checkCellY < 0) continue;
@@ -300,12 +300,12 @@ namespace COIExtended.Core.RandomWorldGen
             }
 
             // Collect nearby node IDs from anchor’s cells
-            for (int dx = -cellSizeInt; dx <= cellSizeInt; dx++)
+            for (int dx = -cellRadius; dx <= cellRadius; dx++)
             {
                 int checkCellX = anchorCellX + dx;
                 if (checkCellX < 0) continue;
                 if (checkCellX >= gridWidth) break;
-                for (int dy = -cellSizeInt; dy <= cellSizeInt; dy++)
+                for (int dy = -cellRadius; dy <= cellRadius; dy++)
                 {
                     int checkCellY = anchorCellY + dy;
                     if (checkCellY < 0) continue;
@@ -593,7 +593,7 @@ namespace COIExtended.Core.RandomWorldGen
                     if (!isValidAngle)
                     {
                         int bestAngle = angle;
-                        int maxDeviation = int.MaxValue;
+                        int bestDeviation = int.MaxValue;
                         // Steps through the full circle around the random angle in 35° increments,
                         // giving 11 candidates. It keeps the valid candidate closest to the
                         // original angle.
@@ -615,14 +615,14 @@ namespace COIExtended.Core.RandomWorldGen
                             {
                                 int deviation = Math.Abs(candidateAngle - angle);
                                 deviation = Math.Min(deviation, 360 - deviation);
-                                if (deviation < maxDeviation)
+                                if (deviation < bestDeviation)
                                 {
-                                    maxDeviation = deviation;
+                                    bestDeviation = deviation;
                                     bestAngle = normalizedAngle;
                                 }
                             }
                         }
-                        if (maxDeviation < int.MaxValue)
+                        if (bestDeviation < int.MaxValue)
                         {
                             angle = bestAngle;
                         }
@@ -1035,10 +1035,10 @@ namespace COIExtended.Core.RandomWorldGen
         private bool IsPositionValid(int x, int y, int minDistance = 0, int excludeNodeId = -1, bool isSeedPlacement = false)
         {
             if (minDistance <= 0) minDistance = m_Config.MinPointDistance; // Fallback to config
-            int minDistance1 = isSeedPlacement ? Mafi.MafiMath.Max(minDistance, HARD_MIN_POINT_DISTANCE) : minDistance;
+            int effectiveMinDistance = isSeedPlacement ? Mafi.MafiMath.Max(minDistance, HARD_MIN_POINT_DISTANCE) : minDistance;
             // Squared distances are computed as long so that large coordinates cannot overflow
             // int.
-            long minDistanceSquared = (long)minDistance1 * minDistance1;
+            long minDistanceSquared = (long)effectiveMinDistance * effectiveMinDistance;
             foreach (var pointNode in m_PointsById.Values)
             {
                 if (pointNode.Id == excludeNodeId) continue;
@@ -1149,8 +1149,8 @@ namespace COIExtended.Core.RandomWorldGen
                     int homeY = homeNode.Location.Y;
                     int dx = currentX - homeX;
                     int dy = currentY - homeY;
-                    float radians = MafiMath.Atan2(dy.ToFix32(), dx.ToFix32()).Degrees.ToFloat();
-                    int previousDirection = (int)Math.Round(radians);
+                    float degrees = MafiMath.Atan2(dy.ToFix32(), dx.ToFix32()).Degrees.ToFloat();
+                    int previousDirection = (int)Math.Round(degrees);
                     previousDirection = (previousDirection + 360) % 360;
                     var sectorData = m_Sectors.Find(s => s.sectorId == sectorId);
                     int dynamicMinAngleInt = (int)Math.Round(sectorData.minAngle);
@@ -1167,8 +1167,8 @@ namespace COIExtended.Core.RandomWorldGen
 
                         dx = currentX - homeNode.Location.X;
                         dy = currentY - homeNode.Location.Y;
-                        radians = MafiMath.Atan2(dy.ToFix32(), dx.ToFix32()).Degrees.ToFloat();
-                        float currentAngleFloat = radians;
+                        degrees = MafiMath.Atan2(dy.ToFix32(), dx.ToFix32()).Degrees.ToFloat();
+                        float currentAngleFloat = degrees;
                         int currentAngleInt = (int)Math.Round(currentAngleFloat);
                         currentAngleInt = (currentAngleInt + 360) % 360;
                         int currentDistance = (int)Math.Round(Math.Sqrt(dx * dx + dy * dy));
@@ -1447,8 +1447,8 @@ namespace COIExtended.Core.RandomWorldGen
                         // Check angular inequality from homeNode
                         float newDx = newPoint.X - homeNode.Location.X;
                         float newDy = newPoint.Y - homeNode.Location.Y;
-                        radians = MafiMath.Atan2(newDy.ToFix32(), newDx.ToFix32()).Degrees.ToFloat();
-                        float newAngleFloat = radians;
+                        degrees = MafiMath.Atan2(newDy.ToFix32(), newDx.ToFix32()).Degrees.ToFloat();
+                        float newAngleFloat = degrees;
                         newAngleFloat = (newAngleFloat + 360) % 360;
                         var homeAngleToNewPoint = newAngleFloat;
                         // The new point must still lie inside the sector's slice as seen from
@@ -1468,8 +1468,8 @@ namespace COIExtended.Core.RandomWorldGen
                             var alternativePoint = new System.Drawing.Point((int)Math.Round(newX), (int)Math.Round(newY));
                             newDx = alternativePoint.X - homeNode.Location.X;
                             newDy = alternativePoint.Y - homeNode.Location.Y;
-                            radians = MafiMath.Atan2(newDy.ToFix32(), newDx.ToFix32()).Degrees.ToFloat();
-                            float altAngleFloat = radians;
+                            degrees = MafiMath.Atan2(newDy.ToFix32(), newDx.ToFix32()).Degrees.ToFloat();
+                            float altAngleFloat = degrees;
                             altAngleFloat = (altAngleFloat + 360) % 360;
                             bool isAltAngleValid = isDynamicRangeWrapped ?
                                 (altAngleFloat >= dynamicMinAngleInt || altAngleFloat <= dynamicMaxAngleInt) :
@@ -1754,10 +1754,10 @@ namespace COIExtended.Core.RandomWorldGen
                         float newY = homeY + currentRadius * MafiMath.Sin(radians);
                         var newPoint = new System.Drawing.Point(Mafi.MafiMath.RoundToInt(newX), Mafi.MafiMath.RoundToInt(newY));
                         bool inMapBounds = IsPointInShape(newPoint, out bool inBuffer);
-                        bool nexAtGridEdge = inBuffer;
+                        bool atGridEdge = inBuffer;
                         // A first position in the buffer expands the map and restarts every seed,
                         // unless the map is already at its maximum size.
-                        if (nexAtGridEdge)
+                        if (atGridEdge)
                         {
                             if (m_Config.MapGridSizeX >= MAX_MAP_SIZE && m_Config.MapGridSizeY >= MAX_MAP_SIZE)
                             {
@@ -1772,15 +1772,15 @@ namespace COIExtended.Core.RandomWorldGen
                             homeY = m_PointsById[0].Location.Y;
                             break;
                         }
-                        bool nexPositionValid = false;
-                        float distanceFactor = 1f;
+                        bool newPositionValid = false;
+                        float minSearchRadius = 1f;
                         // First searches inward along the same angle, 2% at a time, stopping when
                         // the radius falls below 1.
-                        while (!nexPositionValid && currentRadius >= distanceFactor)
+                        while (!newPositionValid && currentRadius >= minSearchRadius)
                         {
                             if (IsPointInShape(newPoint, out inBuffer) && IsPositionValid(newPoint.X, newPoint.Y, m_Config.MinPointDistance, -1, true))
                             {
-                                nexPositionValid = true;
+                                newPositionValid = true;
                                 break;
                             }
                             currentRadius *= DISTANCE_ADJUSTMENT_FACTOR;
@@ -1788,25 +1788,25 @@ namespace COIExtended.Core.RandomWorldGen
                             newY = homeY + currentRadius * MafiMath.Sin(radians);
                             newPoint = new System.Drawing.Point(Mafi.MafiMath.RoundToInt(newX), Mafi.MafiMath.RoundToInt(newY));
                         }
-                        if (!nexPositionValid)
+                        if (!newPositionValid)
                         {
                             currentRadius = originalRadius;
                             // Then searches outward from the original radius, 2% at a time, up to
                             // half the diagonal.
-                            while (!nexPositionValid && currentRadius <= maxReach)
+                            while (!newPositionValid && currentRadius <= maxReach)
                             {
                                 newX = homeX + currentRadius * MafiMath.Cos(radians);
                                 newY = homeY + currentRadius * MafiMath.Sin(radians);
                                 newPoint = new System.Drawing.Point(Mafi.MafiMath.RoundToInt(newX), Mafi.MafiMath.RoundToInt(newY));
                                 if (IsPointInShape(newPoint, out inBuffer) && IsPositionValid(newPoint.X, newPoint.Y, m_Config.MinPointDistance, -1, true))
                                 {
-                                    nexPositionValid = true;
+                                    newPositionValid = true;
                                     break;
                                 }
                                 currentRadius /= DISTANCE_ADJUSTMENT_FACTOR;
                             }
                         }
-                        if (nexPositionValid)
+                        if (newPositionValid)
                         {
                             // Create and add new node
                             var newSectorNode = new PointNode(newPoint.X, newPoint.Y, sectorId: sectorId, depthLevel: 1, connections: new[] { homeNode.Id });
@@ -1977,17 +1977,17 @@ namespace COIExtended.Core.RandomWorldGen
                     if (isNode1PositionValid && isNode2PositionValid)
                     {
                         // Update grid: Remove old node positions
-                        int oldCellX1a = m_Config.MinPointDistance != 0 ? MafiMath.FloorDiv(node1.Location.X, m_Config.MinPointDistance) : 0;
-                        int oldCellY1a = m_Config.MinPointDistance != 0 ? MafiMath.FloorDiv(node1.Location.Y, m_Config.MinPointDistance) : 0;
-                        if (oldCellX1a >= 0 && oldCellX1a < m_Grid.GetLength(0) && oldCellY1a >= 0 && oldCellY1a < m_Grid.GetLength(1))
+                        int oldCellX1 = m_Config.MinPointDistance != 0 ? MafiMath.FloorDiv(node1.Location.X, m_Config.MinPointDistance) : 0;
+                        int oldCellY1 = m_Config.MinPointDistance != 0 ? MafiMath.FloorDiv(node1.Location.Y, m_Config.MinPointDistance) : 0;
+                        if (oldCellX1 >= 0 && oldCellX1 < m_Grid.GetLength(0) && oldCellY1 >= 0 && oldCellY1 < m_Grid.GetLength(1))
                         {
-                            m_Grid[oldCellX1a, oldCellY1a] = m_Grid[oldCellX1a, oldCellY1a].RemovePointById(node1.Id);
+                            m_Grid[oldCellX1, oldCellY1] = m_Grid[oldCellX1, oldCellY1].RemovePointById(node1.Id);
                         }
-                        int oldCellX2a = m_Config.MinPointDistance != 0 ? MafiMath.FloorDiv(node2.Location.X, m_Config.MinPointDistance) : 0;
-                        int oldCellY2a = m_Config.MinPointDistance != 0 ? MafiMath.FloorDiv(node2.Location.Y, m_Config.MinPointDistance) : 0;
-                        if (oldCellX2a >= 0 && oldCellX2a < m_Grid.GetLength(0) && oldCellY2a >= 0 && oldCellY2a < m_Grid.GetLength(1))
+                        int oldCellX2 = m_Config.MinPointDistance != 0 ? MafiMath.FloorDiv(node2.Location.X, m_Config.MinPointDistance) : 0;
+                        int oldCellY2 = m_Config.MinPointDistance != 0 ? MafiMath.FloorDiv(node2.Location.Y, m_Config.MinPointDistance) : 0;
+                        if (oldCellX2 >= 0 && oldCellX2 < m_Grid.GetLength(0) && oldCellY2 >= 0 && oldCellY2 < m_Grid.GetLength(1))
                         {
-                            m_Grid[oldCellX2a, oldCellY2a] = m_Grid[oldCellX2a, oldCellY2a].RemovePointById(node2.Id);
+                            m_Grid[oldCellX2, oldCellY2] = m_Grid[oldCellX2, oldCellY2].RemovePointById(node2.Id);
                         }
 
                         // Create new nodes with updated positions
