@@ -929,7 +929,7 @@ public class NewMapGenerator : IWorldMapGenerator
     public static float GetProductMultiplier(ProductProto.ID productId, MapGeneratorConfig config)
     {
         var productTuple = AllProductsList.Find(t => t.First == productId);
-        float multiplier = productTuple.Second switch
+        return productTuple.Second switch
         {
             LootType.Advanced => config.AdvancedLootMultiplier,
             LootType.Basic => config.BasicLootMultiplier,
@@ -938,8 +938,6 @@ public class NewMapGenerator : IWorldMapGenerator
             LootType.Food => config.FoodLootMultiplier,
             _ => config.LootMultiplier
         };
-
-        return multiplier;
     }
 
     /// <returns> A pool of ProductProto.ID for the loot</returns>

@@ -1168,8 +1168,7 @@ namespace COIExtended.Core.RandomWorldGen
                         dx = currentX - homeNode.Location.X;
                         dy = currentY - homeNode.Location.Y;
                         degrees = MafiMath.Atan2(dy.ToFix32(), dx.ToFix32()).Degrees.ToFloat();
-                        float currentAngleFloat = degrees;
-                        int currentAngleInt = (int)Math.Round(currentAngleFloat);
+                        int currentAngleInt = (int)Math.Round(degrees);
                         currentAngleInt = (currentAngleInt + 360) % 360;
                         int currentDistance = (int)Math.Round(Math.Sqrt(dx * dx + dy * dy));
                         currentDistance = Math.Max(currentDistance, 1);

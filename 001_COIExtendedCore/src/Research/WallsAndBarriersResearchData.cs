@@ -54,10 +54,9 @@ class WallsAndBarriersResearchData : IModData
         Mafi.Localization.LocStr localizedName = Mafi.Localization.Loc.Str($"{Mafi.Base.Ids.Research.VehicleCapIncrease.ToString()}__name", "Vehicles management", "title of a research node providing bonuses for vehicles such as increased vehicles limit");
         // One value feeds both the description text and AddVehicleCapIncrease, so they cannot
         // drift apart.
-        int intArg = maxPeopleIncreaseByLab;
         // The description is formatted once and stored as an already-localized string. Its key
         // carries the number, for example "<id>_formatted30".
-        Mafi.Localization.LocStr already = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(Mafi.Base.Ids.Research.VehicleCapIncrease.ToString() + "_formatted" + intArg.ToString(), locStr.Format(intArg.ToString()).Value);
+        Mafi.Localization.LocStr already = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(Mafi.Base.Ids.Research.VehicleCapIncrease.ToString() + "_formatted" + maxPeopleIncreaseByLab.ToString(), locStr.Format(maxPeopleIncreaseByLab.ToString()).Value);
         string str = "Assets/Base/Icons/VehicleLimitIncrease.svg";
 
         // The node is rebuilt under VehicleCapIncrease2 at grid cell (44, 23), with ResearchLab2
