@@ -805,8 +805,8 @@ public class NewMapGenerator : IWorldMapGenerator
             // 5 and above give 100%.
             int chanceForEnemy = Mafi.MafiMath.Min(tierLevel*20, 100);
             // Next(1, 101) returns 1 to 100 inclusive.
-            int rngNumber = random.Next(1, 101);
-            bool guaranteeLootCurrentLocation = hasMine || (rngNumber <= chanceForEnemy);
+            int enemyRoll = random.Next(1, 101);
+            bool guaranteeLootCurrentLocation = hasMine || (enemyRoll <= chanceForEnemy);
             // Guarded or enemy locations use the pirate frequency for finding nothing. All other
             // locations use the normal one.
             float lootFrequency = location.Enemy.HasValue || guaranteeLootCurrentLocation ?
@@ -816,11 +816,11 @@ public class NewMapGenerator : IWorldMapGenerator
             // lowers it to 0.1.
             if (Mafi.MafiMath.IsNear(lootFrequency, 0.4f)) lootFrequency -= tierLevel * 0.1f;
             
-            int rng = random.Next(1, 101);
+            int lootRoll = random.Next(1, 101);
             // Loot appears when the roll exceeds frequency × 100. A frequency of 0.4 gives a 60%
             // chance, and a frequency of 0 or less always gives loot.
             int chance = (int)(lootFrequency*100);
-            bool generateLoot = rng > chance;
+            bool generateLoot = lootRoll > chance;
             
             // Chance for an enemy; it comes first so that its loot gets the pirate multiplier
             if (guaranteeLootCurrentLocation && distance >= tierLevels[0])
@@ -1121,7 +1121,7 @@ public class NewMapGenerator : IWorldMapGenerator
 
         // Build up until within 20% of the target Power Score, but
         // Don't loop more than 200 times.
-        var hullTowers = new FleetEntityHullProto[]
+        var hullProtos = new FleetEntityHullProto[]
         {
             protosDb.GetOrThrow<FleetEntityHullProto>(Mafi.Base.Ids.Fleet.Hulls.Scout),
             protosDb.GetOrThrow<FleetEntityHullProto>(Mafi.Base.Ids.Fleet.Hulls.Patrol),
@@ -1154,10 +1154,10 @@ public class NewMapGenerator : IWorldMapGenerator
             int gunsT0 = 0, gunsT1 = 0, gunsT2 = 0, gunsT3 = 0, armorsT1 = 0, armorsT2 = 0;
             float totalProjectileDamage = 0f;
             int maxGunRangeForThisFleetEntity = 0;
-            int entityScore = selectedHull.HullId == hullTowers[0].Id ? 800
-             : selectedHull.HullId == hullTowers[1].Id ? 1000
-             : selectedHull.HullId == hullTowers[2].Id ? 2000
-             : selectedHull.HullId == hullTowers[3].Id ? 4000 : 0;
+            int entityScore = selectedHull.HullId == hullProtos[0].Id ? 800
+             : selectedHull.HullId == hullProtos[1].Id ? 1000
+             : selectedHull.HullId == hullProtos[2].Id ? 2000
+             : selectedHull.HullId == hullProtos[3].Id ? 4000 : 0;
 
             // Cost for this fleet entity is capped at half of the score still left
             int costForFleetEntity = Math.Min(remainingScore - selectedHull.Cost, (targetScore - currentScore) / 2); 
