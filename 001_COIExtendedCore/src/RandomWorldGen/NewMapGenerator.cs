@@ -192,7 +192,7 @@ public class NewMapGenerator : IWorldMapGenerator
         // Seeded from the config map seed, so entity and technology placement repeats for the same
         // seed and layout. Loot and enemies use unseeded System.Random instances, so they differ
         // between runs.
-        m_randomGenerator = randomProvider.GetNonSimRandomFor((object)this, MapGeneratorConfig.Instance.MapSeed);
+        m_randomGenerator = randomProvider.GetNonSimRandomFor(this, MapGeneratorConfig.Instance.MapSeed);
     }
 
     /// <summary>

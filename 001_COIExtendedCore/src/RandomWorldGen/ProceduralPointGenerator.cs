@@ -166,7 +166,7 @@ namespace COIExtended.Core.RandomWorldGen
         /// </summary>
         private void InitializeGrid()
         {
-            float cellSize = (float)m_Config.MinPointDistance;
+            float cellSize = m_Config.MinPointDistance;
             // Rounding up makes points on the far edge still map to a cell. For example, a width
             // of 1050 with cell size 100 gives 11 columns.
             int gridWidth = MafiMath.CeilToInt(m_Config.MapGridSizeX / cellSize);
