@@ -248,21 +248,21 @@ public static class ResearchTreeLayoutEngine
         {
             // The previous layer has already been straightened, so alignment carries down long
             // chains.
-            var cur = layers[i - 1];  // previous (already processed) layer
-            var nxt = layers[i];      // the layer we're straightening
+            var prevLayer = layers[i - 1];  // previous (already processed) layer
+            var currentLayer = layers[i];   // the layer we're straightening
 
-            // Precompute: for each node in cur, its position in cur
-            var posInPrev = new Dict<ResearchNode, int>(cur.Count);
-            for (int j = 0; j < cur.Count; j++)
+            // Precompute: for each node in prevLayer, its position in prevLayer
+            var posInPrev = new Dict<ResearchNode, int>(prevLayer.Count);
+            for (int j = 0; j < prevLayer.Count; j++)
             {
-                posInPrev[cur[j]] = j;
+                posInPrev[prevLayer[j]] = j;
             }
 
-            // Gather straightenable pairs: single-parent nodes whose parent is in cur
+            // Gather straightenable pairs: single-parent nodes whose parent is in prevLayer
             var straightenable = new Lyst<(ResearchNode node, int targetPos)>();
             var unstraightenable = new Lyst<ResearchNode>();
 
-            foreach (var node in nxt)
+            foreach (var node in currentLayer)
             {
                 ResearchNode validParent = null;
                 int validParentCount = 0;
@@ -295,9 +295,9 @@ public static class ResearchTreeLayoutEngine
             // Sort straightenable nodes by their target position
             straightenable.Sort((a, b) => a.targetPos.CompareTo(b.targetPos));
 
-            // Rebuild nxt: interleave straightenable nodes at their target positions
+            // Rebuild currentLayer: interleave straightenable nodes at their target positions
             // with unstraightenable nodes filling the gaps
-            nxt.Clear();
+            currentLayer.Clear();
             int si = 0; // index into straightenable
             int ui = 0; // index into unstraightenable
             int totalCount = straightenable.Count + unstraightenable.Count;
@@ -309,23 +309,23 @@ public static class ResearchTreeLayoutEngine
                     // Both available: pick the one with the target position matching current pos
                     if (straightenable[si].targetPos <= pos)
                     {
-                        nxt.Add(straightenable[si].node);
+                        currentLayer.Add(straightenable[si].node);
                         si++;
                     }
                     else
                     {
-                        nxt.Add(unstraightenable[ui]);
+                        currentLayer.Add(unstraightenable[ui]);
                         ui++;
                     }
                 }
                 else if (si < straightenable.Count)
                 {
-                    nxt.Add(straightenable[si].node);
+                    currentLayer.Add(straightenable[si].node);
                     si++;
                 }
                 else
                 {
-                    nxt.Add(unstraightenable[ui]);
+                    currentLayer.Add(unstraightenable[ui]);
                     ui++;
                 }
             }
