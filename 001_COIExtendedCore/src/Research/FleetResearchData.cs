@@ -53,10 +53,10 @@ namespace COIExtended.Core.Research
             var shipFuelTankNode = protosDb.GetOrThrow<ResearchNodeProto>(
                 Mafi.Base.Ids.Research.ShipFuelTankUpgrade
             ); // Mafi.Base.Ids.Research.ShipFuelTankUpgrade
-            var shipEngineNode = protosDb.GetOrThrow<ResearchNodeProto>(
+            var shipEngine2Node = protosDb.GetOrThrow<ResearchNodeProto>(
                 Mafi.Base.Ids.Research.Engine2
             ); // Mafi.Base.Ids.Research.Engine2
-            var newEngine3 = protosDb.GetOrThrow<ResearchNodeProto>(
+            var shipEngine3Node = protosDb.GetOrThrow<ResearchNodeProto>(
                 Mafi.Base.Ids.Research.Engine3
             ); // Mafi.Base.Ids.Research.Engine3
             var researchLab3 = protosDb.GetOrThrow<ResearchNodeProto>(
@@ -95,8 +95,8 @@ namespace COIExtended.Core.Research
             );
             // Engine2 needs both ResearchLab3 and the fuel tank node. This puts the engine after
             // the fuel tank in the chain.
-            shipEngineNode.UniversalSetPrivateProperty("GridPosition", new Vector2i(76, 54));
-            shipEngineNode.UniversalSetPrivateProperty(
+            shipEngine2Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(76, 54));
+            shipEngine2Node.UniversalSetPrivateProperty(
                 "m_parents",
                 new Mafi.Collections.Lyst<ResearchNodeProto> { researchLab3, shipFuelTankNode }
             );
@@ -110,21 +110,21 @@ namespace COIExtended.Core.Research
             shipWeapons2Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(88, 54));
             shipWeapons2Node.UniversalSetPrivateProperty(
                 "m_parents",
-                new Mafi.Collections.Lyst<ResearchNodeProto> { shipEngineNode }
+                new Mafi.Collections.Lyst<ResearchNodeProto> { shipEngine2Node }
             );
             shipRadar2Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(104, 54));
             shipRadar2Node.UniversalSetPrivateProperty(
                 "m_parents",
                 new Mafi.Collections.Lyst<ResearchNodeProto> { shipArmor2Node }
             );
-            newEngine3.UniversalSetPrivateProperty("GridPosition", new Vector2i(112, 54));
-            newEngine3.UniversalSetPrivateProperty(
+            shipEngine3Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(112, 54));
+            shipEngine3Node.UniversalSetPrivateProperty(
                 "m_parents",
                 new Mafi.Collections.Lyst<ResearchNodeProto> { shipRadar2Node }
             );
             // Months() turns the cost constant into the research duration. The same override is
             // applied to ShipWeapons3 below.
-            newEngine3.SetPrivateProperty("ResearchDuration", ResearchCosts.Engine3.Months());
+            shipEngine3Node.SetPrivateProperty("ResearchDuration", ResearchCosts.Engine3.Months());
             // ShipWeapons3 shares ShipRadar2 as a parent with Engine3 and also needs ResearchLab4.
             // This makes the line branch at this point.
             shipWeapons3Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(116, 54));

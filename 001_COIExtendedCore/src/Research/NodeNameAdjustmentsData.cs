@@ -17,15 +17,15 @@ internal class NodeNameAdjustmentsData : IModData
     {
         ProtosDb protosDb = registrator.PrototypesDb;
 
-        var tech1Node = protosDb.GetOrThrow<Proto>(Mafi.Base.Ids.Research.VehicleAssembly2);
+        var vehicleAssembly2Node = protosDb.GetOrThrow<Proto>(Mafi.Base.Ids.Research.VehicleAssembly2);
 
-        Proto.Str currentStr = tech1Node.Strings;
+        Proto.Str currentStr = vehicleAssembly2Node.Strings;
         // A new Str is built with the node's own id so the name changes but the short description
         // is carried over unchanged from currentStr.
         Proto.Str newName = Proto.CreateStr(Mafi.Base.Ids.Research.VehicleAssembly2, "Bigger Vehicles", currentStr.DescShort, "renamed research node");
 
         // Strings has no public setter, so it is replaced by reflection through the property name;
         // renaming that property in the game makes this call fail.
-        tech1Node.SetPrivateProperty("Strings", newName);
+        vehicleAssembly2Node.SetPrivateProperty("Strings", newName);
     }
 }

@@ -15,19 +15,19 @@ internal class NodePositionAdjustmentsData : IModData
     {
         ProtosDb protosDb = registrator.PrototypesDb;
 
-        var challengingConstructionNode = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.Storage2);
-        var recyclingNode = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.FoodMarket2);
-        var unlockCargoDepotNode = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.CargoDepot2);
-        var unlockForestryL1 = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.Biofuel);
-        var increaseContribNode = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.MicrochipProduction2);
+        var storage2Node = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.Storage2);
+        var foodMarket2Node = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.FoodMarket2);
+        var cargoDepot2Node = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.CargoDepot2);
+        var biofuelNode = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.Biofuel);
+        var microchipProduction2Node = protosDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.MicrochipProduction2);
 
         // GridPosition is set by reflection through its property name, so it breaks if the game
         // renames that property. Cell (44, 11) sits under Overclocking at (44, 7), which this mod
         // places there.
-        challengingConstructionNode.UniversalSetPrivateProperty("GridPosition", new Vector2i(44, 11));
-        recyclingNode.UniversalSetPrivateProperty("GridPosition", new Vector2i(48, 11));
-        unlockCargoDepotNode.UniversalSetPrivateProperty("GridPosition", new Vector2i(56, 25));
-        unlockForestryL1.UniversalSetPrivateProperty("GridPosition", new Vector2i(44, 19));
-        increaseContribNode.UniversalSetPrivateProperty("GridPosition", new Vector2i(148, 22));
+        storage2Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(44, 11));
+        foodMarket2Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(48, 11));
+        cargoDepot2Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(56, 25));
+        biofuelNode.UniversalSetPrivateProperty("GridPosition", new Vector2i(44, 19));
+        microchipProduction2Node.UniversalSetPrivateProperty("GridPosition", new Vector2i(148, 22));
     }
 }

@@ -48,24 +48,24 @@ class WallsAndBarriersResearchData : IModData
             .BuildAndAdd();
 
         // Finally override the base game research definition
-        int maxPeopleIncreaseByLab = 30;
+        int vehicleCapIncrease = 30;
         // The text key is built from VehicleCapIncrease, not VehicleCapIncrease2.
-        Mafi.Localization.LocStr1 locStr = Mafi.Localization.Loc.Str1($"{Mafi.Base.Ids.Research.VehicleCapIncrease.ToString()}__desc", "Increases vehicle limit by {0}.", "{0}=25");
+        Mafi.Localization.LocStr1 descriptionTemplate = Mafi.Localization.Loc.Str1($"{Mafi.Base.Ids.Research.VehicleCapIncrease.ToString()}__desc", "Increases vehicle limit by {0}.", "{0}=25");
         Mafi.Localization.LocStr localizedName = Mafi.Localization.Loc.Str($"{Mafi.Base.Ids.Research.VehicleCapIncrease.ToString()}__name", "Vehicles management", "title of a research node providing bonuses for vehicles such as increased vehicles limit");
         // One value feeds both the description text and AddVehicleCapIncrease, so they cannot
         // drift apart.
         // The description is formatted once and stored as an already-localized string. Its key
         // carries the number, for example "<id>_formatted30".
-        Mafi.Localization.LocStr already = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(Mafi.Base.Ids.Research.VehicleCapIncrease.ToString() + "_formatted" + maxPeopleIncreaseByLab.ToString(), locStr.Format(maxPeopleIncreaseByLab.ToString()).Value);
-        string str = "Assets/Base/Icons/VehicleLimitIncrease.svg";
+        Mafi.Localization.LocStr formattedDescription = Mafi.Localization.LocalizationManager.CreateAlreadyLocalizedStr(Mafi.Base.Ids.Research.VehicleCapIncrease.ToString() + "_formatted" + vehicleCapIncrease.ToString(), descriptionTemplate.Format(vehicleCapIncrease.ToString()).Value);
+        string iconPath = "Assets/Base/Icons/VehicleLimitIncrease.svg";
 
         // The node is rebuilt under VehicleCapIncrease2 at grid cell (44, 23), with ResearchLab2
         // as its parent. It raises the vehicle limit by 30 and unlocks the vanilla barriers plus
         // the Fresh, Red and Washed variants.
         registrator.ResearchNodeProtoBuilder
             .Start($"{localizedName} I".AsLoc(), Mafi.Base.Ids.Research.VehicleCapIncrease2, ResearchCosts.VehicleCapIncrease2)
-            .Description(already)
-            .AddVehicleCapIncrease(maxPeopleIncreaseByLab, str)
+            .Description(formattedDescription)
+            .AddVehicleCapIncrease(vehicleCapIncrease, iconPath)
             .AddLayoutEntityToUnlock(Mafi.Base.Ids.Buildings.BarrierStraight1)
             .AddLayoutEntityToUnlock(Mafi.Base.Ids.Buildings.BarrierCorner)
             .AddLayoutEntityToUnlock(Mafi.Base.Ids.Buildings.BarrierCross)
