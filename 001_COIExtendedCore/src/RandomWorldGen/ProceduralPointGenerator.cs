@@ -795,13 +795,13 @@ namespace COIExtended.Core.RandomWorldGen
         public int PickRandomDistance(Percent tolerancePct)
         {
             // Compute effective soft range
-            int effectiveMin = Mafi.MafiMath.Max(50, m_Config.MinPointDistance);
+            int effectiveMin = Mafi.MafiMath.Max(HARD_MIN_POINT_DISTANCE, m_Config.MinPointDistance);
             // For example, with a minimum of 40 and a maximum of 60, effectiveMin is 50 and
             // effectiveMax is max(100, 60) = 100.
             int effectiveMax = Mafi.MafiMath.Min(HARD_MAX_POINT_DISTANCE, Mafi.MafiMath.Max(effectiveMin + 50, m_Config.MaxPointDistance));
 
             // Apply tolerance to the soft range (±%)
-            int toleranceMin = Mafi.MafiMath.Max(50, (Percent.Hundred - tolerancePct).Apply(effectiveMin));
+            int toleranceMin = Mafi.MafiMath.Max(HARD_MIN_POINT_DISTANCE, (Percent.Hundred - tolerancePct).Apply(effectiveMin));
             // For example, a 20% tolerance on the band from 50 to 100 gives a lower end of max(50,
             // 40) = 50 and an upper end of 120.
             int toleranceMax = Mafi.MafiMath.Min(HARD_MAX_POINT_DISTANCE, (Percent.Hundred + tolerancePct).Apply(effectiveMax));
