@@ -29,13 +29,13 @@ namespace COIExtended.Core.UserInterface
         private static readonly Px SECTION_GAP = 4.pt();
 
         /// <summary>
-        /// When lobbyMode is true, the page locks options whose ChangeDuringGame is false. It also
+        /// When gameWasLoaded is true, the page locks options whose ChangeDuringGame is false. It also
         /// disables the map editor button.
         /// </summary>
-        public ModSettingsTab(bool lobbyMode)
+        public ModSettingsTab(bool gameWasLoaded)
         {
             m_settingsDb = ModSettingsDb.Instance;
-            m_gameWasLoaded = lobbyMode;
+            m_gameWasLoaded = gameWasLoaded;
             update();
         }
 

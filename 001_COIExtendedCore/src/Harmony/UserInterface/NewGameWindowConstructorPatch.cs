@@ -41,7 +41,7 @@ public static class NewGameWindowConstructorPatch
         // Add the mod settings tab first.
         tabContainer.AddTab(
             "Mod Settings".AsLoc(),
-            new COIExtended.Core.UserInterface.ModSettingsTab(lobbyMode: false),
+            new COIExtended.Core.UserInterface.ModSettingsTab(gameWasLoaded: false),
             null,
             null,
             false,

@@ -61,7 +61,7 @@ public static class SettingsWindowPatch
             }
 
             // Create and add the mod settings tab
-            var modSettingsTab = new COIExtended.Core.UserInterface.ModSettingsTab(lobbyMode: true);
+            var modSettingsTab = new COIExtended.Core.UserInterface.ModSettingsTab(gameWasLoaded: true);
 
             // The tab is scrollable so long settings lists stay reachable.
             tabContainer.Add(
