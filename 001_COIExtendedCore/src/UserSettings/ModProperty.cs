@@ -32,7 +32,7 @@ public readonly struct ModProperty: IModSetting, IEquatable<ModProperty> {
   /// Rejects a missing inner setting and an empty category, so every constructed property has both.
   /// Deserialize also goes through here, so bad saved data fails the same way.
   /// </summary>
-  public ModProperty(IModSetting innerSetting, string settingsCategory, bool supported) {
+  public ModProperty(IModSetting innerSetting, string settingsCategory, bool changeDuringGame) {
     if (innerSetting == null) {
       throw new ArgumentNullException(nameof(innerSetting));
     }
@@ -42,7 +42,7 @@ public readonly struct ModProperty: IModSetting, IEquatable<ModProperty> {
 
     InnerSetting = innerSetting;
     SettingsCategory = settingsCategory;
-    ChangeDuringGame = supported;
+    ChangeDuringGame = changeDuringGame;
   }
 
   /// <inheritdoc />

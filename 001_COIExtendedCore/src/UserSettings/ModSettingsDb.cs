@@ -88,7 +88,7 @@ public sealed class ModSettingsDb {
                     defaultValue: false
                 ),
                 settingsCategory: "Logistics",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -101,7 +101,7 @@ public sealed class ModSettingsDb {
                     defaultValue: true
                 ),
                 settingsCategory: "Logistics",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -116,7 +116,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1x", "2x", "3x (default)", "4x", "5x" }
                 ),
                 settingsCategory: "Gameplay",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -130,7 +130,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1x", "2x", "3x (default)", "4x", "5x" }
                 ),
                 settingsCategory: "Gameplay",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -146,7 +146,7 @@ public sealed class ModSettingsDb {
                     maxValue: 10f
                 ),
                 settingsCategory: "Trains",
-                supported: true
+                changeDuringGame: true
             )
         );
 
@@ -159,7 +159,7 @@ public sealed class ModSettingsDb {
                     defaultValue: true
                 ),
                 settingsCategory: "Trains",
-                supported: true
+                changeDuringGame: true
             )
         );
 
@@ -173,7 +173,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "600", "300 (default)", "200", "150", "120", "100", "60", "50", "40", "30" }
                 ),
                 settingsCategory: "Throughput (Molten)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -187,7 +187,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "600 (default)", "300", "200", "150", "120", "100", "60", "50", "40", "30" }
                 ),
                 settingsCategory: "Throughput (Molten)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -201,7 +201,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "600", "300", "200", "150", "120", "100", "60 (default)", "50", "40", "30" }
                 ),
                 settingsCategory: "Throughput (Flat)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -215,7 +215,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1200", "600", "400", "300", "240", "200 (default)", "150", "120", "100", "80", "60" }
                 ),
                 settingsCategory: "Throughput (Flat)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -229,7 +229,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1800", "900", "600", "450 (default)", "360", "300", "225", "200", "180", "150", "120", "100", "90" }
                 ),
                 settingsCategory: "Throughput (Flat)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -243,7 +243,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1800", "900 (default)", "600", "450", "360", "300", "225", "200", "180", "150", "120", "100", "90" }
                 ),
                 settingsCategory: "Throughput (Flat)",
-                supported: true
+                changeDuringGame: true
             )
         );
 
@@ -257,7 +257,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "600", "300", "200", "150", "120", "100", "60 (default)", "50", "40", "30" }
                 ),
                 settingsCategory: "Throughput (Loose)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -271,7 +271,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1200", "600", "400", "300", "240", "200 (default)", "150", "120", "100", "80", "60" }
                 ),
                 settingsCategory: "Throughput (Loose)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -285,7 +285,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1800", "900", "600", "450 (default)", "360", "300", "225", "200", "180", "150", "120", "100", "90" }
                 ),
                 settingsCategory: "Throughput (Loose)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -299,7 +299,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1800", "900 (default)", "600", "450", "360", "300", "225", "200", "180", "150", "120", "100", "90" }
                 ),
                 settingsCategory: "Throughput (Loose)",
-                supported: true
+                changeDuringGame: true
             )
         );
 
@@ -313,7 +313,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "600", "300", "200", "150", "120", "100", "60 (default)", "50", "40", "30" }
                 ),
                 settingsCategory: "Throughput (Fluid)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -327,7 +327,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1200", "600", "400", "300", "240", "200 (default)", "150", "120", "100", "80", "60" }
                 ),
                 settingsCategory: "Throughput (Fluid)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -341,7 +341,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1800", "900", "600", "450 (default)", "360", "300", "225", "200", "180", "150", "120", "100", "90" }
                 ),
                 settingsCategory: "Throughput (Fluid)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -355,7 +355,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1800", "900 (default)", "600", "450", "360", "300", "225", "200", "180", "150", "120", "100", "90" }
                 ),
                 settingsCategory: "Throughput (Fluid)",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -369,7 +369,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "1x (default)", "2x", "3x", "4x", "5x", "6x", "7x", "8x", "9x", "10x" }
                 ),
                 settingsCategory: "Logistics",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -384,7 +384,7 @@ public sealed class ModSettingsDb {
                     maxValue: 10f
                 ),
                 settingsCategory: "Logistics",
-                supported: true
+                changeDuringGame: true
             )
         );
 
@@ -399,7 +399,7 @@ public sealed class ModSettingsDb {
                     maxValue: 10f
                 ),
                 settingsCategory: "Logistics",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -414,7 +414,7 @@ public sealed class ModSettingsDb {
                     maxValue: Quantity.MaxValue.Value
                 ),
                 settingsCategory: "Gameplay",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -429,7 +429,7 @@ public sealed class ModSettingsDb {
                     maxValue: 10f
                 ),
                 settingsCategory: "Trains",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -444,7 +444,7 @@ public sealed class ModSettingsDb {
                     maxValue: 10f
                 ),
                 settingsCategory: "Trains",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -459,7 +459,7 @@ public sealed class ModSettingsDb {
                     maxValue: 10f
                 ),
                 settingsCategory: "Trains",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -474,7 +474,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "Instant", "Fast", "Default", "Slow", "Slowest" }
                 ),
                 settingsCategory: "Logistics",
-                supported: true
+                changeDuringGame: true
             )
         );
         
@@ -489,7 +489,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "Instant", "Fast", "Default", "Slow", "Slowest" }
                 ),
                 settingsCategory: "Logistics",
-                supported: true
+                changeDuringGame: true
             )
         );
 
@@ -504,7 +504,7 @@ public sealed class ModSettingsDb {
                     options: new string[] { "Infinite", "Mega", "Default", "Small", "Tiny" }
                 ),
                 settingsCategory: "Logistics",
-                supported: true
+                changeDuringGame: true
             )
         );
         
