@@ -94,8 +94,8 @@ namespace COIExtended.Core
         /// </summary>
         public static void Exception(Exception ex, string message = null)
         {
-            string message2 = (string.IsNullOrEmpty(message) ? "[COIExtended] ".TrimEnd() : ("[COIExtended] " + message));
-            Mafi.Log.Exception(ex, message2);
+            string prefixedMessage = (string.IsNullOrEmpty(message) ? "[COIExtended] ".TrimEnd() : ("[COIExtended] " + message));
+            Mafi.Log.Exception(ex, prefixedMessage);
         }
 
         public static void Custom(LogType type, string message, string customStackTrace = null)

@@ -67,15 +67,15 @@ namespace COIExtended.Core
 
         public static ModSettingsConfig Deserialize(BlobReader reader)
         {
-            ModSettingsConfig orCreatePrototype;
-            if (reader.TryStartClassDeserialization<ModSettingsConfig>(out orCreatePrototype, null, null, false))
+            ModSettingsConfig config;
+            if (reader.TryStartClassDeserialization<ModSettingsConfig>(out config, null, null, false))
             {
-                reader.EnqueueDataDeserialization(orCreatePrototype, s_deserializeDataDelayedAction, null);
+                reader.EnqueueDataDeserialization(config, s_deserializeDataDelayedAction, null);
                 Log.Info("[ModSettingsConfig] Enqueueing de-serialization of configuration file.");
             }
             // The returned object is not filled in yet. Its data is read later by the queued
             // action.
-            return orCreatePrototype;
+            return config;
         }
 
         private void DeserializeData(BlobReader reader)

@@ -156,11 +156,11 @@ namespace COIExtended.Core.UserInterface
         private void update()
         {
             // The page shows the current values, which its controls edit.
-            Dict<string, IModSetting> dict = m_settingsDb.CurrentSettings;
+            Dict<string, IModSetting> currentSettings = m_settingsDb.CurrentSettings;
 
             // Only ModProperty entries are shown, and other IModSetting types are dropped here.
             // Categories are sorted by key so the layout is stable.
-            var groupedSettings = from s in ((IEnumerable<IModSetting>)dict.Values).OfType<ModProperty>()
+            var groupedSettings = from s in ((IEnumerable<IModSetting>)currentSettings.Values).OfType<ModProperty>()
                                   group s by s.SettingsCategory into g
                                   orderby g.Key
                                   select g;

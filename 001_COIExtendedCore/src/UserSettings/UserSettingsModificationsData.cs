@@ -55,13 +55,13 @@ namespace COIExtended.Core.UserSettings
         {
             var truckProtos = registrator.PrototypesDb.All<TruckProto>();
             string[] options = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.VehicleCargoPickupDuration).Options;
-            int i = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.VehicleCargoPickupDuration).Value;
+            int selectedIndex = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.VehicleCargoPickupDuration).Value;
 
             foreach (TruckProto truckProto in truckProtos)
             {
                 // The match is on the option's text, so renaming a dropdown option silently falls
                 // through to the default branch and leaves the value unchanged.
-                switch (options[i])
+                switch (options[selectedIndex])
                 {
                     case "Instant":
                         truckProto.SetPrivateProperty<Duration>(nameof(truckProto.CargoPickupDuration), Duration.OneTick);
@@ -88,15 +88,15 @@ namespace COIExtended.Core.UserSettings
         private static void adjustOreSortingPlantModifications(ProtoRegistrator registrator)
         {
             var oreSortingPlantProtos = registrator.PrototypesDb.All<OreSortingPlantProto>();
-            string[] options = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.OreSortingPlantBaseCapacity).Options;
-            int i = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.OreSortingPlantBaseCapacity).Value;
+            string[] capacityOptions = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.OreSortingPlantBaseCapacity).Options;
+            int capacityIndex = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.OreSortingPlantBaseCapacity).Value;
 
-            string[] options2 = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.OreSortingPlantSortingDuration).Options;
-            int i2 = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.OreSortingPlantSortingDuration).Value;
+            string[] durationOptions = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.OreSortingPlantSortingDuration).Options;
+            int durationIndex = ModSettingsDb.Instance.GetInnerSettingValue<ModSettingDropdown>(Ids.Settings.OreSortingPlantSortingDuration).Value;
 
             foreach (OreSortingPlantProto oreSortingPlantProto in oreSortingPlantProtos)
             {
-                switch (options[i])
+                switch (capacityOptions[capacityIndex])
                 {
                     case "Tiny":
                         // Integer division rounds down, so small buffers can drop to zero; for
@@ -127,7 +127,7 @@ namespace COIExtended.Core.UserSettings
                         break;
                 }
 
-                switch (options2[i2])
+                switch (durationOptions[durationIndex])
                 {
                     case "Instant":
                         // Sorting in one tick with a fixed quantity per step; the other options

@@ -175,9 +175,9 @@ public class
 
         var tickValues = CalculateTickValues();
 
-        foreach (int val in tickValues)
+        foreach (int tickValue in tickValues)
         {
-            var mark = CreateRulerMark(val);
+            var mark = CreateRulerMark(tickValue);
             m_rulerContainer.Add(mark);
         }
     }

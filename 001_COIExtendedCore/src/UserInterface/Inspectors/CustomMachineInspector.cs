@@ -239,20 +239,20 @@ internal class CustomMachineInspector : BaseInspector<Machine>
             .Tooltip("This field sets the value of the current overclock.  Press ENTER to confirm changes.".AsLoc(), true)
             .OnValueChanged(delegate (string newValue) {
             }, false).OnEditEnd(delegate (string newValue) {
-                float num2;
+                float overclockPercent;
                 // Text that is not a number is ignored without sending a command; a number is
                 // clamped to the min and max overclock rates as rounded whole percents. The parser
                 // gets no maximum, as it reads a value above its maximum as typed in hundredths
                 // ("350" would become 3.5, then the minimum).
-                if (InputParser.TryParseFloat(newValue, OverclockManager.MIN_OVERCLOCK_RATE.ToIntPercentRounded(), float.MaxValue, out num2)) {
-                    num2 = Math.Min(num2, OverclockManager.MAX_OVERCLOCK_RATE.ToIntPercentRounded());
+                if (InputParser.TryParseFloat(newValue, OverclockManager.MIN_OVERCLOCK_RATE.ToIntPercentRounded(), float.MaxValue, out overclockPercent)) {
+                    overclockPercent = Math.Min(overclockPercent, OverclockManager.MAX_OVERCLOCK_RATE.ToIntPercentRounded());
                     Percent speedFactor = OverclockManager.GetOverclockRate(this.Entity);
-                    Percent val = num2.Percent();
+                    Percent requestedRate = overclockPercent.Percent();
                     // Skips the command when the parsed rate equals the current one, so confirming
                     // an unchanged field costs nothing.
-                    if (speedFactor != val) {
+                    if (speedFactor != requestedRate) {
                         // Set overclock rate here when lost focus.
-                        this.ScheduleCommand<OverclockSetOverclockSpeedCmd>(new OverclockSetOverclockSpeedCmd(this.Entity.Id, num2.Percent()));
+                        this.ScheduleCommand<OverclockSetOverclockSpeedCmd>(new OverclockSetOverclockSpeedCmd(this.Entity.Id, overclockPercent.Percent()));
                     }
                 }
             });
@@ -299,12 +299,12 @@ internal class CustomMachineInspector : BaseInspector<Machine>
             // reorder to the display.
             recipes.Clear();
             foreach (RecipeProto recipe in assignedRecipes) {
-                CustomMachineRecipeUi row2;
-                if (!recipesCache.TryGetValue(recipe, out row2)) {
-                    row2 = new CustomMachineRecipeUi(injectForUi, recipe, onReorder, null, true);
-                    recipesCache[recipe] = row2;
+                CustomMachineRecipeUi recipeRow;
+                if (!recipesCache.TryGetValue(recipe, out recipeRow)) {
+                    recipeRow = new CustomMachineRecipeUi(injectForUi, recipe, onReorder, null, true);
+                    recipesCache[recipe] = recipeRow;
                 }
-                recipes.Add(row2);
+                recipes.Add(recipeRow);
             }
             // Lays out rows in the minimum inner width, then grows the window to fit them, never
             // below MIN_WIDTH.
@@ -357,10 +357,10 @@ internal class CustomMachineInspector : BaseInspector<Machine>
         });
         // Rows are built once, sorted by product, for every maintenance buffer known when the
         // inspector is constructed.
-        IOrderedEnumerable<IMaintenanceBufferReadonly> orderedEnumerable = from x in Context.MaintenanceManager.MaintenanceBuffers
+        IOrderedEnumerable<IMaintenanceBufferReadonly> sortedBuffers = from x in Context.MaintenanceManager.MaintenanceBuffers
                                                                            orderby x.Product
                                                                            select x;
-        foreach (IMaintenanceBufferReadonly currentBuffer in orderedEnumerable) {
+        foreach (IMaintenanceBufferReadonly currentBuffer in sortedBuffers) {
             MaintenanceBufferDetailedUi floater = new MaintenanceBufferDetailedUi(this, currentBuffer);
             Display monthlyNeedDisplay = new Display().MinDigits(4);
             ProgressBar bar;

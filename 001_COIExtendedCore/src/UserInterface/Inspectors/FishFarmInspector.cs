@@ -26,8 +26,8 @@ public class FishFarmInspector : BaseInspector<FishFarm>
     {
         // Registers this inspector for FishFarm in the manager's private type map, as the other
         // inspectors of this mod do.
-        var dict = (Dict<Type, Type>)AccessTools.Field(typeof(InspectorsManager), "m_inspectorsImplTypes").GetValue(inspectorsManager);
-        dict[typeof(FishFarm)] = typeof(FishFarmInspector);
+        var inspectorTypes = (Dict<Type, Type>)AccessTools.Field(typeof(InspectorsManager), "m_inspectorsImplTypes").GetValue(inspectorsManager);
+        inspectorTypes[typeof(FishFarm)] = typeof(FishFarmInspector);
 
         this.Observe(() => this.Entity.CurrentState).Do(state => {
             switch (state) {

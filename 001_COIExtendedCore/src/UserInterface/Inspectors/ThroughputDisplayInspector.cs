@@ -33,10 +33,10 @@ public class ThroughputDisplayInspector
       // map through reflection, so the field name must match exactly; if it is renamed, GetValue
       // fails and the constructor throws.
       var field = AccessTools.Field(typeof(InspectorsManager), "m_inspectorsImplTypes");
-      var dict = (Dict<Type, Type>)field.GetValue(inspectorsManager);
+      var inspectorTypes = (Dict<Type, Type>)field.GetValue(inspectorsManager);
       // Assignment via the indexer overwrites any existing mapping instead of throwing on a
       // duplicate key.
-      dict[typeof(ThroughputDisplay)] = typeof(ThroughputDisplayInspector);
+      inspectorTypes[typeof(ThroughputDisplay)] = typeof(ThroughputDisplayInspector);
 
       this.HeaderPanel.RemoveFromHierarchy();
       BufferWithMultipleProductsUi bufferWithMultipleProductsUi = new BufferWithMultipleProductsUi(false);
@@ -91,7 +91,7 @@ public class ThroughputDisplayInspector
     }
 
     // Method to update the display based on the selected time period
-    private void updateDigitalDisplay(Quantity obj)
+    private void updateDigitalDisplay(Quantity itemsTransferredLastMonth)
     {
         
        switch (m_selectedPeriod)
