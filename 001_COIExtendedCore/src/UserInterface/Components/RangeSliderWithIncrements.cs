@@ -320,8 +320,8 @@ namespace COIExtended.Core.UserInterface.Components
         {
             float posX = localPos.x;
             // Convert px -> value in [Min..Max]
-            float fraction = (posX / m_input.WorldBound.width) * (Max - Min) + Min;
-            int newValue = CalculateValue(fraction);
+            float rawValue = (posX / m_input.WorldBound.width) * (Max - Min) + Min;
+            int newValue = CalculateValue(rawValue);
 
             if (m_isDraggingLow)
             {
@@ -356,19 +356,19 @@ namespace COIExtended.Core.UserInterface.Components
         /// <summary>
         /// Snap value if using increments, clamp to [Min..Max], etc.
         /// </summary>
-        private int CalculateValue(float normalizedValue)
+        private int CalculateValue(float rawValue)
         {
             if (m_useIncrements)
             {
                 // Round to nearest step
-                int snapped = (int)Math.Round(normalizedValue / m_incrementStep);
+                int snapped = (int)Math.Round(rawValue / m_incrementStep);
                 // The clamp can return Min or Max even when they are not multiples of the step.
                 return MafiMath.Clamp(snapped * m_incrementStep, Min, Max);
             }
             else
             {
                 // Round to nearest int in [Min..Max]
-                return MafiMath.Clamp(MafiMath.RoundToInt(normalizedValue), Min, Max);
+                return MafiMath.Clamp(MafiMath.RoundToInt(rawValue), Min, Max);
             }
         }
 

@@ -203,23 +203,23 @@ public class SliderWithIncrements : Column, IComponentWithStateColor
         float x = localPos.x;
         // Maps local x across the track width onto Min..Max. For example, x=50 on a 200px track
         // over 0..10 gives 2.5.
-        float normalizedValue = x / m_input.WorldBound.width * (Max - Min) + Min;
+        float rawValue = x / m_input.WorldBound.width * (Max - Min) + Min;
 
-        m_value = CalculateValue(normalizedValue);
+        m_value = CalculateValue(rawValue);
     
         UpdateVisuals();
     }
     
-    private float CalculateValue(float normalizedValue)
+    private float CalculateValue(float rawValue)
     {
         if (this.m_useIncrements)
         {
             // Snaps to the nearest multiple of the step counted from zero, not from Min. With step
             // 2 and Min 1, values land on 2, 4, and so on, and are then clamped into range.
-            int snappedValue = (int)Math.Round(normalizedValue / m_incrementStep);
+            int snappedValue = (int)Math.Round(rawValue / m_incrementStep);
             return MafiMath.Clamp(snappedValue * m_incrementStep, Min, Max);
         }
         
-        return MafiMath.Clamp(normalizedValue, Min, Max);
+        return MafiMath.Clamp(rawValue, Min, Max);
     }
 }

@@ -301,11 +301,11 @@ public class
         if (m_input.WorldBound.width <= 0f) return;
 
         float x = localPos.x;
-        float normalizedValue = x / m_input.WorldBound.width * (Max - Min) + Min;
+        float rawValue = x / m_input.WorldBound.width * (Max - Min) + Min;
 
         // Rounds to the nearest whole value, so the thumb jumps between integers while dragging.
         // The increment step affects only the ruler, not the value.
-        m_value = MafiMath.Clamp(Mafi.MafiMath.RoundToInt(normalizedValue), Min, Max);
+        m_value = MafiMath.Clamp(Mafi.MafiMath.RoundToInt(rawValue), Min, Max);
 
         UpdateVisuals();
     }
