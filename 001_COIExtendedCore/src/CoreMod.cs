@@ -64,7 +64,7 @@ namespace COIExtended.Core
         public CoreModExtended(ModManifest manifest,  ModSettingsConfig config)
         {
             Manifest = manifest;
-            JsonConfig = new ModJsonConfig((IMod)this);
+            JsonConfig = new ModJsonConfig(this);
             Config = config;
             //createempty the harmonyinstance but don't apply any patches yet
             if (HarmonyManager == null)
@@ -252,7 +252,7 @@ namespace COIExtended.Core
             // The worker count is rounded to the nearest integer. Example: 3 workers times 1.5
             // gives 4.5, which rounds to a whole number, and a small multiplier can round a small
             // crew down to 0.
-            workers = workersMultiplier.IsNear(1f) ? mappedCost.Workers : (int)(mappedCost.Workers * workersMultiplier).RoundToInt();
+            workers = workersMultiplier.IsNear(1f) ? mappedCost.Workers : (mappedCost.Workers * workersMultiplier).RoundToInt();
             maintenance = mappedCost.Maintenance;
             // Maintenance is only rescaled when it uses a real product. A phantom maintenance
             // product is passed through untouched, whatever the multiplier.

@@ -305,7 +305,7 @@ public class LoadedSaveManager
                     {
                         // This check sits inside the ProtoUnlock branch, so it only applies to
                         // recipe unlocks that are also ProtoUnlock units.
-                        var machineProto = (Proto)recipeUnlock.MachineProto;
+                        var machineProto = recipeUnlock.MachineProto;
                         
                         // If the machine is still locked, unlock it
                         if (machineProto.IsLocked)

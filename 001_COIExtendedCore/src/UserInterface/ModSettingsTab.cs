@@ -160,7 +160,7 @@ namespace COIExtended.Core.UserInterface
 
             // Only ModProperty entries are shown, and other IModSetting types are dropped here.
             // Categories are sorted by key so the layout is stable.
-            var groupedSettings = from s in ((IEnumerable<IModSetting>)currentSettings.Values).OfType<ModProperty>()
+            var groupedSettings = from s in currentSettings.Values.OfType<ModProperty>()
                                   group s by s.SettingsCategory into g
                                   orderby g.Key
                                   select g;

@@ -22,7 +22,7 @@ internal class ModSettingsWindow : Window {
         /// Uses the menu controller config, so the window is opened and closed the way other menu
         /// windows are.
         /// </summary>
-        public Controller(ControllerContext controllerContext, ShortcutsManager shortcutsManager) : base(controllerContext, new ControllerConfig?(ControllerConfig.Menu)) {
+        public Controller(ControllerContext controllerContext, ShortcutsManager shortcutsManager) : base(controllerContext, ControllerConfig.Menu) {
             m_shortcutsManager = shortcutsManager;
         }
 

@@ -42,17 +42,17 @@ public class ThroughputDisplayInspector
       BufferWithMultipleProductsUi bufferWithMultipleProductsUi = new BufferWithMultipleProductsUi(false);
 
       // Panel showing the products buffered in the counter
-      this.AddPanelWithHeader((UiComponent) bufferWithMultipleProductsUi).Title((LocStrFormatted) Tr.TransportedProducts);
+      this.AddPanelWithHeader(bufferWithMultipleProductsUi).Title((LocStrFormatted) Tr.TransportedProducts);
       // One list is reused for every sync; it is cleared before each refill, so no products from a
       // previous sync remain.
       Lyst<ProductQuantity> productsCache = new Lyst<ProductQuantity>();
-      this.ObserveIndexable<ProductQuantity>((Func<IIndexable<ProductQuantity>>) (() =>
+      this.ObserveIndexable<ProductQuantity>(() =>
       {
         this.Entity.GetAllBufferedProducts(productsCache.ClearAndReturn());
-        return (IIndexable<ProductQuantity>) productsCache;
-      })).Observe<Quantity>((Func<Quantity>) (() => this.Entity.MaxBufferSize)).DoOnSync((Action<Lyst<ProductQuantity>, Quantity>) ((products, amountBuffered) => bufferWithMultipleProductsUi.SetProducts(products, amountBuffered)));
+        return productsCache;
+      }).Observe<Quantity>(() => this.Entity.MaxBufferSize).DoOnSync((products, amountBuffered) => bufferWithMultipleProductsUi.SetProducts(products, amountBuffered));
 
-      BufferWithMultipleProductsExtensions.AddQuickRemoveButton(bufferWithMultipleProductsUi, this.Context.InputScheduler, (Func<IEntityWithQuickRemove>) (() => (IEntityWithQuickRemove) this.Entity));
+      BufferWithMultipleProductsExtensions.AddQuickRemoveButton(bufferWithMultipleProductsUi, this.Context.InputScheduler, () => this.Entity);
 
       // UI for counter settings
       m_selectedPeriod = TimePeriod.PerMonth;
@@ -61,24 +61,24 @@ public class ThroughputDisplayInspector
       
       // Add toggle button group row for time period selection
       this.m_timePeriodSelector = new ToggleButtonGroupRow();
-      this.m_timePeriodSelector.Add((UiComponent) new ButtonText(Button.ToggleGroup, "Per Tick".AsLoc(), (Action) null).ObserveSelected((Func<bool>) (() => m_selectedPeriod == TimePeriod.PerTick)).OnClick((Action) (() => setTimePeriod(TimePeriod.PerTick))));
-      this.m_timePeriodSelector.Add((UiComponent) new ButtonText(Button.ToggleGroup, "Per Month".AsLoc(), (Action) null).ObserveSelected((Func<bool>) (() => m_selectedPeriod == TimePeriod.PerMonth)).OnClick((Action) (() => setTimePeriod(TimePeriod.PerMonth))));
-      this.m_timePeriodSelector.Add((UiComponent) new ButtonText(Button.ToggleGroup, "Per Year".AsLoc(), (Action) null).ObserveSelected((Func<bool>) (() => m_selectedPeriod == TimePeriod.PerYear)).OnClick((Action) (() => setTimePeriod(TimePeriod.PerYear))));
+      this.m_timePeriodSelector.Add(new ButtonText(Button.ToggleGroup, "Per Tick".AsLoc(), (Action) null).ObserveSelected(() => m_selectedPeriod == TimePeriod.PerTick).OnClick(() => setTimePeriod(TimePeriod.PerTick)));
+      this.m_timePeriodSelector.Add(new ButtonText(Button.ToggleGroup, "Per Month".AsLoc(), (Action) null).ObserveSelected(() => m_selectedPeriod == TimePeriod.PerMonth).OnClick(() => setTimePeriod(TimePeriod.PerMonth)));
+      this.m_timePeriodSelector.Add(new ButtonText(Button.ToggleGroup, "Per Year".AsLoc(), (Action) null).ObserveSelected(() => m_selectedPeriod == TimePeriod.PerYear).OnClick(() => setTimePeriod(TimePeriod.PerYear)));
       
       Row columnsRow = new Row(6.px());
-      columnsRow.Add((UiComponent) this.m_displayInfo);
-      columnsRow.Add((UiComponent) this.m_timePeriodSelector);
+      columnsRow.Add(this.m_displayInfo);
+      columnsRow.Add(this.m_timePeriodSelector);
       this.AddPanelWithHeader(new UiComponent[2]
           {
               new ButtonIconText("Assets/Unity/UserInterface/General/Rotate128.png", "Rotate Display".AsLoc())
-                .OnClick((Action) rotateDisplay).MaxWidth(25.Percent()),
+                .OnClick(rotateDisplay).MaxWidth(25.Percent()),
               columnsRow
           })
           .Title("Counter Settings".AsLoc());
 
       // Every change in the monthly count refreshes the text; the observed value itself is ignored
       // because the display reads the entity again.
-      this.Observe<Quantity>((Func<Quantity>) (() => this.Entity.ItemsTransferredLastMonth)).DoOnSync((Action<Quantity>) updateDigitalDisplay);
+      this.Observe<Quantity>(() => this.Entity.ItemsTransferredLastMonth).DoOnSync(updateDigitalDisplay);
     }
 
     // Method to set the time period

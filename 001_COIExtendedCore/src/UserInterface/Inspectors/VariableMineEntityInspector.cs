@@ -81,7 +81,7 @@ namespace COIExtended.Core.UserInterface.Inspectors {
                                 if (productionPenalty.IsPositive) {
                                     // The status shows the share of output still delivered, not
                                     // the penalty. Example: a 25% penalty reads as working at 75%.
-                                    this.Status.As((LocStrFormatted) Tr.EntityStatus__WorkingPartially.Format(productionPenalty.InverseTo100().ToStringRounded()), DisplayState.Important);
+                                    this.Status.As(Tr.EntityStatus__WorkingPartially.Format(productionPenalty.InverseTo100().ToStringRounded()), DisplayState.Important);
                                 }
                                 else {
                                     this.Status.AsWorking();
