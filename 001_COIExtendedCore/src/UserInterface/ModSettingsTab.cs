@@ -234,12 +234,10 @@ namespace COIExtended.Core.UserInterface
 
             // The left padding indents the controls. The title's matching negative margin pulls it
             // back flush with the section edge.
-            var sectionContent = new Column(2.pt())
+            return new Column(2.pt())
                 .Add(c => c.AlignItemsStretch().PaddingLeft(4.pt()))
                 .Add(new Title(category.AsLoc()).MarginLeft(-4.pt()))
                 .Add(settingControls);
-
-            return sectionContent;
         }
 
         /// <summary>

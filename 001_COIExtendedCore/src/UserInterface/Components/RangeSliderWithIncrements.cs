@@ -318,9 +318,8 @@ namespace COIExtended.Core.UserInterface.Components
         /// </summary>
         private void UpdateValueFromMousePosition(Vector2 localPos)
         {
-            float posX = localPos.x;
             // Convert px -> value in [Min..Max]
-            float rawValue = (posX / m_input.WorldBound.width) * (Max - Min) + Min;
+            float rawValue = (localPos.x / m_input.WorldBound.width) * (Max - Min) + Min;
             int newValue = CalculateValue(rawValue);
 
             if (m_isDraggingLow)

@@ -200,10 +200,9 @@ public class SliderWithIncrements : Column, IComponentWithStateColor
 
     private void UpdateValueFromMousePosition(Vector2 localPos)
     {
-        float x = localPos.x;
         // Maps local x across the track width onto Min..Max. For example, x=50 on a 200px track
         // over 0..10 gives 2.5.
-        float rawValue = x / m_input.WorldBound.width * (Max - Min) + Min;
+        float rawValue = localPos.x / m_input.WorldBound.width * (Max - Min) + Min;
 
         m_value = CalculateValue(rawValue);
     

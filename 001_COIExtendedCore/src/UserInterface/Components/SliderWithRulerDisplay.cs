@@ -177,8 +177,7 @@ public class
 
         foreach (int tickValue in tickValues)
         {
-            var mark = CreateRulerMark(tickValue);
-            m_rulerContainer.Add(mark);
+            m_rulerContainer.Add(CreateRulerMark(tickValue));
         }
     }
 
@@ -300,8 +299,7 @@ public class
         // Before layout the width is zero, and mapping would divide by it.
         if (m_input.WorldBound.width <= 0f) return;
 
-        float x = localPos.x;
-        float rawValue = x / m_input.WorldBound.width * (Max - Min) + Min;
+        float rawValue = localPos.x / m_input.WorldBound.width * (Max - Min) + Min;
 
         // Rounds to the nearest whole value, so the thumb jumps between integers while dragging.
         // The increment step affects only the ruler, not the value.

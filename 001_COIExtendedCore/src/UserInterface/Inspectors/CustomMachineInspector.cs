@@ -291,8 +291,7 @@ internal class CustomMachineInspector : BaseInspector<Machine>
 
         // Set injection methods.
         Func<IRecipeExecutorForUi> injectForUi = delegate {
-            IRecipeExecutorForUi entity = this.Entity;
-            return entity;
+            return this.Entity;
         };
         this.ObserveIndexable(() => Entity.RecipesAssigned).DoOnSync(delegate (Lyst<RecipeProto> assignedRecipes) {
             // The column is rebuilt in assigned order on every change; this is what applies a
