@@ -71,7 +71,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 2,
                     maxValue: 8,
                     onChange: v => mapGenerator.NumOfSectors = v,
-                    defaultValue: 4,
+                    defaultValue: MapGeneratorConfig.DEFAULT_NUM_OF_SECTORS,
                     useIncrements: 1
                 ),
                 CreateSettingMinMaxSlider(
@@ -81,8 +81,8 @@ namespace COIExtended.Core.UserInterface.World
                     initialMaxValue: mapGenerator.MaxPointDistance,
                     minValue: 150,
                     maxValue: 500,
-                    defaultMinValue: 150,
-                    defaultMaxValue: 250,
+                    defaultMinValue: MapGeneratorConfig.DEFAULT_MIN_POINT_DISTANCE,
+                    defaultMaxValue: MapGeneratorConfig.DEFAULT_MAX_POINT_DISTANCE,
                     onChangeLow: v => mapGenerator.MinPointDistance = v,
                     onChangeHigh: v => mapGenerator.MaxPointDistance = v,
                     increments: 0,
@@ -95,8 +95,8 @@ namespace COIExtended.Core.UserInterface.World
                     initialMaxValue: mapGenerator.MaxPointConnections,
                     minValue: 2,
                     maxValue: 5,
-                    defaultMinValue: 2,
-                    defaultMaxValue: 5,
+                    defaultMinValue: MapGeneratorConfig.DEFAULT_MIN_POINT_CONNECTIONS,
+                    defaultMaxValue: MapGeneratorConfig.DEFAULT_MAX_POINT_CONNECTIONS,
                     onChangeLow: v => mapGenerator.MinPointConnections = v,
                     onChangeHigh: v => mapGenerator.MaxPointConnections = v,
                     increments: 0,
@@ -109,8 +109,8 @@ namespace COIExtended.Core.UserInterface.World
                     initialMaxValue: mapGenerator.MaxConnectionDistance,
                     minValue: 150,
                     maxValue: 500,
-                    defaultMinValue: 150,
-                    defaultMaxValue: 300,
+                    defaultMinValue: MapGeneratorConfig.DEFAULT_MIN_CONNECTION_DISTANCE,
+                    defaultMaxValue: MapGeneratorConfig.DEFAULT_MAX_CONNECTION_DISTANCE,
                     onChangeLow: v => mapGenerator.MinConnectionDistance = v,
                     onChangeHigh: v => mapGenerator.MaxConnectionDistance = v,
                     increments: 0,
@@ -123,7 +123,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 2500,
                     maxValue: 7500,
                     onChange: v => mapGenerator.MapGridSizeX = v,
-                    defaultValue: 4250,
+                    defaultValue: MapGeneratorConfig.DEFAULT_MAP_GRID_SIZE_X,
                     useIncrements: 0
                 ),
                 CreateSettingSlider(
@@ -133,7 +133,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 2500,
                     maxValue: 7500,
                     onChange: v => mapGenerator.MapGridSizeY = v,
-                    defaultValue: 4250,
+                    defaultValue: MapGeneratorConfig.DEFAULT_MAP_GRID_SIZE_Y,
                     useIncrements: 0
                 ),
                 (locationSlider = CreateSettingSlider(
@@ -143,7 +143,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 100,
                     maxValue: 999,
                     onChange: v => mapGenerator.MapPointCount = v,
-                    defaultValue: 200,
+                    defaultValue: MapGeneratorConfig.DEFAULT_MAP_POINT_COUNT,
                     useIncrements: 0
                 )),
                 CreateSettingSlider(
@@ -153,7 +153,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 50,
                     maxValue: 1000,
                     onChange: v => mapGenerator.MapEdgeBuffer = v,
-                    defaultValue: 750,
+                    defaultValue: MapGeneratorConfig.DEFAULT_MAP_EDGE_BUFFER,
                     useIncrements: 0
                 ),
                 CreateSettingSlider(
@@ -163,7 +163,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 1,
                     maxValue: 5,
                     onChange: v => mapGenerator.MinesMultiplier = v,
-                    defaultValue: 1,
+                    defaultValue: MapGeneratorConfig.DEFAULT_MINES_MULTIPLIER,
                     useIncrements: 1
                 ),
                 new HorizontalDivider(),
@@ -187,7 +187,7 @@ namespace COIExtended.Core.UserInterface.World
                             // Turning automatic mode off falls back to a fixed 200 rather than the
                             // value the slider last held. The slider thumb is not moved here, so
                             // it can show a different number until it is dragged.
-                            mapGenerator.MapPointCount = isOn ? estimatedCount : 200;
+                            mapGenerator.MapPointCount = isOn ? estimatedCount : MapGeneratorConfig.DEFAULT_MAP_POINT_COUNT;
                             // Colour compares the estimate with the count actually in the config.
                             // Green means more locations than estimated, white an exact match, red
                             // fewer. For example, an estimate of 250 against a count of 200 shows
@@ -224,7 +224,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 1f,
                     onChange: v => mapGenerator.NothingFoundFrequency = v,
-                    defaultValue: 0.4f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_NOTHING_FOUND_FREQUENCY,
                     useIncrements: 0f
                 ),
                 CreateSettingSlider(
@@ -234,7 +234,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 1f,
                     onChange: v => mapGenerator.PirateNothingFoundFrequency = v,
-                    defaultValue: 0f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_PIRATE_NOTHING_FOUND_FREQUENCY,
                     useIncrements: 0f
                 ),
                 CreateSettingSlider(
@@ -244,7 +244,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 5f,
                     onChange: v => mapGenerator.LootMultiplier = v,
-                    defaultValue: 1.0f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_LOOT_MULTIPLIER,
                     useIncrements: 0.5f
                 ),
                 CreateSettingSlider(
@@ -254,7 +254,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 5f,
                     onChange: v => mapGenerator.AdvancedLootMultiplier = v,
-                    defaultValue: 0.5f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_ADVANCED_LOOT_MULTIPLIER,
                     useIncrements: 0.5f
                 ),
                 CreateSettingSlider(
@@ -264,7 +264,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 5f,
                     onChange: v => mapGenerator.BasicLootMultiplier = v,
-                    defaultValue: 1.0f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_BASIC_LOOT_MULTIPLIER,
                     useIncrements: 0.5f
                 ),
                 CreateSettingSlider(
@@ -274,7 +274,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 5f,
                     onChange: v => mapGenerator.RawLootMultiplier = v,
-                    defaultValue: 1.0f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_RAW_LOOT_MULTIPLIER,
                     useIncrements: 0.5f
                 ),
                 CreateSettingSlider(
@@ -284,7 +284,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 5f,
                     onChange: v => mapGenerator.FuelLootMultiplier = v,
-                    defaultValue: 1.0f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_FUEL_LOOT_MULTIPLIER,
                     useIncrements: 0.5f
                 ),
                 CreateSettingSlider(
@@ -294,7 +294,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 5f,
                     onChange: v => mapGenerator.FoodLootMultiplier = v,
-                    defaultValue: 1.0f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_FOOD_LOOT_MULTIPLIER,
                     useIncrements: 0.5f
                 ),
                 CreateSettingSlider(
@@ -304,7 +304,7 @@ namespace COIExtended.Core.UserInterface.World
                     minValue: 0f,
                     maxValue: 5f,
                     onChange: v => mapGenerator.PirateLootMultiplier = v,
-                    defaultValue: 1.0f,
+                    defaultValue: MapGeneratorConfig.DEFAULT_PIRATE_LOOT_MULTIPLIER,
                     useIncrements: 0.5f
                 )
             );
@@ -434,7 +434,7 @@ namespace COIExtended.Core.UserInterface.World
             int estimatedCount = MapGeneratorConfig.EstimateLocationCount(mapGenerator);
             // Mirrors the toggle handler: 200 in manual mode, the estimate in automatic mode.
             // Since the reset closure sets the toggle to false, this normally yields 200.
-            mapGenerator.MapPointCount = m_automaticLocations.GetValue() ? estimatedCount : 200; // Respect toggle
+            mapGenerator.MapPointCount = m_automaticLocations.GetValue() ? estimatedCount : MapGeneratorConfig.DEFAULT_MAP_POINT_COUNT; // Respect toggle
             if (estimatedCount < mapGenerator.MapPointCount)
                 m_estimatedCountDisplay.TextColor(ColorRgba.Green);
             else if (estimatedCount == mapGenerator.MapPointCount)
