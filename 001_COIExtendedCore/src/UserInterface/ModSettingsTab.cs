@@ -29,13 +29,13 @@ namespace COIExtended.Core.UserInterface
         private static readonly Px SECTION_GAP = 4.pt();
 
         /// <summary>
-        /// When lobbyMode is true, the page locks options whose ChangeDuringGame is false. It also
+        /// When gameWasLoaded is true, the page locks options whose ChangeDuringGame is false. It also
         /// disables the map editor button.
         /// </summary>
-        public ModSettingsTab(bool lobbyMode)
+        public ModSettingsTab(bool gameWasLoaded)
         {
             m_settingsDb = ModSettingsDb.Instance;
-            m_gameWasLoaded = lobbyMode;
+            m_gameWasLoaded = gameWasLoaded;
             update();
         }
 
@@ -156,11 +156,11 @@ namespace COIExtended.Core.UserInterface
         private void update()
         {
             // The page shows the current values, which its controls edit.
-            Dict<string, IModSetting> dict = m_settingsDb.CurrentSettings;
+            Dict<string, IModSetting> currentSettings = m_settingsDb.CurrentSettings;
 
             // Only ModProperty entries are shown, and other IModSetting types are dropped here.
             // Categories are sorted by key so the layout is stable.
-            var groupedSettings = from s in ((IEnumerable<IModSetting>)dict.Values).OfType<ModProperty>()
+            var groupedSettings = from s in currentSettings.Values.OfType<ModProperty>()
                                   group s by s.SettingsCategory into g
                                   orderby g.Key
                                   select g;
@@ -234,12 +234,10 @@ namespace COIExtended.Core.UserInterface
 
             // The left padding indents the controls. The title's matching negative margin pulls it
             // back flush with the section edge.
-            var sectionContent = new Column(2.pt())
+            return new Column(2.pt())
                 .Add(c => c.AlignItemsStretch().PaddingLeft(4.pt()))
                 .Add(new Title(category.AsLoc()).MarginLeft(-4.pt()))
                 .Add(settingControls);
-
-            return sectionContent;
         }
 
         /// <summary>

@@ -175,10 +175,9 @@ public class
 
         var tickValues = CalculateTickValues();
 
-        foreach (int val in tickValues)
+        foreach (int tickValue in tickValues)
         {
-            var mark = CreateRulerMark(val);
-            m_rulerContainer.Add(mark);
+            m_rulerContainer.Add(CreateRulerMark(tickValue));
         }
     }
 
@@ -300,12 +299,11 @@ public class
         // Before layout the width is zero, and mapping would divide by it.
         if (m_input.WorldBound.width <= 0f) return;
 
-        float x = localPos.x;
-        float normalizedValue = x / m_input.WorldBound.width * (Max - Min) + Min;
+        float rawValue = localPos.x / m_input.WorldBound.width * (Max - Min) + Min;
 
         // Rounds to the nearest whole value, so the thumb jumps between integers while dragging.
         // The increment step affects only the ruler, not the value.
-        m_value = MafiMath.Clamp(Mafi.MafiMath.RoundToInt(normalizedValue), Min, Max);
+        m_value = MafiMath.Clamp(Mafi.MafiMath.RoundToInt(rawValue), Min, Max);
 
         UpdateVisuals();
     }
