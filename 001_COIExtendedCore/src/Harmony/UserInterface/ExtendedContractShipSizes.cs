@@ -83,22 +83,22 @@ namespace COIExtended.Core.Harmony.UserInterface {
                 var capacitiesField = managerType.GetField("m_modulesCapacities", BindingFlags.Instance | BindingFlags.NonPublic);
                 if (capacitiesField != null)
                 {
-                    var dict = capacitiesField.GetValue(__instance);
-                    if (dict != null)
+                    var modulesCapacities = capacitiesField.GetValue(__instance);
+                    if (modulesCapacities != null)
                     {
                         // The lookup key is the product type. The value type comes from the
                         // field's second generic argument, so the out parameter type matches.
-                        var tryGetValue = dict.GetType().GetMethod("TryGetValue", new Type[] { typeof(ProductType), capacitiesField.FieldType.GetGenericArguments()[1].MakeByRefType() });
+                        var tryGetValue = modulesCapacities.GetType().GetMethod("TryGetValue", new Type[] { typeof(ProductType), capacitiesField.FieldType.GetGenericArguments()[1].MakeByRefType() });
                         if (tryGetValue != null)
                         {
                             var args = new object[] { contract.ProductToBuy.Type, null };
-                            if ((bool)tryGetValue.Invoke(dict, args) && args[1] is Quantity importCapacity)
+                            if ((bool)tryGetValue.Invoke(modulesCapacities, args) && args[1] is Quantity importCapacity)
                             {
                                 importModuleCapacity = importCapacity;
                             }
 
                             args = new object[] { contract.ProductToPayWith.Type, null };
-                            if ((bool)tryGetValue.Invoke(dict, args) && args[1] is Quantity exportCapacity)
+                            if ((bool)tryGetValue.Invoke(modulesCapacities, args) && args[1] is Quantity exportCapacity)
                             {
                                 exportModuleCapacity = exportCapacity;
                             }
@@ -130,44 +130,44 @@ namespace COIExtended.Core.Harmony.UserInterface {
             // Modules are shared out greedily. Each export module's payment buys some amount of
             // import, which takes up import modules. Unused import space carries over to the next
             // export module.
-            int num = modulesCount;
-            Quantity quantity = Quantity.Zero;
-            int num2 = 0;
-            while (num > 0)
+            int modulesLeft = modulesCount;
+            Quantity spareImportCapacity = Quantity.Zero;
+            int importModules = 0;
+            while (modulesLeft > 0)
             {
-                num--;
+                modulesLeft--;
                 Quantity toBuy = instance.GetToBuy(contract);
                 // Import earned by one export module equals the module capacity times toBuy
                 // divided by QuantityToPayWith. For example, 1000 × 30 / 60 = 500.
-                Quantity b = new Quantity(perExportModule.Value * toBuy.Value / contract.QuantityToPayWith.Value);
-                Quantity a = b;
+                Quantity importPerExportModule = new Quantity(perExportModule.Value * toBuy.Value / contract.QuantityToPayWith.Value);
+                Quantity importLeft = importPerExportModule;
                 // The loop stops once this module's import is placed or no modules or leftover
                 // space remain. Anything still unplaced is dropped.
-                while (a.IsPositive && (quantity.IsPositive || num > 0))
+                while (importLeft.IsPositive && (spareImportCapacity.IsPositive || modulesLeft > 0))
                 {
-                    if (quantity.IsPositive)
+                    if (spareImportCapacity.IsPositive)
                     {
-                        Quantity quantity2 = a.Min(quantity);
-                        quantity -= quantity2;
-                        a -= quantity2;
+                        Quantity placedInSpare = importLeft.Min(spareImportCapacity);
+                        spareImportCapacity -= placedInSpare;
+                        importLeft -= placedInSpare;
                     }
                     else
                     {
                         // Each extra import module is taken from the same remaining count that
                         // export modules come from.
-                        num2++;
-                        num--;
-                        Quantity quantity3 = perImportModule.Min(a);
-                        a -= quantity3;
-                        quantity += perImportModule - quantity3;
+                        importModules++;
+                        modulesLeft--;
+                        Quantity placedInNewModule = perImportModule.Min(importLeft);
+                        importLeft -= placedInNewModule;
+                        spareImportCapacity += perImportModule - placedInNewModule;
                     }
                 }
             }
 
             // Every module not given to import counts as export. So for 10 modules with 3 import,
             // that is 7 × perExportModule.
-            Quantity importCapacity = num2 * perImportModule;
-            Quantity exportCapacity = ((modulesCount - num2) * perExportModule);
+            Quantity importCapacity = importModules * perImportModule;
+            Quantity exportCapacity = ((modulesCount - importModules) * perExportModule);
 
             // This method's out parameters come export first, then import, which is the reverse of
             // this patch's order.
