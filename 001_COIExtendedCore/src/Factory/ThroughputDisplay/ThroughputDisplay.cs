@@ -280,12 +280,12 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
             return Quantity.Zero;
         }
 
-        private void moveInputToOutBuffer(int index)
+        private void moveInputToOutBuffer(int portIndex)
         {
-            ProductQuantity productQuantity = m_inputBuffer[index];
+            ProductQuantity productQuantity = m_inputBuffer[portIndex];
             m_quantityInInputBuffer -= productQuantity.Quantity;
             m_quantityInOutputBuffer += productQuantity.Quantity;
-            m_inputBuffer[index] = ProductQuantity.None;
+            m_inputBuffer[portIndex] = ProductQuantity.None;
             if (m_outputBuffer.IsNotEmpty)
             {
                 ZipBuffProduct last = m_outputBuffer.Last;
@@ -332,40 +332,40 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
             
             ImmutableArray<IoPortData> connectedOutputPortsCache = m_connectedOutputPortsCache;
             ProductQuantity productQuantity = first.ProductQuantity;
-            Quantity zero = Quantity.Zero;
-            bool flag = false;
-            int index = 0;
+            Quantity quantitySent = Quantity.Zero;
+            bool triedToSend = false;
+            int portsTried = 0;
             int length = connectedOutputPortsCache.Length;
-            while (index < length)
+            while (portsTried < length)
             {
                 int i = m_lastUsedOutputPortIndex = (m_lastUsedOutputPortIndex + 1) % length;
                 // Ports whose receiver reports an early-exit refusal are skipped without a send
                 // attempt, but they still use up one of the length tries.
                 if (connectedOutputPortsCache[i].ConnectedTo.ValueOrNull is IEntityWithPortsEarlyExit connectedTo && !connectedTo.CouldReceiveFromPortEarlyExit(connectedOutputPortsCache[i].ConnectedPortToken))
                 {
-                    ++index;
+                    ++portsTried;
                 }
                 else
                 {
-                    Quantity quantity = productQuantity.Quantity;
+                    Quantity quantityBefore = productQuantity.Quantity;
                     connectedOutputPortsCache[i].SendAsMuchAs(ref productQuantity);
-                    Quantity quantity2 = quantity - productQuantity.Quantity;
-                    zero += quantity2;
-                    flag = true;
+                    Quantity sentToPort = quantityBefore - productQuantity.Quantity;
+                    quantitySent += sentToPort;
+                    triedToSend = true;
                     if (!productQuantity.IsEmpty)
                     {
-                        ++index;
+                        ++portsTried;
                         continue;
                     }
                     // When the whole head entry is sent it is dequeued and its full original
                     // quantity leaves the count.
                     m_quantityInOutputBuffer -= first.ProductQuantity.Quantity;
                     m_outputBuffer.Dequeue();
-                    updateTransferHistory(zero);
+                    updateTransferHistory(quantitySent);
                     return;
                 }
             }
-            if (!flag)
+            if (!triedToSend)
             {
                 updateTransferHistory(Quantity.Zero);
                 return;
@@ -376,31 +376,31 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
             {
                 m_outputBuffer.GetRefFirst() = new ZipBuffProduct(productQuantity, first.EnqueuedAtStep);
                 m_quantityInOutputBuffer -= first.ProductQuantity.Quantity - productQuantity.Quantity;
-                updateTransferHistory(zero);
+                updateTransferHistory(quantitySent);
                 return;
             }
-            updateTransferHistory(zero);
+            updateTransferHistory(quantitySent);
         }
 
         private void recomputeBufferSizeAndThresholds()
         {
-            PartialQuantity partialQuantity1 = PartialQuantity.Zero;
-            PartialQuantity partialQuantity2 = PartialQuantity.Zero;
-            foreach (IoPort current in Ports)
+            PartialQuantity inputThroughput = PartialQuantity.Zero;
+            PartialQuantity outputThroughput = PartialQuantity.Zero;
+            foreach (IoPort port in Ports)
             {
-                if (!current.IsConnected)
+                if (!port.IsConnected)
                     continue;
-                PartialQuantity ticksPerTick = current.GetMaxThroughputPerTick();
-                if (current.IsConnectedAsInput)
-                    partialQuantity1 += ticksPerTick;
-                else if (current.IsConnectedAsOutput)
-                    partialQuantity2 += ticksPerTick;
+                PartialQuantity throughputPerTick = port.GetMaxThroughputPerTick();
+                if (port.IsConnectedAsInput)
+                    inputThroughput += throughputPerTick;
+                else if (port.IsConnectedAsOutput)
+                    outputThroughput += throughputPerTick;
                 else
                     Log.Error("Port connected but is not input or output.");
             }
             // Timing follows the slower side: throughput of at most 1 per tick gives a 10 tick
             // delay, at most 3 gives 5, and above that 2.
-            PartialQuantity min = partialQuantity1.Min(partialQuantity2);
+            PartialQuantity min = inputThroughput.Min(outputThroughput);
             if (min.Value <= Fix32.One)
             {
                 m_delay = 10.Ticks();
@@ -413,10 +413,10 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
             {
                 m_delay = 2.Ticks();
             }
-            int num = 3 * m_delay.Ticks / 2;
+            int bufferTicks = 3 * m_delay.Ticks / 2;
             // The buffer holds one and a half delays of flow. Example: min 2 per tick gives a
-            // delay of 5, num 3 * 5 / 2 = 7, so the size is ceil(7 * 2) = 14.
-            m_maxBufferSize = (num * min).ToQuantityCeiled();
+            // delay of 5, bufferTicks 3 * 5 / 2 = 7, so the size is ceil(7 * 2) = 14.
+            m_maxBufferSize = (bufferTicks * min).ToQuantityCeiled();
         }
 
         public void GetAllBufferedProducts(Lyst<ProductQuantity> aggregated)
@@ -426,15 +426,15 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
             {
                 ProductQuantity pq = inputBuffer[index];
                 if (pq.IsNotEmpty)
-                    mx(pq);
+                    addToAggregated(pq);
             }
             Queueue<ZipBuffProduct>.Enumerator enumerator = m_outputBuffer.GetEnumerator();
             while (enumerator.MoveNext())
-                mx(enumerator.Current.ProductQuantity);
+                addToAggregated(enumerator.Current.ProductQuantity);
 
             // A linear merge by product; the list stays small because few products are buffered at
             // once.
-            void mx(ProductQuantity pq)
+            void addToAggregated(ProductQuantity pq)
             {
                 for (int i = 0; i < aggregated.Count; ++i)
                 {
@@ -452,7 +452,7 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
         {
             canAfford = false;
             Quantity quantity = Quantity.Zero;
-            Upoints valueOrDefault;
+            Upoints cost;
             for (int index = 0; index < m_inputBuffer.Length; ++index)
                 quantity += m_inputBuffer[index].Quantity;
             Queueue<ZipBuffProduct>.Enumerator enumerator = m_outputBuffer.GetEnumerator();
@@ -465,9 +465,9 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
             // A null cost is treated as zero, and QuickRemoveAllProducts does nothing at zero
             // cost.
             Upoints? nullable = QuickDeliverCostHelper.QuantityToUnityCost(quantity.Value, Context.UpointsManager.QuickActionCostMultiplier, true);
-            valueOrDefault = nullable ?? Upoints.Zero;
-            canAfford = Context.UpointsManager.CanConsume(valueOrDefault);
-            return valueOrDefault;
+            cost = nullable ?? Upoints.Zero;
+            canAfford = Context.UpointsManager.CanConsume(cost);
+            return cost;
         }
 
         public void QuickRemoveAllProducts()
