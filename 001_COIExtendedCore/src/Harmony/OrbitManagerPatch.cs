@@ -33,19 +33,19 @@ public static class OrbitManagerPatch
         ref ImmutableArray<ProductProto> __result,
         ProtosDb ___m_protosDb)
     {
-        ProductProto originalProduct;
+        ProductProto solarSatellite;
         // TryGetProto is used because a satellite proto may not exist in the loaded data. Missing
         // ones are simply skipped.
-        if (___m_protosDb.TryGetProto(Ids.Products.SolarSatellite, out originalProduct))
+        if (___m_protosDb.TryGetProto(Ids.Products.SolarSatellite, out solarSatellite))
         {
             // The Contains check keeps the array free of duplicates when the game already allows a
             // product or the method runs more than once.
-            if (!__result.Contains(originalProduct))
+            if (!__result.Contains(solarSatellite))
             {
                 // ImmutableArray.Add returns a new array, so the result has to be assigned back
                 // through the ref parameter.
-                __result = __result.Add(originalProduct);
-                Log.Info($"OrbitManagerPatch: Added {originalProduct.Id} to allowed cargo");
+                __result = __result.Add(solarSatellite);
+                Log.Info($"OrbitManagerPatch: Added {solarSatellite.Id} to allowed cargo");
             }
         }
         

@@ -20,9 +20,9 @@ internal class ThroughputDisplayMbFactory : IEntityMbFactory<ThroughputDisplay> 
     /// behaviour never runs without its entity.
     /// </summary>
     public EntityMb Create(ThroughputDisplay entity) {
-        GameObject asset = m_modelFactory.CreateModelFor<ThroughputDisplayProto>(entity.Prototype);
-        var thisMB = asset.AddComponent<ThroughputDisplayMb>();
-        thisMB.Initialize(m_assetsDb, entity, entity.Prototype);
-        return thisMB;
+        GameObject model = m_modelFactory.CreateModelFor<ThroughputDisplayProto>(entity.Prototype);
+        var mb = model.AddComponent<ThroughputDisplayMb>();
+        mb.Initialize(m_assetsDb, entity, entity.Prototype);
+        return mb;
     }
 }

@@ -78,8 +78,8 @@ public static class LocationPinColorPatch
         try
         {
             // Get the Location property
-            var locationType = __instance.GetType();
-            var locationProperty = locationType.GetProperty("Location", BindingFlags.Public | BindingFlags.Instance);
+            var pinType = __instance.GetType();
+            var locationProperty = pinType.GetProperty("Location", BindingFlags.Public | BindingFlags.Instance);
             if (locationProperty == null)
                 return;
 
@@ -106,8 +106,8 @@ public static class LocationPinColorPatch
                 if (isDepleted && isOwnedByPlayer)
                 {
                     // Use reflection to access the private colors
-                    var colorField = locationType.GetField("m_markerColor", BindingFlags.NonPublic | BindingFlags.Instance);
-                    var hoverColorField = locationType.GetField("m_markerHoverColor", BindingFlags.NonPublic | BindingFlags.Instance);
+                    var colorField = pinType.GetField("m_markerColor", BindingFlags.NonPublic | BindingFlags.Instance);
+                    var hoverColorField = pinType.GetField("m_markerHoverColor", BindingFlags.NonPublic | BindingFlags.Instance);
 
                     if (colorField != null && hoverColorField != null)
                     {
@@ -115,7 +115,7 @@ public static class LocationPinColorPatch
                         hoverColorField.SetValue(__instance, DEPLETED_GRAY_HOVER_COLOR);
 
                         // Now update the marker colors to the new gray colors
-                        var updateScaleMethod = locationType.GetMethod("updateScaleAndColor", BindingFlags.NonPublic | BindingFlags.Instance);
+                        var updateScaleMethod = pinType.GetMethod("updateScaleAndColor", BindingFlags.NonPublic | BindingFlags.Instance);
                         // Setting the fields alone does not repaint the marker. This call applies
                         // the new colours.
                         updateScaleMethod?.Invoke(__instance, null);
