@@ -349,8 +349,7 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
                 {
                     Quantity quantityBefore = productQuantity.Quantity;
                     connectedOutputPortsCache[i].SendAsMuchAs(ref productQuantity);
-                    Quantity sentToPort = quantityBefore - productQuantity.Quantity;
-                    quantitySent += sentToPort;
+                    quantitySent += quantityBefore - productQuantity.Quantity;
                     triedToSend = true;
                     if (!productQuantity.IsEmpty)
                     {
@@ -464,8 +463,7 @@ namespace COIExtended.Core.Factory.ThroughputDisplay
 
             // A null cost is treated as zero, and QuickRemoveAllProducts does nothing at zero
             // cost.
-            Upoints? nullable = QuickDeliverCostHelper.QuantityToUnityCost(quantity.Value, Context.UpointsManager.QuickActionCostMultiplier, true);
-            cost = nullable ?? Upoints.Zero;
+            cost = QuickDeliverCostHelper.QuantityToUnityCost(quantity.Value, Context.UpointsManager.QuickActionCostMultiplier, true) ?? Upoints.Zero;
             canAfford = Context.UpointsManager.CanConsume(cost);
             return cost;
         }

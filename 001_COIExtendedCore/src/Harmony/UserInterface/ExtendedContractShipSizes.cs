@@ -139,8 +139,7 @@ namespace COIExtended.Core.Harmony.UserInterface {
                 Quantity toBuy = instance.GetToBuy(contract);
                 // Import earned by one export module equals the module capacity times toBuy
                 // divided by QuantityToPayWith. For example, 1000 × 30 / 60 = 500.
-                Quantity importPerExportModule = new Quantity(perExportModule.Value * toBuy.Value / contract.QuantityToPayWith.Value);
-                Quantity importLeft = importPerExportModule;
+                Quantity importLeft = new Quantity(perExportModule.Value * toBuy.Value / contract.QuantityToPayWith.Value);
                 // The loop stops once this module's import is placed or no modules or leftover
                 // space remain. Anything still unplaced is dropped.
                 while (importLeft.IsPositive && (spareImportCapacity.IsPositive || modulesLeft > 0))
@@ -171,9 +170,7 @@ namespace COIExtended.Core.Harmony.UserInterface {
 
             // This method's out parameters come export first, then import, which is the reverse of
             // this patch's order.
-            instance.GetContractStatsForCapacities(contract, importCapacity, exportCapacity, out Quantity maxToExportValue, out Quantity maxToImportValue);
-            maxToExport = maxToExportValue;
-            maxToImport = maxToImportValue;
+            instance.GetContractStatsForCapacities(contract, importCapacity, exportCapacity, out maxToExport, out maxToImport);
         }
 
         private static void TryInsertIntoCache(ContractsManager instance, ContractProto contract, int modulesCount, 
@@ -221,11 +218,10 @@ namespace COIExtended.Core.Harmony.UserInterface {
                 var ceInstance = Activator.CreateInstance(ceType, new object[] { modulesCount, maxToImport, maxToExport });
 
                 // Invoke Add on the Lyst instance
-                var listInstance = estimateList;
-                if (listInstance != null)
+                if (estimateList != null)
                 {
-                    var listAddMethod = listInstance.GetType().GetMethod("Add", BindingFlags.Instance | BindingFlags.Public);
-                    listAddMethod?.Invoke(listInstance, new object[] { ceInstance });
+                    var listAddMethod = estimateList.GetType().GetMethod("Add", BindingFlags.Instance | BindingFlags.Public);
+                    listAddMethod?.Invoke(estimateList, new object[] { ceInstance });
                 }
             }
             catch

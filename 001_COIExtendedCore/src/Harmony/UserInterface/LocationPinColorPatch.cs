@@ -94,8 +94,7 @@ public static class LocationPinColorPatch
                 return;
                 
             // Check if it's a mine
-            var entity = location.Entity.Value;
-            var mineEntity = entity as WorldMapMine;
+            var mineEntity = location.Entity.Value as WorldMapMine;
             if (mineEntity != null)
             {
                 // Check if the mine is depleted (quantity <= 0)

@@ -56,9 +56,7 @@ namespace COIExtended.Core.Machines.CargoShipDrydock
         public Option<IProductBuffer> GetBuffer(ProductProto product, Option<IEntity> entity)
         {
             // Check if requesting CargoShip product
-            bool isCargoShip = product == m_cargoShip;
-            
-            if (isCargoShip)
+            if (product == m_cargoShip)
                 return m_cargoShipBuffer;
            
             return Option<IProductBuffer>.None;
