@@ -52,7 +52,7 @@ public sealed class FrackingWellProtoBuilder : MachineProtoBuilder
         {
             // GetOrThrow fails when the ID is unknown or is not a virtual resource product, so the
             // product proto must be registered before this call.
-            m_minedProduct = (Option<VirtualResourceProductProto>)Builder.ProtosDb.GetOrThrow<VirtualResourceProductProto>(productId);
+            m_minedProduct = Builder.ProtosDb.GetOrThrow<VirtualResourceProductProto>(productId);
             // Returns the state from ShowVirtualResourcesOnCreation rather than this, so the
             // resource display setting is kept in the chain.
             return this.ShowVirtualResourcesOnCreation(m_minedProduct.Value);

@@ -46,7 +46,7 @@ public static class NewGameWindowConstructorPatch
             null,
             false,
             true,
-            new int?(1)
+            1
         );
 
         // Now insert the RWG (Map Settings) tab, passing the existing CurrentInstance
@@ -58,7 +58,7 @@ public static class NewGameWindowConstructorPatch
             "RWG Added by COIExtended".AsLoc(),
             false,
             true,
-            new int?(2)
+            2
         );
     }
 }
