@@ -147,10 +147,10 @@ public static class GameSpeedControllerPatches {
             return false;
         }
 
-        int currentIndex2 = simLoopEvents.SimSpeedMult;
+        int indexBeforeDecrease = simLoopEvents.SimSpeedMult;
         // The speed is floored at 0, which pauses, so 1 becomes 0.
-        int newIndex2 = (currentIndex2 - 1).Max(0);
-        __instance.SetSpeedIndex(newIndex2);
+        int decreasedIndex = (indexBeforeDecrease - 1).Max(0);
+        __instance.SetSpeedIndex(decreasedIndex);
         __result = true;
 
         return false;
