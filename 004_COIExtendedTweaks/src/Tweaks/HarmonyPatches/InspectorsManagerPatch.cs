@@ -33,10 +33,10 @@ public class InspectorsManagerPatch {
         var myModType = typeof(TweaksExtended);
         // This mod is matched by its exact runtime type, so subclasses of it would stay in the
         // list.
-        IMod[] originalMods = [.. allMods.Implementations.Where(mod => mod.GetType() != myModType)];
+        IMod[] otherMods = [.. allMods.Implementations.Where(mod => mod.GetType() != myModType)];
         // The wrapper is rebuilt through reflection from the filtered array and replaces the
         // argument. The constructor then receives only the remaining mods.
-        allMods = Activator.CreateInstance(typeof(AllImplementationsOf<IMod>), new object[] { originalMods }) as
+        allMods = Activator.CreateInstance(typeof(AllImplementationsOf<IMod>), new object[] { otherMods }) as
                       AllImplementationsOf<IMod>;
     }
 }
