@@ -296,11 +296,11 @@ namespace COIExtended.Logistics {
 
             // Unlocks run at construction so universal sinks and sources are available in every
             // game; a missing prototype is skipped rather than failing.
-            if (m_protosDb.Get<Proto>(Buildings.UniversalProductsSink).ValueOrNull is Proto proto) {
-                m_unlockedProtosDb.Unlock(proto);
+            if (m_protosDb.Get<Proto>(Buildings.UniversalProductsSink).ValueOrNull is Proto sinkProto) {
+                m_unlockedProtosDb.Unlock(sinkProto);
             }
-            if (m_protosDb.Get<Proto>(Buildings.UniversalProductsSource).ValueOrNull is Proto proto2) {
-                m_unlockedProtosDb.Unlock(proto2);
+            if (m_protosDb.Get<Proto>(Buildings.UniversalProductsSource).ValueOrNull is Proto sourceProto) {
+                m_unlockedProtosDb.Unlock(sourceProto);
             }
         }
 
@@ -310,10 +310,10 @@ namespace COIExtended.Logistics {
         [ConsoleCommand]
         public void UnlockLogistics() {
             // Unlike the constructor, this uses Value and assumes both prototypes exist.
-            Proto proto = m_protosDb.Get<Proto>(Buildings.UniversalProductsSink).Value;
-            m_unlockedProtosDb.Unlock(proto);
-            Proto proto2 = m_protosDb.Get<Proto>(Buildings.UniversalProductsSource).Value;
-            m_unlockedProtosDb.Unlock(proto2);
+            Proto sinkProto = m_protosDb.Get<Proto>(Buildings.UniversalProductsSink).Value;
+            m_unlockedProtosDb.Unlock(sinkProto);
+            Proto sourceProto = m_protosDb.Get<Proto>(Buildings.UniversalProductsSource).Value;
+            m_unlockedProtosDb.Unlock(sourceProto);
         }
     }
 }
