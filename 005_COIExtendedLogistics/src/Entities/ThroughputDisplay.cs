@@ -225,8 +225,8 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
             {
                 // Round-robin start, continuing from the port after the last one used, so no input
                 // is always served first.
-                int num2 = (m_lastUsedInputPortIndex = (m_lastUsedInputPortIndex + 1) % length);
-                IoPortData ioPortData = m_connectedInputPortsCache[num2];
+                int cacheIndex = (m_lastUsedInputPortIndex = (m_lastUsedInputPortIndex + 1) % length);
+                IoPortData ioPortData = m_connectedInputPortsCache[cacheIndex];
                 if (!m_inputBuffer[ioPortData.PortIndex].IsEmpty)
                 {
                     moveInputToOutBuffer(ioPortData.PortIndex);
@@ -246,8 +246,8 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
         // entries.
         if (m_transferHistory.Count >= WINDOW_SIZE)
         {
-            Quantity quantity = m_transferHistory.Dequeue();
-            m_totalTransferred -= quantity;
+            Quantity oldestTransfer = m_transferHistory.Dequeue();
+            m_totalTransferred -= oldestTransfer;
         }
         m_transferHistory.Enqueue(done);
         m_totalTransferred += done;
@@ -319,46 +319,46 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
             }
             return Quantity.Zero;
         }
-        ZipBuffProduct value = m_outputBuffer.Peek();
+        ZipBuffProduct first = m_outputBuffer.Peek();
         // Products wait at least m_delay ticks in the buffer before they are sent on.
-        if (m_simLoopEvents.CurrentStep - value.EnqueuedAtStep < m_delay)
+        if (m_simLoopEvents.CurrentStep - first.EnqueuedAtStep < m_delay)
         {
             return Quantity.Zero;
         }
-        ProductQuantity pq = value.ProductQuantity;
+        ProductQuantity pq = first.ProductQuantity;
         Quantity done = Quantity.Zero;
         ImmutableArray<IoPortData> connectedOutputPortsCache = m_connectedOutputPortsCache;
         int length = connectedOutputPortsCache.Length;
         for (int i = 0; i < length; i++)
         {
             // Output ports are also tried round-robin, so the load is shared among them.
-            int num = (m_lastUsedOutputPortIndex = (m_lastUsedOutputPortIndex + 1) % length);
-            Quantity quantity = pq.Quantity;
-            connectedOutputPortsCache[num].SendAsMuchAs(ref pq);
-            Quantity quantity2 = quantity - pq.Quantity;
-            done += quantity2;
+            int cacheIndex = (m_lastUsedOutputPortIndex = (m_lastUsedOutputPortIndex + 1) % length);
+            Quantity quantityBefore = pq.Quantity;
+            connectedOutputPortsCache[cacheIndex].SendAsMuchAs(ref pq);
+            Quantity sent = quantityBefore - pq.Quantity;
+            done += sent;
             if (pq.IsEmpty)
             {
-                m_quantityInOutputBuffer -= value.ProductQuantity.Quantity;
+                m_quantityInOutputBuffer -= first.ProductQuantity.Quantity;
                 m_outputBuffer.Dequeue();
                 return done;
             }
         }
         // A partly sent entry stays first with its remainder and its original enqueue step, so it
         // is not delayed again.
-        if (pq.Quantity < value.ProductQuantity.Quantity)
+        if (pq.Quantity < first.ProductQuantity.Quantity)
         {
-            Quantity quantity3 = value.ProductQuantity.Quantity - pq.Quantity;
-            m_quantityInOutputBuffer -= quantity3;
-            m_outputBuffer.GetRefFirst() = new ZipBuffProduct(pq, value.EnqueuedAtStep);
+            Quantity releasedQuantity = first.ProductQuantity.Quantity - pq.Quantity;
+            m_quantityInOutputBuffer -= releasedQuantity;
+            m_outputBuffer.GetRefFirst() = new ZipBuffProduct(pq, first.EnqueuedAtStep);
         }
         return done;
     }
 
     private void recomputeBufferSizeAndThresholds()
     {
-        PartialQuantity zero = PartialQuantity.Zero;
-        PartialQuantity zero2 = PartialQuantity.Zero;
+        PartialQuantity inputThroughput = PartialQuantity.Zero;
+        PartialQuantity outputThroughput = PartialQuantity.Zero;
         foreach (IoPort port in Ports)
         {
             if (!port.IsConnected)
@@ -368,11 +368,11 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
             PartialQuantity maxThroughputPerTick = port.GetMaxThroughputPerTick();
             if (port.IsConnectedAsInput)
             {
-                zero += maxThroughputPerTick;
+                inputThroughput += maxThroughputPerTick;
             }
             else if (port.IsConnectedAsOutput)
             {
-                zero2 += maxThroughputPerTick;
+                outputThroughput += maxThroughputPerTick;
             }
             else
             {
@@ -381,12 +381,12 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
         }
         // The smaller of total input and total output capacity per tick decides the delay and
         // buffer size.
-        PartialQuantity a = zero.Min(zero2);
-        if (a.Value <= Fix32.One)
+        PartialQuantity minThroughput = inputThroughput.Min(outputThroughput);
+        if (minThroughput.Value <= Fix32.One)
         {
             m_delay = 10.Ticks();
         }
-        else if (a.Value <= Fix32.Three)
+        else if (minThroughput.Value <= Fix32.Three)
         {
             m_delay = 5.Ticks();
         }
@@ -395,9 +395,9 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
             m_delay = 2.Ticks();
         }
         // Buffer holds one and a half delays of throughput: at 2 per tick the delay is 5 ticks,
-        // num = 7, so the size is 14.
-        int num = 3 * m_delay.Ticks / 2;
-        m_maxBufferSize = (num * a).ToQuantityCeiled();
+        // bufferTicks = 7, so the size is 14.
+        int bufferTicks = 3 * m_delay.Ticks / 2;
+        m_maxBufferSize = (bufferTicks * minThroughput).ToQuantityCeiled();
     }
 
     public void GetAllBufferedProducts(Lyst<ProductQuantity> aggregated)
