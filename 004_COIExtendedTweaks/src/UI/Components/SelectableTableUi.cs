@@ -109,26 +109,26 @@ public class SelectableTableUi<T> : TableUi
             return;
         // Each item is paired with its index before sorting, so the old position of each item is
         // known afterwards.
-        List<(T, int)> list = this.m_data.Select<T, (T, int)>((T item, int index) => (item, index)).ToList<(T, int)>();
+        List<(T, int)> indexedItems = this.m_data.Select<T, (T, int)>((T item, int index) => (item, index)).ToList<(T, int)>();
         // List.Sort is not stable, so rows that the comparer ranks equal may change places between
         // sorts.
-        list.Sort((Comparison<(T, int)>)((a, b) =>
+        indexedItems.Sort((Comparison<(T, int)>)((a, b) =>
         {
-            int num = this.m_comparer.Invoke(a.Item1, b.Item1, this.m_sortColumn);
-            return !this.m_sortAscending ? -num : num;
+            int comparison = this.m_comparer.Invoke(a.Item1, b.Item1, this.m_sortColumn);
+            return !this.m_sortAscending ? -comparison : comparison;
         }));
-        List<T> list2 = list.Select<(T, int), T>((Func<(T, int), T>)(x => x.Item1)).ToList<T>();
+        List<T> sortedItems = indexedItems.Select<(T, int), T>((Func<(T, int), T>)(x => x.Item1)).ToList<T>();
 
         // Maps old index to new index. For example, [A,B,C] sorted to [C,A,B] gives 2→0, 0→1 and
         // 1→2, so a selected A moves from 0 to 1.
-        Dictionary<int, int> indexMap = list.Select<(T, int), (int, int)>((x, i) => (x.Item2, i)).ToDictionary<(int, int), int, int>((Func<(int, int), int>)(x => x.Item1), (Func<(int, int), int>)(x => x.Item2));
+        Dictionary<int, int> indexMap = indexedItems.Select<(T, int), (int, int)>((x, i) => (x.Item2, i)).ToDictionary<(int, int), int, int>((Func<(int, int), int>)(x => x.Item1), (Func<(int, int), int>)(x => x.Item2));
         // Old indices that are not in the map are dropped, and Distinct keeps each row only once.
-        List<int> list3 = this.m_selectedIndices.Select<int, int>((Func<int, int>)(i => indexMap.ContainsKey(i) ? indexMap[i] : -1))
+        List<int> remappedSelection = this.m_selectedIndices.Select<int, int>((Func<int, int>)(i => indexMap.ContainsKey(i) ? indexMap[i] : -1))
             .Where<int>((Func<int, bool>)(i => i >= 0)).Distinct<int>().ToList<int>();
         this.m_data.Clear();
-        this.m_data.AddRange((IEnumerable<T>)list2);
+        this.m_data.AddRange((IEnumerable<T>)sortedItems);
         this.m_selectedIndices.Clear();
-        this.m_selectedIndices.AddRange((IEnumerable<int>)list3);
+        this.m_selectedIndices.AddRange((IEnumerable<int>)remappedSelection);
         // The range anchor is remapped as well, so a shift-click after a sort still extends from
         // the same item.
         this.m_lastSelectedIndex = this.m_lastSelectedIndex < 0 || !indexMap.ContainsKey(this.m_lastSelectedIndex)
@@ -181,10 +181,10 @@ public class SelectableTableUi<T> : TableUi
             foreach (ColumnConfig columnConfig in this.m_columns)
             {
                 ColumnConfig config = columnConfig;
-                UiComponent uiComponent = this.m_cellRenderer.Invoke(this.m_data[index], config.Key);
+                UiComponent cell = this.m_cellRenderer.Invoke(this.m_data[index], config.Key);
                 if (config.Width.HasValue)
-                    uiComponent.Width(config.Width.Value.px());
-                row.Add(uiComponent);
+                    cell.Width(config.Width.Value.px());
+                row.Add(cell);
             }
             this.m_dataColumn.Add(row);
             this.m_rows.Add(row);
@@ -233,10 +233,10 @@ public class SelectableTableUi<T> : TableUi
                 this.m_selectedIndices.Clear();
                 // The range is inclusive and does not depend on direction: an anchor of 5 with a
                 // click on 2 selects 2, 3, 4 and 5.
-                int num1 = Math.Min(this.m_lastSelectedIndex, index);
-                int num2 = Math.Max(this.m_lastSelectedIndex, index);
-                for (int num3 = num1; num3 <= num2; ++num3)
-                    this.m_selectedIndices.Add(num3);
+                int rangeStart = Math.Min(this.m_lastSelectedIndex, index);
+                int rangeEnd = Math.Max(this.m_lastSelectedIndex, index);
+                for (int i = rangeStart; i <= rangeEnd; ++i)
+                    this.m_selectedIndices.Add(i);
             }
             else
             {
