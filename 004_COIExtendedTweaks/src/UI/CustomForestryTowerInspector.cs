@@ -96,7 +96,7 @@ namespace COIExtended.Tweaks.UI {
 
                 // The order matters. Index 0 is full growth, and the refresh below falls back to
                 // it. The NO_CUT_AT entry is matched by value to hide the info row.
-                var options1 = new[] {
+                var cutOptions = new[] {
                     new CutAtData(100.Percent(), Percent.Hundred),
                     new CutAtData(80.Percent(), treePlantingGroupProto.YieldAt80PercentGrowth),
                     new CutAtData(60.Percent(), treePlantingGroupProto.YieldAt60PercentGrowth),
@@ -108,71 +108,71 @@ namespace COIExtended.Tweaks.UI {
 
                 // Only the first tree proto is used. Growth time, wood per tree and spacing all
                 // come from it.
-                var tree1 = Context.ProtosDb.All<TreeProto>().First();
-                m_treeProto = tree1;
+                var treeProto = Context.ProtosDb.All<TreeProto>().First();
+                m_treeProto = treeProto;
 
-                var dropDepthUi1 = new Dropdown<CutAtData>(treeCutOptionFactory)
-                    .SetOptions(options1)
+                var cutAtDropdown = new Dropdown<CutAtData>(treeCutOptionFactory)
+                    .SetOptions(cutOptions)
                     .OnValueChanged((data, _) =>
                         ScheduleCommand(new ForestryTowerSetCutPercentageCmd(Entity, data.CutAt)));
 
-                Label duration1 = new Label();
-                Label woodPerTree1 = new Label();
-                var yieldPer60Display1 = new Display().StatePositive();
+                Label durationLabel = new Label();
+                Label woodPerTreeLabel = new Label();
+                var yieldPer60Display = new Display().StatePositive();
 
-                Row cutInfoRow1;
+                Row cutInfoRow;
                 AddPanel(c => c.Gap(2.pt()),
                     new Row(1.pt()) {
                         c => c.AlignSelfCenter(),
                         new Label(Tr.Trees__HarvestingOptions.AppendColon())
                             .InfoIconPosition(Label.InfoIconPos.Left)
                             .Tooltip(Tr.Trees__HarvestingOptionsTooltip),
-                        dropDepthUi1.MinWidth(300.px())
+                        cutAtDropdown.MinWidth(300.px())
                     },
-                    cutInfoRow1 = new Row(1.pt()) {
+                    cutInfoRow = new Row(1.pt()) {
                         c => c.AlignSelfCenter()
                     });
 
-                cutInfoRow1.Add(duration1);
-                cutInfoRow1.Add(new Icon(
+                cutInfoRow.Add(durationLabel);
+                cutInfoRow.Add(new Icon(
                     "Assets/Unity/UserInterface/General/Transform128.png").Small());
-                cutInfoRow1.Add(woodPerTree1);
-                cutInfoRow1.Add(new Icon(m_wood));
-                cutInfoRow1.Add(new Label($"/ {Tr.PerTree}".AsLoc()));
-                cutInfoRow1.Add(new VerticalDivider());
-                cutInfoRow1.Add(yieldPer60Display1);
-                cutInfoRow1.Add(new Icon(m_wood));
-                cutInfoRow1.Add(new Label($"/ {Tr.PerTree} / 60 {TmpIcon.ClockIcon}".AsLoc()));
+                cutInfoRow.Add(woodPerTreeLabel);
+                cutInfoRow.Add(new Icon(m_wood));
+                cutInfoRow.Add(new Label($"/ {Tr.PerTree}".AsLoc()));
+                cutInfoRow.Add(new VerticalDivider());
+                cutInfoRow.Add(yieldPer60Display);
+                cutInfoRow.Add(new Icon(m_wood));
+                cutInfoRow.Add(new Label($"/ {Tr.PerTree} / 60 {TmpIcon.ClockIcon}".AsLoc()));
 
-                dropDepthUi1.Observe(() => Entity.TargetHarvestPercent)
-                    .Observe(() => tree1.GetTreeMaxAge())
+                cutAtDropdown.Observe(() => Entity.TargetHarvestPercent)
+                    .Observe(() => treeProto.GetTreeMaxAge())
                     .Do((cutAt, growthDuration) => {
                         // If the tower holds a percentage that is not in the list, the dropdown
                         // shows the 100% option rather than no selection.
-                        int index1 = Array.FindIndex(options1, x => x.CutAt == cutAt);
+                        int index = Array.FindIndex(cutOptions, x => x.CutAt == cutAt);
 
-                        if (index1 == -1) {
-                            index1 = 0;
+                        if (index == -1) {
+                            index = 0;
                         }
 
                         // Index 0 always means full yield. On fallback this stays consistent with
                         // the 100% option the dropdown then shows.
                         Percent cutPercent =
-                            index1 > 0 ? options1[index1].Yield : Percent.Hundred;
+                            index > 0 ? cutOptions[index].Yield : Percent.Hundred;
 
-                        dropDepthUi1.SetValueIndex(index1);
+                        cutAtDropdown.SetValueIndex(index);
 
                         // "No cut" has no growth time or yield, so the row is hidden and the
                         // figures below are not computed.
-                        cutInfoRow1.VisibleForRender(cutAt != ForestryTower.NO_CUT_AT);
+                        cutInfoRow.VisibleForRender(cutAt != ForestryTower.NO_CUT_AT);
 
-                        if (!cutInfoRow1.IsVisible())
+                        if (!cutInfoRow.IsVisible())
                             return;
 
-                        var productPerTree = tree1.ProductWhenHarvested.Quantity.AsPartial
+                        var productPerTree = treeProto.ProductWhenHarvested.Quantity.AsPartial
                             .ScaledBy(cutPercent);
 
-                        woodPerTree1.Value(productPerTree);
+                        woodPerTreeLabel.Value(productPerTree);
 
                         // Growth time shrinks in proportion to the cut point. For example, cutting
                         // at 60% of a 10-year max age takes 6 years.
@@ -184,11 +184,11 @@ namespace COIExtended.Tweaks.UI {
                             years.ToStringRoundedAdaptive(2),
                             years.ToFix64());
 
-                        duration1.Value(yearDurationStr);
+                        durationLabel.Value(yearDurationStr);
 
                         // Divides the per-tree yield by the scaled growth time in months.
                         var perSixtyMonth = productPerTree.Value / duration.Months;
-                        yieldPer60Display1.Value(perSixtyMonth.ToStringRoundedAdaptive(3).AsLoc());
+                        yieldPer60Display.Value(perSixtyMonth.ToStringRoundedAdaptive(3).AsLoc());
                     });
 
                 m_throughputDisplay = new DisplayWithIcon(m_wood.IconPath);
@@ -196,7 +196,7 @@ namespace COIExtended.Tweaks.UI {
                 AddPanelWithHeader(
                     ExtendedUIExtensions.StartNewRow(new UiComponent[] {
                             new Label("Trees".AsLoc()).Class(Cls.bold).PaddingLeft(4.px()),
-                            new DisplayWithIcon(tree1.IconPath)
+                            new DisplayWithIcon(treeProto.IconPath)
                                 .ObserveValue(() => Entity.Trees.Count),
                             new Label("Designations".AsLoc()).Class(Cls.bold)
                                 .PaddingLeft(4.px()),
@@ -219,7 +219,7 @@ namespace COIExtended.Tweaks.UI {
                 m_throughputDisplay.Observe(() => Entity.TargetHarvestPercent)
                     .Observe(() => Entity.ManagedDesignations.Count)
                     .Do((cutAt, areaTiles) => {
-                        m_throughputDisplay.Value(DetermineTotalThroughput(Entity, tree1, treePlantingGroupProto));
+                        m_throughputDisplay.Value(DetermineTotalThroughput(Entity, treeProto, treePlantingGroupProto));
                     });
             }
 
