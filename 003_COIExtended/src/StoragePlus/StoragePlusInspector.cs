@@ -266,10 +266,10 @@ namespace COIExtended.StoragePlus
 
             #region Retired waste buffer
 
-            ProductBufferUi retiredBuffer1 = new ProductBufferUi(false);
-            StatusDisplay retiredLabel1 = new StatusDisplay();
+            ProductBufferUi retiredBuffer = new ProductBufferUi(false);
+            StatusDisplay retiredLabel = new StatusDisplay();
 
-            retiredBuffer1.RightRow.Add(
+            retiredBuffer.RightRow.Add(
                 new Toggle().Label(Tr.OutputThisProductOnly)
                     .Tooltip(Tr.OutputThisProductOnly__Tooltip)
                     .AlignSelfCenter()
@@ -278,19 +278,19 @@ namespace COIExtended.StoragePlus
                         ScheduleCommand<NuclearWasteStorageToggleOutputPortCmd>(new NuclearWasteStorageToggleOutputPortCmd(Entity))
                     ));
 
-            PanelFooterRow retiredFooter1 = new PanelFooterRow().BodyAdd(row => row.JustifyItemsCenter()
-            , retiredLabel1.StateImportant());
+            PanelFooterRow retiredFooter = new PanelFooterRow().BodyAdd(row => row.JustifyItemsCenter()
+            , retiredLabel.StateImportant());
 
-            PanelWithHeader retiredPanel1 = AddPanelWithHeader((Column c) => c.Gap(2.pt()), retiredBuffer1, retiredFooter1)
+            PanelWithHeader retiredPanel = AddPanelWithHeader((Column c) => c.Gap(2.pt()), retiredBuffer, retiredFooter)
                     .Title(Tr.OutputsTitle, Tr.RetiredWaste__Tooltip);
 
             // The waste panel shows only while RetiredWaste has a value.
             this.Observe<ProductQuantity?>(() => ((Storage)this.Entity).RetiredWaste).Observe<Quantity>(() => ((Storage)this.Entity).Capacity).Do(
                 (Action<ProductQuantity?, Quantity>)((pq, capacity) =>
                 {
-                    retiredPanel1.Visible(pq.HasValue);
+                    retiredPanel.Visible(pq.HasValue);
                     if (pq.HasValue)
-                        retiredBuffer1.Values(pq.Value.Product, pq.Value.Quantity, capacity, false);
+                        retiredBuffer.Values(pq.Value.Product, pq.Value.Quantity, capacity, false);
                 }));
 
             this.Observe((Func<int?>)(() => (this.Entity as NuclearWasteStorage)?.YearsUntilFirstWasteGetsRetired())).Do(
@@ -298,9 +298,9 @@ namespace COIExtended.StoragePlus
                 {
                     // A null year count compares false, so the footer is hidden for other storages
                     // and when zero years remain.
-                    retiredFooter1.Visible(years > 0);
+                    retiredFooter.Visible(years > 0);
                     if(years.HasValue)
-                        retiredLabel1.Value(Tr.RetiredWaste__NextDisposal.Format(Tr.NumberOfYears.Format(years.Value)));
+                        retiredLabel.Value(Tr.RetiredWaste__NextDisposal.Format(Tr.NumberOfYears.Format(years.Value)));
                 }));
 
             #endregion
@@ -310,16 +310,16 @@ namespace COIExtended.StoragePlus
             ButtonIcon alertButton = StorageAlertUi.CreateStorageAlertBtn<Storage>(this);
             TopRightButtons.Add(alertButton);
             // GetOrThrow makes construction fail if the custom routes technology is absent.
-            Proto routesTech1 = context.ProtosDb.GetOrThrow<Proto>(IdsCore.Technology.CustomRoutes);
-            PanelWithHeader assignedTrucksPanel1 = this.AddVehicleAssigner<Storage, TruckProto>(Tr.AssignedTrucks__Title, Tr.AssignedTrucks__Building_Tooltip);
+            Proto routesTech = context.ProtosDb.GetOrThrow<Proto>(IdsCore.Technology.CustomRoutes);
+            PanelWithHeader assignedTrucksPanel = this.AddVehicleAssigner<Storage, TruckProto>(Tr.AssignedTrucks__Title, Tr.AssignedTrucks__Building_Tooltip);
             // The enforce footer shows only with at least one assigned vehicle. The whole truck
             // panel shows only once custom routes is unlocked.
-            assignedTrucksPanel1.BodyAdd((UiComponent)new PanelFooterRow()
+            assignedTrucksPanel.BodyAdd((UiComponent)new PanelFooterRow()
             .BodyAdd((Action<Row>)(row => row.JustifyItemsCenter()), (UiComponent)new Toggle().Label(Tr.AssignedTrucksEnforce__Title)
             .Tooltip(Tr.AssignedTrucksEnforce__Tooltip).ObserveValue<Toggle>((Func<bool>)(() => this.Entity.AreOnlyAssignedVehiclesAllowed))
             .OnValueChanged((Action<bool>)(isOn => this.Context.InputScheduler.ScheduleInputCmd<ToggleEnforceAssignedVehiclesForEntityCmd>(new ToggleEnforceAssignedVehiclesForEntityCmd((IEntityEnforcingAssignedVehicles)this.Entity, isOn)))))
             .ObserveVisible<PanelFooterRow>((UiComponent)this, (Func<bool>)(() => this.Entity.VehiclesTotal() > 0)))
-            .ObserveVisible<PanelWithHeader>((UiComponent)this, (Func<bool>)(() => this.Context.UnlockedProtosDbForUi.IsUnlocked((IProto)routesTech1)));
+            .ObserveVisible<PanelWithHeader>((UiComponent)this, (Func<bool>)(() => this.Context.UnlockedProtosDbForUi.IsUnlocked((IProto)routesTech)));
         }
         #endregion
 
