@@ -110,12 +110,12 @@ namespace COIExtended.Logistics.Prototypes {
 
             ImmutableArray<RoadLaneMetadata> elevatedLanes;
             ImmutableArray<RoadLaneTrajectory> elevatedTrajectories;
-            string text;
+            string lanesError;
 
             // If lane creation fails, it is logged and neither the segment nor the ramp is
             // registered, because the ramp is created inside the else branch.
-            if (!RoadEntityProto.TryCreateLanes(elevatedLaneSpec, out elevatedLanes, out elevatedTrajectories, out text, 20)) {
-                Log.Error("Failed to create roadway lanes: " + text);
+            if (!RoadEntityProto.TryCreateLanes(elevatedLaneSpec, out elevatedLanes, out elevatedTrajectories, out lanesError, 20)) {
+                Log.Error("Failed to create roadway lanes: " + lanesError);
             } else {
 
                 Proto.Str elevatedStrings = Proto.CreateStr(Ids.Roads.RoadSegmentTest, "Test Elevated Roadway", "A straight elevated Roadway segment for large vehicles.", null);
@@ -162,21 +162,21 @@ namespace COIExtended.Logistics.Prototypes {
 
                 // Each row is 8 tiles, matching the ramp curves that run from x 0 to 8. Height
                 // rises from 1 through the "<R1" and "<R2" tiles to 3 at the elevated edge.
-                string[] asciiDump = new string[]{
+                string[] rampDump = new string[]{
                     "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=",
                     "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=",
                     "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=",
                     "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=", "_1=<R1<R1<R1<R2<R2<R2_3=",
                     "_1=<R1<R1<R1<R2<R2<R2_3="};
 
-                EntityLayout asciiLayout = registrator.LayoutParser.ParseLayoutOrThrow(entityLayoutParams, asciiDump);
+                EntityLayout rampLayout = registrator.LayoutParser.ParseLayoutOrThrow(entityLayoutParams, rampDump);
                 Log.Info("Constructing test created specs");
 
-                RoadLaneType roadLaneType = RoadLaneType.GroundRoad;
+                RoadLaneType groundLaneType = RoadLaneType.GroundRoad;
 
                 // The first lane starts as ground and ends elevated, and the second runs the
                 // reverse direction. The lane types at each end must match what they connect to.
-                ImmutableArray<RoadLaneSpec> asciiLaneSpec = ImmutableArray.Create(
+                ImmutableArray<RoadLaneSpec> rampLaneSpec = ImmutableArray.Create(
                     new RoadLaneSpec(
                         CreateCurve(
                             new ValueTuple<double, double>(0.0, -3.0),
@@ -187,7 +187,7 @@ namespace COIExtended.Logistics.Prototypes {
                             new ValueTuple<double, double>(0.0, 2.0),
                             new ValueTuple<double, double>(2.67, 2.0),
                             new ValueTuple<double, double>(5.33, 2.0),
-                            new ValueTuple<double, double>(8.0, 2.0)), roadLaneType, RoadLaneType.ElevatedRoad, false),
+                            new ValueTuple<double, double>(8.0, 2.0)), groundLaneType, RoadLaneType.ElevatedRoad, false),
                     new RoadLaneSpec(
                         CreateCurve(
                             new ValueTuple<double, double>(8.0, 3.0),
@@ -198,23 +198,23 @@ namespace COIExtended.Logistics.Prototypes {
                             new ValueTuple<double, double>(0.0, 2.0),
                             new ValueTuple<double, double>(2.67, 2.0),
                             new ValueTuple<double, double>(5.33, 2.0),
-                            new ValueTuple<double, double>(8.0, 2.0)), RoadLaneType.ElevatedRoad, roadLaneType, false)
+                            new ValueTuple<double, double>(8.0, 2.0)), RoadLaneType.ElevatedRoad, groundLaneType, false)
                 );
                 Log.Info("Constructing test created lanes");
 
-                ImmutableArray<RoadLaneMetadata> asciiLanes;
-                ImmutableArray<RoadLaneTrajectory> asciitrajectories;
+                ImmutableArray<RoadLaneMetadata> rampLanes;
+                ImmutableArray<RoadLaneTrajectory> rampTrajectories;
 
                 // Ramp lane failure is only logged at info level, and the elevated segment stays
                 // registered.
-                if (!RoadEntityProto.TryCreateLanes(asciiLaneSpec, out asciiLanes, out asciitrajectories, out text, 20)) {
-                    Log.Info("Failed to create ramp lanes: " + text);
+                if (!RoadEntityProto.TryCreateLanes(rampLaneSpec, out rampLanes, out rampTrajectories, out lanesError, 20)) {
+                    Log.Info("Failed to create ramp lanes: " + lanesError);
                 } else {
                     Log.Info("Constructing test created lanes");
 
                     // These are the lane ends that meet the terrain, at relative tiles (0, -3) and
-                    // (0, 3), indexed 0 and 1 to match the lane order in asciiLaneSpec.
-                    var doggo = ImmutableArray.Create<LaneTerrainConnectionSpec>(
+                    // (0, 3), indexed 0 and 1 to match the lane order in rampLaneSpec.
+                    var terrainConnections = ImmutableArray.Create<LaneTerrainConnectionSpec>(
                         new LaneTerrainConnectionSpec(new Mafi.RelTile2i(0, -3), 0, true),
                         new LaneTerrainConnectionSpec(new Mafi.RelTile2i(0, 3), 1, false)
                     );
@@ -223,7 +223,7 @@ namespace COIExtended.Logistics.Prototypes {
                     Proto.Str rampStrings = Proto.CreateStr(Ids.Roads.RoadRampTest, "Test Roadway Ramp", "A ramp connecting ground to elevated Roadway.", null);
                     Log.Info("Constructing test roadway ramp graphics");
 
-                    RoadwayEntranceProto.Gfx bananaBus = new RoadwayEntranceProto.Gfx(
+                    RoadwayEntranceProto.Gfx rampGfx = new RoadwayEntranceProto.Gfx(
                        prefabPath: "Assets/COIExtended/Roads/RoadwayRamp.prefab",
                        soundPrefabPath: "Assets/COIExtended/Sounds/RoadwayRamp.prefab",
                        categories: ImmutableArray.Create<ToolbarEntryData>(registrator.GetCategory(Mafi.Base.Ids.ToolbarCategories.Vehicles)),
@@ -234,14 +234,14 @@ namespace COIExtended.Logistics.Prototypes {
                     RoadwayEntranceProto roadwayRamp = new RoadwayEntranceProto(
                         Ids.Roads.RoadRampTest,
                         rampStrings,
-                        layout: asciiLayout,
+                        layout: rampLayout,
                         EntityCosts.None,
                         0.5.Tiles(),
-                        asciiLaneSpec,
-                        asciiLanes,
-                        asciitrajectories,
-                        doggo,
-                        graphics: bananaBus);
+                        rampLaneSpec,
+                        rampLanes,
+                        rampTrajectories,
+                        terrainConnections,
+                        graphics: rampGfx);
                     roadwayRamp.AddParam(new DrawArrowWileBuildingProtoParam(2f, 0f));
                     Log.Info("Constructing test roadway ramp added parameter");
                     registrator.PrototypesDb.Add(roadwayRamp);
