@@ -62,15 +62,15 @@ namespace COIExtended.Logistics.Prototypes
         public void applyStationCapacityMultiplier(EntityProto.ID stationId, Percent multiplier, ProtosDb db)
         {
             // GetOrThrow fails the whole registration if any of the three station ids is absent.
-            var wagon = db.GetOrThrow<TrainStationModuleProto>(stationId);
+            var station = db.GetOrThrow<TrainStationModuleProto>(stationId);
 			
-			var newCapacity = new Quantity(wagon.Capacity.Value).ScaledBy(multiplier);
-            wagon.UniversalSetPrivateProperty("Capacity", newCapacity);
+			var newCapacity = new Quantity(station.Capacity.Value).ScaledBy(multiplier);
+            station.UniversalSetPrivateProperty("Capacity", newCapacity);
 			
 			// TransferQuantity is scaled by the same factor as Capacity, e.g. a transfer of 10
 			// becomes 25.
-			var newTransferQuantity = new Quantity(wagon.TransferQuantity.Value).ScaledBy(multiplier);
-            wagon.UniversalSetPrivateProperty("TransferQuantity", newTransferQuantity);
+			var newTransferQuantity = new Quantity(station.TransferQuantity.Value).ScaledBy(multiplier);
+            station.UniversalSetPrivateProperty("TransferQuantity", newTransferQuantity);
         }
     }
 }
