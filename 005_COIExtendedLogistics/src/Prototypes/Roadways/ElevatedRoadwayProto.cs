@@ -73,14 +73,14 @@ namespace COIExtended.Logistics.Prototypes.Roadways
         {
             // Node keys come from lane metadata, not from the trajectory cache, so they are
             // recomputed on every call.
-            RoadLaneMetadata lanesDatum = this.LanesData[laneIndex];
-            return RoadGraphNodeKey.FromPosition(this.Layout.TransformPoint_RelToCenterTile(lanesDatum.StartPosition, transform), new RoadGraphNodeDirection(this.Layout.TransformDirection(lanesDatum.StartDirection.DirectionSigns, transform)), lanesDatum.StartType);
+            RoadLaneMetadata laneMetadata = this.LanesData[laneIndex];
+            return RoadGraphNodeKey.FromPosition(this.Layout.TransformPoint_RelToCenterTile(laneMetadata.StartPosition, transform), new RoadGraphNodeDirection(this.Layout.TransformDirection(laneMetadata.StartDirection.DirectionSigns, transform)), laneMetadata.StartType);
         }
 
         public RoadGraphNodeKey GetTransformedEndGraphNode(int laneIndex, TileTransform transform)
         {
-            RoadLaneMetadata lanesDatum = this.LanesData[laneIndex];
-            return RoadGraphNodeKey.FromPosition(this.Layout.TransformPoint_RelToCenterTile(lanesDatum.EndPosition, transform), new RoadGraphNodeDirection(this.Layout.TransformDirection(lanesDatum.EndDirection.DirectionSigns, transform)), lanesDatum.EndType);
+            RoadLaneMetadata laneMetadata = this.LanesData[laneIndex];
+            return RoadGraphNodeKey.FromPosition(this.Layout.TransformPoint_RelToCenterTile(laneMetadata.EndPosition, transform), new RoadGraphNodeDirection(this.Layout.TransformDirection(laneMetadata.EndDirection.DirectionSigns, transform)), laneMetadata.EndType);
         }
 
         public ImmutableArray<RoadLaneTrajectory> GetTransformedLanes(TileTransform transform)
