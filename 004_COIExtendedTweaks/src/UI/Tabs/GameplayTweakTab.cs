@@ -95,16 +95,16 @@ namespace COIExtended.Tweaks.UI.Tabs
                             // unlike the separate add and remove limits above.
                             ReflectionExtensions.SetPrivateStaticVariable(typeof(TreeHarvestingDesignatorController), "MAX_AREA_EDGE_SIZE", on ? (object) new RelTile1i(int.MaxValue) : (object) new RelTile1i(191));
                             // Set private instance field using universal reflection
-                            AreaSelectionTool m_areaSelectionTool = forestryController1.UniversalGetPrivateProperty<AreaSelectionTool>("m_areaSelectionTool");
+                            AreaSelectionTool areaSelectionTool = forestryController1.UniversalGetPrivateProperty<AreaSelectionTool>("m_areaSelectionTool");
                             // The selection tool is read from the forestry controller each time
                             // the toggle changes and may be null. Without this check the write
                             // below would throw.
-                            if (m_areaSelectionTool != null)
+                            if (areaSelectionTool != null)
                             {
                                 // This sets int.MaxValue whatever the value of "on", so turning
                                 // the toggle off leaves the tool's edge limit raised until a
                                 // restart.
-                                m_areaSelectionTool.UniversalSetPrivateProperty("MaxEdgeSize", new RelTile1i(int.MaxValue));
+                                areaSelectionTool.UniversalSetPrivateProperty("MaxEdgeSize", new RelTile1i(int.MaxValue));
                             }
                         }
                         catch (InvalidOperationException){}
