@@ -215,7 +215,7 @@ namespace COIExtended.Tweaks.UI.Components
                     new Title(Tr.VehiclesReplacer__CompletedTasks).ObserveVisible(this, () => finishedTasks.IsNotEmpty),
                     finishedTasks.AlignItemsStretch());
 
-            var modal = new ProtoPickerPopup<DrivingEntityProto>(allSourceProtos, ProtoPickerFactories.VehicleFactory,
+            var currentProtoPicker = new ProtoPickerPopup<DrivingEntityProto>(allSourceProtos, ProtoPickerFactories.VehicleFactory,
                 (v) =>
                 {
                     m_currentProto = v;
@@ -227,7 +227,7 @@ namespace COIExtended.Tweaks.UI.Components
                 true,
                 true);
 
-            var modal2 = new ProtoPickerPopup<DrivingEntityProto>(allReplacementProtos, ProtoPickerFactories.VehicleFactory,
+            var replacementProtoPicker = new ProtoPickerPopup<DrivingEntityProto>(allReplacementProtos, ProtoPickerFactories.VehicleFactory,
                 (v) =>
                 {
                     m_replacementProto = v;
