@@ -72,7 +72,7 @@ namespace COIExtended.Tweaks.UI
         }
 
         /// Updates the visual preview based on current RGB values
-        private void UpdatePreview(string a)
+        private void UpdatePreview(string _)
         {
             // Reads all three fields, not the changed value passed in, so the preview always
             // reflects the full RGB triple.
