@@ -27,11 +27,11 @@ public class SortableHeader : TableUi.MainTableRow
         // constructor returns.
         Action<string> onClick1 = onClick;
         this.JustifyItemsEnd().Height((Px)44).Class(Cls.clickable).OnClick((Action)(() => onClick1.Invoke(this.m_columnKey)), false);
-        Label texts = new Label(label.AsLoc()).FontBold();
+        Label headerLabel = new Label(label.AsLoc()).FontBold();
         // The arrow starts hidden, because no column is sorted until the first click.
         this.m_sortIcon = new Mafi.Unity.UiToolkit.Library.Icon("Assets/Unity/UserInterface/General/UpArrow128.png").Small().Hide();
         Row row = new Row(1.pt());
-        row.Add((UiComponent) texts, (UiComponent) this.m_sortIcon);
+        row.Add((UiComponent) headerLabel, (UiComponent) this.m_sortIcon);
         this.Add((UiComponent) row);
     }
 
