@@ -74,12 +74,12 @@ namespace COIExtended.Logistics.Inspectors
                 return Make.Kvp<Upoints, bool>(cost, canRemove);
             }).Do((Action<KeyValuePair<Upoints, bool>>) (result =>
             {
-                Upoints key = result.Key;
+                Upoints cost = result.Key;
                 // A cost of zero or less hides the button completely. canRemove only enables or
                 // disables a button that is visible.
-                if (key.IsPositive)
-                    quickRemoveBtnFloater.Cost(key);
-                quickRemoveBtn.Visible<ButtonIcon>(key.IsPositive);
+                if (cost.IsPositive)
+                    quickRemoveBtnFloater.Cost(cost);
+                quickRemoveBtn.Visible<ButtonIcon>(cost.IsPositive);
                 quickRemoveBtn.Enabled<ButtonIcon>(result.Value);
             }));
 
