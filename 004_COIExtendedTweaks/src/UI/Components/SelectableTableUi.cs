@@ -178,9 +178,8 @@ public class SelectableTableUi<T> : TableUi
                     $"Row clicked: Index={rowIndex}, Type=Shift");
                 this.OnRowClick(rowIndex, false, true);
             }), true);
-            foreach (ColumnConfig columnConfig in this.m_columns)
+            foreach (ColumnConfig config in this.m_columns)
             {
-                ColumnConfig config = columnConfig;
                 UiComponent cell = this.m_cellRenderer.Invoke(this.m_data[index], config.Key);
                 if (config.Width.HasValue)
                     cell.Width(config.Width.Value.px());

@@ -23,10 +23,7 @@ public class SortableHeader : TableUi.MainTableRow
     public SortableHeader(string label, string columnKey, Action<string> onClick)
     {
         this.m_columnKey = columnKey;
-        // The callback is captured in a local so the click lambda holds onto it after the
-        // constructor returns.
-        Action<string> onClick1 = onClick;
-        this.JustifyItemsEnd().Height((Px)44).Class(Cls.clickable).OnClick((Action)(() => onClick1.Invoke(this.m_columnKey)), false);
+        this.JustifyItemsEnd().Height((Px)44).Class(Cls.clickable).OnClick((Action)(() => onClick.Invoke(this.m_columnKey)), false);
         Label headerLabel = new Label(label.AsLoc()).FontBold();
         // The arrow starts hidden, because no column is sorted until the first click.
         this.m_sortIcon = new Mafi.Unity.UiToolkit.Library.Icon("Assets/Unity/UserInterface/General/UpArrow128.png").Small().Hide();

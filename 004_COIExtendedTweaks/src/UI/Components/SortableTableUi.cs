@@ -165,9 +165,8 @@ public class SortableTableUi<T> : TableUi
                     .Height(44.px())
                     .FlexGrow(0));
             
-            foreach (ColumnConfig columnConfig in m_columns)
+            foreach (ColumnConfig config in m_columns)
             {
-                ColumnConfig config = columnConfig;
                 UiComponent cell = m_cellRenderer(item, config.Key);
                 
                 if (config.Width.HasValue)

@@ -47,9 +47,6 @@ namespace COIExtended.Tweaks.UI.Tabs
             this.m_inputScheduler = inputScheduler;
             this.m_vehiclesReplacer = vehiclesReplacer;
             this.m_zonesManager = zonesManager;
-            // Copied into a local so the toggle lambda below keeps this controller; it is not
-            // stored in a field like the other services.
-            TreeHarvestingDesignatorController forestryController1 = forestryController;
             this.Add<TweakTab>(ExtendedUIExtensions.StartNewSection("Gameplay Tweaks".AsLoc(), new UiComponent[3]
             {
                 (UiComponent) ExtendedUIExtensions.StartNewRow(new UiComponent[3]
@@ -95,7 +92,7 @@ namespace COIExtended.Tweaks.UI.Tabs
                             // unlike the separate add and remove limits above.
                             ReflectionExtensions.SetPrivateStaticVariable(typeof(TreeHarvestingDesignatorController), "MAX_AREA_EDGE_SIZE", on ? (object) new RelTile1i(int.MaxValue) : (object) new RelTile1i(191));
                             // Set private instance field using universal reflection
-                            AreaSelectionTool areaSelectionTool = forestryController1.UniversalGetPrivateProperty<AreaSelectionTool>("m_areaSelectionTool");
+                            AreaSelectionTool areaSelectionTool = forestryController.UniversalGetPrivateProperty<AreaSelectionTool>("m_areaSelectionTool");
                             // The selection tool is read from the forestry controller each time
                             // the toggle changes and may be null. Without this check the write
                             // below would throw.
