@@ -419,8 +419,7 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
     {
         canAfford = false;
         Quantity quantity = Quantity.Zero;
-        ProductQuantity[] inputBuffer = m_inputBuffer;
-        foreach (ProductQuantity productQuantity in inputBuffer)
+        foreach (ProductQuantity productQuantity in m_inputBuffer)
         {
             quantity += productQuantity.Quantity;
         }

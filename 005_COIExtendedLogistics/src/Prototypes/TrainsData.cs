@@ -23,7 +23,6 @@ namespace COIExtended.Logistics.Prototypes
 
         public void RegisterData(ProtoRegistrator registrator)
         {
-            ProtosDb prototypesDb = registrator.PrototypesDb;
             makeAdjustmentsToExistingTrains(registrator);
         }
 
