@@ -75,7 +75,7 @@ namespace COIExtended.StoragePlus
             // --- Product picker (replaces pile picker) ---
             SingleProductPickerUi storageProductPicker = new SingleProductPickerUi(
               () => ProductsInStorageType(),
-              new Action<ProductProto>(p => this.Entity.AssignProduct(p)),
+              p => this.Entity.AssignProduct(p),
               () => this.Entity.StoredProduct,
               () => this.ScheduleCommand<StorageClearProductCmd>(new StorageClearProductCmd(this.Entity)),
               Tr.StoredProduct__NothingStored,
@@ -104,37 +104,36 @@ namespace COIExtended.StoragePlus
             this.m_capacityField = ExtendedUIExtensions.NewStorageTextField()
                 .Label("Capacity".AsLoc()).Tooltip(
                 Loc.Str("StoragePlusCapacityTooltip", "Adjust the storage capacity of this specific storage by entering a new number in the field.", "Added by COI:E StoragePlus Mod")
-            ).Text(this.Entity?.Capacity.ToString()).ClearFocusOnEscape().OnValueChanged(new Action<string>(this.m_capacityField_TextEdited)).OnReturn(new Action(this.m_capacityField_EnterKey));
+            ).Text(this.Entity?.Capacity.ToString()).ClearFocusOnEscape().OnValueChanged(this.m_capacityField_TextEdited).OnReturn(this.m_capacityField_EnterKey);
 
             // Entity can be null at construction, so the initial text may be empty until
             // activation fills it.
             this.m_importEntryField = ExtendedUIExtensions.NewStorageTextField()
                 .Label("Import".AsLoc()).Tooltip(
                     Loc.Str("StoragePlusImportTooltip", "Allows manual adjustment of import values by entering a value in this field", "Added by COI:E StoragePlus Mod")
-                ).Text(this.Entity?.ImportUntilPercent.ToString()).OnValueChanged(new Action<string>(this.m_importEntryField_TextEdited)).OnReturn(new Action(this.m_importEntryField_EnterKey));
+                ).Text(this.Entity?.ImportUntilPercent.ToString()).OnValueChanged(this.m_importEntryField_TextEdited).OnReturn(this.m_importEntryField_EnterKey);
             
             this.m_exportEntryField = ExtendedUIExtensions.NewStorageTextField()
                 .Label("Export".AsLoc()).Tooltip(
                 Loc.Str("StoragePlusExportTooltip", "Allows manual adjustment of export values by entering a value in this field.", "Added by COI:E StoragePlus Mod")
-            ).Text(this.Entity?.ExportFromPercent.ToString()).OnValueChanged(new Action<string>(this.m_exportEntryField_TextEdited)).OnReturn(new Action(this.m_exportEntryField_EnterKey));
+            ).Text(this.Entity?.ExportFromPercent.ToString()).OnValueChanged(this.m_exportEntryField_TextEdited).OnReturn(this.m_exportEntryField_EnterKey);
             
             this.m_transportEntryField = ExtendedUIExtensions.NewStorageTextField()
                 .Label("Outputs".AsLoc()).Tooltip(
                 Loc.Str("StoragePlusTransportTooltip", "Allows manual adjustment of transport values by entering a value in this field.", "Added by COI:E StoragePlus Mod")
-            ).Text(this.Entity?.TransportFromPercent.ToString()).OnValueChanged(new Action<string>(this.m_transportEntryField_TextEdited)).OnReturn(new Action(this.m_transportEntryField_EnterKey));
+            ).Text(this.Entity?.TransportFromPercent.ToString()).OnValueChanged(this.m_transportEntryField_TextEdited).OnReturn(this.m_transportEntryField_EnterKey);
             
             UiComponent row1 = new UiComponent[] { this.m_capacityField, new VerticalDivider(),
             this.m_importEntryField, new VerticalDivider(), this.m_exportEntryField, new VerticalDivider(), this.m_transportEntryField}.StartNewRow();
 
-            this.m_applyToAll = new Toggle().Label("Make Default".AsLoc()).Tooltip("Make this capacity the default for this Prototype.".AsLoc()).OnValueChanged(new Action<bool>(this.m_applyCapacityToAllStorage)).MinWidth(22.Percent()).MaxWidth(22.Percent());
+            this.m_applyToAll = new Toggle().Label("Make Default".AsLoc()).Tooltip("Make this capacity the default for this Prototype.".AsLoc()).OnValueChanged(this.m_applyCapacityToAllStorage).MinWidth(22.Percent()).MaxWidth(22.Percent());
             this.m_allowAllStorage = new Toggle().Label("Allow All".AsLoc()).Tooltip("Allow any compatible product to be stored in this storage.".AsLoc()).MinWidth(22.Percent()).MaxWidth(22.Percent());
             UiComponent row2 = new UiComponent[]{this.m_applyToAll, new VerticalDivider(),m_allowAllStorage}.StartNewRow();
 
             #region Sync targets
             this.Observe<KeyValuePair<Upoints, bool>>(
-              (Func<KeyValuePair<Upoints, bool>>)
-              (() => new KeyValuePair<Upoints, bool>(
-                Entity.GetQuickRemoveCost(out bool isActionActive), isActionActive)))
+              () => new KeyValuePair<Upoints, bool>(
+                Entity.GetQuickRemoveCost(out bool isActionActive), isActionActive))
             .Do(result =>
             {
                 // The cost is updated only when positive. The row is hidden otherwise, so a stale
@@ -164,17 +163,17 @@ namespace COIExtended.StoragePlus
 
             BufferSlider beltLimitSlider = new BufferSlider(true, false, false, Tr.StoredProduct__OutputToBeltSliderLabel, 100).StyleAsBeltLimit();
             slidersColumn.AddAndReturn(beltLimitSlider);
-            beltLimitSlider.OnValueChanged(new Action<int>(this.OnTransportSliderValueChanged));
+            beltLimitSlider.OnValueChanged(this.OnTransportSliderValueChanged);
             this.m_transportSlider = beltLimitSlider;
 
             BufferSlider truckImportSlider = new BufferSlider(true, false, false, Tr.StoredProduct__ImportSliderLabel, 100).StyleAsTruckImport();
             slidersColumn.AddAndReturn(truckImportSlider);
-            truckImportSlider.OnValueChanged(new Action<int>(this.OnImportSliderValueChanged));
+            truckImportSlider.OnValueChanged(this.OnImportSliderValueChanged);
             this.m_importSlider = truckImportSlider;
 
             BufferSlider truckExportSlider = new BufferSlider(true, true, false, Tr.StoredProduct__ExportSliderLabel, 100).StyleAsTruckExport();
             slidersColumn.AddAndReturn(truckExportSlider);
-            truckExportSlider.OnValueChanged(new Action<int>(this.OnExportSliderValueChanged));
+            truckExportSlider.OnValueChanged(this.OnExportSliderValueChanged);
             this.m_exportSlider = truckExportSlider;
 
             // Each truck slider references the other, so the pair is linked both ways.
@@ -187,7 +186,7 @@ namespace COIExtended.StoragePlus
                 () => this.Entity.Capacity);
 
             this.Observe<Option<ProductProto>>(() => this.Entity.StoredProduct).Do(
-              (Action<Option<ProductProto>>)(stored =>
+              stored =>
               {
                   if (stored.HasValue)
                   {
@@ -204,37 +203,37 @@ namespace COIExtended.StoragePlus
                   // With nothing stored there is no output threshold to set, so the belt slider is
                   // hidden.
                   this.m_transportSlider.Visible(stored.HasValue);
-              }));
+              });
 
-            this.Observe<Quantity>((Func<Quantity>)(() => this.Entity.CurrentQuantity))
-              .Observe<Quantity>((Func<Quantity>)(() => this.Entity.Capacity))
-              .Do((Action<Quantity, Quantity>)((q, c) =>
+            this.Observe<Quantity>(() => this.Entity.CurrentQuantity)
+              .Observe<Quantity>(() => this.Entity.Capacity)
+              .Do((q, c) =>
               {
                   bufferDisplay.Values(q, c);
                   // Trash is offered only while something is stored. The switch button is offered
                   // only while the storage is empty.
                   trashButton.Visible(q.IsPositive);
                   storageProductPicker.SwitchButton.Visible(!q.IsPositive);
-              }));
+              });
 
             // All three sliders share one enabled state taken from CanMoveSlider.
-            this.Observe<bool>((Func<bool>)(() => this.Entity.CanMoveSlider())).Do((Action<bool>)(canMoveSlider =>
+            this.Observe<bool>(() => this.Entity.CanMoveSlider()).Do(canMoveSlider =>
             {
                 truckImportSlider.Enabled = canMoveSlider;
                 truckExportSlider.Enabled = canMoveSlider;
                 beltLimitSlider.Enabled = canMoveSlider;
-            }));
+            });
 
             // These five values act only as triggers. The refresh reads everything again itself,
             // so any change to product, capacity or a threshold redraws the fields and sliders.
-            this.Observe<bool>((Func<bool>)(() => this.Entity.StoredProduct.HasValue))
-                .Observe<Quantity>((Func<Quantity>)(() => this.Entity.Capacity))
-                .Observe<Percent>((Func<Percent>)(() => this.Entity.ImportUntilPercent)).Observe<Percent>((Func<Percent>)(() => this.Entity.ExportFromPercent))
-                .Observe<Percent>((Func<Percent>)(() => this.Entity.TransportFromPercent)).Do(
-                    (Action<bool, Quantity, Percent, Percent, Percent>)((hasProduct, capacity, importPercent, exportPercent, transportPercent) => 
+            this.Observe<bool>(() => this.Entity.StoredProduct.HasValue)
+                .Observe<Quantity>(() => this.Entity.Capacity)
+                .Observe<Percent>(() => this.Entity.ImportUntilPercent).Observe<Percent>(() => this.Entity.ExportFromPercent)
+                .Observe<Percent>(() => this.Entity.TransportFromPercent).Do(
+                    (hasProduct, capacity, importPercent, exportPercent, transportPercent) => 
                     {
                         CustomUpdateFieldsAndImportExportSliders();
-                    })
+                    }
             );
 
             #endregion
@@ -249,7 +248,7 @@ namespace COIExtended.StoragePlus
 
             #region Basic storage product handling buttons
 
-            CustomPriorityToggleForBuffer storagePrio = new CustomPriorityToggleForBuffer((IInputScheduler)this.Context.InputScheduler, () => (IEntityWithCustomPriority)this.Entity, "ImportPrio", "ExportPrio", Tr.ImportPriority__StorageTooltip, Tr.ExportPriority__StorageTooltip);
+            CustomPriorityToggleForBuffer storagePrio = new CustomPriorityToggleForBuffer(this.Context.InputScheduler, () => this.Entity, "ImportPrio", "ExportPrio", Tr.ImportPriority__StorageTooltip, Tr.ExportPriority__StorageTooltip);
             this.AddPanelWithHeader(new UiComponent[1]
             {
                 new Row(4.pt())
@@ -285,23 +284,23 @@ namespace COIExtended.StoragePlus
                     .Title(Tr.OutputsTitle, Tr.RetiredWaste__Tooltip);
 
             // The waste panel shows only while RetiredWaste has a value.
-            this.Observe<ProductQuantity?>(() => ((Storage)this.Entity).RetiredWaste).Observe<Quantity>(() => ((Storage)this.Entity).Capacity).Do(
-                (Action<ProductQuantity?, Quantity>)((pq, capacity) =>
+            this.Observe<ProductQuantity?>(() => this.Entity.RetiredWaste).Observe<Quantity>(() => this.Entity.Capacity).Do(
+                (pq, capacity) =>
                 {
                     retiredPanel.Visible(pq.HasValue);
                     if (pq.HasValue)
                         retiredBuffer.Values(pq.Value.Product, pq.Value.Quantity, capacity, false);
-                }));
+                });
 
-            this.Observe((Func<int?>)(() => (this.Entity as NuclearWasteStorage)?.YearsUntilFirstWasteGetsRetired())).Do(
-                (Action<int?>)(years =>
+            this.Observe(() => (this.Entity as NuclearWasteStorage)?.YearsUntilFirstWasteGetsRetired()).Do(
+                years =>
                 {
                     // A null year count compares false, so the footer is hidden for other storages
                     // and when zero years remain.
                     retiredFooter.Visible(years > 0);
                     if(years.HasValue)
                         retiredLabel.Value(Tr.RetiredWaste__NextDisposal.Format(Tr.NumberOfYears.Format(years.Value)));
-                }));
+                });
 
             #endregion
 
@@ -314,12 +313,12 @@ namespace COIExtended.StoragePlus
             PanelWithHeader assignedTrucksPanel = this.AddVehicleAssigner<Storage, TruckProto>(Tr.AssignedTrucks__Title, Tr.AssignedTrucks__Building_Tooltip);
             // The enforce footer shows only with at least one assigned vehicle. The whole truck
             // panel shows only once custom routes is unlocked.
-            assignedTrucksPanel.BodyAdd((UiComponent)new PanelFooterRow()
-            .BodyAdd((Action<Row>)(row => row.JustifyItemsCenter()), (UiComponent)new Toggle().Label(Tr.AssignedTrucksEnforce__Title)
-            .Tooltip(Tr.AssignedTrucksEnforce__Tooltip).ObserveValue<Toggle>((Func<bool>)(() => this.Entity.AreOnlyAssignedVehiclesAllowed))
-            .OnValueChanged((Action<bool>)(isOn => this.Context.InputScheduler.ScheduleInputCmd<ToggleEnforceAssignedVehiclesForEntityCmd>(new ToggleEnforceAssignedVehiclesForEntityCmd((IEntityEnforcingAssignedVehicles)this.Entity, isOn)))))
-            .ObserveVisible<PanelFooterRow>((UiComponent)this, (Func<bool>)(() => this.Entity.VehiclesTotal() > 0)))
-            .ObserveVisible<PanelWithHeader>((UiComponent)this, (Func<bool>)(() => this.Context.UnlockedProtosDbForUi.IsUnlocked((IProto)routesTech)));
+            assignedTrucksPanel.BodyAdd(new PanelFooterRow()
+            .BodyAdd(row => row.JustifyItemsCenter(), new Toggle().Label(Tr.AssignedTrucksEnforce__Title)
+            .Tooltip(Tr.AssignedTrucksEnforce__Tooltip).ObserveValue<Toggle>(() => this.Entity.AreOnlyAssignedVehiclesAllowed)
+            .OnValueChanged(isOn => this.Context.InputScheduler.ScheduleInputCmd<ToggleEnforceAssignedVehiclesForEntityCmd>(new ToggleEnforceAssignedVehiclesForEntityCmd(this.Entity, isOn))))
+            .ObserveVisible<PanelFooterRow>(this, () => this.Entity.VehiclesTotal() > 0))
+            .ObserveVisible<PanelWithHeader>(this, () => this.Context.UnlockedProtosDbForUi.IsUnlocked(routesTech));
         }
         #endregion
 
