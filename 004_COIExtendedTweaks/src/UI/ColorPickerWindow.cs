@@ -35,7 +35,7 @@ namespace COIExtended.Tweaks.UI
             m_redField.Width(50.px());
             // The handler is attached before the initial value is set, and it reads the other
             // fields, which may still be empty at that point.
-            m_redField.OnValueChanged(new Action<string>(UpdatePreview), false);
+            m_redField.OnValueChanged(UpdatePreview, false);
             m_redField.Value("255".AsLoc());
             redRow.Add(m_redField);
             column.Add(redRow);
@@ -45,7 +45,7 @@ namespace COIExtended.Tweaks.UI
             greenRow.Add(new Label("G:".AsLoc()));
             m_greenField = new TextField();
             m_greenField.Width(50.px());
-            m_greenField.OnValueChanged(new Action<string>(UpdatePreview), false);
+            m_greenField.OnValueChanged(UpdatePreview, false);
             m_greenField.Value("255".AsLoc());
             greenRow.Add(m_greenField);
             column.Add(greenRow);
@@ -55,7 +55,7 @@ namespace COIExtended.Tweaks.UI
             blueRow.Add(new Label("B:".AsLoc()));
             m_blueField = new TextField();
             m_blueField.Width(50.px());
-            m_blueField.OnValueChanged(new Action<string>(UpdatePreview), false);
+            m_blueField.OnValueChanged(UpdatePreview, false);
             m_blueField.Value("255".AsLoc());
             blueRow.Add(m_blueField);
             column.Add(blueRow);
@@ -67,7 +67,7 @@ namespace COIExtended.Tweaks.UI
             m_preview.Background(ColorRgba.White);
             column.Add(m_preview);
 
-            m_paintbrushToggle = new Toggle().Label("Paint Mode".AsLoc()).OnValueChanged(new Action<bool>(OnPaintModeChanged));
+            m_paintbrushToggle = new Toggle().Label("Paint Mode".AsLoc()).OnValueChanged(OnPaintModeChanged);
             column.Add(m_paintbrushToggle);
         }
 

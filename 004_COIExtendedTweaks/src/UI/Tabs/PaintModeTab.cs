@@ -33,25 +33,25 @@ public class PaintModeTab : TweakTab
         // Every channel field calls UpdatePreview on change, so editing any one of them recolours
         // the preview from all three.
         m_redField =
-           (TextField)new TextField().Width(50.px()).OnValueChanged(new Action<string>(this.UpdatePreview), false);
+           new TextField().Width(50.px()).OnValueChanged(this.UpdatePreview, false);
         // All fields start at 255 so they agree with the white preview created below.
         m_redField.Value("255".AsLoc());
         row1.Add(m_redField);
         Row row2 = new Row(5.px());
         row2.Add(new Label("G:".AsLoc()));
         m_greenField =
-                        (TextField)new TextField().Width(50.px()).OnValueChanged(new Action<string>(this.UpdatePreview), false);
+                        new TextField().Width(50.px()).OnValueChanged(this.UpdatePreview, false);
         m_greenField.Value("255".AsLoc());
         row2.Add(m_greenField);
         Row row3 = new Row(5.px());
         row3.Add(new Label("B:".AsLoc()));
         m_blueField =
-                        (TextField)new TextField().Width(50.px()).OnValueChanged(new Action<string>(this.UpdatePreview), false);
+                        new TextField().Width(50.px()).OnValueChanged(this.UpdatePreview, false);
         m_blueField.Value("255".AsLoc());
         row3.Add(m_blueField);
-        this.Add(ExtendedUIExtensions.StartNewSection("Color Picker".AsLoc(), row1, row2, row3, (UiComponent)(m_preview =
-                        new Label(default(LocStrFormatted)).Height(50.px()).Width(50.px()).Background(new ColorRgba?(ColorRgba.White))),
-                        (UiComponent)(m_paintbrushToggle = new Toggle(false).Label("Paint Mode".AsLoc()).OnValueChanged(new Action<bool>(this.OnPaintModeChanged)))));
+        this.Add(ExtendedUIExtensions.StartNewSection("Color Picker".AsLoc(), row1, row2, row3, (m_preview =
+                        new Label(default(LocStrFormatted)).Height(50.px()).Width(50.px()).Background(ColorRgba.White)),
+                        (m_paintbrushToggle = new Toggle(false).Label("Paint Mode".AsLoc()).OnValueChanged(this.OnPaintModeChanged))));
     }
 
     private void UpdatePreview(string _)
@@ -67,7 +67,7 @@ public class PaintModeTab : TweakTab
         b = Mathf.Clamp(b, 0, 255);
         // Channels are scaled to 0..1 with opaque alpha, so 128 becomes 128/255 ≈ 0.502.
         ColorRgba color = new ColorRgba(r / 255f, g / 255f, b / 255f, 1f);
-        this.m_preview.Background(new ColorRgba?(color));
+        this.m_preview.Background(color);
     }
 
     private void OnPaintModeChanged(bool isOn)
