@@ -23,13 +23,13 @@ public class SortableHeader : TableUi.MainTableRow
     public SortableHeader(string label, string columnKey, Action<string> onClick)
     {
         this.m_columnKey = columnKey;
-        this.JustifyItemsEnd().Height((Px)44).Class(Cls.clickable).OnClick((Action)(() => onClick.Invoke(this.m_columnKey)), false);
+        this.JustifyItemsEnd().Height((Px)44).Class(Cls.clickable).OnClick(() => onClick.Invoke(this.m_columnKey), false);
         Label headerLabel = new Label(label.AsLoc()).FontBold();
         // The arrow starts hidden, because no column is sorted until the first click.
         this.m_sortIcon = new Mafi.Unity.UiToolkit.Library.Icon("Assets/Unity/UserInterface/General/UpArrow128.png").Small().Hide();
         Row row = new Row(1.pt());
-        row.Add((UiComponent) headerLabel, (UiComponent) this.m_sortIcon);
-        this.Add((UiComponent) row);
+        row.Add(headerLabel, this.m_sortIcon);
+        this.Add(row);
     }
 
     /// <summary>
@@ -41,6 +41,6 @@ public class SortableHeader : TableUi.MainTableRow
         this.m_sortIcon.Visible(isSorted);
         if (!isSorted)
             return;
-        this.m_sortIcon.Rotate(new int?(isAscending ? 0 : 180));
+        this.m_sortIcon.Rotate(isAscending ? 0 : 180);
     }
 }
