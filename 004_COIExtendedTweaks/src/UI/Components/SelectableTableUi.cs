@@ -44,13 +44,13 @@ public class SelectableTableUi<T> : TableUi
         // ranks everything equal, so later code never checks for null.
         this.m_data = data ?? new List<T>();
         this.m_columns = columns ?? new List<ColumnConfig>();
-        this.m_cellRenderer = cellRenderer ?? ((item, key) => (UiComponent)new Label("".AsLoc()));
+        this.m_cellRenderer = cellRenderer ?? ((item, key) => new Label("".AsLoc()));
         this.m_comparer = comparer ?? ((a, b, key) => 0);
         this.m_onSelectionChanged = onSelectionChanged;
         this.m_headers = new List<SortableHeader>();
         this.m_selectedIndices = new List<int>();
         this.m_rows = new List<CellRow>();
-        this.m_sortColumn = (string)null;
+        this.m_sortColumn = null;
         this.m_sortAscending = true;
         this.m_lastSelectedIndex = -1;
         // Layout: a non-growing header row above a data column that takes the remaining height.
@@ -62,15 +62,15 @@ public class SelectableTableUi<T> : TableUi
         this.m_dataColumn = dataColumn;
         Column container = new Column((Px)2);
         container.Add(c => c.AlignItemsStretch().FlexGrow(1f));
-        container.Add((UiComponent)header);
-        container.Add((UiComponent)this.m_dataColumn);
-        this.Add((UiComponent)container);
+        container.Add(header);
+        container.Add(this.m_dataColumn);
+        this.Add(container);
         this.UpdateDataDisplay();
     }
 
     private SortableHeader CreateHeader(ColumnConfig config)
     {
-        SortableHeader header = new SortableHeader(config.Label, config.Key, new Action<string>(this.OnHeaderClick));
+        SortableHeader header = new SortableHeader(config.Label, config.Key, this.OnHeaderClick);
         if (config.Width.HasValue)
             header.Width(config.Width.Value.px());
         this.m_headers.Add(header);
@@ -112,23 +112,23 @@ public class SelectableTableUi<T> : TableUi
         List<(T, int)> indexedItems = this.m_data.Select<T, (T, int)>((T item, int index) => (item, index)).ToList<(T, int)>();
         // List.Sort is not stable, so rows that the comparer ranks equal may change places between
         // sorts.
-        indexedItems.Sort((Comparison<(T, int)>)((a, b) =>
+        indexedItems.Sort((a, b) =>
         {
             int comparison = this.m_comparer.Invoke(a.Item1, b.Item1, this.m_sortColumn);
             return !this.m_sortAscending ? -comparison : comparison;
-        }));
-        List<T> sortedItems = indexedItems.Select<(T, int), T>((Func<(T, int), T>)(x => x.Item1)).ToList<T>();
+        });
+        List<T> sortedItems = indexedItems.Select<(T, int), T>(x => x.Item1).ToList<T>();
 
         // Maps old index to new index. For example, [A,B,C] sorted to [C,A,B] gives 2→0, 0→1 and
         // 1→2, so a selected A moves from 0 to 1.
-        Dictionary<int, int> indexMap = indexedItems.Select<(T, int), (int, int)>((x, i) => (x.Item2, i)).ToDictionary<(int, int), int, int>((Func<(int, int), int>)(x => x.Item1), (Func<(int, int), int>)(x => x.Item2));
+        Dictionary<int, int> indexMap = indexedItems.Select<(T, int), (int, int)>((x, i) => (x.Item2, i)).ToDictionary<(int, int), int, int>(x => x.Item1, x => x.Item2);
         // Old indices that are not in the map are dropped, and Distinct keeps each row only once.
-        List<int> remappedSelection = this.m_selectedIndices.Select<int, int>((Func<int, int>)(i => indexMap.ContainsKey(i) ? indexMap[i] : -1))
-            .Where<int>((Func<int, bool>)(i => i >= 0)).Distinct<int>().ToList<int>();
+        List<int> remappedSelection = this.m_selectedIndices.Select<int, int>(i => indexMap.ContainsKey(i) ? indexMap[i] : -1)
+            .Where<int>(i => i >= 0).Distinct<int>().ToList<int>();
         this.m_data.Clear();
-        this.m_data.AddRange((IEnumerable<T>)sortedItems);
+        this.m_data.AddRange(sortedItems);
         this.m_selectedIndices.Clear();
-        this.m_selectedIndices.AddRange((IEnumerable<int>)remappedSelection);
+        this.m_selectedIndices.AddRange(remappedSelection);
         // The range anchor is remapped as well, so a shift-click after a sort still extends from
         // the same item.
         this.m_lastSelectedIndex = this.m_lastSelectedIndex < 0 || !indexMap.ContainsKey(this.m_lastSelectedIndex)
@@ -154,30 +154,30 @@ public class SelectableTableUi<T> : TableUi
             // The loop variable is copied into a local so that each click handler keeps its own
             // row number.
             int rowIndex = index;
-            CellRow row = new CellRow(new Px?(1.pt()));
+            CellRow row = new CellRow(1.pt());
             row.Add(c => c.Height((Px)44).FlexGrow(0.0f).Class(Cls.clickable));
-            row.OnClick((Action)(() =>
+            row.OnClick(() =>
             {
                 if (IsCtrlHeld() || IsShiftHeld())
                     return;
                 Log.Info(
                     $"Row clicked: Index={rowIndex}, Type=Normal");
                 this.OnRowClick(rowIndex, false, false);
-            }), false);
-            row.OnClick((Action)(() => {
+            }, false);
+            row.OnClick(() => {
                 if (!IsCtrlHeld() || IsShiftHeld())
                     return;
                 Log.Info(
                     $"Row clicked: Index={rowIndex}, Type=Ctrl");
                 this.OnRowClick(rowIndex, true, false);
-            }), true);
-            row.OnClick((Action)(() => {
+            }, true);
+            row.OnClick(() => {
                 if (!IsShiftHeld())
                     return;
                 Log.Info(
                     $"Row clicked: Index={rowIndex}, Type=Shift");
                 this.OnRowClick(rowIndex, false, true);
-            }), true);
+            }, true);
             foreach (ColumnConfig config in this.m_columns)
             {
                 UiComponent cell = this.m_cellRenderer.Invoke(this.m_data[index], config.Key);
@@ -270,9 +270,9 @@ public class SelectableTableUi<T> : TableUi
         if (index < 0 || index >= this.m_rows.Count)
             return;
         CellRow row = this.m_rows[index];
-        row.Background(new ColorRgba?(this.m_selectedIndices.Contains(index)
+        row.Background(this.m_selectedIndices.Contains(index)
             ? SelectableTableUi<T>.SELECTED_BG
-            : SelectableTableUi<T>.CELL_BG));
+            : SelectableTableUi<T>.CELL_BG);
     }
 
     /// <summary>
@@ -282,7 +282,7 @@ public class SelectableTableUi<T> : TableUi
     public void SetData(List<T> newData)
     {
         this.m_data.Clear();
-        this.m_data.AddRange((IEnumerable<T>)(newData ?? new List<T>()));
+        this.m_data.AddRange(newData ?? new List<T>());
         this.m_selectedIndices.Clear();
         this.m_lastSelectedIndex = -1;
         this.SortData();
@@ -294,7 +294,7 @@ public class SelectableTableUi<T> : TableUi
     {
         this.m_selectedIndices.Clear();
         // Indices outside 0..Count-1 are dropped silently; duplicates pass through.
-        this.m_selectedIndices.AddRange(indices.Where<int>((Func<int, bool>)(i => i >= 0 && i < this.m_data.Count)));
+        this.m_selectedIndices.AddRange(indices.Where<int>(i => i >= 0 && i < this.m_data.Count));
         // The last valid index becomes the anchor for later shift-clicks.
         this.m_lastSelectedIndex = this.m_selectedIndices.Any<int>() ? this.m_selectedIndices.Last<int>() : -1;
         this.UpdateAllRowVisuals();
