@@ -74,16 +74,16 @@ public class SortableTableUi<T> : TableUi
         headerRow.Add(row => row.AlignItemsStretch().FlexGrow(0));
         
         ((UiComponent)headerRow).Add(m_columns.Select(CreateHeader).ToArray<UiComponent>());
-        ((UiComponent)mainCol).Add((UiComponent)headerRow);
+        ((UiComponent)mainCol).Add(headerRow);
         
         // Data rows container
         Column dataColumn = new Column(2.px());
         dataColumn.Add(col => col.AlignItemsStretch().FlexGrow(1));
         m_dataColumn = dataColumn;
-        ((UiComponent)mainCol).Add((UiComponent)m_dataColumn);
+        ((UiComponent)mainCol).Add(m_dataColumn);
         
         // Add to table
-        ((UiComponent)this).Add((UiComponent)mainCol);
+        ((UiComponent)this).Add(mainCol);
         
         UpdateDataDisplay();
     }
@@ -179,7 +179,7 @@ public class SortableTableUi<T> : TableUi
                 ((UiComponent)dataRow).Add(cell);
             }
             
-            ((UiComponent)m_dataColumn).Add((UiComponent)dataRow);
+            ((UiComponent)m_dataColumn).Add(dataRow);
         }
     }
     
