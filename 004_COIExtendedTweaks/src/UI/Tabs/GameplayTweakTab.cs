@@ -49,9 +49,9 @@ namespace COIExtended.Tweaks.UI.Tabs
             this.m_zonesManager = zonesManager;
             this.Add<TweakTab>(ExtendedUIExtensions.StartNewSection("Gameplay Tweaks".AsLoc(), new UiComponent[3]
             {
-                (UiComponent) ExtendedUIExtensions.StartNewRow(new UiComponent[3]
+                ExtendedUIExtensions.StartNewRow(new UiComponent[3]
                 {
-                    (UiComponent) TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Free Camera".AsLoc()), (LocStrFormatted?) Loc.Str("Tweaks_FreeCameraTooltip", "Enable to remove camera restrictions, allowing free movement through terrain and objects.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.FreeCameraEnabled).OnValueChanged((Action<bool>) (on =>
+                    TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Free Camera".AsLoc()), Loc.Str("Tweaks_FreeCameraTooltip", "Enable to remove camera restrictions, allowing free movement through terrain and objects.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.FreeCameraEnabled).OnValueChanged(on =>
                     {
                         // The flag is saved before the controller is touched, so the setting is
                         // kept even when no camera controller was supplied.
@@ -69,9 +69,9 @@ namespace COIExtended.Tweaks.UI.Tabs
                                 m_cameraController.Call("ReleaseDamping");
                             }
                         }
-                    })),
-                    (UiComponent) new VerticalDivider(),
-                    (UiComponent) TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Unlimited Designations".AsLoc()), (LocStrFormatted?) Loc.Str("Tweaks_UnlimitedMiningAreaTooltip", "Enable to remove size restrictions on terrain designations, allowing arbitrarily large areas.  (May require a restart to fully disable)", "Added by COI:E Tweaks Mod")).Value(TweakFlags.UnlimitedMiningArea).OnValueChanged((Action<bool>) (on =>
+                    }),
+                    new VerticalDivider(),
+                    TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Unlimited Designations".AsLoc()), Loc.Str("Tweaks_UnlimitedMiningAreaTooltip", "Enable to remove size restrictions on terrain designations, allowing arbitrarily large areas.  (May require a restart to fully disable)", "Added by COI:E Tweaks Mod")).Value(TweakFlags.UnlimitedMiningArea).OnValueChanged(on =>
                     {
                         TweakFlags.UnlimitedMiningArea = on;
                         // Only InvalidOperationException is caught, and the flag has already been
@@ -80,17 +80,17 @@ namespace COIExtended.Tweaks.UI.Tabs
                         try 
                         {
                             // Set static fields through reflection
-                            ReflectionExtensions.SetPrivateStaticVariable(typeof (TerrainDesignationController), "MAX_AREA_SIZE_ADD", on ? (object) new RelTile1i(int.MaxValue) : (object) new RelTile1i(127));
+                            ReflectionExtensions.SetPrivateStaticVariable(typeof (TerrainDesignationController), "MAX_AREA_SIZE_ADD", on ? new RelTile1i(int.MaxValue) : new RelTile1i(127));
                             // Each designation limit is written twice, once per toggle state:
                             // int.MaxValue while on, and back to the fixed values (127 to add, 191
                             // to remove) while off. Any new limit needs both branches, or turning
                             // the toggle off leaves it unlimited.
-                            ReflectionExtensions.SetPrivateStaticVariable(typeof (TerrainDesignationController), "MAX_AREA_SIZE_REMOVE", on ? (object) new RelTile1i(int.MaxValue) : (object) new RelTile1i(191));
-                            ReflectionExtensions.SetPrivateStaticVariable(typeof (SurfaceDesignationController), "MAX_AREA_SIZE_ADD", on ? (object) new RelTile1i(int.MaxValue) : (object) new RelTile1i(127));
-                            ReflectionExtensions.SetPrivateStaticVariable(typeof (SurfaceDesignationController), "MAX_AREA_SIZE_REMOVE", on ? (object) new RelTile1i(int.MaxValue) : (object) new RelTile1i(191));
+                            ReflectionExtensions.SetPrivateStaticVariable(typeof (TerrainDesignationController), "MAX_AREA_SIZE_REMOVE", on ? new RelTile1i(int.MaxValue) : new RelTile1i(191));
+                            ReflectionExtensions.SetPrivateStaticVariable(typeof (SurfaceDesignationController), "MAX_AREA_SIZE_ADD", on ? new RelTile1i(int.MaxValue) : new RelTile1i(127));
+                            ReflectionExtensions.SetPrivateStaticVariable(typeof (SurfaceDesignationController), "MAX_AREA_SIZE_REMOVE", on ? new RelTile1i(int.MaxValue) : new RelTile1i(191));
                             // Tree harvesting has a single edge limit, restored to 191 when off,
                             // unlike the separate add and remove limits above.
-                            ReflectionExtensions.SetPrivateStaticVariable(typeof(TreeHarvestingDesignatorController), "MAX_AREA_EDGE_SIZE", on ? (object) new RelTile1i(int.MaxValue) : (object) new RelTile1i(191));
+                            ReflectionExtensions.SetPrivateStaticVariable(typeof(TreeHarvestingDesignatorController), "MAX_AREA_EDGE_SIZE", on ? new RelTile1i(int.MaxValue) : new RelTile1i(191));
                             // Set private instance field using universal reflection
                             AreaSelectionTool areaSelectionTool = forestryController.UniversalGetPrivateProperty<AreaSelectionTool>("m_areaSelectionTool");
                             // The selection tool is read from the forestry controller each time
@@ -105,35 +105,35 @@ namespace COIExtended.Tweaks.UI.Tabs
                             }
                         }
                         catch (InvalidOperationException){}
-                    }))
+                    })
                 }),
-                (UiComponent) ExtendedUIExtensions.StartNewRow(new UiComponent[3]
+                ExtendedUIExtensions.StartNewRow(new UiComponent[3]
                 {
-                    (UiComponent) TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Unlimited Tower Area".AsLoc()), (LocStrFormatted?) Loc.Str("Tweaks_UnlimitedTowerAreaTooltip", "Enable to remove size restrictions on tower designations, allowing arbitrarily large areas.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.UnlimitedTowerArea).OnValueChanged((Action<bool>) (on => TweakFlags.UnlimitedTowerArea = on)),
-                    (UiComponent) new VerticalDivider(),
-                    (UiComponent) TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Disable Clouds".AsLoc()), (LocStrFormatted?) Loc.Str("Cheats_DisableCloudsTooltip", "When this setting is enabled, clouds will no longer render in the game.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.DisableCloudRendering).OnValueChanged((Action<bool>) (on =>
+                    TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Unlimited Tower Area".AsLoc()), Loc.Str("Tweaks_UnlimitedTowerAreaTooltip", "Enable to remove size restrictions on tower designations, allowing arbitrarily large areas.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.UnlimitedTowerArea).OnValueChanged(on => TweakFlags.UnlimitedTowerArea = on),
+                    new VerticalDivider(),
+                    TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Disable Clouds".AsLoc()), Loc.Str("Cheats_DisableCloudsTooltip", "When this setting is enabled, clouds will no longer render in the game.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.DisableCloudRendering).OnValueChanged(on =>
                     {
                         TweakFlags.DisableCloudRendering = on;
                         // The tweak flag means "disabled" while the controller takes "enabled", so
                         // the value is inverted.
                         m_weatherController.SetCloudsEnabled(!on);
-                    }))
+                    })
                 }),
-                (UiComponent) ExtendedUIExtensions.StartNewRow(new UiComponent[3]
+                ExtendedUIExtensions.StartNewRow(new UiComponent[3]
                 {
-                    (UiComponent) TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Disable Fog".AsLoc()), (LocStrFormatted?) Loc.Str("Cheats_FogEnabledTooltip", "When this setting is enabled, fog will no longer render in the game.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.DisableFogRendering).OnValueChanged((Action<bool>) (on =>
+                    TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Disable Fog".AsLoc()), Loc.Str("Cheats_FogEnabledTooltip", "When this setting is enabled, fog will no longer render in the game.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.DisableFogRendering).OnValueChanged(on =>
                     {
                         TweakFlags.DisableFogRendering = on;
                         // SetFogRenderingState is not public; call it via reflection.
                         m_fogController.Call("SetFogRenderingState", !on);
-                    })),
-                    (UiComponent) new VerticalDivider(),
-                    (UiComponent) TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Disable Weather".AsLoc()), (LocStrFormatted?) Loc.Str("Cheats_WeatherRenderingTooltip", "When this setting is enabled, weather will no longer render in the game. This only affects the visibility of weather, it does not change the simulation.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.DisableWeatherRendering).OnValueChanged((Action<bool>) (on =>
+                    }),
+                    new VerticalDivider(),
+                    TooltipExtensions.Tooltip<Toggle>(UiComponentWithTextExtensions.Label<Toggle>(ExtendedUIExtensions.NewTweakToggle(), "Disable Weather".AsLoc()), Loc.Str("Cheats_WeatherRenderingTooltip", "When this setting is enabled, weather will no longer render in the game. This only affects the visibility of weather, it does not change the simulation.", "Added by COI:E Tweaks Mod")).Value(TweakFlags.DisableWeatherRendering).OnValueChanged(on =>
                     {
                         TweakFlags.DisableWeatherRendering = on;
                         // This changes only what is shown; the weather simulation keeps running.
                         m_weatherController.SetWeatherEffectsVisibility(!on);
-                    }))
+                    })
                 })
             }));
 
@@ -162,7 +162,7 @@ namespace COIExtended.Tweaks.UI.Tabs
 
             // Add new row for quantity and All checkbox (side by side)
             var quantityField = ExtendedUIExtensions.NewTweakTextField();
-            quantityField.Label("Quantity".AsLoc()).Tooltip((LocStrFormatted?) Loc.Str("Cheats_VehicleUpgradeQuantityTooltip", "Enter the number of vehicles to upgrade or check 'All' to upgrade all vehicles of the selected type.", "Added by COI:E Tweaks Mod")).Text("0").OnValueChanged(newValue =>
+            quantityField.Label("Quantity".AsLoc()).Tooltip(Loc.Str("Cheats_VehicleUpgradeQuantityTooltip", "Enter the number of vehicles to upgrade or check 'All' to upgrade all vehicles of the selected type.", "Added by COI:E Tweaks Mod")).Text("0").OnValueChanged(newValue =>
             {
                 // The field accepts 0 here without an error mark, but the click handler turns down
                 // anything below 1.
@@ -174,7 +174,7 @@ namespace COIExtended.Tweaks.UI.Tabs
 
             var divider = new VerticalDivider();
 
-            var allCheckbox = ExtendedUIExtensions.NewTweakToggle().Label("All".AsLoc()).Tooltip((LocStrFormatted?) Loc.Str("Cheats_VehicleUpgradeAllTooltip", "Check to upgrade all vehicles of the selected type.", "Added by COI:E Tweaks Mod")).Value(false).OnValueChanged(on =>
+            var allCheckbox = ExtendedUIExtensions.NewTweakToggle().Label("All".AsLoc()).Tooltip(Loc.Str("Cheats_VehicleUpgradeAllTooltip", "Check to upgrade all vehicles of the selected type.", "Added by COI:E Tweaks Mod")).Value(false).OnValueChanged(on =>
             {
                 // With "All" ticked, the typed quantity is ignored, so the field is greyed out to
                 // match.
@@ -185,11 +185,11 @@ namespace COIExtended.Tweaks.UI.Tabs
             var targetVehicleDropdown = new Dropdown<DrivingEntityProto>(
                 optionFactory: (proto, isCurrent, isHovered) => {
                     var row = new Row(2.pt());
-                    row.Add((UiComponent)new Icon(proto));
+                    row.Add(new Icon(proto));
                     // Each entry shows the owned count, for example "Name (12)"; a null proto gets
                     // "None".
-                    row.Add((UiComponent)new Mafi.Unity.UiToolkit.Library.Label(string.Format("{0} ({1})", proto?.Strings.Name.ToString() ?? "None", m_vehiclesManager.GetStats(proto, ulong.MaxValue).Owned).AsLoc()));
-                    row.Add((UiComponent)new Icon((proto != null) ? proto.FuelTankProto.Value?.Product.IconPath : ""));
+                    row.Add(new Mafi.Unity.UiToolkit.Library.Label(string.Format("{0} ({1})", proto?.Strings.Name.ToString() ?? "None", m_vehiclesManager.GetStats(proto, ulong.MaxValue).Owned).AsLoc()));
+                    row.Add(new Icon((proto != null) ? proto.FuelTankProto.Value?.Product.IconPath : ""));
                     return row;
                 }
             ).SetOptions(ImmutableArray<DrivingEntityProto>.Empty);
@@ -198,9 +198,9 @@ namespace COIExtended.Tweaks.UI.Tabs
             var currentVehicleDropdown = new Dropdown<DrivingEntityProto>(
                 optionFactory: (proto, isCurrent, isHovered) => {
                     var row = new Row(2.pt());
-                    row.Add((UiComponent)new Icon(proto));
-                    row.Add((UiComponent)new Mafi.Unity.UiToolkit.Library.Label(string.Format("{0} ({1})", proto?.Strings.Name.ToString() ?? "None", m_vehiclesManager.GetStats(proto, ulong.MaxValue).Owned).AsLoc()));
-                    row.Add((UiComponent)new Icon((proto != null) ? proto.FuelTankProto.Value?.Product.IconPath : ""));
+                    row.Add(new Icon(proto));
+                    row.Add(new Mafi.Unity.UiToolkit.Library.Label(string.Format("{0} ({1})", proto?.Strings.Name.ToString() ?? "None", m_vehiclesManager.GetStats(proto, ulong.MaxValue).Owned).AsLoc()));
+                    row.Add(new Icon((proto != null) ? proto.FuelTankProto.Value?.Product.IconPath : ""));
                     return row;
                 }
             ).SetOptions(vehicleProtos).OnValueChanged((selectedProto, _) =>
@@ -217,7 +217,7 @@ namespace COIExtended.Tweaks.UI.Tabs
             currentVehicleDropdown.MinWidth(69.Percent()).MaxWidth(69.Percent());
 
             // 5. The single, core button
-            var massUpgradeButton = ExtendedUIExtensions.NewTweakButtonText("Mass Upgrade").Tooltip((LocStrFormatted?) Loc.Str("Cheats_MassVehicleUpgradeTooltip", "Upgrade the specified number of vehicles of the selected type to the target type.", "Added by COI:E Tweaks Mod")).OnClick(() =>
+            var massUpgradeButton = ExtendedUIExtensions.NewTweakButtonText("Mass Upgrade").Tooltip(Loc.Str("Cheats_MassVehicleUpgradeTooltip", "Upgrade the specified number of vehicles of the selected type to the target type.", "Added by COI:E Tweaks Mod")).OnClick(() =>
             {
                 var currentProto = currentVehicleDropdown.SelectedValue;
                 var targetProto = targetVehicleDropdown.SelectedValue;
@@ -228,7 +228,7 @@ namespace COIExtended.Tweaks.UI.Tabs
                     return;
                 }
                 int quantity;
-                if ((bool) allCheckbox.GetValue())
+                if (allCheckbox.GetValue())
                 {
                     // "All" uses the owned count from the stats. If none are owned this is 0, and
                     // the Take below then picks no vehicles.
@@ -267,7 +267,7 @@ namespace COIExtended.Tweaks.UI.Tabs
             sectionComponents.Add(ExtendedUIExtensions.StartNewRow(quantityField, divider, allCheckbox));
             sectionComponents.Add(ExtendedUIExtensions.StartNewRow(new Mafi.Unity.UiToolkit.Library.Label("Current Type".AsLoc()), currentVehicleDropdown));
             sectionComponents.Add(ExtendedUIExtensions.StartNewRow(new Mafi.Unity.UiToolkit.Library.Label("Upgrade To".AsLoc()).PaddingRight(7.px()), targetVehicleDropdown));
-            sectionComponents.Add((UiComponent) massUpgradeButton);
+            sectionComponents.Add(massUpgradeButton);
 
             return sectionComponents.ToArray();
         }
