@@ -270,11 +270,11 @@ public sealed class ThroughputDisplay : LayoutEntityBase, IEntityWithPorts, ISta
             // construction instead.
             return pq.Quantity;
         }
-        if (m_inputBuffer[(int)(uint)sourcePort.PortIndex].IsNotEmpty)
+        if (m_inputBuffer[sourcePort.PortIndex].IsNotEmpty)
         {
             return pq.Quantity;
         }
-        m_inputBuffer[(int)(uint)sourcePort.PortIndex] = pq;
+        m_inputBuffer[sourcePort.PortIndex] = pq;
         m_quantityInInputBuffer += pq.Quantity;
         return Quantity.Zero;
     }

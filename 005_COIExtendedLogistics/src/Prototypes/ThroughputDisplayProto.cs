@@ -31,7 +31,7 @@ namespace COIExtended.Logistics.Prototypes
         /// point to the same object.
         /// </summary>
         public ThroughputDisplayProto(StaticEntityProto.ID id, Proto.Str strings, EntityLayout layout, Gfx graphics)
-          : base(id, strings, layout, EntityCosts.None, (Gfx)graphics, new Duration?(), new Upoints?(), false, false, false, false, true, false, new Percent?(), new ThicknessTilesF?(), (IEnumerable<Tag>)null) {
+          : base(id, strings, layout, EntityCosts.None, graphics, new Duration?(), new Upoints?(), false, false, false, false, true, false, new Percent?(), new ThicknessTilesF?(), (IEnumerable<Tag>)null) {
             this.Graphics = graphics;
         }
 

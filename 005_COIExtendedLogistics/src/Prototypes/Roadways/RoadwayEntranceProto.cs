@@ -33,7 +33,7 @@ namespace COIExtended.Logistics.Prototypes.Roadways
           ImmutableArray<RoadLaneTrajectory> lanesTrajectories,
           ImmutableArray<LaneTerrainConnectionSpec> terrainConnections,
           RoadwayEntranceProto.Gfx graphics)
-          : base(id, strings, layout, costs, maxVehiclesSpeedPerTick, lanesSpecs, lanesData, lanesTrajectories, terrainConnections, (RoadEntityProtoBase.Gfx)graphics)
+          : base(id, strings, layout, costs, maxVehiclesSpeedPerTick, lanesSpecs, lanesData, lanesTrajectories, terrainConnections, graphics)
         {
             // The base keeps the graphics as RoadEntityProtoBase.Gfx. Keeping the derived
             // reference here lets callers read SoundPrefabPath without a cast.
