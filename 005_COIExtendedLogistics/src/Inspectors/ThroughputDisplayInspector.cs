@@ -56,15 +56,15 @@ namespace COIExtended.Logistics.Inspectors
                 // previous sync do not pile up.
                 this.Entity.GetAllBufferedProducts(bufferedProductsCache.ClearAndReturn());
                 return bufferedProductsCache;
-            }).Observe(() => this.Entity.MaxBufferSize).DoOnSync(new Action<Lyst<ProductQuantity>, Quantity>(productsBufferUi.SetProducts));
+            }).Observe(() => this.Entity.MaxBufferSize).DoOnSync(productsBufferUi.SetProducts);
 
             // Placed at a 4 px offset inside the buffer panel, which is the component it is added
             // to below.
             var quickRemoveBtn = new ButtonIcon(Button.Unity, "Assets/Unity/UserInterface/General/Trash128.png", (Action) null)
                 .AbsolutePosition(new Px?((Px) 4), new Px?((Px) 4), new Px?(), new Px?(), false)
-                .OnClick((Action) (() => this.ScheduleCommand<QuickClearTransportCmd>(new QuickClearTransportCmd(this.Entity.Id))));
+                .OnClick(() => this.ScheduleCommand<QuickClearTransportCmd>(new QuickClearTransportCmd(this.Entity.Id)));
 
-            productsBufferUi.Add((UiComponent) quickRemoveBtn);
+            productsBufferUi.Add(quickRemoveBtn);
 
             UpointsButtonFloater quickRemoveBtnFloater = quickRemoveBtn.AttachUpointsFloater().Title(Tr.QuickRemove__Action);
 
@@ -72,7 +72,7 @@ namespace COIExtended.Logistics.Inspectors
             {
                 Upoints cost = this.Entity.GetQuickRemoveCost(out bool canRemove);
                 return Make.Kvp<Upoints, bool>(cost, canRemove);
-            }).Do((Action<KeyValuePair<Upoints, bool>>) (result =>
+            }).Do(result =>
             {
                 Upoints cost = result.Key;
                 // A cost of zero or less hides the button completely. canRemove only enables or
@@ -81,7 +81,7 @@ namespace COIExtended.Logistics.Inspectors
                     quickRemoveBtnFloater.Cost(cost);
                 quickRemoveBtn.Visible<ButtonIcon>(cost.IsPositive);
                 quickRemoveBtn.Enabled<ButtonIcon>(result.Value);
-            }));
+            });
 
             IComponentWithText throughputText = new Label();
 
