@@ -51,7 +51,7 @@ public class TweaksWindow : Window
     private readonly TabContainer m_tabContainer;
     private readonly GameplayTweakTab m_gameplayTab;
     private readonly TrainsTweakTab m_trainsTab;
-    private readonly PaintModeTab m_terrainEnvironmentTab;
+    private readonly PaintModeTab m_paintModeTab;
     private readonly LogisticsNavigationTweakTab m_logisticsNavigationTab;
 
     private readonly UiContext m_context;
@@ -158,7 +158,7 @@ public class TweaksWindow : Window
         );
 
         m_trainsTab = new TrainsTweakTab();
-        m_terrainEnvironmentTab = new PaintModeTab(entitiesManager);
+        m_paintModeTab = new PaintModeTab(entitiesManager);
         m_logisticsNavigationTab = new LogisticsNavigationTweakTab();
         // Tabs appear in the order they are added; the first one added is the first shown.
         TabContainer tabContainer = new TabContainer();
@@ -176,7 +176,7 @@ public class TweaksWindow : Window
         tabContainer.Add(
                 "Assets/Unity/UserInterface/Toolbar/PaintBrush.svg", // Terrain icon
                 new Mafi.Localization.LocStrFormatted("Paint Mode"),
-                m_terrainEnvironmentTab
+                m_paintModeTab
             );
         // The logistics tab is shown under a "Coming Soon" label.
         tabContainer.Add(
