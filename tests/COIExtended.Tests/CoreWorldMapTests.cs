@@ -56,7 +56,7 @@ namespace COIExtended.Tests
             game.Run("newgame abc123");
             // An island that no route reaches leaves the farthest distance as it was.
             game.Resolver.Resolve<WorldMapManager>().Map.AddLocation(new WorldMapLocation("Island", new Mafi.Vector2i(100, 100)), false);
-            Assert.Contains("Max distance: 3124", game.Run("MapCacheInfo"));
+            Assert.Contains("Max distance: 2921", game.Run("MapCacheInfo"));
 
             Assert.Contains("MapAddLocationAtTier: SUCCESS: Location spawned at tier 4", game.Run("MapAddLocationAtTier IronMine 4"));
             Assert.Contains("Entity proto 'Nope' not found!", game.Run("MapAddRandomLocation Nope"));
@@ -142,11 +142,12 @@ namespace COIExtended.Tests
         [Fact]
         public void DefaultLayoutGrowsBackbonesAndLinksSectorsOnlyWhenAllowed()
         {
-            PointNode[] layout(bool canConnect)
+            PointNode[] layout(bool canConnect, int sectors = 4)
             {
                 MapGeneratorConfig config = MapGeneratorConfig.CreateDefault();
                 config.MapSeed = "abc123";
                 config.CanSectorsConnect = canConnect;
+                config.NumOfSectors = sectors;
                 return new ProceduralPointGenerator(config).BeginMapGeneration().ToArray();
             }
             int crossSectorLinks(PointNode[] nodes)
@@ -158,6 +159,10 @@ namespace COIExtended.Tests
             PointNode[] linked = layout(true);
             // The backbone stage runs with the default settings: paths several steps deep.
             Assert.Contains(linked, n => n.DepthLevel > 2);
+            // Each sector's backbone takes a step from its seed: the last one, whose slice crosses 0°, too,
+            // and a single sector, whose slice is the whole circle.
+            Assert.Equal(4, linked.Count(n => n.DepthLevel == 2));
+            Assert.Equal(1, layout(true, 1).Count(n => n.DepthLevel == 2));
             // Every node but Home belongs to one of the 4 sectors grown from Home's links.
             Assert.All(linked.Where(n => n.Id != 0), n => Assert.InRange(n.SectorId, 1, 4));
             Assert.InRange(crossSectorLinks(linked), 1, 4);

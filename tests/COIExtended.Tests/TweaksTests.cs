@@ -1,6 +1,12 @@
+using System.Linq;
 using COIExtended.Tweaks;
 using GameHost;
+using Mafi;
+using Mafi.Collections;
+using Mafi.Core.Buildings.Forestry;
+using Mafi.Core.Vehicles;
 using Xunit;
+using Assert = Xunit.Assert;
 
 namespace COIExtended.Tests
 {
@@ -132,6 +138,30 @@ namespace COIExtended.Tests
             string entities = game.Run("entities");
             Assert.Equal(3, entities.Split("Vehicle of TruckT2").Length - 1);
             Assert.Equal(1, entities.Split("Vehicle of TruckT1").Length - 1);
+        }
+
+        [Fact]
+        public void AChangedAssigneeListFiltersTheTaskByAllAsItShows()
+        {
+            Game game = Game.Start("Tweaks");
+            foreach (string entity in new[] { "ForestryTower", "TruckT1", "TruckT1" })
+                game.Run($"build {entity}");
+            game.Run("key F9");
+            game.Run("click Select");
+            game.Run("click Pickup truck");
+            game.Run("click Select");
+            game.Run("click Large truck");
+            game.Run("set Filter Unassigned:");
+            // The game assigns a truck to the tower, which joins the assignee list: the filter shows All again.
+            ForestryTower tower = game.EntitiesManager.Entities.OfType<ForestryTower>().Single();
+            Vehicle truck = game.EntitiesManager.Entities.OfType<Vehicle>().First();
+            truck.AssignedTo = Option.Some<IEntityAssignedWithVehicles>(tower);
+            ((Lyst<Vehicle>)tower.AllVehicles).Add(truck);
+            Assert.Contains("Dropdown = All:", game.Run("ui"));
+
+            game.Run("click Start");
+            game.Run("tick");
+            Assert.Equal(2, game.Run("entities").Split("Vehicle of TruckT2").Length - 1);
         }
 
         [Fact]

@@ -148,6 +148,8 @@ namespace COIExtended.Core.RandomWorldGen
                 // min.
                 float minAngle = ((sectorId - 1) * sectorAngleRange + startAngle) % 360;
                 float maxAngle = ((sectorId * sectorAngleRange) + startAngle) % 360;
+                // A single sector spans the whole circle: its slice ends one degree before it starts.
+                if (maxAngle == minAngle) maxAngle = (minAngle + 359) % 360;
                 m_Sectors.Add((sectorId, minAngle, maxAngle));
             }
 
@@ -1452,8 +1454,8 @@ namespace COIExtended.Core.RandomWorldGen
                         var homeAngleToNewPoint = newAngleFloat;
                         // The new point must still lie inside the sector's slice as seen from
                         // home. The slice may wrap, which is why the comparison uses either OR or
-                        // AND.
-                        bool isAngleValid = isDynamicRangeWrapped ?
+                        // AND; the sector's own bounds tell, not the final range's.
+                        bool isAngleValid = dynamicMinAngleInt > dynamicMaxAngleInt ?
                             (homeAngleToNewPoint >= dynamicMinAngleInt || homeAngleToNewPoint <= dynamicMaxAngleInt) :
                             (homeAngleToNewPoint >= dynamicMinAngleInt && homeAngleToNewPoint <= dynamicMaxAngleInt);
 
@@ -1470,7 +1472,7 @@ namespace COIExtended.Core.RandomWorldGen
                             degrees = MafiMath.Atan2(newDy.ToFix32(), newDx.ToFix32()).Degrees.ToFloat();
                             float altAngleFloat = degrees;
                             altAngleFloat = (altAngleFloat + 360) % 360;
-                            bool isAltAngleValid = isDynamicRangeWrapped ?
+                            bool isAltAngleValid = dynamicMinAngleInt > dynamicMaxAngleInt ?
                                 (altAngleFloat >= dynamicMinAngleInt || altAngleFloat <= dynamicMaxAngleInt) :
                                 (altAngleFloat >= dynamicMinAngleInt && altAngleFloat <= dynamicMaxAngleInt);
 

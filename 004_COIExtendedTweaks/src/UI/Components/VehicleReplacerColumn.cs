@@ -321,9 +321,9 @@ namespace COIExtended.Tweaks.UI.Components
             {
                 assigneeSelector.SetOptions(assignees);
                 // The assignee is set back to ALL on every list change. The change is applied with
-                // the second argument false, which appears to skip OnValueChanged, so
-                // m_selectedAssignee is not updated by this call and may still hold the previous
-                // choice.
+                // the second argument false, which skips OnValueChanged, so m_selectedAssignee is
+                // set here, as the depot observer does with its own.
+                m_selectedAssignee = AssigneeOption.ALL;
                 assigneeSelector.SetValue(AssigneeOption.ALL, false);
             });
 
